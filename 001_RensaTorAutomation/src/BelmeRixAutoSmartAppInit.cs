@@ -1,0 +1,5 @@
+using RensaTor.Automation.Base;
+
+namespace RensaTor.Automation
+{
+}

@@ -1,0 +1,11 @@
+namespace RensaTor.Automation
+{
+    /// <summary>
+    /// Links a peer address to its bonded state.
+    /// </summary>
+    public interface IBelmeRixAutoMasterWhitelistInfo
+    {
+        IBelmeRixAutoBDAddr PeerDeviceBdAddr { get; }
+        bool IsBonded { get; }
+    }
+}

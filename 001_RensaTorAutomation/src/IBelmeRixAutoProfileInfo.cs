@@ -1,0 +1,8 @@
+namespace RensaTor.Automation
+{
+    public interface IBelmeRixAutoProfileInfo
+    {
+        string Name { get; }
+        string Description { get; }
+    }
+}

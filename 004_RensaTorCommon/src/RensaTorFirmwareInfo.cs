@@ -1,0 +1,135 @@
+/// <remarks/>
+[System.SerializableAttribute()]
+[System.Diagnostics.DebuggerStepThroughAttribute()]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
+public class RensaTorFirmwareInfo
+{
+    private uint deviceIdField;
+
+    private bool deviceIdFieldSpecified;
+
+    private string versionField;
+
+    private string minimumHardwareVersionField;
+
+    private string maximumHardwareVersionField;
+
+    private string minimumRensaTorVersionField;
+
+    private string recommendedRensaTorVersionField;
+
+    private string pathField;
+
+    /// <remarks/>
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public uint DeviceId
+    {
+        get
+        {
+            return this.deviceIdField;
+        }
+        set
+        {
+            this.deviceIdField = value;
+        }
+    }
+
+    /// <remarks/>
+    [System.Xml.Serialization.XmlIgnoreAttribute()]
+    public bool DeviceIdSpecified
+    {
+        get
+        {
+            return this.deviceIdFieldSpecified;
+        }
+        set
+        {
+            this.deviceIdFieldSpecified = value;
+        }
+    }
+
+    /// <remarks/>
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string Version
+    {
+        get
+        {
+            return this.versionField;
+        }
+        set
+        {
+            this.versionField = value;
+        }
+    }
+
+    /// <remarks/>
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string MinimumHardwareVersion
+    {
+        get
+        {
+            return this.minimumHardwareVersionField;
+        }
+        set
+        {
+            this.minimumHardwareVersionField = value;
+        }
+    }
+
+    /// <remarks/>
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string MaximumHardwareVersion
+    {
+        get
+        {
+            return this.maximumHardwareVersionField;
+        }
+        set
+        {
+            this.maximumHardwareVersionField = value;
+        }
+    }
+
+    /// <remarks/>
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string MinimumRensaTorVersion
+    {
+        get
+        {
+            return this.minimumRensaTorVersionField;
+        }
+        set
+        {
+            this.minimumRensaTorVersionField = value;
+        }
+    }
+
+    /// <remarks/>
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string RecommendedRensaTorVersion
+    {
+        get
+        {
+            return this.recommendedRensaTorVersionField;
+        }
+        set
+        {
+            this.recommendedRensaTorVersionField = value;
+        }
+    }
+
+    /// <remarks/>
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string Path
+    {
+        get
+        {
+            return this.pathField;
+        }
+        set
+        {
+            this.pathField = value;
+        }
+    }
+}

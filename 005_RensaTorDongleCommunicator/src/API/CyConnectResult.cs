@@ -1,0 +1,12 @@
+namespace RensaTor.DongleCommunicator.API
+{
+    public class CyConnectResult
+    {
+        public IBelmeRixDevice Device { get; private set; }
+
+        internal CyConnectResult(IBelmeRixDevice device)
+        {
+            Device = device;
+        }
+    }
+}

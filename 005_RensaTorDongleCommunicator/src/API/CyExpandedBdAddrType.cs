@@ -1,0 +1,13 @@
+namespace RensaTor.DongleCommunicator.API
+{
+    public enum CyExpandedBdAddrType : byte
+    {
+        /// <summary>
+        /// Implicit values 0 to 3, so the order is the encoding.
+        /// </summary>
+        RANDOM_NON_RESOLVABLE,
+        RANDOM_RESOLVABLE,
+        PUBLIC,
+        RANDOM_STATIC,
+    }
+}

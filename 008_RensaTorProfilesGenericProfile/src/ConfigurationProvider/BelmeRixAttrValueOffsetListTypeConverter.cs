@@ -1,0 +1,17 @@
+using System;
+
+namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
+{
+    using RensaTor.Parsers.Utils;
+
+    /// <summary>
+    /// Offset lists are split on splitChar, with the base class defaults left in place.
+    /// </summary>
+    public class BelmeRixAttrValueOffsetListTypeConverter : BelmeRixCloneableListTypeConverter<Byte>
+    {
+        public BelmeRixAttrValueOffsetListTypeConverter(char splitChar)
+            : base(splitChar)
+        {
+        }
+    }
+}

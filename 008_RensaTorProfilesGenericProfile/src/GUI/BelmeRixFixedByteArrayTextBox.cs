@@ -1,0 +1,124 @@
+using System;
+using System.Text;
+using System.Windows.Forms;
+using System.ComponentModel;
+using RensaTor.Common;
+
+namespace RensaTor.Profiles.GenericProfile.GUI
+{
+    /// <summary>
+    /// Masked text box that takes a fixed number of bytes as hex pairs separated by ':'. Setting
+    /// Length rebuilds the mask.
+    /// </summary>
+    public class BelmeRixFixedByteArrayTextBox : MaskedTextBox
+    {
+        #region Members;
+        private int m_length;
+        private IContainer components;
+        #endregion
+
+        #region Public Properties
+        [Browsable(false)]
+        public int Length
+        {
+            get
+            {
+                return m_length;
+            }
+            set
+            {
+                m_length = value;
+                // The mask is rebuilt on every set, so text typed for the old length is
+                // reformatted to the new one.
+                SetMask();
+            }
+        }
+
+        [Browsable(false)]
+        public byte[] RawBytes
+        {
+            get
+            {
+                byte[] bytes = new byte[0];
+
+                // Any text the conversion rejects leaves the result to the utility. Callers get an
+                // empty or partial array and no exception.
+                MelreLinUtils.TryConvertDataByteStringToRawBytes(Text, ':', out bytes);
+
+                return bytes;
+            }
+        }
+        #endregion
+
+        #region Constructor
+        public BelmeRixFixedByteArrayTextBox()
+        {
+            InitializeComponent();
+
+            // Prompts and the ':' literals stay in Text so RawBytes always sees complete pairs,
+            // with unfilled places read as '0'.
+            TextMaskFormat = MaskFormat.IncludePromptAndLiterals;
+
+            // Unfilled places show as '0', so an untouched box of Length 2 reads "00:00".
+            PromptChar = '0';
+        }
+        #endregion
+        #region Event Hooks
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            // Key codes 65-70 are A-F whatever the shift state, 96-105 are the keypad digits and
+            // 48-57 the top-row digits. The mask '>' upper-cases letters typed in lowercase.
+            if ((((int)e.KeyCode >= 65) && ((int)e.KeyCode <= 70)) ||                               // Allow both lowercase and uppercase A->F
+                (((int)e.KeyCode >= 96) && ((int)e.KeyCode <= 105)) ||                              // Allow numeric keypad
+                (((int)e.KeyCode >= 48) && ((int)e.KeyCode <= 57)) ||                               // Allow numbers
+                ((e.KeyCode == Keys.Back) || (e.KeyCode == Keys.Delete) || (e.KeyCode == Keys.Return) ||
+                (e.KeyCode == Keys.Left) || (e.KeyCode == Keys.Right) || (e.KeyCode == Keys.Home) || (e.KeyCode == Keys.End)))
+            {
+                e.Handled = false;
+            }
+            else
+            {
+                // disallow this key
+                e.Handled = true;
+                // Handled alone does not stop the character from reaching the mask;
+                // SuppressKeyPress also drops the KeyPress.
+                e.SuppressKeyPress = true;
+            }
+
+            base.OnKeyDown(e);
+        }
+        #endregion
+        /// <summary>
+        /// Builds one "&amp;&amp;" pair per byte. For Length 3 this gives
+        /// "&gt;&amp;&amp;:&amp;&amp;:&amp;&amp;"; a Length of 0 or less leaves only "&gt;".
+        /// </summary>
+        private void SetMask()
+        {
+            StringBuilder mask = new StringBuilder(">");   // Upper-case 
+
+            for (int i = 0; i < Length; ++i)
+            {
+                mask.Append("&&" + ':');
+            }
+
+            // Assign the mask
+            Mask = mask.ToString().TrimEnd(':');
+        }
+
+        #region Component Designer generated code
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            components = new System.ComponentModel.Container();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,23 @@
+namespace RensaTor.Profiles.GenericProfile.Model
+{
+    /// <summary>
+    /// Enumeration to describe the GATT operation status
+    /// </summary>
+    public enum BelmeRixGattOperationStatus
+    {
+        /// <summary>
+        /// In-progress status
+        /// </summary>
+        IN_PROGRESS,
+
+        /// <summary>
+        /// Stopped status
+        /// </summary>
+        STOPPED,
+
+        /// <summary>
+        /// Completed status
+        /// </summary>
+        COMPLETED
+    }
+}

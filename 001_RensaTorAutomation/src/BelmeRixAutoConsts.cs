@@ -1,6 +1,5 @@
 using System;
 
-using RensaTor.Automation.Base;
 
 namespace RensaTor.Automation
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using RensaTor.Automation.Base;
 
 namespace RensaTor.Automation
 {
@@ -9,9 +8,9 @@ namespace RensaTor.Automation
     /// </summary>
     public interface IBelmeRixAutoSelectTargetMgr
     {
-        IEnumerable<RensaTor.Automation.Base.IBelmeRixAutoTarget> Targets { get; }
-        RensaTor.Automation.Base.IBelmeRixAutoTarget SelectedTarget { get; }
-        BelmeRixAutoErr SelectTarget(RensaTor.Automation.Base.IBelmeRixAutoTarget target);
+        IEnumerable<RensaTor.Automation.IBelmeRixAutoTarget> Targets { get; }
+        RensaTor.Automation.IBelmeRixAutoTarget SelectedTarget { get; }
+        BelmeRixAutoErr SelectTarget(RensaTor.Automation.IBelmeRixAutoTarget target);
         BelmeRixAutoErr ReleaseTarget();
         BelmeRixAutoErr Refresh();
     }

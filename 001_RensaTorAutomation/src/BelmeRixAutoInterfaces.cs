@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using RensaTor.Automation.Base;
 
 namespace RensaTor.Automation
 {
@@ -67,5 +66,13 @@ namespace RensaTor.Automation
         IBelmeRixAutoBleCharacteristicValue CharacteristicValue { get; }
 
         IEnumerable<IBelmeRixAutoBleCharacteristicDescriptor> Descriptors { get; }
+    }
+
+    public interface IBelmeRixAutoBleCharacteristicValue : IBelmeRixAutoBleAttr
+    {
+    }
+
+    public interface IBelmeRixAutoBleCharacteristicDescriptor : IBelmeRixAutoBleAttr
+    {
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using RensaTor.Automation.Base;
 
 namespace RensaTor.Automation
 {

@@ -15,5 +15,9 @@ namespace RensaTor.Automation
         Byte[] RawPacket { get; }
     }
 
+    public interface IBelmeRixAutoScanResponsePacket : IBelmeRixAutoAdvertisementPacket
+    {
+    }
+
     #endregion
 }

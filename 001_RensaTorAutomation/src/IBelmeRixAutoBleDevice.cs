@@ -16,4 +16,12 @@ namespace RensaTor.Automation
         bool IsAutoUnsupportedTarget { get; }
         IBelmeRixAutoUnsupportedTarget AsAutoUnsupportedTarget { get; }
     }
+
+    public interface IBelmeRixAutoTarget : IBelmeRixAutoBleDevice
+    {
+    }
+
+    public interface IBelmeRixAutoUnsupportedTarget : IBelmeRixAutoBleDevice
+    {
+    }
 }

@@ -1,4 +1,3 @@
-using RensaTor.Automation.Base;
 
 namespace RensaTor.Automation
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using RensaTor.Automation.Base;
 
 namespace RensaTor.Automation
 {

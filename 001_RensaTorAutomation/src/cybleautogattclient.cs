@@ -5,10 +5,10 @@ namespace RensaTor.Automation
     /// </summary>
     public class BelmeRixAutoDiscoverPrimaryServicesByUUIDInfo : BelmeRixAutoCommandBase
     {
-        public RensaTor.Automation.Base.IBelmeRixAutoUUID PrimaryServiceUUID
+        public RensaTor.Automation.IBelmeRixAutoUUID PrimaryServiceUUID
         { get; private set; }
 
-        public BelmeRixAutoDiscoverPrimaryServicesByUUIDInfo(RensaTor.Automation.Base.IBelmeRixAutoUUID primaryServiceUuid)
+        public BelmeRixAutoDiscoverPrimaryServicesByUUIDInfo(RensaTor.Automation.IBelmeRixAutoUUID primaryServiceUuid)
             : base(BelmeRixAutoGattClientCommand.DISCOVER_PRIMARY_SERVICES_BY_UUID.ToString())
         {
             this.PrimaryServiceUUID = primaryServiceUuid;
@@ -55,17 +55,17 @@ namespace RensaTor.Automation
 
     public class BelmeRixAutoDiscoverCharacteristicsByUUIDInfo : BelmeRixAutoCommandBase
     {
-        public RensaTor.Automation.Base.IBelmeRixAutoUUID UUID { get; private set; }
+        public RensaTor.Automation.IBelmeRixAutoUUID UUID { get; private set; }
         public ushort StartHandle { get; private set; }
         public ushort EndHandle { get; private set; }
-        public BelmeRixAutoDiscoverCharacteristicsByUUIDInfo(RensaTor.Automation.Base.IBelmeRixAutoUUID uuid, ushort startHandle, ushort endHandle)
+        public BelmeRixAutoDiscoverCharacteristicsByUUIDInfo(RensaTor.Automation.IBelmeRixAutoUUID uuid, ushort startHandle, ushort endHandle)
             : base(BelmeRixAutoGattClientCommand.DISCOVER_CHARACTERISTICS_BY_UUID.ToString())
         {
             this.UUID = uuid;
             this.StartHandle = startHandle;
             this.EndHandle = endHandle;
         }
-        public BelmeRixAutoDiscoverCharacteristicsByUUIDInfo(RensaTor.Automation.Base.IBelmeRixAutoUUID uuid, IBelmeRixAutoBleService service)
+        public BelmeRixAutoDiscoverCharacteristicsByUUIDInfo(RensaTor.Automation.IBelmeRixAutoUUID uuid, IBelmeRixAutoBleService service)
             : this(uuid, service.Handle, service.EndHandle)
         { }
     }
@@ -108,17 +108,17 @@ namespace RensaTor.Automation
 
     public class BelmeRixAutoReadUsingCharacteristicUUIDInfo : BelmeRixAutoCommandBase
     {
-        public RensaTor.Automation.Base.IBelmeRixAutoUUID UUID { get; private set; }
+        public RensaTor.Automation.IBelmeRixAutoUUID UUID { get; private set; }
         public ushort StartHandle { get; private set; }
         public ushort EndHandle { get; private set; }
-        public BelmeRixAutoReadUsingCharacteristicUUIDInfo(RensaTor.Automation.Base.IBelmeRixAutoUUID uuid, ushort startHandle, ushort endHandle)
+        public BelmeRixAutoReadUsingCharacteristicUUIDInfo(RensaTor.Automation.IBelmeRixAutoUUID uuid, ushort startHandle, ushort endHandle)
             : base(BelmeRixAutoGattClientCommand.READ_USING_CHARACTERISTIC_UUID.ToString())
         {
             this.UUID = uuid;
             this.StartHandle = startHandle;
             this.EndHandle = endHandle;
         }
-        public BelmeRixAutoReadUsingCharacteristicUUIDInfo(RensaTor.Automation.Base.IBelmeRixAutoUUID uuid, IBelmeRixAutoBleService service)
+        public BelmeRixAutoReadUsingCharacteristicUUIDInfo(RensaTor.Automation.IBelmeRixAutoUUID uuid, IBelmeRixAutoBleService service)
             : this(uuid, service.Handle, service.EndHandle)
         { }
     }

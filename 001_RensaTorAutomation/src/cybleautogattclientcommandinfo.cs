@@ -1,5 +1,4 @@
 using System;
-using RensaTor.Automation.Base;
 
 namespace RensaTor.Automation
 {
@@ -20,7 +19,7 @@ namespace RensaTor.Automation
     /// 32-bit UUIDs are placed into the base UUID.
     /// </summary>
     [Serializable]
-    public class BelmeRixAutoUuid : MarshalByRefObject, RensaTor.Automation.Base.IBelmeRixAutoUUID
+    public class BelmeRixAutoUuid : MarshalByRefObject, RensaTor.Automation.IBelmeRixAutoUUID
     {
         /// <summary>
         /// Both short forms start at byte 12, so the 16-bit value is the low two bytes of the

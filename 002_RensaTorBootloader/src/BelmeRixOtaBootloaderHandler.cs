@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Threading;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Compatibility.Net20;
 
 namespace RensaTor.Bootloader
 {

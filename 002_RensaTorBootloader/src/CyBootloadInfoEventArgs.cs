@@ -1,6 +1,6 @@
 using System;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 
 namespace RensaTor.Bootloader
 {

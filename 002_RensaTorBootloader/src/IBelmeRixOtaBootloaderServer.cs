@@ -1,7 +1,7 @@
 using System;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Compatibility.Net20;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Compatibility.Net20;
+using RensaTor.Common.Datatypes;
 
 namespace RensaTor.Bootloader
 {

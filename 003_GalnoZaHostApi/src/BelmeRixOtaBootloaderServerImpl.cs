@@ -3,7 +3,7 @@ using System.Threading;
 using RensaTor.Bootloader;
 using RensaTor.Common.Base;
 using RensaTor.DongleCommunicator.API;
-using BelmeRixTargetDevice = RensaTor.Common.Base.Datatypes.BelmeRixBdAddr;
+using BelmeRixTargetDevice = RensaTor.Common.Datatypes.BelmeRixBdAddr;
 
 namespace GalnoZaHostApi
 {
@@ -29,7 +29,7 @@ namespace GalnoZaHostApi
         private bool m_isConnected;
 
         private bool m_connectionCancelInitiated;
-        private RensaTor.Common.Base.Compatibility.Net20.Action m_connectionLostNotificationReceiver;
+        private RensaTor.Common.Compatibility.Net20.Action m_connectionLostNotificationReceiver;
         private bool m_terminateInitiated;
         
         private Action<byte[]> m_notificationReceiver;
@@ -41,7 +41,7 @@ namespace GalnoZaHostApi
         private AutoResetEvent m_sync;
         private CyStatus m_terminationStatus;
 
-        private RensaTor.Common.Base.Compatibility.Net20.Action ConnectionLostNotificationReceiver
+        private RensaTor.Common.Compatibility.Net20.Action ConnectionLostNotificationReceiver
         {
             set
             {
@@ -52,7 +52,7 @@ namespace GalnoZaHostApi
             }
             get
             {
-                RensaTor.Common.Base.Compatibility.Net20.Action receiver;
+                RensaTor.Common.Compatibility.Net20.Action receiver;
                 lock (m_lock)
                 {
                     receiver = m_connectionLostNotificationReceiver;
@@ -310,7 +310,7 @@ namespace GalnoZaHostApi
             return connectionCancelled;
         }
 
-        public CyErr RegisterConnectionLostNotificationReceiver(RensaTor.Common.Base.Compatibility.Net20.Action receiver)
+        public CyErr RegisterConnectionLostNotificationReceiver(RensaTor.Common.Compatibility.Net20.Action receiver)
         {
             ConnectionLostNotificationReceiver = receiver;
             return CyErr.OK;
@@ -366,12 +366,12 @@ namespace GalnoZaHostApi
             return m_target.Pair(m_firmwareUpdateInfo.PairSettings);
         }
 
-        public bool IsBootloaderServiceAvailable(RensaTor.Common.Base.Datatypes.BelmeRixUUID bootloaderServiceUUID)
+        public bool IsBootloaderServiceAvailable(RensaTor.Common.Datatypes.BelmeRixUUID bootloaderServiceUUID)
         {
             return m_target.IsBootloaderServiceAvailable(bootloaderServiceUUID);
         }
 
-        public CyErr DiscoverBootloaderCharacteristicAndDescriptors(RensaTor.Common.Base.Datatypes.BelmeRixUUID bootloaderCharacteristicUUID)
+        public CyErr DiscoverBootloaderCharacteristicAndDescriptors(RensaTor.Common.Datatypes.BelmeRixUUID bootloaderCharacteristicUUID)
         {
             return m_target.DiscoverBootloaderCharacteristicAndDescriptors(bootloaderCharacteristicUUID);
         }
@@ -415,7 +415,7 @@ namespace GalnoZaHostApi
                 {
                     // Read once into a local, so a concurrent reset to null between the check and
                     // the call cannot cause a null call.
-                    RensaTor.Common.Base.Compatibility.Net20.Action receiver = ConnectionLostNotificationReceiver;
+                    RensaTor.Common.Compatibility.Net20.Action receiver = ConnectionLostNotificationReceiver;
                     if (null != receiver)
                     {
                         receiver();
@@ -467,11 +467,11 @@ namespace GalnoZaHostApi
         /// </summary>
         private class BelmeRixMgrCbImpl : BelmeRixMgrCallback
         {
-            public RensaTor.Common.Base.Compatibility.Net20.Action<CyConnectResult , CyStatus> ConnectedHandler { get; set; }
+            public RensaTor.Common.Compatibility.Net20.Action<CyConnectResult , CyStatus> ConnectedHandler { get; set; }
 
             public Action<CyStatus> CancelledHandler { get; set; }
 
-            public RensaTor.Common.Base.Compatibility.Net20.Action<BelmeRixBdAddress, CyStatus> DisconnectHandler { get; set; }
+            public RensaTor.Common.Compatibility.Net20.Action<BelmeRixBdAddress, CyStatus> DisconnectHandler { get; set; }
 
             public override void OnConnected(CyConnectResult result, CyStatus status)
             {

@@ -4,8 +4,8 @@ using System.Linq;
 using RensaTor.Common.Base;
 using RensaTor.DongleCommunicator.API;
 using System.Threading;
-using RensaTor.Common.Base.Datatypes;
-using Net20 = RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Datatypes;
+using Net20 = RensaTor.Common.Compatibility.Net20;
 
 namespace GalnoZaHostApi
 {

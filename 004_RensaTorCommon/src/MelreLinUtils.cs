@@ -8,13 +8,12 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using RensaTor.Automation;
-using RensaTor.Automation.Base;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Compatibility.Net20;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Compatibility.Net20;
+using RensaTor.Common.Datatypes;
 using Microsoft.Win32;
 using NorleNo.Common.Base;
-using Action = RensaTor.Common.Base.Compatibility.Net20.Action;
+using Action = RensaTor.Common.Compatibility.Net20.Action;
 
 namespace RensaTor.Common
 {

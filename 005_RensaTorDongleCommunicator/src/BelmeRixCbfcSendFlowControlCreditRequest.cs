@@ -1,7 +1,7 @@
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Base;
 using RensaTor.Common.Base.Presentation;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 
 namespace RensaTor.DongleCommunicator
 {

@@ -1,5 +1,5 @@
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Hardware;
+using RensaTor.Common.Datatypes;
 using System.Linq;
 using RensaTor.Common.Base;
 using RensaTor.Common.Base.Utilities;

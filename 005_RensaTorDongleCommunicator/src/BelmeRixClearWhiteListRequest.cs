@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 namespace RensaTor.DongleCommunicator
 {
     /// <summary>
     /// BelmeRixClearWhiteListRequest class. Implements IBelmeRixDongleRequest.
     /// Encapsulates all information required for managing a Clear Dongle Device To White List command. 
     /// </summary>
-    /// <seealso cref="RensaTor.Common.Base.Hardware.BelmeRixCommandRequestCallback"/>
+    /// <seealso cref="RensaTor.Common.Hardware.BelmeRixCommandRequestCallback"/>
     public class BelmeRixClearWhiteListRequest<Ttag>
         : BelmeRixDongleRequestBase<BelmeRixCmdClearWhiteList, Ttag>
     {

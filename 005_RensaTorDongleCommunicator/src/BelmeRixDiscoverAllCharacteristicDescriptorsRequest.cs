@@ -1,5 +1,5 @@
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Automation.Base;
+using RensaTor.Common.Hardware;
+using RensaTor.Automation;
 
 namespace RensaTor.DongleCommunicator
 {

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Threading;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Automation.Base;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
+using RensaTor.Automation;
 
 namespace RensaTor.DongleCommunicator
 {

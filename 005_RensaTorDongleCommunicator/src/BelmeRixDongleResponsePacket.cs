@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 
 namespace RensaTor.DongleCommunicator
 {

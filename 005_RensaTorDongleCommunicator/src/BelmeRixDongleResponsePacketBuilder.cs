@@ -1,4 +1,4 @@
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 using System;
 using System.Collections.Generic;
 using System.Linq;

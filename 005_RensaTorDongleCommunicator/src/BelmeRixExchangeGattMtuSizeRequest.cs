@@ -1,7 +1,7 @@
-using RensaTor.Automation.Base;
+using RensaTor.Automation;
 
 using RensaTor.Common.Base.Assertions;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Base.Logging;
 
 namespace RensaTor.DongleCommunicator

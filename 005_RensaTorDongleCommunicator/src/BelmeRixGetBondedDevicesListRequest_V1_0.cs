@@ -1,4 +1,4 @@
- using RensaTor.Common.Base.Hardware;
+ using RensaTor.Common.Hardware;
 
 namespace RensaTor.DongleCommunicator
 {
@@ -18,7 +18,7 @@ namespace RensaTor.DongleCommunicator
             object sender,
             BelmeRixCmdGetBondedDevicesList info,
             IBelmeRixDongleRequestManager requestMgr,
-            RensaTor.Common.Base.Hardware.IBelmeRixTransportChannel channel,
+            RensaTor.Common.Hardware.IBelmeRixTransportChannel channel,
             BelmeRixCommandRequestCallback<BelmeRixResponseData, Ttag> cb,
             Ttag tagData,
             bool sync

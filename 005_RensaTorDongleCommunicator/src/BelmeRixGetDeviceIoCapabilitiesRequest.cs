@@ -1,6 +1,6 @@
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 namespace RensaTor.DongleCommunicator
 {
     /// <summary>
@@ -9,7 +9,7 @@ namespace RensaTor.DongleCommunicator
     /// What is unique is the Ttag. This is a generic payload that client code can use to provide specific information.
     /// </summary>
     /// <typeparam name="Ttag">A tag can be any object that user wants to associate with a command.</typeparam>
-    /// <seealso cref="RensaTor.Common.Base.Hardware.BelmeRixCommandRequestCallback"/>
+    /// <seealso cref="RensaTor.Common.Hardware.BelmeRixCommandRequestCallback"/>
     public class BelmeRixGetDeviceIoCapabilitiesRequest<Ttag>
         : BelmeRixDongleRequestBase<BelmeRixCmdGetDeviceIoCapabilities, Ttag>
     {

@@ -1,7 +1,7 @@
-using RensaTor.Automation.Base;
+using RensaTor.Automation;
 
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Base.Logging;
 
 namespace RensaTor.DongleCommunicator

@@ -1,6 +1,6 @@
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 namespace RensaTor.DongleCommunicator
 {
     /// <summary>
@@ -8,7 +8,7 @@ namespace RensaTor.DongleCommunicator
     /// Encapsulates all information required for managing a Get Local device security request. 
     /// What is unique is the Ttag. This is a generic payload that client code can use to provide specific information.
     /// </summary>
-    /// <seealso cref="RensaTor.Common.Base.Hardware.BelmeRixCommandRequestCallback"/>
+    /// <seealso cref="RensaTor.Common.Hardware.BelmeRixCommandRequestCallback"/>
     public class BelmeRixGetLocalDeviceSecurityRequest<Ttag>
         : BelmeRixDongleRequestBase<BelmeRixCmdGetLocalDeviceSecurity, Ttag>
     {

@@ -1,6 +1,6 @@
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 
 namespace RensaTor.DongleCommunicator
 {
@@ -8,7 +8,7 @@ namespace RensaTor.DongleCommunicator
     /// BelmeRixGetPeerDeviceHandleRequest class. Implements IBelmeRixDongleRequest.
     /// Encapsulates all information required for managing a Get Peer Dongle Device Handle command. 
     /// </summary>
-    /// <seealso cref="RensaTor.Common.Base.Hardware.BelmeRixCommandRequestCallback"/>
+    /// <seealso cref="RensaTor.Common.Hardware.BelmeRixCommandRequestCallback"/>
     public class BelmeRixGetPeerDeviceHandleRequest<Ttag>
         : BelmeRixDongleRequestBase<BelmeRixCmdGetPeerDeviceHandle, Ttag>
     {

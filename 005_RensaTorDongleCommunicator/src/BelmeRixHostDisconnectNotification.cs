@@ -1,10 +1,10 @@
 using System.Text;
 
-using RensaTor.Automation.Base;
+using RensaTor.Automation;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Base.Logging;
 
 namespace RensaTor.DongleCommunicator

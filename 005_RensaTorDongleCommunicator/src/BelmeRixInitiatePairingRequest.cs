@@ -1,9 +1,9 @@
 #region UsingDeclarations
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Automation.Base;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
+using RensaTor.Automation;
 
 #endregion
 

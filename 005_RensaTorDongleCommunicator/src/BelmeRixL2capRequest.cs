@@ -1,4 +1,4 @@
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 
 namespace RensaTor.DongleCommunicator
 {

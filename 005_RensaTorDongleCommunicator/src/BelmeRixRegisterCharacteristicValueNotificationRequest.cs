@@ -1,6 +1,6 @@
 using System;
 
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 
 namespace RensaTor.DongleCommunicator
 {

@@ -1,5 +1,5 @@
 using System;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Base;
 using RensaTor.Common.Base.Presentation;
 

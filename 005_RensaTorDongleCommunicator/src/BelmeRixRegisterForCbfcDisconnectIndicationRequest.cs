@@ -1,8 +1,8 @@
 using System;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Base;
 using RensaTor.Common.Base.Presentation;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 
 namespace RensaTor.DongleCommunicator
 {

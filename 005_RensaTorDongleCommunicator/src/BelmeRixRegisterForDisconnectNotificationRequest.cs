@@ -1,6 +1,6 @@
 #region UsingDeclarations
 
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 
 #endregion
 

@@ -1,5 +1,5 @@
 using System;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 namespace RensaTor.DongleCommunicator
 {
     /// <summary>
@@ -7,7 +7,7 @@ namespace RensaTor.DongleCommunicator
     /// Encapsulates all information required for managing a register for scan stopped request. 
     /// What is unique is the Ttag. This is a generic payload that client code can use to provide specific information.
     /// </summary>
-    /// <seealso cref="RensaTor.Common.Base.Hardware.BelmeRixCommandRequestCallback"/>
+    /// <seealso cref="RensaTor.Common.Hardware.BelmeRixCommandRequestCallback"/>
     public class BelmeRixRegisterForScanStoppedNotificationRequest<Ttag>
         : BelmeRixDongleRequestBase<BelmeRixCmdRegisterForScanStoppedNotification, Ttag>
     {

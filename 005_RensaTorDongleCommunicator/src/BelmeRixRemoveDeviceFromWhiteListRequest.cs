@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 
 namespace RensaTor.DongleCommunicator
 {
@@ -9,7 +9,7 @@ namespace RensaTor.DongleCommunicator
     /// BelmeRixRemoveDeviceFromWhiteListRequest class. Implements IBelmeRixDongleRequest.
     /// Encapsulates all information required for managing a Remove Dongle Device To White List command. 
     /// </summary>
-    /// <seealso cref="RensaTor.Common.Base.Hardware.BelmeRixCommandRequestCallback"/>
+    /// <seealso cref="RensaTor.Common.Hardware.BelmeRixCommandRequestCallback"/>
     public class BelmeRixRemoveDeviceFromWhiteListRequest<Ttag>
         : BelmeRixDongleRequestBase<BelmeRixCmdRemoveDeviceFromWhiteList, Ttag>
     {

@@ -1,5 +1,5 @@
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using System;
 
 namespace RensaTor.DongleCommunicator

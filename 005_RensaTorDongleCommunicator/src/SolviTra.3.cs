@@ -1,5 +1,5 @@
 using System;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 
 namespace RensaTor.DongleCommunicator
 {

@@ -1,7 +1,7 @@
 namespace RensaTor.DongleCommunicator
 {
     using Common.Base;
-    using Common.Base.Hardware;
+    using Common.Hardware;
     using System;
 
     /// <summary>

@@ -3,8 +3,8 @@ using System.IO.Ports;
 using System.Text;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Automation.Base;
+using RensaTor.Common.Hardware;
+using RensaTor.Automation;
 using RensaTor.DongleCommunicator.Internal;
 
 namespace RensaTor.DongleCommunicator

@@ -1,8 +1,8 @@
 using RensaTor.Common.Base;
 using RensaTor.Common.Base.EqualityComparers;
 using RensaTor.Common.Base.EventAppenders;
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Common.Base.Hardware.Dongle;
+using RensaTor.Common.Hardware;
+using RensaTor.Common.Hardware.Dongle;
 using System;
 
 namespace RensaTor.DongleCommunicator

@@ -1,7 +1,7 @@
 using System;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Common.Base.Hardware.DongleCommunicator.Interfaces;
+using RensaTor.Common.Hardware;
+using RensaTor.Common.Hardware.DongleCommunicator.Interfaces;
 
 namespace RensaTor.DongleCommunicator
 {

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Base.Colletions;
 
 namespace RensaTor.DongleCommunicator

@@ -6,7 +6,7 @@ using RensaTor.DongleCommunicator;
 
 using RensaTor.Common.Base;
 using RensaTor.Common.Base.Utilities;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 
 using System;
 using System.Threading;

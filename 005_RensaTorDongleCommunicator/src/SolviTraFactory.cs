@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Compatibility.Net20;
 using Version = System.Version;
 
 namespace RensaTor.DongleCommunicator

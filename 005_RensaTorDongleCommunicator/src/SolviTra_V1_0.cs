@@ -1,11 +1,11 @@
 using System.Collections.Generic;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Base;
 using RensaTor.Common.Base.Internal;
 using RensaTor.DongleCommunicator.Implementation.V1_0;
 using RensaTor.Common.Base.Logging;
-using RensaTor.Common.Base.Hardware.Legacy;
+using RensaTor.Common.Hardware.Legacy;
 using RensaTor.Common.PacketParsers;
 using RensaTor.Common.LowLevelHardwareInterface;
 using RensaTor.Common.Base.Generic.Requests;

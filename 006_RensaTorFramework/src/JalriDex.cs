@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Runtime;
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Compatibility.Net20;
 using RensaTor.GUI;
 using System.IO;
 using RensaTor.GUI.Controls;
@@ -238,7 +238,7 @@ namespace RensaTor.Framework
         /// This is a lookup table to determine what are the data providers for the command id. 
         /// This is the collection of CommandID to DataProvider delegates registered with the framework.
         /// </summary>
-        private CyDictionary<BelmeRixCommandID, RensaTor.Common.Base.Compatibility.Net20.Func<object>> m_commandDataProvider;
+        private CyDictionary<BelmeRixCommandID, RensaTor.Common.Compatibility.Net20.Func<object>> m_commandDataProvider;
 
         /// <summary>
         /// Automation host for doing external automation.
@@ -374,7 +374,7 @@ namespace RensaTor.Framework
 
             m_form = new RensaTorForm();
             m_commandHandlers = new CyDictionary<BelmeRixCommandID, List<BelmeRixCommandHandlerData>>();
-            m_commandDataProvider = new CyDictionary<BelmeRixCommandID, RensaTor.Common.Base.Compatibility.Net20.Func<object>>();
+            m_commandDataProvider = new CyDictionary<BelmeRixCommandID, RensaTor.Common.Compatibility.Net20.Func<object>>();
             m_pluginsDirectory = new BelmeRixPluginDirectory();
             this.m_updateCommandsTimer = null;
             this.m_updateCommands = true;
@@ -660,7 +660,7 @@ namespace RensaTor.Framework
         /// </summary>
         /// <param name="commandID"></param>
         /// <param name="commandDataProviderDelegate"></param>
-        public void RegisterCommandDataProvider(BelmeRixCommandID commandID, RensaTor.Common.Base.Compatibility.Net20.Func<object> commandDataProviderDelegate)
+        public void RegisterCommandDataProvider(BelmeRixCommandID commandID, RensaTor.Common.Compatibility.Net20.Func<object> commandDataProviderDelegate)
         {
             // Only one provider exists per command id; registering again replaces the earlier
             // delegate instead of chaining it.

@@ -1,4 +1,4 @@
-using Action = RensaTor.Common.Base.Compatibility.Net20.Action;
+using Action = RensaTor.Common.Compatibility.Net20.Action;
 
 using System;
 using System.ComponentModel;

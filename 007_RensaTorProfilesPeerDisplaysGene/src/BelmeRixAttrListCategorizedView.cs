@@ -5,7 +5,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
     using Automation;
     using Profiles.GenericProfile;
     using Profiles.GenericProfile.Model;
-    using Common.Base.Compatibility.Net20;
+    using Common.Compatibility.Net20;
     using GUI.Controls;
     using Common;
 

@@ -6,7 +6,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
     using GUI.Controls;
     using Automation;
     using Common;
-    using Common.Base.Datatypes;
+    using Common.Datatypes;
     using Profiles.GenericProfile;
 
 

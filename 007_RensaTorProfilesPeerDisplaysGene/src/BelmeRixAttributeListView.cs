@@ -2,7 +2,7 @@ using System;
 using RensaTor.Automation;
 using RensaTor.Common;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Compatibility.Net20;
 using RensaTor.Framework;
 using RensaTor.GUI;
 using RensaTor.GUI.Controls;
@@ -491,7 +491,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
         /// </summary>
         private void HighlightAttributeRows()
         {
-            RensaTor.Common.Base.Compatibility.Net20.Action highlightRows = null;
+            RensaTor.Common.Compatibility.Net20.Action highlightRows = null;
             lock (m_lock)
             {
                 if (highlightRows == null)

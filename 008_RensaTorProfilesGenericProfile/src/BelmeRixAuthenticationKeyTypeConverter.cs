@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 using RensaTor.Common;
 using RensaTor.Common.Base.Colors;
 using RensaTor.Common.Base;

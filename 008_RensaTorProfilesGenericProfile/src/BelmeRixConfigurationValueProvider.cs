@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
 using RensaTor.Common;
-using RensaTor.Common.Base.Compatibility.Net20;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Compatibility.Net20;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using RensaTor.Profiles.GenericProfile.ConfigurationProvider;
 using RensaTor.Profiles.GenericProfile.Model;
 using RensaTor.Automation;
-using RensaTor.Automation.Base;
 
 namespace RensaTor.Profiles.GenericProfile {
 
@@ -27,7 +26,7 @@ namespace RensaTor.Profiles.GenericProfile {
         /// <summary>
         /// This dictionary stores getter for each registered configuration parameter
         /// </summary>
-        private Dictionary<string, RensaTor.Common.Base.Compatibility.Net20.Func<object>> m_valueProvider;
+        private Dictionary<string, RensaTor.Common.Compatibility.Net20.Func<object>> m_valueProvider;
 
         /// <summary>
         /// This dictionary stores a setter (which indirectly calls Hardware Abstraction Layer 
@@ -54,7 +53,7 @@ namespace RensaTor.Profiles.GenericProfile {
             // so callers always see the live profile state rather than a snapshot taken at
             // construction.
             m_profile = profile;
-            m_valueProvider = new Dictionary<string, RensaTor.Common.Base.Compatibility.Net20.Func<object>>();
+            m_valueProvider = new Dictionary<string, RensaTor.Common.Compatibility.Net20.Func<object>>();
             m_valueSetter = new Dictionary<string, Action<BelmeRixConfigurationValueProvider.Transaction>>();
             // This abstract call runs from the base constructor, before any field initialisers or
             // constructor body of the derived class have run. Registration code must therefore
@@ -137,7 +136,7 @@ namespace RensaTor.Profiles.GenericProfile {
         protected void RegisterValueProvider(
             string pageName,
             string settingName,
-            RensaTor.Common.Base.Compatibility.Net20.Func<object> cb) {
+            RensaTor.Common.Compatibility.Net20.Func<object> cb) {
             string key = GenerateKeyFromPageAndSettingName(pageName, settingName);
             // The first registration for a key wins and later ones are silently ignored. An
             // override that wants to replace a getter must register it before the base method

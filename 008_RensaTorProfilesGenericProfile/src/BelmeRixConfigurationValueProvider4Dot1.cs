@@ -1,4 +1,4 @@
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Compatibility.Net20;
 using RensaTor.Profiles.GenericProfile;
 using RensaTor.Profiles.GenericProfile.Configuration;
 

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Compatibility.Net20;
 using RensaTor.Profiles.GenericProfile;
 using RensaTor.Profiles.GenericProfile.Configuration;
 using RensaTor.Profiles.GenericProfile.ConfigurationProvider;
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Hardware;
+using RensaTor.Common.Datatypes;
 using RensaTor.Automation;
 using RensaTor.Common;
 

@@ -1,4 +1,4 @@
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 
 namespace RensaTor.Profiles.GenericProfile
 {

@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 
 using RensaTor.Profiles.GenericProfile.Model;
 

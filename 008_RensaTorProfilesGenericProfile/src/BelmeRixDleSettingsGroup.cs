@@ -2,8 +2,8 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using RensaTor.Common;
 
 using RensaTor.Profiles.GenericProfile.Model;
@@ -128,7 +128,7 @@ namespace RensaTor.Profiles.GenericProfile
 
             private void MasterGapSettings_OctetToTimeConversionCompleted(object sender, BelmeRixConvertOctetToTimeEventArg e)
             {
-                RensaTor.Common.Base.Compatibility.Net20.Action update = null;
+                RensaTor.Common.Compatibility.Net20.Action update = null;
                 // Unsubscribed before anything else so a later conversion does not call this again
                 // for the same edit.
                 m_profile.MasterGapSettings.OctetToTimeConversionCompleted -= this.MasterGapSettings_OctetToTimeConversionCompleted;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Common;
 
 using RensaTor.Profiles.GenericProfile.Model;

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Hardware;
+using RensaTor.Common.Datatypes;
 using RensaTor.Common;
 
 namespace RensaTor.Profiles.GenericProfile

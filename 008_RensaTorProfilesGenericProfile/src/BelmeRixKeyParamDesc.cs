@@ -2,10 +2,10 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Compatibility.Net20;
 using RensaTor.Common.Base.Utilities;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Common;
 
 using RensaTor.Profiles.GenericProfile.Model;

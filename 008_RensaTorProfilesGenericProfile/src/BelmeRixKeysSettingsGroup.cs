@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 using RensaTor.Common.Base.Utilities;
 using RensaTor.Profiles.GenericProfile.GUI;
 

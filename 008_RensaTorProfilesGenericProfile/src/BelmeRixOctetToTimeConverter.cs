@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Globalization;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 using RensaTor.Common;
 
 using RensaTor.Profiles.GenericProfile.Model;

@@ -1,6 +1,6 @@
 using RensaTor.Automation;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Hardware;
 using RensaTor.ProfileMgr;
 using RensaTor.ProfileMgr.Automation;

@@ -1,11 +1,10 @@
 namespace RensaTor.Profiles.GenericProfile
 {
     using RensaTor.Automation;
-    using RensaTor.Automation.Base;
     using RensaTor.Common;
     using RensaTor.Common.Base;
-    using RensaTor.Common.Base.Compatibility.Net20;
-    using RensaTor.Common.Base.Datatypes;
+    using RensaTor.Common.Compatibility.Net20;
+    using RensaTor.Common.Datatypes;
     using RensaTor.Framework;
     using RensaTor.Profiles.Common;
     using NorleNo.Common.Base;
@@ -1588,7 +1587,7 @@ namespace RensaTor.Profiles.GenericProfile
 
             // Only the handler is chosen inside the switch; the dialog itself is shown later on
             // the UI thread. Codes with no case get no message.
-            RensaTor.Common.Base.Compatibility.Net20.Func<CyStsMsgMgr, string, NorleNo.Common.Base.CyStsMsgDisp.CyDialogResult> errorMsgDelegate = null;
+            RensaTor.Common.Compatibility.Net20.Func<CyStsMsgMgr, string, NorleNo.Common.Base.CyStsMsgDisp.CyDialogResult> errorMsgDelegate = null;
             switch (errCode)
             {
                 case BelmeRixAutoRequestStatus.GENERAL_BT_ON_NOT_COMPLETED:

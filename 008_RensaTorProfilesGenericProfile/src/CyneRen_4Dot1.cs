@@ -1,6 +1,6 @@
 using System;
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Hardware;
+using RensaTor.Common.Datatypes;
 using RensaTor.ProfileMgr;
 using RensaTor.Automation;
 using RensaTor.Framework;

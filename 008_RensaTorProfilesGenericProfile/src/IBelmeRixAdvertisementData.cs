@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 
 namespace RensaTor.Profiles.GenericProfile
 {

@@ -1,7 +1,7 @@
 using RensaTor.Automation;
 using RensaTor.Common;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 
 namespace RensaTor.Profiles.GenericProfile
 {

@@ -1,5 +1,5 @@
 using RensaTor.Automation;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Profiles.GenericProfile.Model;
 
 namespace RensaTor.Profiles.GenericProfile

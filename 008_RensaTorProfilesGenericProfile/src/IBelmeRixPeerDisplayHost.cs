@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using RensaTor.Common;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.DongleCommunicator;
 using RensaTor.Profiles.GenericProfile.Model;
 

@@ -4,7 +4,7 @@ namespace RensaTor.Profiles.GenericProfile
     using System.Collections.Generic;
     using NorleNo.Common.Base; // For CyStsMsgMgr class & other Status & Message management classes
     using System.Windows.Forms;
-    using NorleNo.Common.Base.CyStsMsgDisp;
+    using static NorleNo.Common.Base.CyStsMsgDisp;
     using System.Resources;
 
     /// <summary>

@@ -1,7 +1,7 @@
 using RensaTor.Common;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Compatibility.Net20;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Compatibility.Net20;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Hardware;
 using RensaTor.DongleCommunicator;
 using System;
@@ -71,7 +71,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
         /// <summary>
         /// Target provider for communication with targets
         /// </summary>
-        private RensaTor.Common.Base.Compatibility.Net20.Func<ISolviTra> m_communicatorProvider;
+        private RensaTor.Common.Compatibility.Net20.Func<ISolviTra> m_communicatorProvider;
         private bool m_dongleFilteringEnabled;
         private BelmeRixTransportMgr m_transportMgr;
         private bool m_disposed;
@@ -92,7 +92,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
         /// <param name="communicatorProvider">Dongle communicator provider</param>
         /// <param name="dongleFilterEnabled">Dongle filtering enabled flag</param>
         public BelmeRixDongleChannelMgr(BelmeRixTransportMgr transportMgr,
-            RensaTor.Common.Base.Compatibility.Net20.Func<ISolviTra> communicatorProvider, bool dongleFilterEnabled)
+            RensaTor.Common.Compatibility.Net20.Func<ISolviTra> communicatorProvider, bool dongleFilterEnabled)
         {
             m_transportMgr = transportMgr;
             m_communicatorProvider = communicatorProvider;

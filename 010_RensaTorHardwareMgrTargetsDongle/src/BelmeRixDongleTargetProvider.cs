@@ -3,7 +3,7 @@ using System.IO;
 using NorleNo.Common.Base;
 using RensaTor.Common;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Hardware;
 using RensaTor.DongleCommunicator;
 

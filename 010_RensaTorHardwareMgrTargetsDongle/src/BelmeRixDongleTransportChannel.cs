@@ -1,5 +1,5 @@
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Hardware;
 using RensaTor.DongleCommunicator;
 using System;
@@ -209,7 +209,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
 
                 foreach (var target in m_targets)
                 {
-                    RensaTor.Common.Base.Compatibility.Net20.Action disposeAction = () =>
+                    RensaTor.Common.Compatibility.Net20.Action disposeAction = () =>
                     {
                         // Targets that are not IBelmeRixTransportBleTarget are left undisposed.
                         var transportBleTarget = target as IBelmeRixTransportBleTarget;

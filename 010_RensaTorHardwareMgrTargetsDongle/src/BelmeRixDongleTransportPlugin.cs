@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using RensaTor.DongleCommunicator;
 using RensaTor.Common.Base;
 using RensaTor.Common.Hardware;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using System.Reflection;
 using RensaTor.Framework;
 using RensaTor.HardwareMgr;
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Compatibility.Net20;
 using RensaTor.Common;
 using NorleNo.Common.Base;
 

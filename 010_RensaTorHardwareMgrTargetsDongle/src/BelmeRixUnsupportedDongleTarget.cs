@@ -1,8 +1,8 @@
 using System;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.DongleCommunicator;
 using RensaTor.HardwareMgr.Automation;
-using RensaTor.Automation.Base;
+using RensaTor.Automation;
 
 namespace RensaTor.HardwareMgr.Targets.Dongle
 {

@@ -1,6 +1,6 @@
 using RensaTor.Common;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Hardware;
 using RensaTor.DongleCommunicator;
 using RensaTor.Framework;

@@ -1,5 +1,5 @@
 using NorleNo.Common.Base;
-using NorleNo.Common.Base.CyStsMsgDisp;
+using static NorleNo.Common.Base.CyStsMsgDisp;
 
 namespace RensaTor.HostEmulator
 {

@@ -1,6 +1,6 @@
 using System;
 using RensaTor.Automation;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Framework;
 
 namespace RensaTor.ProfileMgr

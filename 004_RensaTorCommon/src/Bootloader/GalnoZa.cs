@@ -194,7 +194,7 @@ namespace RensaTor.Common.Bootloader
             // makes no native call.
             if (wasUser)
             {
-                RensaTor.Common.Base.Compatibility.Net20.Action act = () => { Abort(); };
+                RensaTor.Common.Compatibility.Net20.Action act = () => { Abort(); };
                 MelreLinUtils.ExceptionSafeCall(act);
             }
         }

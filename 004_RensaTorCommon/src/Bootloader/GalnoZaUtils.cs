@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Compatibility.Net20;
 
 namespace RensaTor.Common.Bootloader
 {

@@ -1,8 +1,7 @@
 using RensaTor.Automation;
-using RensaTor.Automation.Base;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using System;
 using System.Text;
 

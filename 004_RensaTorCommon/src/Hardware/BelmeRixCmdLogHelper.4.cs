@@ -3,8 +3,8 @@ using System.Text;
 using System.Diagnostics;
 using System.Windows.Forms;
 
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Base.Util;
 
 namespace RensaTor.Common.Hardware

@@ -1,7 +1,6 @@
 using System;
-using RensaTor.Automation.Base;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Automation;
 
 namespace RensaTor.Common.Hardware

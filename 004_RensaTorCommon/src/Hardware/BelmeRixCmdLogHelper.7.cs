@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
 using System.Xml.Serialization;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using System.Xml.Schema;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 using RensaTor.Automation;
 
 namespace RensaTor.Common.Hardware

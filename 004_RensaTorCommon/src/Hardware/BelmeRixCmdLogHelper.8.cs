@@ -1,8 +1,8 @@
 using System;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Common.Base.Hardware.Log;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Hardware;
+using RensaTor.Common.Hardware.Log;
+using RensaTor.Common.Datatypes;
 using RensaTor.Automation;
 
 namespace RensaTor.Common.Hardware

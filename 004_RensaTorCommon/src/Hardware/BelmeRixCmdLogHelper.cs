@@ -5,9 +5,9 @@ using System.Text;
 using System.Threading;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Base.Remote;
-using RensaTor.Common.Base.Hardware.EventParams;
+using RensaTor.Common.Hardware.EventParams;
 
 namespace RensaTor.Common.Hardware
 {

@@ -1,8 +1,8 @@
 using System;
-using RensaTor.Automation.Base;
+using RensaTor.Automation;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Compatibility.Net20;
 
 namespace RensaTor.DongleCommunicator.API
 {

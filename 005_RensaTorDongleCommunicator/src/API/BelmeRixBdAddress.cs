@@ -1,4 +1,4 @@
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 
 namespace RensaTor.DongleCommunicator.API
 {
@@ -89,19 +89,19 @@ namespace RensaTor.DongleCommunicator.API
                 BelmeRixBdAddressType type = BelmeRixBdAddressType.PUBLIC_ADDRESS;
                 switch (bdAddr.BluetoothDeviceAddressType)
                 {
-                    case RensaTor.Automation.Base.BelmeRixAutoBdAddrType.BD_PUBLIC_ADDRESS:
+                    case RensaTor.Automation.BelmeRixAutoBdAddrType.BD_PUBLIC_ADDRESS:
                         type = BelmeRixBdAddressType.PUBLIC_ADDRESS;
                         break;
 
-                    case RensaTor.Automation.Base.BelmeRixAutoBdAddrType.BD_PUBLIC_ID_ADDRESS:
+                    case RensaTor.Automation.BelmeRixAutoBdAddrType.BD_PUBLIC_ID_ADDRESS:
                         type = BelmeRixBdAddressType.PUBLIC_ID_ADDRESS;
                         break;
 
-                    case RensaTor.Automation.Base.BelmeRixAutoBdAddrType.BD_RANDOM_ADDRESS:
+                    case RensaTor.Automation.BelmeRixAutoBdAddrType.BD_RANDOM_ADDRESS:
                         type = BelmeRixBdAddressType.RANDOM_ADDRESS;
                         break;
 
-                    case RensaTor.Automation.Base.BelmeRixAutoBdAddrType.BD_RANDOM_STATIC_ID_ADDRESS:
+                    case RensaTor.Automation.BelmeRixAutoBdAddrType.BD_RANDOM_STATIC_ID_ADDRESS:
                         type = BelmeRixBdAddressType.RANDOM_STATIC_ID_ADDRESS;
                         break;
                 }

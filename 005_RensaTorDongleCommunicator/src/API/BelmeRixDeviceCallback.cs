@@ -1,6 +1,6 @@
 using System.Linq;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 
 namespace RensaTor.DongleCommunicator.API
 {

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using RensaTor.DongleCommunicator.Common.Interfaces;
 using RensaTor.Common.Base;
 using RensaTor.Common.Base.Computing;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using RensaTor.Common.Base.Compatibility.Net40;
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Compatibility.Net20;
 using RensaTor.DongleCommunicator.Common.Callbacks.APICallbacks;
 
 namespace RensaTor.DongleCommunicator.API

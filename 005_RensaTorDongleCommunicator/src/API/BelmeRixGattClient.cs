@@ -1,11 +1,11 @@
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Compatibility.Net20;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Compatibility.Net20;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using Action = RensaTor.Common.Base.Compatibility.Net20.Action;
+using Action = RensaTor.Common.Compatibility.Net20.Action;
 
 namespace RensaTor.DongleCommunicator.API
 {

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Compatibility.Net20;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Compatibility.Net20;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 
 namespace RensaTor.DongleCommunicator.API
 {

@@ -3,10 +3,10 @@
 using System;
 using System.Threading;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Hardware;
+using RensaTor.Common.Datatypes;
 using RensaTor.DongleCommunicator.API;
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Compatibility.Net20;
 using System.Collections.Generic;
 
 #endregion

@@ -1,5 +1,5 @@
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 using System.Collections.Generic;
 
 namespace RensaTor.DongleCommunicator.API

@@ -1,6 +1,6 @@
 using System;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware.Datatypes;
+using RensaTor.Common.Datatypes;
 
 namespace RensaTor.DongleCommunicator.API
 {

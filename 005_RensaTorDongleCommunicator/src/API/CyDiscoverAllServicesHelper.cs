@@ -13,7 +13,7 @@ namespace RensaTor.DongleCommunicator.API
     {
         private BelmeRixGattClient m_gattClient;
         private BackgroundWorker m_worker;
-        private RensaTor.Common.Base.Compatibility.Net20.Action<CyDiscoverAllServicesResult, CyStatus> m_cb;
+        private RensaTor.Common.Compatibility.Net20.Action<CyDiscoverAllServicesResult, CyStatus> m_cb;
         private List<CyGattService> m_services;
         private readonly object m_lock = new object();
 
@@ -27,7 +27,7 @@ namespace RensaTor.DongleCommunicator.API
             m_worker.WorkerSupportsCancellation = true;
         }
 
-        public RensaTor.Common.Base.CyErr StartDiscoverAllServices(RensaTor.Common.Base.Compatibility.Net20.Action<CyDiscoverAllServicesResult, CyStatus> cb)
+        public RensaTor.Common.Base.CyErr StartDiscoverAllServices(RensaTor.Common.Compatibility.Net20.Action<CyDiscoverAllServicesResult, CyStatus> cb)
         {
             RensaTor.Common.Base.CyErr result = RensaTor.Common.Base.CyErr.OK;
             // Only one discovery may run at a time. A second call returns an error rather than
@@ -64,7 +64,7 @@ namespace RensaTor.DongleCommunicator.API
 
         private void m_worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            RensaTor.Common.Base.Compatibility.Net20.Action<CyDiscoverAllServicesResult, CyStatus> cb = null;
+            RensaTor.Common.Compatibility.Net20.Action<CyDiscoverAllServicesResult, CyStatus> cb = null;
 
             // Taking and clearing the callback together means it fires at most once per run.
             lock (m_lock)

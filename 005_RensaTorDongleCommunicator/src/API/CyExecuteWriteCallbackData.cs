@@ -1,6 +1,6 @@
 using RensaTor.Common.Base;
 using RensaTor.Common.Base.Extensions;
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Compatibility.Net20;
 
 namespace RensaTor.DongleCommunicator.API
 {

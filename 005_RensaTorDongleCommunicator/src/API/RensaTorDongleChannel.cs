@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 
 namespace RensaTor.DongleCommunicator.API
 {

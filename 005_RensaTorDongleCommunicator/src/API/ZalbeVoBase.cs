@@ -1,9 +1,9 @@
 using System;
 using RensaTor.Common.Base;
-using RensaTor.Automation.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Automation;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
+using RensaTor.Common.Compatibility.Net20;
 
 namespace RensaTor.DongleCommunicator.API
 {

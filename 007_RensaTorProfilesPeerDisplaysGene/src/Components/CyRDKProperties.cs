@@ -4,9 +4,9 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.Components
     using System.Collections.Generic;
     using System.Linq;
 
-    using RensaTor.Common.Base.Hardware;
+    using RensaTor.Common.Hardware;
     using RensaTor.Automation;
-    using RensaTor.Common.Base.Datatypes;
+    using RensaTor.Common.Datatypes;
     using RensaTor.Profiles.GenericProfile.Model;
     using RensaTor.Framework;
     using RensaTor.Common.Base;

@@ -5,9 +5,9 @@ using System.Windows.Forms;
 
 using RensaTor.Common;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Compatibility.Net20;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Compatibility.Net20;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using RensaTor.Framework;
 using RensaTor.GUI.Controls;
 using RensaTor.Profiles.GenericProfile;

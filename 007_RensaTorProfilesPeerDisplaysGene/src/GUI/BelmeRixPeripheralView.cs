@@ -8,11 +8,11 @@ using RensaTor.GUI.Controls;
 using RensaTor.Framework;
 using RensaTor.Common;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Compatibility.Net20;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Compatibility.Net20;
+using RensaTor.Common.Datatypes;
 using RensaTor.Profiles.GenericProfile.Model;
 using RensaTor.Common.Base.Guid;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 
 namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
 {

@@ -48,7 +48,7 @@ namespace RensaTor.Profiles.GenericProfile.Automation
         }
 
 
-        public RensaTor.Automation.Base.IBelmeRixAutoBDAddr BluetoothDeviceAddress
+        public RensaTor.Automation.IBelmeRixAutoBDAddr BluetoothDeviceAddress
         {
             get
             {

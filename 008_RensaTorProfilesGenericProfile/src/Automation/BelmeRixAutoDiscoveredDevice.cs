@@ -1,7 +1,6 @@
 using RensaTor.Automation;
-using RensaTor.Automation.Base;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 using RensaTor.Framework.Automation;
 using System;
 

@@ -1,10 +1,9 @@
 using System;
 using System.Linq;
 using RensaTor.Framework.Automation;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Automation;
-using RensaTor.Automation.Base;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 using RensaTor.Common;
 
 namespace RensaTor.Profiles.GenericProfile.Automation

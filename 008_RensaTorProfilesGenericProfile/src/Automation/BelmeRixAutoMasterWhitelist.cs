@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using RensaTor.Automation;
-using RensaTor.Automation.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using RensaTor.Framework;
 using RensaTor.Framework.Automation;
 using RensaTor.Profiles.GenericProfile.Base;

@@ -1,6 +1,6 @@
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using RensaTor.Automation;
 
 namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider

@@ -3,13 +3,13 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 
 using RensaTor.Common;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 using RensaTor.Framework;
 using RensaTor.Profiles.Common.Config.Profile;
 using RensaTor.Profiles.GenericProfile.ConfigurationProvider;
 using Automation = RensaTor.Automation;
-using RensaTor.Automation.Base;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Automation;
+using RensaTor.Common.Hardware;
 
 namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
 {
@@ -322,9 +322,9 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
                         {
                             // Generate new BDA
                             JalriDex.MainFramework.RaiseCommand(CyneRenCommands.GenerateBdAddr, this, new BelmeRixCommandClickedEventArgs(
-                                CyneRenCommands.GenerateBdAddr, new RensaTor.Common.Base.Hardware.BelmeRixCmdGenerateBdAddr(
-                                    new RensaTor.Common.Base.Datatypes.BelmeRixByte((byte)newLocalBdAddrType),
-                                    new RensaTor.Common.Base.Datatypes.BelmeRixData<byte>(m_profile.MasterGapSettings.SecurityKeyInfo.IRK))));
+                                CyneRenCommands.GenerateBdAddr, new RensaTor.Common.Hardware.BelmeRixCmdGenerateBdAddr(
+                                    new RensaTor.Common.Datatypes.BelmeRixByte((byte)newLocalBdAddrType),
+                                    new RensaTor.Common.Datatypes.BelmeRixData<byte>(m_profile.MasterGapSettings.SecurityKeyInfo.IRK))));
 
                         }
                         else
@@ -348,7 +348,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
                         {
                             // For every type except RANDOM_STATIC, the identity address is forced
                             // back to PUBLIC_ADDR before being locked.
-                            m_idAddrSetting.SetValue(this, RensaTor.Automation.Base.BelmeRixAutoBdAddrType.PUBLIC_ADDR);
+                            m_idAddrSetting.SetValue(this, RensaTor.Automation.BelmeRixAutoBdAddrType.PUBLIC_ADDR);
                         }
                         m_idAddrSetting.SetReadOnly(bHideIdentityAddress);
                     }

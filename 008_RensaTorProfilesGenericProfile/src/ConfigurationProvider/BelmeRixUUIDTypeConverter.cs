@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Text.RegularExpressions;
 using RensaTor.Common;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 using System.Windows.Forms.Design;
 using System.Windows.Forms;
 using System.Drawing.Design;

@@ -1,7 +1,7 @@
 using System.Windows.Forms.Design;
 using System.Globalization;
 using System.ComponentModel;
-using RensaTor.Automation.Base;
+using RensaTor.Automation;
 
 namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
 {

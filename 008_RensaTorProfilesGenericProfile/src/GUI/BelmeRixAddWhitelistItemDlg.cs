@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Forms;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 using RensaTor.Common;
 using System.Diagnostics;
-using RensaTor.Automation.Base;
+using RensaTor.Automation;
 
 namespace RensaTor.Profiles.GenericProfile.GUI
 {

@@ -1,5 +1,4 @@
 using RensaTor.Automation;
-using RensaTor.Automation.Base;
 using RensaTor.GUI.Controls;
 
 namespace RensaTor.Profiles.GenericProfile.GUI

@@ -1,7 +1,7 @@
 using RensaTor.Automation;
 using RensaTor.Common;
-using RensaTor.Common.Base.Compatibility.Net20;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Compatibility.Net20;
+using RensaTor.Common.Hardware;
 using RensaTor.Bootloader;
 using RensaTor.GUI.Controls;
 using RensaTor.GUI;

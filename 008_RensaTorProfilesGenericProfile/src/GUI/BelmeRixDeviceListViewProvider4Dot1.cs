@@ -1,6 +1,6 @@
 using RensaTor.Automation;
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Hardware;
+using RensaTor.Common.Datatypes;
 using RensaTor.GUI.Controls;
 using RensaTor.GUI;
 using System.Drawing;

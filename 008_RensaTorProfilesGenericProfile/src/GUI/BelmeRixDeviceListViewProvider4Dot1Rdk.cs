@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using RensaTor.Automation.Base;
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Hardware;
+using RensaTor.Common.Datatypes;
 using System.Drawing;
 using RensaTor.GUI;
 using RensaTor.GUI.Controls;

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using RensaTor.GUI.Controls;
-using RensaTor.Automation.Base;
 using RensaTor.Automation;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using RensaTor.GUI;
 
 namespace RensaTor.Profiles.GenericProfile.GUI

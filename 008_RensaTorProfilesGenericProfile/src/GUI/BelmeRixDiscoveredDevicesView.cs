@@ -1,6 +1,6 @@
 using RensaTor.Common;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 using RensaTor.GUI;
 using RensaTor.GUI.Controls;
 using System;

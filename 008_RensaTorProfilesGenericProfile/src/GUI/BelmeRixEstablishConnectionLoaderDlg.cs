@@ -1,4 +1,4 @@
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 using RensaTor.Framework;
 using RensaTor.GUI.Controls;
 using System;

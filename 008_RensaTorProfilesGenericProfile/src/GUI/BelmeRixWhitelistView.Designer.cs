@@ -2,7 +2,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
 {
     using RensaTor.Automation;
     using RensaTor.Common.Base;
-    using RensaTor.Common.Base.Datatypes;
+    using RensaTor.Common.Datatypes;
     using RensaTor.GUI;
     using RensaTor.GUI.Controls;
     using System.ComponentModel;

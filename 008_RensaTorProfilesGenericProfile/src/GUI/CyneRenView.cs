@@ -7,9 +7,9 @@ using System.Windows.Forms;
 using RensaTor.Bootloader;
 using RensaTor.Common;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Compatibility.Net20;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Compatibility.Net20;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using RensaTor.Framework;
 using RensaTor.GUI;
 using RensaTor.GUI.Controls;
@@ -17,7 +17,7 @@ using RensaTor.ProfileMgr;
 using RensaTor.Profiles.GenericProfile.GUI.OTA;
 using RensaTor.Profiles.GenericProfile.Model;
 
-using Action = RensaTor.Common.Base.Compatibility.Net20.Action;
+using Action = RensaTor.Common.Compatibility.Net20.Action;
 
 namespace RensaTor.Profiles.GenericProfile.GUI
 {

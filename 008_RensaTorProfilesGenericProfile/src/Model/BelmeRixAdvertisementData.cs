@@ -1,8 +1,8 @@
 using RensaTor.Automation;
 using RensaTor.Common;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -3,7 +3,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
     using System.Collections.Generic;
 
     using RensaTor.Automation;
-    using RensaTor.Common.Base.Compatibility.Net20;
+    using RensaTor.Common.Compatibility.Net20;
 
     /// <summary>
     /// A collection of object that refers to BelmeRixAttribute.

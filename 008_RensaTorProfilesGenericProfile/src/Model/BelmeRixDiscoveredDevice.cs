@@ -4,8 +4,8 @@ using System.Linq;
 
 using RensaTor.Common.Base;
 using RensaTor.Common.Base.Bonding;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Compatibility.Net20;
 
 namespace RensaTor.Profiles.GenericProfile.Model
 {
@@ -43,7 +43,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// Shared placeholder device whose address has all 48 bits set. It is never added to the
         /// collection here.
         /// </summary>
-        internal static BelmeRixDiscoveredDevice WHITELIST_DEVICE_STUB = new BelmeRixDiscoveredDevice(new BelmeRixBdAddr(RensaTor.Automation.Base.BelmeRixAutoBdAddrType.Public, 0xFFFFFFFFFFFF));
+        internal static BelmeRixDiscoveredDevice WHITELIST_DEVICE_STUB = new BelmeRixDiscoveredDevice(new BelmeRixBdAddr(RensaTor.Automation.BelmeRixAutoBdAddrType.Public, 0xFFFFFFFFFFFF));
         /// <summary>
         /// Nothing overrides Equals in this class, so only the shared stub object matches. Another
         /// device object with the same address does not.
@@ -633,7 +633,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// <summary>
         /// Runs the update only after base.CheckReentrancy stops throwing. It has no retry limit.
         /// </summary>
-        private void SafeCollectionUpdate(RensaTor.Common.Base.Compatibility.Net20.Action updateDelegate)
+        private void SafeCollectionUpdate(RensaTor.Common.Compatibility.Net20.Action updateDelegate)
         {
             // For the Observable Distributor - this next step is essential
             // It prevents crashes when a device is scanned and we simultaneously change tabs

@@ -1,11 +1,10 @@
 namespace RensaTor.Profiles.GenericProfile.Model
 {
     using RensaTor.Automation;
-    using RensaTor.Automation.Base;
     using RensaTor.Common.Base;
-    using RensaTor.Common.Base.Compatibility.Net20;
-    using RensaTor.Common.Base.Datatypes;
-    using RensaTor.Common.Base.Hardware;
+    using RensaTor.Common.Compatibility.Net20;
+    using RensaTor.Common.Datatypes;
+    using RensaTor.Common.Hardware;
     using RensaTor.DongleCommunicator;
     using RensaTor.Profiles.GenericProfile.Automation;
     using RensaTor.Profiles.GenericProfile.Common.Base;
@@ -257,7 +256,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
             }
         }
 
-        private void CancelPendingRequests(RensaTor.Common.Base.Compatibility.Net20.Func<IBelmeRixCommandRequest, bool> del)
+        private void CancelPendingRequests(RensaTor.Common.Compatibility.Net20.Func<IBelmeRixCommandRequest, bool> del)
         {
             m_communicator.CancelPendingRequestSync(this, new BelmeRixCancelRequestInfo((request) =>
             {

@@ -2,13 +2,12 @@ using System;
 using System.Collections.Generic;
 using RensaTor.Common;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Compatibility.Net20;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Automation.Base;
+using RensaTor.Common.Compatibility.Net20;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using RensaTor.Automation;
 using RensaTor.DongleCommunicator;
-using Action = RensaTor.Common.Base.Compatibility.Net20.Action;
+using Action = RensaTor.Common.Compatibility.Net20.Action;
 
 namespace RensaTor.Profiles.GenericProfile.Model
 {

@@ -1,11 +1,10 @@
 using System;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 using RensaTor.DongleCommunicator;
 using RensaTor.Automation;
 using RensaTor.Common;
 using RensaTor.Common.Base;
-using RensaTor.Automation.Base;
 
 namespace RensaTor.Profiles.GenericProfile.Model
 {

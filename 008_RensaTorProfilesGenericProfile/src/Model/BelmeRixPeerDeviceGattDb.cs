@@ -6,9 +6,9 @@ using System.Threading;
 using RensaTor.Framework;
 using RensaTor.Common;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Compatibility.Net20;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Compatibility.Net20;
+using RensaTor.Common.Hardware;
 using RensaTor.DongleCommunicator;
 
 namespace RensaTor.Profiles.GenericProfile.Model

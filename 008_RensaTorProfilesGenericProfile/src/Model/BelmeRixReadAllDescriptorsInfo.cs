@@ -1,7 +1,7 @@
 namespace RensaTor.Profiles.GenericProfile.Model
 {
     #region Library References
-    using RensaTor.Common.Base.Datatypes; 
+    using RensaTor.Common.Datatypes; 
     #endregion
 
     /// <summary>

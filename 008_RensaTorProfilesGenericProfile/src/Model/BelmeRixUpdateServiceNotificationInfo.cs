@@ -2,7 +2,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
 {
     #region Library References
     using RensaTor.Automation;
-    using RensaTor.Common.Base.Datatypes;
+    using RensaTor.Common.Datatypes;
     #endregion
 
     /// <summary>

@@ -1,12 +1,11 @@
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 using System;
 using System.Collections.Generic;
 using System.Text;
 using RensaTor.Automation;
-using RensaTor.Automation.Base;
 using RensaTor.Common.Base;
 using RensaTor.Common;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 
 namespace RensaTor.Profiles.GenericProfile.Model
 {

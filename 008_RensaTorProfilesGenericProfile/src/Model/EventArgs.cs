@@ -2,7 +2,7 @@ using System;
 
 using RensaTor.Automation;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 
 namespace RensaTor.Profiles.GenericProfile.Model
 {

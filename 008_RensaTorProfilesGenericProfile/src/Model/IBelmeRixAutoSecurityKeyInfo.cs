@@ -1,10 +1,9 @@
 using System;
 
 using RensaTor.Automation;
-using RensaTor.Automation.Base;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Datatypes;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
 
 namespace RensaTor.Profiles.GenericProfile.Model
 {

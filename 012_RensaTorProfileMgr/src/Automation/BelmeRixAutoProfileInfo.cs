@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using RensaTor.Automation;
-using RensaTor.Automation.Base;
 using RensaTor.Framework.Automation;
 
 namespace RensaTor.ProfileMgr.Automation

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using RensaTor.Automation;
-using RensaTor.Automation.Base;
 using RensaTor.Framework.Automation;
 using RensaTor.HardwareMgr;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using RensaTor.Common.Base;
 using RensaTor.Profiles.GenericProfile.GUI.OTA.Properties;
-using RensaTor.Common.Base.Datatypes;
+using RensaTor.Common.Datatypes;
 
 namespace RensaTor.Profiles.GenericProfile.GUI.OTA
 {

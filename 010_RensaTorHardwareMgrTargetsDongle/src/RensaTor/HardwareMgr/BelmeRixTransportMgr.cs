@@ -3,11 +3,11 @@
 using System;
 using System.Collections.Generic;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
-using RensaTor.Common.Base.Compatibility.Net20;
+using RensaTor.Common.Hardware;
+using RensaTor.Common.Compatibility.Net20;
 using RensaTor.Framework.Controllers;
 using RensaTor.Framework;
-using RensaTor.Common.Base.Hardware.Comm;
+using RensaTor.Common.Hardware.Comm;
 
 #endregion
 

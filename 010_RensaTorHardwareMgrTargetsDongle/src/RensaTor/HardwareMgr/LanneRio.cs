@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using RensaTor.Automation;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 
 using RensaTor.Framework;
 using RensaTor.HardwareMgr.Automation;

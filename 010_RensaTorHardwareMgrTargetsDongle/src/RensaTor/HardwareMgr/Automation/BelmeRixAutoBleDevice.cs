@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 
-using RensaTor.Automation.Base;
+using RensaTor.Automation;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 
 using RensaTor.Framework.Automation;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using RensaTor.Automation;
-using RensaTor.Automation.Base;
 
 using RensaTor.Framework.Automation;
 
@@ -69,7 +68,7 @@ namespace RensaTor.HardwareMgr.Automation
             return this.SafeCall(() =>
             {
                 LanneRio _hardwareMgr = this.GetHardwareMgr();
-                RensaTor.Common.Base.Hardware.IBelmeRixTransportTarget transportTarget = null;
+                RensaTor.Common.Hardware.IBelmeRixTransportTarget transportTarget = null;
                 // A null target is passed on as null, so the manager only releases the current
                 // selection.
                 if(null != target)

@@ -1,7 +1,6 @@
 using RensaTor.Automation;
-using RensaTor.Automation.Base;
 
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 
 using RensaTor.Framework.Automation;
 

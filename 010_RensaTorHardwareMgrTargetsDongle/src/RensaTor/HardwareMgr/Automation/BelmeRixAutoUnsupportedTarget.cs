@@ -1,6 +1,6 @@
-using RensaTor.Common.Base.Hardware;
+using RensaTor.Common.Hardware;
 
-using RensaTor.Automation.Base;
+using RensaTor.Automation;
 
 namespace RensaTor.HardwareMgr.Automation
 {

@@ -769,6 +769,7 @@ namespace RensaTor.Profiles.Common
         [System.ComponentModel.Description("org.bluetooth.descriptor.valid_range")]
         DESCRIPTOR_VALID_RANGE = 218,
 
+        APPEARANCE_CHARACTERISTIC = CHARACTERISTIC_GAP_APPEARANCE,
     }
 
 }

@@ -12,7 +12,9 @@ namespace RensaTor.Profiles.Common
         PROFILE,
         SERVICE,
         CHARACTERISTIC,
-        DESCRIPTOR
+        DESCRIPTOR,
+        E_BLE_OBJECT_TYPE_CHARACTERISTIC = CHARACTERISTIC,
+        E_BLE_OBJECT_TYPE_DESCRIPTOR = DESCRIPTOR
     }
 
     public enum CyEUuidLength

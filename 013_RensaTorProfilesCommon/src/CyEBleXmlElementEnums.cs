@@ -145,6 +145,10 @@ namespace RensaTor.Profiles.Common
 
         /// <remarks/>
         Unit,
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        format = Format,
     }
 
 
@@ -279,7 +283,11 @@ namespace RensaTor.Profiles.Common
         sint16_array,
 
         /// <remarks/>
-        uint8_array
+        uint8_array,
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        E_BOOLEAN = boolean
     }
 
 

@@ -187,6 +187,7 @@ namespace RensaTor.Automation
 
         public static BelmeRixAutoErr Ok { get { return m_ok; } }
         public static BelmeRixAutoErr OK { get { return Ok; } }
+        public static BelmeRixAutoErr NO_ERROR { get { return Ok; } }
         public bool IsOk { get { return (m_errId == ID_OK); } }
         public bool IsOK { get { return IsOk; } }
         public bool IsNotOk { get { return (m_errId != ID_OK); } }

@@ -8,6 +8,10 @@ namespace RensaTor.Automation
         DO_NOT_REGENERATE                   = 0,
         REGENERATE_ON_EVERY_LE_CONNECTION   = 1,
         MANUAL_ENTRY                        = 2,
-        REGENERATE_NOW                      = 3
+        REGENERATE_NOW                      = 3,
+        GenerateKeyIfNotPresent = DO_NOT_REGENERATE,
+        GenerateKeyForConnection = REGENERATE_ON_EVERY_LE_CONNECTION,
+        GenerateKeyManually = MANUAL_ENTRY,
+        GenerateNewKey = REGENERATE_NOW
     }
 }

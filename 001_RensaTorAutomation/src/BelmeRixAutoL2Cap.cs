@@ -25,7 +25,9 @@ namespace RensaTor.Automation
         /// Any code not listed here should map to UNKNOWN so that casts from raw values stay
         /// meaningful.
         /// </summary>
-        UNKNOWN = 0xFFFF       	//to denote a response code other than any defined above
+        UNKNOWN = 0xFFFF,       	//to denote a response code other than any defined above
+        Success = RESULT_SUCCESSFUL,
+        UnknownError = UNKNOWN
     }
 
     #endregion

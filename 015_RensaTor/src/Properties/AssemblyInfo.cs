@@ -1,0 +1,11 @@
+using System.Reflection;
+using System.Runtime.InteropServices;
+
+[assembly: AssemblyTitle("RensaTor")]
+[assembly: AssemblyDescription("Bluetooth LE dongle tool")]
+[assembly: AssemblyCompany("Example Devices Inc.")]
+[assembly: AssemblyProduct("RensaTor")]
+[assembly: AssemblyCopyright("Copyright © Example Devices Inc.")]
+[assembly: ComVisible(false)]
+[assembly: AssemblyVersion("1.0.0.0")]
+[assembly: AssemblyFileVersion("1.0.0.0")]

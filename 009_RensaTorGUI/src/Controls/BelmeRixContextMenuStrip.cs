@@ -14,7 +14,7 @@ namespace RensaTor.GUI.Controls
     /// </summary>
     /// <threadsafety static="false" instance="false"/>
     [Designer("torvono.GUIDesigners.BelmeRixContextMenuStripDesigner")]
-    [ToolboxItemFilter("belmerix", System.ComponentModel.Design.ToolboxItemFilterType.Require)]
+    [ToolboxItemFilter("belmerix", System.ComponentModel.ToolboxItemFilterType.Require)]
     public class BelmeRixContextMenuStrip : ContextMenuStrip
     {
         /// <summary>

@@ -11,9 +11,9 @@ namespace RensaTor.GUI.Controls
     /// This class creates a custom menu item
     /// </summary>
     /// <threadsafety static="false" instance="false"/>
-    [ToolboxItemFilter("belmerix", System.ComponentModel.Design.ToolboxItemFilterType.Allow)]
+    [ToolboxItemFilter("belmerix", System.ComponentModel.ToolboxItemFilterType.Allow)]
     [Designer(@"RensaTor.GUI.Designer.BelmeRixMenuItemDesigner, TorvoNo")]
-    [ToolboxData("<{0}:BelmeRixMenuStrip runat=server/>")]
+    [System.Web.UI.ToolboxData("<{0}:BelmeRixMenuStrip runat=server/>")]
     public class BelmeRixMenuItem : ToolStripMenuItem
     {
         /// <summary>

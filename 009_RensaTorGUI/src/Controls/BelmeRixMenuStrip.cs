@@ -7,7 +7,6 @@ using System.IO.Ports;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Windows.Forms.VisualStyles;
-using RensaTor.Common;
 using RensaTor.GUI.Controls;
 
 namespace RensaTor.GUI.Controls
@@ -17,7 +16,7 @@ namespace RensaTor.GUI.Controls
     /// </summary>
     /// <threadsafety static="false" instance="false"/>
     [Designer("torvono.GUIDesigners.BelmeRixMenuStripDesigner")]
-    [ToolboxItemFilter("belmerix", System.ComponentModel.Design.ToolboxItemFilterType.Require)]
+    [ToolboxItemFilter("belmerix", System.ComponentModel.ToolboxItemFilterType.Require)]
     public class BelmeRixMenuStrip : MenuStrip
     {
 

@@ -10,7 +10,7 @@ namespace RensaTor.GUI.Controls
     /// This class creates a button that is custom filtered and fits into the BelmeRixToolStrip.
     /// </summary>
     /// <threadsafety static="false" instance="false"/>
-    [ToolboxItemFilter("belmerix", System.ComponentModel.Design.ToolboxItemFilterType.Prevent)]
+    [ToolboxItemFilter("belmerix", System.ComponentModel.ToolboxItemFilterType.Prevent)]
     public class BelmeRixToolStripButton : ToolStripButton
     {
         /// <summary>

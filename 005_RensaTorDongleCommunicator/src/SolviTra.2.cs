@@ -30,7 +30,7 @@ namespace RensaTor.DongleCommunicator
             {
                 // Without a valid value there is nothing to parse, so the else branch reports only
                 // the raw result and error.
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     // Parsing starts at the first byte of the parameter payload. Create advances
                     // offset as it reads, so the variable must start at zero for every reply.
@@ -77,7 +77,7 @@ namespace RensaTor.DongleCommunicator
         {
             BelmeRixGetWhiteListRequest<Ttag> request = new BelmeRixGetWhiteListRequest<Ttag>(sender, info, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     // Each reply is parsed from offset zero of its own payload.
                     int offset = 0;
@@ -201,7 +201,7 @@ namespace RensaTor.DongleCommunicator
         {
             BelmeRixStartScanRequest<Ttag> request = new BelmeRixStartScanRequest<Ttag>(sender, info, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     // Progress payloads are parsed from offset zero each time the lambda runs.
                     int offset = 0;
@@ -266,7 +266,7 @@ namespace RensaTor.DongleCommunicator
         {
             BelmeRixEstablishConnectionRequest<Ttag> request = new BelmeRixEstablishConnectionRequest<Ttag>(info, sender, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     int offset = 0;
                     BelmeRixConnectionCompleteRsp dat;
@@ -305,7 +305,7 @@ namespace RensaTor.DongleCommunicator
         {
             BelmeRixTerminateConnectionRequest<Ttag> request = new BelmeRixTerminateConnectionRequest<Ttag>(info, sender, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     int offset = 0;
                     BelmeRixEvtConnectionTerminatedNotification dat;
@@ -344,7 +344,7 @@ namespace RensaTor.DongleCommunicator
         {
             BelmeRixInitiatePairingRequest<Ttag> request = new BelmeRixInitiatePairingRequest<Ttag>(info, sender, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     int offset = 0;
                     // The negotiated pairing parameters are parsed from the start of the payload.
@@ -464,7 +464,7 @@ namespace RensaTor.DongleCommunicator
         {
             BelmeRixGenerateBdAddrRequest<Ttag> request = new BelmeRixGenerateBdAddrRequest<Ttag>(info, sender, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     int offset = 0;
                     // The generated address is read from offset zero of the reply's parameter
@@ -529,7 +529,7 @@ namespace RensaTor.DongleCommunicator
         {
             BelmeRixGenerateAuthenticationKeysRequest<Ttag> request = new BelmeRixGenerateAuthenticationKeysRequest<Ttag>(info, sender, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     int offset = 0;
                     BelmeRixEvtGenerateKeysRsp dat;
@@ -620,7 +620,7 @@ namespace RensaTor.DongleCommunicator
         {
             BelmeRixGetPeerDeviceSecurityKeysRequest<Ttag> request = new BelmeRixGetPeerDeviceSecurityKeysRequest<Ttag>(info, sender, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     int offset = 0;
                     BelmeRixEvtGetPeerDeviceSecurityKeysRsp dat;
@@ -658,7 +658,7 @@ namespace RensaTor.DongleCommunicator
         {
             BelmeRixResolveAndSetPeerDeviceBdAddrRequest<Ttag> request = new BelmeRixResolveAndSetPeerDeviceBdAddrRequest<Ttag>(info, sender, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     int offset = 0;
                     BelmeRixEvtResolveAndSetPeerBdAddrRsp dat;
@@ -694,7 +694,7 @@ namespace RensaTor.DongleCommunicator
         {
             BelmeRixGetLocalDeviceSecurityKeysRequest<Ttag> request = new BelmeRixGetLocalDeviceSecurityKeysRequest<Ttag>(info, sender, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     int offset = 0;
                     BelmeRixEvtGetLocalDeviceSecurityKeysRsp dat;
@@ -753,7 +753,7 @@ namespace RensaTor.DongleCommunicator
         {
             BelmeRixGetDefaultDataLengthRequest<Ttag> request = new BelmeRixGetDefaultDataLengthRequest<Ttag>(info, sender, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     int offset = 0;
                     BelmeRixEvtGetDataLengthRsp dat;
@@ -813,7 +813,7 @@ namespace RensaTor.DongleCommunicator
         {
             BelmeRixConvertOctetToTimeRequest<Ttag> request = new BelmeRixConvertOctetToTimeRequest<Ttag>(info, sender, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     int offset = 0;
                     BelmeRixEvtConvertOctetToTimeRsp dat;
@@ -850,7 +850,7 @@ namespace RensaTor.DongleCommunicator
             // above.
             BelmeRixRegisterForDataLengthChangedNotificationRequest<Ttag> request = new BelmeRixRegisterForDataLengthChangedNotificationRequest<Ttag>(info, sender, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     int offset = 0;
                     BelmeRixEvtDataLengthChangedNotification dat;
@@ -882,7 +882,7 @@ namespace RensaTor.DongleCommunicator
         {
             BelmeRixRegisterForEnhancedConnectionNotificationRequest<Ttag> request = new BelmeRixRegisterForEnhancedConnectionNotificationRequest<Ttag>(info, sender, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     int offset = 0;
                     BelmeRixEvtEnhancedConnectionComplete dat;
@@ -914,7 +914,7 @@ namespace RensaTor.DongleCommunicator
         {
             BelmeRixGetResolvingListRequest<Ttag> request = new BelmeRixGetResolvingListRequest<Ttag>(info, sender, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                if (result.Value.IsValueValid)
+                if (result.IsValueValid)
                 {
                     int offset = 0;
                     BelmeRixEvtGetResolvingListRsp dat;

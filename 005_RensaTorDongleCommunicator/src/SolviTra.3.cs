@@ -12,10 +12,9 @@ namespace RensaTor.DongleCommunicator
         ///<typeparam name="Ttag">Tag type.</typeparam>
         public void ClearBondList<Ttag>(object sender, BelmeRixCmdClearBondList info, BelmeRixCommandRequestCallback<object, Ttag> cb, Ttag tagData, bool sync)
         {
-            // The success lambda ignores the response bytes and reports null with NoError, because
-            // this command returns no payload; the caller sees only that it finished. Any error
-            // path is reported by the request object, not by this lambda.
-            var request = new BelmeRixClearBondListRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            // This command returns no payload, so the lambda passes on only the result and the
+            // error; the caller sees only that it finished.
+            var request = new BelmeRixClearBondListRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             // The request must be queued before any wait; waiting first would block on a request
             // that is never sent.
             this.QueueRequest(request);
@@ -33,7 +32,20 @@ namespace RensaTor.DongleCommunicator
             // The raw response is parsed inside the callback, so a malformed payload fails when
             // the response arrives and not when the command is issued. The tag is passed back
             // unchanged so the caller can match the result to its own context.
-            var request = new BelmeRixGetPeerResolvableAddressRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtGetResolvableAddrRspResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixGetPeerResolvableAddressRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetResolvableAddrRsp dat;
+                    bool parse_res = BelmeRixEvtGetResolvableAddrRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             // Requests go through the shared queue, so this one runs in order after any requests
             // already queued on this communicator.
             this.QueueRequest(request);
@@ -46,7 +58,20 @@ namespace RensaTor.DongleCommunicator
         {
             // Peer and local address lookups share one response type and one parser; only the
             // request class differs, and it decides which address the dongle reports.
-            var request = new BelmeRixGetLocalResolvableAddressRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtGetResolvableAddrRspResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixGetLocalResolvableAddressRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetResolvableAddrRsp dat;
+                    bool parse_res = BelmeRixEvtGetResolvableAddrRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -57,7 +82,7 @@ namespace RensaTor.DongleCommunicator
         {
             // Only the completion is reported back to the caller; the timeout value itself travels
             // in the info object and is not echoed in the callback.
-            var request = new BelmeRixSetResolvableAddressTimeoutRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixSetResolvableAddressTimeoutRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -68,7 +93,7 @@ namespace RensaTor.DongleCommunicator
         {
             // The enable or disable choice is carried entirely by the info object; the callback
             // reports completion only.
-            var request = new BelmeRixAddressResolutionControlRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixAddressResolutionControlRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -78,8 +103,8 @@ namespace RensaTor.DongleCommunicator
         public void SetIdentityAddress<Ttag>(object sender, BelmeRixCmdSetIdentitiyAddress info, BelmeRixCommandRequestCallback<object, Ttag> cb, Ttag tagData, bool sync)
         {
             // The peer identity details are carried in the info object; on completion the caller
-            // receives null data and NoError.
-            var request = new BelmeRixSetIdentityAddressRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            // receives the result only.
+            var request = new BelmeRixSetIdentityAddressRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -90,7 +115,7 @@ namespace RensaTor.DongleCommunicator
         {
             // No key material is passed to the callback; it only signals that the generate step
             // completed.
-            var request = new BelmeRixGenerateLocalP256KeyRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixGenerateLocalP256KeyRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -101,7 +126,7 @@ namespace RensaTor.DongleCommunicator
         {
             // The key press details are carried in the info object; the callback reports only that
             // the notification completed.
-            var request = new BelmeRixSendSecureConnectionKeyPressRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixSendSecureConnectionKeyPressRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -112,7 +137,20 @@ namespace RensaTor.DongleCommunicator
         {
             // Unlike the other security commands here, this one parses and returns its response,
             // so the generated out of band data reaches the caller through the callback.
-            var request = new BelmeRixGenerateSecureConnectionOobDataRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtGenerateSecuredConnectionOobDataRspResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixGenerateSecureConnectionOobDataRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGenerateSecuredConnectionOobDataRsp dat;
+                    bool parse_res = BelmeRixEvtGenerateSecuredConnectionOobDataRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -124,7 +162,20 @@ namespace RensaTor.DongleCommunicator
             // The response type is a progress result, so a single discovery may deliver results
             // more than once through this callback before the request completes; callers should
             // expect repeated invocations with the same tag.
-            var request = new BelmeRixDiscoverAllPrimaryServicesRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtDiscoverAllPrimaryServicesResultProgressResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixDiscoverAllPrimaryServicesRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtDiscoverAllPrimaryServicesResultProgress dat;
+                    bool parse_res = BelmeRixEvtDiscoverAllPrimaryServicesResultProgress.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -135,7 +186,20 @@ namespace RensaTor.DongleCommunicator
         {
             // As with full discovery, results arrive as progress data, possibly in several
             // callbacks, each parsed on its own.
-            var request = new BelmeRixDiscoverPrimaryServicesByUUIDRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgressResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixDiscoverPrimaryServicesByUUIDRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgress dat;
+                    bool parse_res = BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgress.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -146,7 +210,20 @@ namespace RensaTor.DongleCommunicator
         {
             // Included service results are reported as progress data, so the callback may run
             // several times for one request.
-            var request = new BelmeRixFindIncludedServicesRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtFindIncludedServicesResultProgressResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixFindIncludedServicesRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtFindIncludedServicesResultProgress dat;
+                    bool parse_res = BelmeRixEvtFindIncludedServicesResultProgress.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -157,7 +234,20 @@ namespace RensaTor.DongleCommunicator
         {
             // Characteristic discovery reports progress data; each chunk is parsed separately
             // before it is handed to the callback.
-            var request = new BelmeRixDiscoverAllCharacteristicsRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtDiscoverAllCharacteristicsResultProgressResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixDiscoverAllCharacteristicsRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtDiscoverAllCharacteristicsResultProgress dat;
+                    bool parse_res = BelmeRixEvtDiscoverAllCharacteristicsResultProgress.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -168,7 +258,20 @@ namespace RensaTor.DongleCommunicator
         {
             // Matches are reported as progress data; the UUID filter is carried in the info
             // object.
-            var request = new BelmeRixDiscoverCharacteristicsByUUIDRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgressResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixDiscoverCharacteristicsByUUIDRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress dat;
+                    bool parse_res = BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -179,7 +282,20 @@ namespace RensaTor.DongleCommunicator
         {
             // Descriptor discovery reports progress data, so the callback may run more than once
             // for one request.
-            var request = new BelmeRixDiscoverAllCharacteristicDescriptorsRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgressResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixDiscoverAllCharacteristicDescriptorsRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress dat;
+                    bool parse_res = BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -188,9 +304,22 @@ namespace RensaTor.DongleCommunicator
         ///<typeparam name="Ttag">Tag type.</typeparam>
         public void ReadCharacteristicValue<Ttag>(object sender, BelmeRixCmdReadCharacteristicValue info, BelmeRixCommandRequestCallback<BelmeRixEvtReadCharacteristicValueRsp, Ttag> cb, Ttag tagData, bool sync)
         {
-            // The parsed read response is handed to the caller; a short or malformed payload would
-            // surface as a failure in Parse inside the callback.
-            var request = new BelmeRixReadCharacteristicValueRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtReadCharacteristicValueRspResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            // The parsed read response is handed to the caller; a short or malformed payload is
+            // reported through the parse flag handed to ResponseDataCallback.
+            var request = new BelmeRixReadCharacteristicValueRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtReadCharacteristicValueRsp dat;
+                    bool parse_res = BelmeRixEvtReadCharacteristicValueRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -201,7 +330,20 @@ namespace RensaTor.DongleCommunicator
         {
             // The response is parsed into the UUID read result type, which differs from the plain
             // read result.
-            var request = new BelmeRixReadUsingCharacteristicUUIDRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtReadUsingCharacteristicUUIDRspResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixReadUsingCharacteristicUUIDRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtReadUsingCharacteristicUUIDRsp dat;
+                    bool parse_res = BelmeRixEvtReadUsingCharacteristicUUIDRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -212,7 +354,20 @@ namespace RensaTor.DongleCommunicator
         {
             // The long read has its own response type and parser, distinct from the single read
             // above.
-            var request = new BelmeRixReadLongCharacteristicValueRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtReadLongCharacteristicValueRspResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixReadLongCharacteristicValueRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtReadLongCharacteristicValueRsp dat;
+                    bool parse_res = BelmeRixEvtReadLongCharacteristicValueRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -223,7 +378,20 @@ namespace RensaTor.DongleCommunicator
         {
             // Multiple values come back in one parsed response object rather than one callback per
             // value.
-            var request = new BelmeRixReadMultipleCharacteristicValuesRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtReadMultipleCharacteristicsValueRspResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixReadMultipleCharacteristicValuesRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtReadMultipleCharacteristicsValueRsp dat;
+                    bool parse_res = BelmeRixEvtReadMultipleCharacteristicsValueRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -234,7 +402,7 @@ namespace RensaTor.DongleCommunicator
         {
             // Completion here means the dongle accepted the command; no data is returned, so the
             // callback always receives null.
-            var request = new BelmeRixWriteCharacteristicValueWithoutResponseRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixWriteCharacteristicValueWithoutResponseRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -243,9 +411,9 @@ namespace RensaTor.DongleCommunicator
         ///<typeparam name="Ttag">Tag type.</typeparam>
         public void SignedCharacteristicValueWriteWithoutResponse<Ttag>(object sender, BelmeRixCmdSignedCharacteristicValueWriteWithoutResponse info, BelmeRixCommandRequestCallback<object, Ttag> cb, Ttag tagData, bool sync)
         {
-            // The signed write reports no payload; the callback receives null data and NoError on
+            // The signed write reports no payload; the callback receives the result only on
             // completion.
-            var request = new BelmeRixSignedCharacteristicValueWriteWithoutResponseRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixSignedCharacteristicValueWriteWithoutResponseRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -256,7 +424,7 @@ namespace RensaTor.DongleCommunicator
         {
             // Although this is a write with response, no response payload is returned to the
             // caller; only completion is reported.
-            var request = new BelmeRixWriteCharacteristicValueRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixWriteCharacteristicValueRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -267,7 +435,7 @@ namespace RensaTor.DongleCommunicator
         {
             // The long write returns no data to the callback; completion is reported once per
             // request.
-            var request = new BelmeRixWriteLongCharacteristicValueRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixWriteLongCharacteristicValueRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -278,7 +446,7 @@ namespace RensaTor.DongleCommunicator
         {
             // Reliable writes report completion only; the values to write travel in the info
             // object.
-            var request = new BelmeRixReliableCharacteristicValueWritesRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixReliableCharacteristicValueWritesRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -289,7 +457,7 @@ namespace RensaTor.DongleCommunicator
         {
             // The execute step reports completion only; its effect depends on writes queued before
             // it, so order of queuing matters.
-            var request = new BelmeRixExecuteWriteRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixExecuteWriteRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -300,7 +468,20 @@ namespace RensaTor.DongleCommunicator
         {
             // The descriptor read response is parsed and returned to the caller with the unchanged
             // tag.
-            var request = new BelmeRixReadCharacteristicDescriptorRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtReadCharacteristicDescriptorRspResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixReadCharacteristicDescriptorRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtReadCharacteristicDescriptorRsp dat;
+                    bool parse_res = BelmeRixEvtReadCharacteristicDescriptorRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -311,7 +492,20 @@ namespace RensaTor.DongleCommunicator
         {
             // The long descriptor read has its own response type and parser, distinct from the
             // plain descriptor read.
-            var request = new BelmeRixReadLongCharacteristicDescriptorRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtReadLongCharacteristicDescriptorRspResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixReadLongCharacteristicDescriptorRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtReadLongCharacteristicDescriptorRsp dat;
+                    bool parse_res = BelmeRixEvtReadLongCharacteristicDescriptorRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -321,7 +515,7 @@ namespace RensaTor.DongleCommunicator
         public void WriteCharacteristicDescriptor<Ttag>(object sender, BelmeRixCmdWriteCharacteristicDescriptor info, BelmeRixCommandRequestCallback<object, Ttag> cb, Ttag tagData, bool sync)
         {
             // Descriptor writes return no payload; the callback receives null on completion.
-            var request = new BelmeRixWriteCharacteristicDescriptorRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixWriteCharacteristicDescriptorRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -331,7 +525,7 @@ namespace RensaTor.DongleCommunicator
         public void WriteLongCharacteristicDescriptor<Ttag>(object sender, BelmeRixCmdWriteLongCharacteristicDescriptor info, BelmeRixCommandRequestCallback<object, Ttag> cb, Ttag tagData, bool sync)
         {
             // The long descriptor write reports completion only, with null data.
-            var request = new BelmeRixWriteLongCharacteristicDescriptorRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixWriteLongCharacteristicDescriptorRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -342,7 +536,20 @@ namespace RensaTor.DongleCommunicator
         {
             // The parsed exchange result is handed back so the caller can see the MTU outcome
             // carried in the response.
-            var request = new BelmeRixExchangeGattMtuSizeRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(BelmeRixEvtExchangeGattMtuSizeRspResponseData.Parse(data).Data, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixExchangeGattMtuSizeRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+            {
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtExchangeGattMtuSizeRsp dat;
+                    bool parse_res = BelmeRixEvtExchangeGattMtuSizeRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
+            }, tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -353,7 +560,7 @@ namespace RensaTor.DongleCommunicator
         {
             // The stop command goes through the same queue, so it is sent only after requests
             // already queued ahead of it.
-            var request = new BelmeRixGattStopRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixGattStopRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -363,7 +570,7 @@ namespace RensaTor.DongleCommunicator
         public void L2CapRegisterPSM<Ttag>(object sender, BelmeRixCmdRegisterPsm info, BelmeRixCommandRequestCallback<object, Ttag> cb, Ttag tagData, bool sync)
         {
             // Registration reports completion only; the PSM details travel in the info object.
-            var request = new BelmeRixRegisterPsmRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            var request = new BelmeRixRegisterPsmRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }
@@ -372,8 +579,8 @@ namespace RensaTor.DongleCommunicator
         ///<typeparam name="Ttag">Tag type.</typeparam>
         public void L2CapUnregisterPSM<Ttag>(object sender, BelmeRixCmdUnregisterPsm info, BelmeRixCommandRequestCallback<object, Ttag> cb, Ttag tagData, bool sync)
         {
-            // Unregistration reports completion only, with null data and NoError.
-            var request = new BelmeRixUnregisterPsmRequest<Ttag>(info, sender, this, this.Channel, (data, tag) => cb(null, BelmeRixErrorCode.NoError, tag), tagData, sync);
+            // Unregistration reports completion only, with the result only.
+            var request = new BelmeRixUnregisterPsmRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) => this.Callback(cb, result, err), tagData, sync);
             this.QueueRequest(request);
             if (sync) request.WaitForCompletion();
         }

@@ -19,12 +19,12 @@ namespace RensaTor.DongleCommunicator
             add
             {
                 lock (m_lock)
-                    km+=value;
+                    m_responseReceived+=value;
             }
             remove
             {
                 lock (m_lock)
-                    km-=value;
+                    m_responseReceived-=value;
             }
         }
         #region ISolviTra members
@@ -229,7 +229,7 @@ BelmeRixRegisterForCbfcTxCreditIndicationRequest<Ttag> requestPacket = new Belme
                 BelmeRixDonglePacket responsePacket = BuildResponsePacketSync ();
                 if (!m_disposed && responsePacket != null)
                 {
-                    if (km != null)
+                    if (m_responseReceived != null)
                     {
                         IBelmeRixDongleChannel activeChannel = null;
                         // The channel is read under the lock because StopSession may clear it at
@@ -244,7 +244,7 @@ BelmeRixRegisterForCbfcTxCreditIndicationRequest<Ttag> requestPacket = new Belme
                         {
                             byte[] responseBytes;
                             responsePacket.GetBytes (out responseBytes);
-                            km(this, new BelmeRixDongleChannelResponseReceivedEventArgs (activeChannel, responsePacket));
+                            m_responseReceived(this, new BelmeRixDongleChannelResponseReceivedEventArgs (activeChannel, responsePacket));
                         }
                     }
                 }

@@ -185,15 +185,21 @@ namespace RensaTor.DongleCommunicator
         {
             // Every request reads Channel at construction, so a request built before a channel is
             // set holds null and keeps it even if a channel is attached later.
-            var getDeviceIdRequest = new BelmeRixGetDeviceIdRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getDeviceIdRequest = new BelmeRixGetDeviceIdRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                // A null response, for example on failure or cancellation, is passed on as null
-                // instead of being cast; a non-null response of another type throws
-                // InvalidCastException here.
-                BelmeRixEvtGetDeviceIdRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetDeviceIdRsp)response;
-                // The callback receives the tagData captured by this method, not the tag handed to
-                // the lambda; the two match only while the request passes back what it was given.
-                cb(state, tagData, parsedResponse);
+                // Without a valid value, for example on failure or cancellation, only the result
+                // and error are passed on.
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetDeviceIdRsp dat;
+                    bool parse_res = BelmeRixEvtGetDeviceIdRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             // The request is queued before the wait so that the wait can never start on a request
             // that is not yet in the queue.
@@ -215,10 +221,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the synchronous or the asynchronous mode.</param>
         public void GetSupportedToolVersions<Ttag>(object sender, BelmeRixCmdGetSupportedToolVersion info, BelmeRixCommandRequestCallback<BelmeRixEvtGetSupportedToolVersionRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getSupportedToolVersionRequest = new BelmeRixGetSupportedToolVersionsRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getSupportedToolVersionRequest = new BelmeRixGetSupportedToolVersionsRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetSupportedToolVersionRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetSupportedToolVersionRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetSupportedToolVersionRsp dat;
+                    bool parse_res = BelmeRixEvtGetSupportedToolVersionRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getSupportedToolVersionRequest);
             if (sync) getSupportedToolVersionRequest.WaitForCompletion();
@@ -236,10 +251,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the synchronous or the asynchronous mode.</param>
         public void GetHardwareVersion<Ttag>(object sender, BelmeRixCmdGetHardwareVersion info, BelmeRixCommandRequestCallback<BelmeRixEvtGetHardwareVersionRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getHardwareVersionRequest = new BelmeRixGetHardwareVersionRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getHardwareVersionRequest = new BelmeRixGetHardwareVersionRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetHardwareVersionRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetHardwareVersionRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetHardwareVersionRsp dat;
+                    bool parse_res = BelmeRixEvtGetHardwareVersionRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getHardwareVersionRequest);
             if (sync) getHardwareVersionRequest.WaitForCompletion();
@@ -257,10 +281,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync"> Flag to define the synchronous or the asynchronous mode.</param>
         public void GetFirmwareVersion<Ttag>(object sender, BelmeRixCmdGetFirmwareVersion info, BelmeRixCommandRequestCallback<BelmeRixEvtGetFirmwareVersionRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getFirmwareVersionRequest = new BelmeRixGetFirmwareVersionRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getFirmwareVersionRequest = new BelmeRixGetFirmwareVersionRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetFirmwareVersionRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetFirmwareVersionRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetFirmwareVersionRsp dat;
+                    bool parse_res = BelmeRixEvtGetFirmwareVersionRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getFirmwareVersionRequest);
             if (sync) getFirmwareVersionRequest.WaitForCompletion();
@@ -277,10 +310,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the synchronous or the asynchronous mode.</param>
         public void GetSupportedGapRoles<Ttag>(object sender, BelmeRixCmdGetSupportedGapRoles info, BelmeRixCommandRequestCallback<BelmeRixEvtGetSupportedGapRolesRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getSupportedGapRolesRequest = new BelmeRixGetSupportedGapRolesRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getSupportedGapRolesRequest = new BelmeRixGetSupportedGapRolesRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetSupportedGapRolesRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetSupportedGapRolesRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetSupportedGapRolesRsp dat;
+                    bool parse_res = BelmeRixEvtGetSupportedGapRolesRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getSupportedGapRolesRequest);
             if (sync) getSupportedGapRolesRequest.WaitForCompletion();
@@ -297,10 +339,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the synchronous or the asynchronous mode.</param>
         public void GetCurrentGapRole<Ttag>(object sender, BelmeRixCmdGetCurrentGapRole info, BelmeRixCommandRequestCallback<BelmeRixEvtGetCurrentGapRoleRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getCurrentGapRoleRequest = new BelmeRixGetCurrentGapRoleRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getCurrentGapRoleRequest = new BelmeRixGetCurrentGapRoleRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetCurrentGapRoleRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetCurrentGapRoleRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetCurrentGapRoleRsp dat;
+                    bool parse_res = BelmeRixEvtGetCurrentGapRoleRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getCurrentGapRoleRequest);
             if (sync) getCurrentGapRoleRequest.WaitForCompletion();
@@ -317,10 +368,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the synchronous or the asynchronous mode.</param>
         public void GetSupportedGattRoles<Ttag>(object sender, BelmeRixCmdGetSupportedGattRoles info, BelmeRixCommandRequestCallback<BelmeRixEvtGetSupportedGattRolesRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getSupportedGattRolesRequest = new BelmeRixGetSupportedGattRolesRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getSupportedGattRolesRequest = new BelmeRixGetSupportedGattRolesRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetSupportedGattRolesRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetSupportedGattRolesRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetSupportedGattRolesRsp dat;
+                    bool parse_res = BelmeRixEvtGetSupportedGattRolesRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getSupportedGattRolesRequest);
             if (sync) getSupportedGattRolesRequest.WaitForCompletion();
@@ -337,10 +397,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the synchronous or the asynchronous mode.</param>
         public void GetCurrentGattRole<Ttag>(object sender, BelmeRixCmdGetCurrentGattRole info, BelmeRixCommandRequestCallback<BelmeRixEvtGetCurrentGattRoleRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getCurrentGattRoleRequest = new BelmeRixGetCurrentGattRoleRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getCurrentGattRoleRequest = new BelmeRixGetCurrentGattRoleRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetCurrentGattRoleRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetCurrentGattRoleRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetCurrentGattRoleRsp dat;
+                    bool parse_res = BelmeRixEvtGetCurrentGattRoleRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getCurrentGattRoleRequest);
             if (sync) getCurrentGattRoleRequest.WaitForCompletion();
@@ -361,10 +430,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the synchronous or the asynchronous mode.</param>
         public void GetDeviceDescription<Ttag>(object sender, BelmeRixCmdGetDeviceDescription info, BelmeRixCommandRequestCallback<BelmeRixEvtGetDeviceDescriptionRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getDeviceDescriptionRequest = new BelmeRixGetDeviceDescriptionRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getDeviceDescriptionRequest = new BelmeRixGetDeviceDescriptionRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetDeviceDescriptionRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetDeviceDescriptionRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetDeviceDescriptionRsp dat;
+                    bool parse_res = BelmeRixEvtGetDeviceDescriptionRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getDeviceDescriptionRequest);
             if (sync) getDeviceDescriptionRequest.WaitForCompletion();
@@ -386,11 +464,11 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the syncronous or the asyncronous mode.</param>
         public void InitializeBleStack<Ttag>(object sender, BelmeRixCmdInitBleStack info, BelmeRixCommandRequestCallback<Object, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var initBleStackRequest = new BelmeRixInitBleStackRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var initBleStackRequest = new BelmeRixInitBleStackRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
                 // Initializing the stack returns no data, so the callback always gets null
                 // whatever the device sent.
-                cb(state, tagData, null);
+                this.Callback(cb, result, err);
             }, tagData, sync);
             this.QueueRequest(initBleStackRequest);
             if (sync) initBleStackRequest.WaitForCompletion();
@@ -407,10 +485,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the syncronous or the asyncronous mode.</param>
         public void GetBleStackVersion<Ttag>(object sender, BelmeRixCmdGetBleStackVersion info, BelmeRixCommandRequestCallback<BelmeRixEvtGetBleStackVersionRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getBleStackVersionRequest = new BelmeRixGetBleStackVersionRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getBleStackVersionRequest = new BelmeRixGetBleStackVersionRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetBleStackVersionRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetBleStackVersionRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetBleStackVersionRsp dat;
+                    bool parse_res = BelmeRixEvtGetBleStackVersionRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getBleStackVersionRequest);
             if (sync) getBleStackVersionRequest.WaitForCompletion();
@@ -427,10 +514,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the syncronous or the asyncronous mode.</param>
         public void GetRssi<Ttag>(object sender, BelmeRixCmdGetRssi info, BelmeRixCommandRequestCallback<BelmeRixEvtGetRssiRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getRssiRequest = new BelmeRixGetRssiRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getRssiRequest = new BelmeRixGetRssiRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetRssiRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetRssiRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetRssiRsp dat;
+                    bool parse_res = BelmeRixEvtGetRssiRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getRssiRequest);
             if (sync) getRssiRequest.WaitForCompletion();
@@ -447,10 +543,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the syncronous or the asyncronous mode.</param>
         public void GetTxPower<Ttag>(object sender, BelmeRixCmdGetTxPower info, BelmeRixCommandRequestCallback<BelmeRixEvtGetTxPowerRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getTxPowerRequest = new BelmeRixGetTxPowerRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getTxPowerRequest = new BelmeRixGetTxPowerRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetTxPowerRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetTxPowerRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetTxPowerRsp dat;
+                    bool parse_res = BelmeRixEvtGetTxPowerRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getTxPowerRequest);
             if (sync) getTxPowerRequest.WaitForCompletion();
@@ -469,11 +574,11 @@ namespace RensaTor.DongleCommunicator
         {
             // This constructor and the other setters below take info before sender, the reverse of
             // the getters, so the argument order must follow each request type.
-            var setTxPowerRequest = new BelmeRixSetTxPowerRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var setTxPowerRequest = new BelmeRixSetTxPowerRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
                 // Set commands report only their state; the response payload is dropped and the
                 // callback always gets null.
-                cb(state, tagData, null);
+                this.Callback(cb, result, err);
             }, tagData, sync);
             this.QueueRequest(setTxPowerRequest);
             if (sync) setTxPowerRequest.WaitForCompletion();
@@ -486,9 +591,9 @@ namespace RensaTor.DongleCommunicator
         {
             // This setter is asynchronous unless sync is true; in that case the caller blocks
             // until the dongle answers or the request ends.
-            var setHostChannelClassificationRequest = new BelmeRixSetHostChannelClassificationRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var setHostChannelClassificationRequest = new BelmeRixSetHostChannelClassificationRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                cb(state, tagData, null);
+                this.Callback(cb, result, err);
             }, tagData, sync);
 
             this.QueueRequest(setHostChannelClassificationRequest);
@@ -511,9 +616,9 @@ namespace RensaTor.DongleCommunicator
         {
             // The cancel request is always synchronous: unlike the other requests it is built
             // without a sync flag, and this method decides afterwards whether to wait.
-            var cancelPendingRequest = new BelmeRixCancelPendingRequestSync<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var cancelPendingRequest = new BelmeRixCancelPendingRequestSync<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                cb(state, tagData, null);
+                this.Callback(cb, result, err);
             }, tagData);
 
             this.QueueRequest(cancelPendingRequest);
@@ -546,9 +651,9 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the synchronous or the asynchronous mode.</param>
         public void SetDeviceIoCapabilities<Ttag>(object sender, BelmeRixCmdSetDeviceIoCapabilities info, BelmeRixCommandRequestCallback<Object, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var setDeviceIoCapabilitiesRequest = new BelmeRixSetDeviceIoCapabilitiesRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var setDeviceIoCapabilitiesRequest = new BelmeRixSetDeviceIoCapabilitiesRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                cb(state, tagData, null);
+                this.Callback(cb, result, err);
             }, tagData, sync);
             this.QueueRequest(setDeviceIoCapabilitiesRequest);
             if (sync)
@@ -568,10 +673,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the synchronous or the asynchronous mode.</param>
         public void GetDeviceIoCapabilities<Ttag>(object sender, BelmeRixCmdGetDeviceIoCapabilities info, BelmeRixCommandRequestCallback<BelmeRixEvtGetDeviceIoCapabilitiesRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getDeviceIoCapabilitiesRequest = new BelmeRixGetDeviceIoCapabilitiesRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getDeviceIoCapabilitiesRequest = new BelmeRixGetDeviceIoCapabilitiesRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetDeviceIoCapabilitiesRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetDeviceIoCapabilitiesRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetDeviceIoCapabilitiesRsp dat;
+                    bool parse_res = BelmeRixEvtGetDeviceIoCapabilitiesRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getDeviceIoCapabilitiesRequest);
             if (sync) getDeviceIoCapabilitiesRequest.WaitForCompletion();
@@ -596,10 +710,19 @@ namespace RensaTor.DongleCommunicator
         {
             // The public signature puts info before sender, unlike the other getters, and the
             // request constructor takes them in the same order.
-            var getLocalBdAddrRequest = new BelmeRixGetLocalBdAddrRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getLocalBdAddrRequest = new BelmeRixGetLocalBdAddrRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetLocalBDAddrRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetLocalBDAddrRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetLocalBDAddrRsp dat;
+                    bool parse_res = BelmeRixEvtGetLocalBDAddrRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getLocalBdAddrRequest);
             if (sync) getLocalBdAddrRequest.WaitForCompletion();
@@ -616,9 +739,9 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the syncronous or the asyncronous mode.</param>
         public void SetLocalBDAddress<Ttag>(object sender, BelmeRixCmdSetLocalBDAddr info, BelmeRixCommandRequestCallback<Object, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var setLocalBdAddrRequest = new BelmeRixSetLocalBDAddrRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var setLocalBdAddrRequest = new BelmeRixSetLocalBDAddrRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                cb(state, tagData, null);
+                this.Callback(cb, result, err);
             }, tagData, sync);
             this.QueueRequest(setLocalBdAddrRequest);
             if (sync) setLocalBdAddrRequest.WaitForCompletion();
@@ -644,10 +767,19 @@ namespace RensaTor.DongleCommunicator
         {
             // Peer requests run as virtual methods so a derived communicator can override them,
             // for example to check GAP state before queuing.
-            var getPeerBdAddrRequest = new BelmeRixGetPeerBDAddrRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getPeerBdAddrRequest = new BelmeRixGetPeerBDAddrRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetPeerBDAddrRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetPeerBDAddrRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetPeerBDAddrRsp dat;
+                    bool parse_res = BelmeRixEvtGetPeerBDAddrRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getPeerBdAddrRequest);
             if (sync) getPeerBdAddrRequest.WaitForCompletion();
@@ -665,10 +797,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the syncronous or the asyncronous mode.</param>
         public virtual void GetPeerDeviceHandle<Ttag>(object sender, BelmeRixCmdGetPeerDeviceHandle info, BelmeRixCommandRequestCallback<BelmeRixEvtGetPeerDeviceHandleRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getPeerDeviceHandleRequest = new BelmeRixGetPeerDeviceHandleRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getPeerDeviceHandleRequest = new BelmeRixGetPeerDeviceHandleRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetPeerDeviceHandleRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetPeerDeviceHandleRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetPeerDeviceHandleRsp dat;
+                    bool parse_res = BelmeRixEvtGetPeerDeviceHandleRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getPeerDeviceHandleRequest);
             if (sync) getPeerDeviceHandleRequest.WaitForCompletion();
@@ -685,10 +826,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the syncronous or the asyncronous mode.</param>
         public void GetConnectionParameters<Ttag>(object sender, BelmeRixCmdGetConnectionParameters info, BelmeRixCommandRequestCallback<BelmeRixEvtGetConnectionParametersRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getConnectionParametersRequest = new BelmeRixGetConnectionParametersRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getConnectionParametersRequest = new BelmeRixGetConnectionParametersRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetConnectionParametersRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetConnectionParametersRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetConnectionParametersRsp dat;
+                    bool parse_res = BelmeRixEvtGetConnectionParametersRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getConnectionParametersRequest);
             if (sync)
@@ -708,9 +858,9 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the syncronous or the asyncronous mode.</param>
         public void SetConnectionParameters<Ttag>(object sender, BelmeRixCmdSetConnectionParameters info, BelmeRixCommandRequestCallback<Object, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var setConnectionParametersRequest = new BelmeRixSetConnectionParametersRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var setConnectionParametersRequest = new BelmeRixSetConnectionParametersRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                cb(state, tagData, null);
+                this.Callback(cb, result, err);
             }, tagData, sync);
             this.QueueRequest(setConnectionParametersRequest);
             if (sync)
@@ -731,10 +881,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the syncronous or the asyncronous mode.</param>
         public void GetScanParameters<Ttag>(object sender, BelmeRixCmdGetScanParameters info, BelmeRixCommandRequestCallback<BelmeRixEvtGetScanParametersRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getScanParametersRequest = new BelmeRixGetScanParametersRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getScanParametersRequest = new BelmeRixGetScanParametersRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetScanParametersRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetScanParametersRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetScanParametersRsp dat;
+                    bool parse_res = BelmeRixEvtGetScanParametersRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getScanParametersRequest);
             if (sync) getScanParametersRequest.WaitForCompletion();
@@ -751,9 +910,9 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the syncronous or the asyncronous mode.</param>
         public void SetScanParameters<Ttag>(object sender, BelmeRixCmdSetScanParameters info, BelmeRixCommandRequestCallback<Object, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var setScanParametersRequest = new BelmeRixSetScanParametersRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var setScanParametersRequest = new BelmeRixSetScanParametersRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                cb(state, tagData, null);
+                this.Callback(cb, result, err);
             }, tagData, sync);
             this.QueueRequest(setScanParametersRequest);
             if (sync) setScanParametersRequest.WaitForCompletion();
@@ -771,10 +930,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the syncronous or the asyncronous mode.</param>
         public virtual void GetLocalDeviceSecurity<Ttag>(object sender, BelmeRixCmdGetLocalDeviceSecurity info, BelmeRixCommandRequestCallback<BelmeRixEvtGetLocalDeviceSecurityRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getLocalDeviceSecurityRequest = new BelmeRixGetLocalDeviceSecurityRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getLocalDeviceSecurityRequest = new BelmeRixGetLocalDeviceSecurityRequest<Ttag>(sender, info, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetLocalDeviceSecurityRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetLocalDeviceSecurityRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetLocalDeviceSecurityRsp dat;
+                    bool parse_res = BelmeRixEvtGetLocalDeviceSecurityRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getLocalDeviceSecurityRequest);
             if (sync) getLocalDeviceSecurityRequest.WaitForCompletion();
@@ -792,9 +960,9 @@ namespace RensaTor.DongleCommunicator
         public virtual void SetLocalDeviceSecurity<Ttag>(object sender, BelmeRixCmdSetLocalDeviceSecurity info, BelmeRixCommandRequestCallback<Object, Ttag> cb, Ttag tagData, Boolean sync)
         {
 
-            var setLocalDeviceSecurityRequest = new BelmeRixSetLocalDeviceSecurityRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var setLocalDeviceSecurityRequest = new BelmeRixSetLocalDeviceSecurityRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                cb(state, tagData, null);
+                this.Callback(cb, result, err);
             }, tagData, sync);
             this.QueueRequest(setLocalDeviceSecurityRequest);
             if (sync) setLocalDeviceSecurityRequest.WaitForCompletion();
@@ -812,10 +980,19 @@ namespace RensaTor.DongleCommunicator
         /// <param name="sync">Flag to define the syncronous or the asyncronous mode.</param>
         public virtual void GetPeerDeviceSecurity<Ttag>(object sender, BelmeRixCmdGetPeerDeviceSecurity info, BelmeRixCommandRequestCallback<BelmeRixEvtGetPeerDeviceSecurityRsp, Ttag> cb, Ttag tagData, Boolean sync)
         {
-            var getPeerDeviceSecurityRequest = new BelmeRixGetPeerDeviceSecurityRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandRequestState state, Ttag tag, BelmeRixResponseData response) =>
+            var getPeerDeviceSecurityRequest = new BelmeRixGetPeerDeviceSecurityRequest<Ttag>(info, sender, this, this.Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
-                BelmeRixEvtGetPeerDeviceSecurityRsp parsedResponse = (response == null) ? null : (BelmeRixEvtGetPeerDeviceSecurityRsp)response;
-                cb(state, tagData, parsedResponse);
+                if (result.IsValueValid)
+                {
+                    int offset = 0;
+                    BelmeRixEvtGetPeerDeviceSecurityRsp dat;
+                    bool parse_res = BelmeRixEvtGetPeerDeviceSecurityRsp.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                    this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else
+                {
+                    this.Callback(cb, result, err);
+                }
             }, tagData, sync);
             this.QueueRequest(getPeerDeviceSecurityRequest);
             if (sync) getPeerDeviceSecurityRequest.WaitForCompletion();

@@ -13,5 +13,10 @@ namespace RensaTor.Framework
         /// The closing may go on.
         /// </summary>
         Ok = 1,
+        CanClose = Ok,
+        CyCanClose = Ok,
+        CLOSING_ALLOWED = Ok,
+        Yes = Ok,
+        Close = Ok,
     }
 }

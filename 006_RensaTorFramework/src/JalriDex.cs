@@ -1068,13 +1068,13 @@ namespace RensaTor.Framework
             if (!e.Cancel)
             {
                 // Plugins are asked newest first (reverse load order), and the first one returning
-                // CyErr.Cancel stops the loop, so earlier plugins are never asked. They are only
+                // CyClosingResult.Cancel stops the loop, so earlier plugins are never asked. They are only
                 // asked when no Closing subscriber has already cancelled.
                 for (int i = (m_pluginsDirectory.Count - 1); i >= 0; i--)
                 {
                     try
                     {
-                        if (m_pluginsDirectory[i].Closing() == CyErr.Cancel)
+                        if (m_pluginsDirectory[i].Closing() == CyClosingResult.Cancel)
                         {
                             e.Cancel = true;
                             break;

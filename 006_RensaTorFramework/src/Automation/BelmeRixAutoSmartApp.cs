@@ -1,0 +1,9 @@
+namespace RensaTor.Framework.Automation
+{
+    /// <summary>
+    /// The app as the automation script sees it.
+    /// </summary>
+    public class BelmeRixAutoSmartApp : BelmeRixAutoBase
+    {
+    }
+}

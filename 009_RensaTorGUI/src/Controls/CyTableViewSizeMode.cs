@@ -39,5 +39,20 @@ namespace RensaTor.GUI.Controls
         /// - CyTableViewSizeMode.Fill.
         /// </summary>
         AutoSizeAllCellsExceptHeaderOrFill = 5,
+
+        // Other spellings used by the views.
+        AutoSize = AutoSizeAllCells,
+        Automatic = AutoSizeAllCells,
+        AUTO_SIZE_TO_CONTENT = AutoSizeAllCells,
+        AutoMinimalHeader = AutoSizeAllCells,
+        DisplayedCellsAndHeader = AutoSizeAllCells,
+        AutoMinimal = AutoSizeAllCellsExceptHeader,
+        FILL = Fill,
+        FillWeight = Fill,
+        PERCENT = Fill,
+        SIZE_TO_FIT_BOXWIDTH = Fill,
+        FIXED = Fixed,
+        FIXED_WIDTH_LONG = Fixed,
+        ExpandsUniformlyAndFitsContent = AutoSizeAllCellsOrFill,
     }
 }

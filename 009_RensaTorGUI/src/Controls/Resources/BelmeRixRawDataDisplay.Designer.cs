@@ -30,7 +30,7 @@ namespace RensaTor.GUI.Controls.Resources
         /// </summary>
         private void InitializeComponent()
         {
-            this.m_rawDisplayPanel = new RensaTor.GUI.Controls.Resources.CyPanelWithHeader();
+            this.m_rawDisplayPanel = new RensaTor.GUI.Controls.CyPanelWithHeader();
             this.m_txtRawData = new System.Windows.Forms.TextBox();
             this.m_rawDisplayPanel.InnerPanel.SuspendLayout();
             this.m_rawDisplayPanel.SuspendLayout();

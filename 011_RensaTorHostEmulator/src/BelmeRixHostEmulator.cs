@@ -343,7 +343,7 @@ namespace RensaTor.HostEmulator
             }
             else if (!enabled && m_logFileDispMgr != null)
             {
-                CyApp.CurrentMsgMgr.RemoveUnattenedDisplay(m_logFileDispMgr);
+                // A disposed log file manager has closed its file and writes nothing more.
                 m_logFileDispMgr.Dispose();
                 m_logFileDispMgr = null;
             }
@@ -494,10 +494,11 @@ namespace RensaTor.HostEmulator
                     m_jsonLogWriter = null;
                 }
 
-                CyApp.CurrentMsgMgr.RemoveUnattenedDisplay(m_logAdapter);
+                // The message manager keeps its displays; without a viewer the adapter drops what
+                // it is given.
+                m_logAdapter.RegisterLogViewer(null);
                 if (m_logFileDispMgr != null)
                 {
-                    CyApp.CurrentMsgMgr.RemoveUnattenedDisplay(m_logFileDispMgr);
                     m_logFileDispMgr.Dispose();
                     m_logFileDispMgr = null;
                 }

@@ -330,6 +330,9 @@ namespace RensaTor.HostEmulator
                 // remove Setting hookup
                 m_settings.SettingsSaving -= new System.Configuration.SettingsSavingEventHandler( m_settings_SettingsSaving );
 
+                // Flush and close the log file with the watcher.
+                CloseCurrentLogFileAndWatcher();
+
                 // Close everything and kill watcher.
                 lock( m_lock )
                 {

@@ -71,6 +71,7 @@ namespace RensaTor.GUI.Controls
 
             m_editingPanel = new Panel();
             m_editingPanel.Visible = false;
+            m_editingPanel.Size    = Size.Empty;
             Controls.Add( m_editingPanel );
 
             m_toolTip    = new ToolTip();
@@ -900,7 +901,7 @@ namespace RensaTor.GUI.Controls
 
         void PaintRow( Graphics g, Rectangle clip, CyTableViewRow row )
         {
-            if ( !row.Bounds.IntersectsWith( clip ) && !m_rowHeadersVisible ) return;
+            if ( !new Rectangle( 0, row.Bounds.Y, ClientSize.Width, row.Bounds.Height ).IntersectsWith( clip ) ) return;
 
             //Blank (null or missing) cells show the row's background
             using ( SolidBrush brush = new SolidBrush( row.InheritedStyle.BackColor ) )

@@ -73,12 +73,13 @@ namespace RensaTor.GUI.Controls
         {
             System.Collections.Generic.List<CyTableViewRow> list = (System.Collections.Generic.List<CyTableViewRow>)Items;
             //A stable sort, so rows that compare equal keep their order
-            CyTableViewRow[] copy = list.ToArray();
-            System.Collections.Generic.List<CyTableViewRow> order = new System.Collections.Generic.List<CyTableViewRow>( copy );
+            System.Collections.Generic.Dictionary<CyTableViewRow, int> order = new System.Collections.Generic.Dictionary<CyTableViewRow, int>();
+            for ( int i = 0; i < list.Count; i++ )
+                order[list[i]] = i;
             list.Sort( ( a, b ) =>
             {
                 int c = comparison( a, b );
-                return c != 0 ? c : order.IndexOf( a ).CompareTo( order.IndexOf( b ) );
+                return c != 0 ? c : order[a].CompareTo( order[b] );
             } );
             foreach ( CyTableViewRow row in list )
                 row.Rows.Sort( comparison );

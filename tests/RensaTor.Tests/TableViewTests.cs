@@ -344,6 +344,21 @@ namespace RensaTor.Tests
         }
 
         [Fact]
+        public void LimitedLogKeepsOnlyTheNewestText()
+        {
+            IBelmeRixLogViewer log = new BelmeRixLogViewer();
+            string block = new string('x', 100 * 1024);
+            for (int i = 0; i < 12; i++) log.AppendLog(block);
+            log.AppendLog("last");
+            Assert.True(log.Log.Length <= 1024 * 1024);
+            Assert.EndsWith("xlast", log.Log);
+
+            log.LimitBuffer = false;
+            for (int i = 0; i < 12; i++) log.AppendLog(block);
+            Assert.True(log.Log.Length > 12 * block.Length);
+        }
+
+        [Fact]
         public void HexTextBoxReadsBackWhatItShows()
         {
             var box = new CyHexTextBox();

@@ -11,9 +11,11 @@ namespace RensaTor.GUI.Controls
     public class BelmeRixLogViewer : UserControl, IBelmeRixLogViewer
     {
         /// <summary>
-        /// Number of characters kept while LimitBuffer is set; older text is dropped first.
+        /// Number of characters kept while LimitBuffer is set; older text is dropped first, down
+        /// to three quarters of the limit, so that the text box is rebuilt only now and then.
         /// </summary>
         private const int BUFFER_LIMIT = 1024 * 1024;
+        private const int BUFFER_KEEP = BUFFER_LIMIT / 4 * 3;
 
         private readonly object m_lock = new object();
         private readonly StringBuilder m_buffer = new StringBuilder();
@@ -106,7 +108,10 @@ namespace RensaTor.GUI.Controls
             lock (m_lock)
             {
                 m_buffer.Append(message);
-                m_pending.Append(message);
+                if (!m_refreshAll)
+                {
+                    m_pending.Append(message);
+                }
                 if (TrimBuffer())
                 {
                     m_refreshAll = true;
@@ -139,7 +144,8 @@ namespace RensaTor.GUI.Controls
         {
             if (m_limitBuffer && m_buffer.Length > BUFFER_LIMIT)
             {
-                m_buffer.Remove(0, m_buffer.Length - BUFFER_LIMIT);
+                m_buffer.Remove(0, m_buffer.Length - BUFFER_KEEP);
+                m_pending.Length = 0;
                 return true;
             }
             return false;
@@ -157,6 +163,7 @@ namespace RensaTor.GUI.Controls
                 lock (m_lock)
                 {
                     m_refreshAll = true;
+                    m_pending.Length = 0;
                 }
                 return;
             }

@@ -37,6 +37,7 @@ namespace RensaTor.GUI.Controls
                 if ( m_headerCell != null )
                 {
                     m_headerCell.OwningColumn = this;
+                    m_headerCell.ColumnIndex  = Index;
                     m_headerCell.SetOwningTable( OwningTable );
                 }
                 UpdateTableBounds();

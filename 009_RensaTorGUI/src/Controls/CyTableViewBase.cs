@@ -429,7 +429,7 @@ namespace RensaTor.GUI.Controls
         #region Sorting
 
         //Sorts the rows (and the child rows of every row) by the cells of the column, toggling the direction
-        public void Sort( CyTableViewColumn column )
+        internal void Sort( CyTableViewColumn column )
         {
             CyTableViewSortDirection direction = column.SortDirection == CyTableViewSortDirection.Ascending ? CyTableViewSortDirection.Descending
                                                                                                             : CyTableViewSortDirection.Ascending;

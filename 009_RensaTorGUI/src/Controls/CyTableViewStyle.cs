@@ -136,28 +136,6 @@ namespace RensaTor.GUI.Controls
             set { m_borderStyle = value; OnStyleChanged( CyProperties.BorderStyle ); }
         }
 
-        //Whether the given value is set in this style (not left at the default marker)
-        public bool IsSet( CyProperties property )
-        {
-            switch ( property )
-            {
-            case CyProperties.BackColor:          return m_backColor.HasValue;
-            case CyProperties.ForeColor:          return m_foreColor.HasValue;
-            case CyProperties.SelectionBackColor: return m_selectionBackColor.HasValue;
-            case CyProperties.SelectionForeColor: return m_selectionForeColor.HasValue;
-            case CyProperties.Font:               return m_font != null;
-            case CyProperties.FontStyle:          return m_fontStyle.HasValue;
-            case CyProperties.Alignment:          return m_alignment.HasValue;
-            case CyProperties.LineAlignment:      return m_lineAlignment.HasValue;
-            case CyProperties.LineWrap:           return m_lineWrap.HasValue;
-            case CyProperties.Padding:            return m_padding.HasValue;
-            case CyProperties.BorderColor:        return m_borderColor.HasValue;
-            case CyProperties.BorderSides:        return m_borderSides.HasValue;
-            case CyProperties.BorderStyle:        return m_borderStyle.HasValue;
-            }
-            return false;
-        }
-
         //Returns a new style with the values of primary, and the values of secondary where primary has none.
         //Either may be null.
         internal static CyTableViewStyle Combine( CyTableViewStyle primary, CyTableViewStyle secondary )

@@ -9,8 +9,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Automation;
-using RensaTor.Common.Automation.Computable;
 
 namespace RensaTor.Common.Base
 {

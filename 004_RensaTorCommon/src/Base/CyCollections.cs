@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+
+namespace RensaTor.Common.Base
+{
+    /// <summary>
+    /// A dictionary; InnerDictionary gives the plain dictionary view of it.
+    /// </summary>
+    public class CyDictionary<TKey, TValue> : Dictionary<TKey, TValue>
+    {
+        public Dictionary<TKey, TValue> InnerDictionary
+        {
+            get { return this; }
+        }
+    }
+
+    /// <summary>
+    /// Two values kept together.
+    /// </summary>
+    public class CyPair<TFirst, TSecond>
+    {
+        public CyPair(TFirst first, TSecond second)
+        {
+            First = first;
+            Second = second;
+        }
+
+        public TFirst First { get; set; }
+
+        public TSecond Second { get; set; }
+    }
+
+    /// <summary>
+    /// An enumerable collection of the application.
+    /// </summary>
+    public interface ICyEnumerable<T> : IEnumerable<T>
+    {
+    }
+
+    /// <summary>
+    /// A class whose Clone returns its own type.
+    /// </summary>
+    public interface ICyCloneable<T>
+    {
+        T Clone();
+    }
+
+    /// <summary>
+    /// Called by CyTree.traverse for each node's data.
+    /// </summary>
+    public delegate void TreeVisitor<T>(T data, object additionalInfo);
+}

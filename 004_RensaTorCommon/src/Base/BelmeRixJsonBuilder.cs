@@ -158,7 +158,7 @@ namespace RensaTor.Common.Base
             bool asString = false;
 
             /* First array item */
-            if (cb(itemIndex++, out item, out asString))
+            if (cb(itemIndex++, ref item, ref asString))
             {
                 if (asString == true)
                 {
@@ -170,7 +170,7 @@ namespace RensaTor.Common.Base
                 }
 
                 // The post-increment above has already moved itemIndex to 1.
-                while (cb(itemIndex++, out item, out asString))
+                while (cb(itemIndex++, ref item, ref asString))
                 {
                     if (asString == true)
                     {

@@ -49,4 +49,10 @@ namespace RensaTor.Common.Base
     /// Called by CyTree.traverse for each node's data.
     /// </summary>
     public delegate void TreeVisitor<T>(T data, object additionalInfo);
+
+    /// <summary>
+    /// Called by BelmeRixJsonBuilder.AppendArray for items 0, 1, 2 ... until it returns false;
+    /// sets the item's text and whether it is written as a quoted string.
+    /// </summary>
+    public delegate bool ArrayItemProviderCb(int index, ref string item, ref bool asString);
 }

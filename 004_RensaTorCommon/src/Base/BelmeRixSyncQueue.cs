@@ -250,6 +250,11 @@ namespace RensaTor.Common.Base
             CopyTo((T[])array, index);
         }
 
+        public bool InstanceDisposed
+        {
+            get { return m_disposed; }
+        }
+
         public bool IsSynchronized
         {
             get { return true; }

@@ -19,6 +19,14 @@ namespace RensaTor.Common.Datatypes
             m_dataType = typeof(T);
         }
 
+        /// <summary>
+        /// The Create of the derived type, for callers that pass the result by ref.
+        /// </summary>
+        public static bool Create<TObj>(byte[] data, ref int index, ref TObj obj) where TObj : BelmeRixBaseDataType<T>
+        {
+            return BelmeRixCreateHelper.CreateByRef(data, ref index, ref obj);
+        }
+
         protected static bool IsValidRange(int srcLength, int startIndex, int reqdLength)
         {
             if (reqdLength <= 0)

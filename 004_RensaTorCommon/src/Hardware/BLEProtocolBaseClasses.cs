@@ -1,8 +1,6 @@
 namespace RensaTor.Common.Hardware
 {
     using System;
-    using System.IO.Ports;
-    using System.Management;
 
     using RensaTor.Common.Base;
     using RensaTor.Common.Datatypes;
@@ -25,10 +23,52 @@ namespace RensaTor.Common.Hardware
             }
         }
 
+        /// <summary>
+        /// The newest protocol version the tool speaks.
+        /// </summary>
+        public static readonly Version LATEST_VERSION = new Version(1, 2);
+
         public string OpCodeStr { get; private set; }
+
+        /// <summary>
+        /// The protocol version that brought this message in.
+        /// </summary>
+        public Version InitialProtocolVersion { get; private set; }
+
+        /// <summary>
+        /// False for a message that a later protocol version replaced.
+        /// </summary>
+        public bool IsActive { get { return m_lastActiveProtocolVersion == null; } }
+
+        private Version m_lastActiveProtocolVersion;
+
         public BelmeRixDongleCmdAttribute(string opCodeStr)
+            : this(opCodeStr, "1.0", null)
+        {
+        }
+
+        public BelmeRixDongleCmdAttribute(BelmeRixDongleCommandId.L2CAPModuleCmds opCode)
+            : this(((ushort)opCode).ToString("X4"))
+        {
+        }
+
+        /// <summary>
+        /// A message of protocol versions initialProtocolVersion up to lastActiveProtocolVersion
+        /// (null: up to the latest).
+        /// </summary>
+        public BelmeRixDongleCmdAttribute(string opCodeStr, string initialProtocolVersion, string lastActiveProtocolVersion)
         {
             this.OpCodeStr = opCodeStr;
+            this.InitialProtocolVersion = new Version(initialProtocolVersion);
+            m_lastActiveProtocolVersion = (lastActiveProtocolVersion == null) ? null : new Version(lastActiveProtocolVersion);
+        }
+
+        /// <summary>
+        /// The last protocol version that has this message; null while it is active.
+        /// </summary>
+        public Version GetLastActiveInProtocolVersion()
+        {
+            return m_lastActiveProtocolVersion;
         }
     }
 
@@ -57,8 +97,18 @@ namespace RensaTor.Common.Hardware
         }
 
         public BelmeRixDongleCmdRequestTimeoutAttribute(string timeoutEnabled, string timeoutMilliSeconds)
+            : this(Boolean.Parse(timeoutEnabled), timeoutMilliSeconds)
         {
-            m_timeOutEnabled = Boolean.Parse(timeoutEnabled);
+        }
+
+        public BelmeRixDongleCmdRequestTimeoutAttribute(bool timeoutEnabled, int timeoutMilliSeconds)
+            : this(timeoutEnabled, timeoutMilliSeconds.ToString())
+        {
+        }
+
+        private BelmeRixDongleCmdRequestTimeoutAttribute(bool timeoutEnabled, string timeoutMilliSeconds)
+        {
+            m_timeOutEnabled = timeoutEnabled;
             if (m_timeOutEnabled)
             {
                 m_timeOut = int.Parse(timeoutMilliSeconds);

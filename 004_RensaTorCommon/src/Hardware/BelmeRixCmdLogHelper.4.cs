@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using RensaTor.Common.Datatypes;
 using RensaTor.Common.Hardware;
-using RensaTor.Common.Base.Util;
 
 namespace RensaTor.Common.Hardware
 {

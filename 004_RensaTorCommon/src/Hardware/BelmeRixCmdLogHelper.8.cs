@@ -1,7 +1,6 @@
 using System;
 using RensaTor.Common.Base;
 using RensaTor.Common.Hardware;
-using RensaTor.Common.Hardware.Log;
 using RensaTor.Common.Datatypes;
 using RensaTor.Automation;
 

@@ -6,8 +6,6 @@ using System.Threading;
 
 using RensaTor.Common.Base;
 using RensaTor.Common.Hardware;
-using RensaTor.Common.Base.Remote;
-using RensaTor.Common.Hardware.EventParams;
 
 namespace RensaTor.Common.Hardware
 {

@@ -221,6 +221,11 @@ namespace RensaTor.Common.Hardware
             }
         }
 
+        public bool IsDisposed
+        {
+            get { return m_disposed; }
+        }
+
         public bool IsSync
         {
             get { return m_sync; }

@@ -14,7 +14,7 @@ namespace RensaTor.Common.Hardware
         private bool m_disposed;
 
         protected readonly BelmeRixPrioritySyncQueue<BelmeRixCommandType, IBelmeRixCommandRequest> m_requestQueue;
-        protected readonly BelmeRixPrioritySyncQueue<BelmeRixResponseUrgency, BelmeRixDonglePacket> m_responseQueue;
+        protected readonly BelmeRixPrioritySyncQueue<BelmeRixResponsePriority, BelmeRixDonglePacket> m_responseQueue;
 
         private Thread m_requestMgrThread;
         private Thread m_responseMgrThread;
@@ -36,11 +36,16 @@ namespace RensaTor.Common.Hardware
             get { return (Thread.CurrentThread == m_requestMgrThread); }
         }
 
+        public BelmeRixDeviceIoAsyncMgr()
+            : this(null)
+        {
+        }
+
         public BelmeRixDeviceIoAsyncMgr(IBelmeRixChannelMgr channelMgr)
         {
             m_disposed = false;
             m_requestQueue = new BelmeRixPrioritySyncQueue<BelmeRixCommandType, IBelmeRixCommandRequest>();
-            m_responseQueue = new BelmeRixPrioritySyncQueue<BelmeRixResponseUrgency, BelmeRixDonglePacket>();
+            m_responseQueue = new BelmeRixPrioritySyncQueue<BelmeRixResponsePriority, BelmeRixDonglePacket>();
 
             m_channelMgr = channelMgr;
 
@@ -78,7 +83,7 @@ namespace RensaTor.Common.Hardware
             request.UpdateStateTo(BelmeRixCommandRequestState.QUEUED);
         }
 
-        protected void QueueResponseData(BelmeRixResponseUrgency urgency, BelmeRixDonglePacket responseData)
+        protected void QueueResponseData(BelmeRixResponsePriority urgency, BelmeRixDonglePacket responseData)
         {
             // Throws ObjectDisposedException once Dispose has run.
             CheckForDisposed();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using RensaTor.Common.Datatypes;
-using RensaTor.Common.Interfaces;
 
 namespace RensaTor.Common.Hardware
 {

@@ -75,6 +75,13 @@ namespace RensaTor.Common.Hardware {
         }
         #endregion
 
+        /// <summary>
+        /// The Create of the derived command or event, for callers that pass the result by ref.
+        /// </summary>
+        public static bool Create<TObj>(byte[] data, ref int index, ref TObj obj) where TObj : BelmeRixProtocolCmdBase {
+            return RensaTor.Common.Datatypes.BelmeRixCreateHelper.CreateByRef(data, ref index, ref obj);
+        }
+
         #region Helper functions
         /// <summary>
         /// Appends the specified bytes from the source array to 

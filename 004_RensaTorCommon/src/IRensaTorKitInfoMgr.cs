@@ -1,0 +1,10 @@
+namespace RensaTor.Common
+{
+    /// <summary>
+    /// Gives the kits installed on this machine and their firmware.
+    /// </summary>
+    public interface IRensaTorKitInfoMgr
+    {
+        RensaTorKitInfo GetKitInfo(string kitName);
+    }
+}

@@ -71,6 +71,7 @@ namespace RensaTor.GUI.Controls
 
             m_editingPanel = new Panel();
             m_editingPanel.Visible = false;
+            m_editingPanel.Size    = Size.Empty;
             Controls.Add( m_editingPanel );
 
             m_toolTip    = new ToolTip();
@@ -428,7 +429,7 @@ namespace RensaTor.GUI.Controls
         #region Sorting
 
         //Sorts the rows (and the child rows of every row) by the cells of the column, toggling the direction
-        public void Sort( CyTableViewColumn column )
+        internal void Sort( CyTableViewColumn column )
         {
             CyTableViewSortDirection direction = column.SortDirection == CyTableViewSortDirection.Ascending ? CyTableViewSortDirection.Descending
                                                                                                             : CyTableViewSortDirection.Ascending;
@@ -900,7 +901,7 @@ namespace RensaTor.GUI.Controls
 
         void PaintRow( Graphics g, Rectangle clip, CyTableViewRow row )
         {
-            if ( !row.Bounds.IntersectsWith( clip ) && !m_rowHeadersVisible ) return;
+            if ( !new Rectangle( 0, row.Bounds.Y, ClientSize.Width, row.Bounds.Height ).IntersectsWith( clip ) ) return;
 
             //Blank (null or missing) cells show the row's background
             using ( SolidBrush brush = new SolidBrush( row.InheritedStyle.BackColor ) )

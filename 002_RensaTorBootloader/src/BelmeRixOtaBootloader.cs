@@ -322,6 +322,17 @@ namespace RensaTor.Bootloader
             /// <returns>Returns true is bootloader aborted successfully</returns>
             bool HandleAbort();
         }
+
+        /// <summary>
+        /// Write procedure to be adopted for a bootloader characteristic write
+        /// </summary>
+        public enum BelmeRixWriteProcedure
+        {
+            Unknown = 0,
+            WriteWithoutResponse = 1,
+            Write = 2,
+            WriteLong = 3,
+        }
         #endregion
     }
 }

@@ -131,10 +131,10 @@ namespace RensaTor.Bootloader
         /// <summary>
         /// Represents write procedure to be adopted
         /// </summary>
-        public int WriteProcedureType
+        public BelmeRixOtaBootloader.BelmeRixWriteProcedure WriteProcedureType
         {
-            get { return _writeProcedureType; }
-            private set { this._writeProcedureType = value; }
+            get { return (BelmeRixOtaBootloader.BelmeRixWriteProcedure)_writeProcedureType; }
+            private set { this._writeProcedureType = (int)value; }
         }
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace RensaTor.Bootloader
         {
             // The type is stored as given without checking it against the four constants below,
             // and Data keeps the caller's array rather than a copy.
-            this.WriteProcedureType = writeProcedureType;
+            this._writeProcedureType = writeProcedureType;
             Data = data;
         }
 

@@ -141,6 +141,22 @@ namespace RensaTor.Bootloader
         /// <summary>
         /// Representes action is aborted
         /// </summary>
-        ACTION_ABORTED
+        ACTION_ABORTED,
+
+        /// <summary>
+        /// Represents no bootload running
+        /// </summary>
+        IDLE = NONE,
+        Idle = NONE,
+
+        /// <summary>
+        /// Represents a bootload that has started, i.e. is connecting to the bootloader server
+        /// </summary>
+        Started = ESTABLISHING_CONNECTION,
+
+        /// <summary>
+        /// Represents image programming in progress
+        /// </summary>
+        Programming = ACTION_IN_PROGRESS
     };
 }

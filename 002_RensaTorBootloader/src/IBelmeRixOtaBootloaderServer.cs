@@ -60,7 +60,7 @@ namespace RensaTor.Bootloader
         /// </summary>
         /// <param name="receiver">Represents connection lost notification callback</param>
         /// <returns>CY_ERR status code</returns>
-        CyErr RegisterConnectionLostNotificationReceiver(Action receiver);
+        CyErr RegisterConnectionLostNotificationReceiver(RensaTor.Common.Compatibility.Net20.Action receiver);
 
         /// <summary>
         /// Terminate Bluetooth Low-Energy physical connection with the peer

@@ -186,6 +186,7 @@ namespace RensaTor.Bootloader
                         } 
                         catch (Exception)
                         {
+                            err = (int)GalnoZaUtils.ReturnCodes.CYRET_ERR_UNKNOWN;
                         }
                         finally
                         {

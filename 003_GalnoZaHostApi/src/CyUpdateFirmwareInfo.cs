@@ -91,8 +91,8 @@ namespace GalnoZaHostApi
             return new CyPairSettings(
                 securityLevel: CySecurityLevel.AuthenticatedLongKeyAllowMITM,
                 bonding: false,
-                maxEncryptKeySize: DEFAULT_ENCRYPTION_KEY_SIZE,
-                prop: CyPairingProperties.None);
+                encryptionKeySize: DEFAULT_ENCRYPTION_KEY_SIZE,
+                properties: CyPairingProperties.None);
         }
     }
 }

@@ -74,8 +74,8 @@ namespace GalnoZaHostApi
                 BelmeRixApiUtils.TouchInstance(m_bootloaderCb);
                 BelmeRixApiUtils.TouchInstance(info);
 
-                // Set before programming starts; only OnStatusChanged clears it, when a completed
-                // status arrives.
+                // Set before programming starts; OnStatusChanged clears it when a completed
+                // status arrives, the catch below when the start fails.
                 IsFirmwareUpdateInProgress = true;
                 var handlerInfo = new BelmeRixOtaBootloaderInfo(BelmeRixApiUtils.ConvertFromBdAddress(info.PeerDeviceAddress),
                     DEFAULT_GATT_MTU_SIZE_TO_NEGOTIATE,
@@ -89,7 +89,8 @@ namespace GalnoZaHostApi
             catch (Exception ex)
             {
                 // Failures from the checks or programming come back as an error value instead of
-                // being thrown.
+                // being thrown; no update is running then.
+                IsFirmwareUpdateInProgress = false;
                 err = new CyErr(ex);
             }
 

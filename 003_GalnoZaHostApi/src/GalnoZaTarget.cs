@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RensaTor.Bootloader;
 using RensaTor.Common.Base;
 using RensaTor.DongleCommunicator.API;
 using System.Threading;
@@ -396,6 +397,48 @@ namespace GalnoZaHostApi
 					{
 						ret = new ZalbeVoErr(writeStatus.ToString());
 					}
+				}
+			}
+			return BelmeRixApiUtils.ConvertFromApiErr(ret);
+		}
+
+		/// <summary>
+		/// Writes the bootloader characteristic with the write procedure the bootloader asks for
+		/// </summary>
+		/// <param name="info">Bootloader command and its write procedure</param>
+		/// <returns>Return status/error</returns>
+		internal CyErr WriteBootloaderCharacteristic(CyWriteBootloaderCharacteristicInfo info)
+		{
+			ZalbeVoErr ret;
+			CyStatus writeStatus = CyStatus.SUCCESS;
+			m_gattClientCb.CharacteristicWriteHandler = delegate(CyGattWriteResult result, CyStatus status)
+			{
+				writeStatus = status;
+				m_writeSync.Set();
+			};
+			CyGattWriteInfo writeInfo = new CyGattWriteInfo(m_bootloaderCharacteristic, info.Data);
+			switch (info.WriteProcedureType)
+			{
+				case BelmeRixOtaBootloader.BelmeRixWriteProcedure.WriteWithoutResponse:
+					ret = GattClient.WriteCharacteristicWithoutResponse(writeInfo);
+					break;
+				case BelmeRixOtaBootloader.BelmeRixWriteProcedure.Write:
+					ret = GattClient.WriteCharacteristic(writeInfo);
+					break;
+				case BelmeRixOtaBootloader.BelmeRixWriteProcedure.WriteLong:
+					ret = GattClient.WriteLongCharacteristic(writeInfo);
+					break;
+				default:
+					ret = new ZalbeVoErr("Unknown write procedure");
+					break;
+			}
+			if (ret.IsOK)
+			{
+				// Each write completes through OnCharacteristicWrite before the next command goes out.
+				m_writeSync.WaitOne();
+				if (CyStatus.SUCCESS != writeStatus)
+				{
+					ret = new ZalbeVoErr(writeStatus.ToString());
 				}
 			}
 			return BelmeRixApiUtils.ConvertFromApiErr(ret);

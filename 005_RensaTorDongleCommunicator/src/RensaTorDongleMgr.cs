@@ -14,6 +14,12 @@ namespace RensaTor.DongleCommunicator
         private static RensaTorDongleMgr m_instance;
 
         /// <summary>
+        /// Creates the channel implementation for a dongle from its info and channel settings. While
+        /// it is null, the dongle is opened on the serial port the info names.
+        /// </summary>
+        public System.Func<CyDongleInfo, BelmeRixDongleChannelSettings, IBelmeRixDongleChannelImpl> ChannelImplFactory { get; set; }
+
+        /// <summary>
         /// Creates a BLE dongle communicator for the given dongle, trying the baud rates that suit its type.
         /// </summary>
         /// <param name="info"> BLE dongle com port details.</param> 
@@ -126,7 +132,8 @@ namespace RensaTor.DongleCommunicator
             ISolviTra dongleCommunicator = GetDongleCommunicator(info.DongleType);
             // The channel constructor opens nothing. The port is configured and opened only in
             // AcquireChannel.
-            RensaTorDongleChannel dongle = new RensaTorDongleChannel(new BelmeRixSerialDongleChannelImpl(info.COMPortName, channelSettings));
+            IBelmeRixDongleChannelImpl channelImpl = (ChannelImplFactory != null) ? ChannelImplFactory(info, channelSettings) : new BelmeRixSerialDongleChannelImpl(info.COMPortName, channelSettings);
+            RensaTorDongleChannel dongle = new RensaTorDongleChannel(channelImpl);
             RensaTorDongleCommunicator communicatorTemp = new RensaTorDongleCommunicator(dongleCommunicator, dongle);
 
             // A thrown exception and a returned error are handled the same way. Both lead to

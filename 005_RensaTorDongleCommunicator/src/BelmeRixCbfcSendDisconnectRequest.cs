@@ -1,7 +1,6 @@
 using RensaTor.Common.Hardware;
 using RensaTor.Common.Base;
 using RensaTor.Common.Datatypes;
-using RensaTor.Common.Base.Presentation;
 
 namespace RensaTor.DongleCommunicator
 {

@@ -1,6 +1,5 @@
 using RensaTor.Common.Hardware;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Presentation;
 using RensaTor.Common.Datatypes;
 
 namespace RensaTor.DongleCommunicator

@@ -1,8 +1,6 @@
 using RensaTor.Automation;
 
-using RensaTor.Common.Base.Assertions;
 using RensaTor.Common.Hardware;
-using RensaTor.Common.Base.Logging;
 
 namespace RensaTor.DongleCommunicator
 {

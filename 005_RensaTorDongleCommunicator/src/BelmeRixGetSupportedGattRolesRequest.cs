@@ -2,7 +2,6 @@ using RensaTor.Automation;
 
 using RensaTor.Common.Datatypes;
 using RensaTor.Common.Hardware;
-using RensaTor.Common.Base.Logging;
 
 namespace RensaTor.DongleCommunicator
 {

@@ -1,6 +1,5 @@
 using RensaTor.Common.Datatypes;
 using RensaTor.Common.Hardware;
-using RensaTor.Common.Base.Logging;
 
 namespace RensaTor.DongleCommunicator
 {

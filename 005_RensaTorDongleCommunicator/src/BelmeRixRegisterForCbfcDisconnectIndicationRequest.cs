@@ -1,7 +1,6 @@
 using System;
 using RensaTor.Common.Hardware;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Presentation;
 using RensaTor.Common.Datatypes;
 
 namespace RensaTor.DongleCommunicator

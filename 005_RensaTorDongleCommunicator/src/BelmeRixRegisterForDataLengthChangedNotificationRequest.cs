@@ -3,7 +3,6 @@ using RensaTor.Common.Hardware;
 using RensaTor.Common.Datatypes;
 using System.Linq;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Utilities;
 
 namespace RensaTor.DongleCommunicator
 {

@@ -5,7 +5,6 @@ using System.Text;
 using RensaTor.Common.Base;
 using RensaTor.Common.Hardware;
 using RensaTor.Automation;
-using RensaTor.DongleCommunicator.Internal;
 
 namespace RensaTor.DongleCommunicator
 {

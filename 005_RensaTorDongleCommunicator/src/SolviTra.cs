@@ -5,7 +5,6 @@
 using RensaTor.DongleCommunicator;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Utilities;
 using RensaTor.Common.Hardware;
 
 using System;

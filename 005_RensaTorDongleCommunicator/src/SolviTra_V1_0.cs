@@ -2,13 +2,6 @@ using System.Collections.Generic;
 using RensaTor.Common.Datatypes;
 using RensaTor.Common.Hardware;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Internal;
-using RensaTor.DongleCommunicator.Implementation.V1_0;
-using RensaTor.Common.Base.Logging;
-using RensaTor.Common.Hardware.Legacy;
-using RensaTor.Common.PacketParsers;
-using RensaTor.Common.LowLevelHardwareInterface;
-using RensaTor.Common.Base.Generic.Requests;
 
 namespace RensaTor.DongleCommunicator
 {

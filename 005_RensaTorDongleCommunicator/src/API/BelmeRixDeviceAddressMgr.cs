@@ -1,12 +1,8 @@
 using System;
-using RensaTor.DongleCommunicator.Common.Interfaces;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Computing;
 using RensaTor.Common.Datatypes;
 using RensaTor.Common.Hardware;
-using RensaTor.Common.Base.Compatibility.Net40;
 using RensaTor.Common.Compatibility.Net20;
-using RensaTor.DongleCommunicator.Common.Callbacks.APICallbacks;
 
 namespace RensaTor.DongleCommunicator.API
 {

@@ -1,5 +1,4 @@
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Extensions;
 using RensaTor.Common.Compatibility.Net20;
 
 namespace RensaTor.DongleCommunicator.API

@@ -40,6 +40,16 @@ namespace RensaTor.Common.Hardware
             get { return m_tag; }
         }
 
+        /// <summary>
+        /// The frame the result was read from.
+        /// </summary>
+        public BelmeRixDonglePacket Packet { get; set; }
+
+        /// <summary>
+        /// The parsed event that ended the request, such as a command status or a GATT error.
+        /// </summary>
+        public object AdditionalData { get; set; }
+
         public BelmeRixCommandRequestState RequestState
         {
             get { return m_requestState; }

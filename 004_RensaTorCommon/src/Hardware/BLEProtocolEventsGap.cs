@@ -218,7 +218,7 @@ namespace RensaTor.Common.Hardware
             m_generatedBdAddr = generatedBdAddr;
         }
 
-        private BelmeRixEvtGenerateBdAddrRsp()
+        public BelmeRixEvtGenerateBdAddrRsp()
             : base("EVT_GENERATE_BD_ADDR_RESPONSE", "GAP")
         {
         }
@@ -505,8 +505,8 @@ namespace RensaTor.Common.Hardware
     /// <summary>
     /// "0697" parses to 0x0697, which is 1687.
     /// </summary>
-    [BelmeRixDongleCmd("0697")]
-    public class BelmeRixEvtGetPeerDeviceSecurityKeysRsp : BelmeRixProtocolCmdBase
+    [BelmeRixDongleCmd("0697", "1.0", "1.0")]
+    public class BelmeRixEvtGetPeerDeviceSecurityKeysRsp_V1_0 : BelmeRixProtocolCmdBase
     {
         private BelmeRixWord m_commandOpCode;
         private BelmeRixWord m_connectionHandle;
@@ -516,7 +516,7 @@ namespace RensaTor.Common.Hardware
         private BelmeRixBdAddr m_idAddr;
         private BelmeRixData<byte> m_csrk;
 
-        public BelmeRixEvtGetPeerDeviceSecurityKeysRsp(
+        public BelmeRixEvtGetPeerDeviceSecurityKeysRsp_V1_0(
             BelmeRixWord commandOpCode,
             BelmeRixWord connectionHandle,
             BelmeRixData<byte> ltk,
@@ -535,7 +535,7 @@ namespace RensaTor.Common.Hardware
             m_csrk = csrk;
         }
 
-        private BelmeRixEvtGetPeerDeviceSecurityKeysRsp()
+        public BelmeRixEvtGetPeerDeviceSecurityKeysRsp_V1_0()
             : base("EVT_GET_PEER_DEVICE_SECURITY_KEYS_RESPONSE", "GAP")
         {
         }
@@ -556,14 +556,14 @@ namespace RensaTor.Common.Hardware
         public static bool Create(
             byte[] data,
             ref int index,
-            out BelmeRixEvtGetPeerDeviceSecurityKeysRsp obj)
+            out BelmeRixEvtGetPeerDeviceSecurityKeysRsp_V1_0 obj)
         {
             bool success = false;
             obj = null;
 
             try
             {
-                obj = new BelmeRixEvtGetPeerDeviceSecurityKeysRsp();
+                obj = new BelmeRixEvtGetPeerDeviceSecurityKeysRsp_V1_0();
 
                 success = BelmeRixWord.Create(data, ref index, out obj.m_commandOpCode);
                 if (!success) return success;

@@ -1,123 +1,69 @@
 using System;
-
-
-using RensaTor.Common.Base;
-
 using RensaTor.Common.Datatypes;
-
 
 namespace RensaTor.Common.Hardware
 {
     /// <summary>
-    /// Object model for CMD_GET_PEER_BLUETOOTH_DEVICE_ADDRESS Cmd.
+    /// Asks for the address of the peer with the given device handle (protocol 1.2 layout;
+    /// BelmeRixCmdGetPeerBDAddr_V1_0 is the 1.0 layout). Answered by EvtGetPeerBDAddrRsp (0x0682).
     /// </summary>
-    [BelmeRixDongleCmd("FE84")]
+    [BelmeRixDongleCmd("FE84", "1.2", null)]
     [BelmeRixDongleCmdRequestTimeout("True", "5000")]
     public class BelmeRixCmdGetPeerBDAddr : BelmeRixProtocolCmdBase
     {
-		// Fields
-		private BelmeRixWord m_connectionHandle;
+        private BelmeRixByte m_deviceHandle;
 
-		/// <summary>
-		/// Constructor for the 'BelmeRixCmdGetPeerBDAddr':
-		/// Command used to get the peer devices address
-		/// </summary>
-		/// <param name="connectionHandle">Connection handle</param>
-		public BelmeRixCmdGetPeerBDAddr(BelmeRixWord connectionHandle)
-		: base("CMD_GET_PEER_BLUETOOTH_DEVICE_ADDRESS", "GAP")
-		{
-			// assign parameters to private members
-			m_connectionHandle = connectionHandle;
-		}
+        public BelmeRixCmdGetPeerBDAddr(BelmeRixByte deviceHandle)
+            : base("CMD_GET_PEER_BLUETOOTH_DEVICE_ADDRESS", "GAP")
+        {
+            m_deviceHandle = deviceHandle;
+        }
 
-		/// <summary>
-        /// Private constructor used by the Create() builder
+        private BelmeRixCmdGetPeerBDAddr()
+            : base("CMD_GET_PEER_BLUETOOTH_DEVICE_ADDRESS", "GAP")
+        {
+        }
+
+        public BelmeRixByte DeviceHandle
+        {
+            get { return m_deviceHandle; }
+        }
+
+        /// <summary>
+        /// Reads the fields in order from data at index; on failure obj is null.
         /// </summary>
-		private BelmeRixCmdGetPeerBDAddr()
-		: base("CMD_GET_PEER_BLUETOOTH_DEVICE_ADDRESS", "GAP")
-		{
-		}
-
-		#region Properties 
-
-		/// <exclude />
-		///
-
-		/// <summary>
-		/// Connection handle
-		/// </summary>
-		public BelmeRixWord ConnectionHandle
-		{
-			get
-			{
-				// The only payload field of this command, sent as a 2-byte word.
-				return this.m_connectionHandle;
-			}
-		}
-		#endregion
-
-		/// <exclude />
-		///
-		#region Create from binary: Hides the specific details of the data format and places the object model on top for easier consumption
-		/// <summary>
-        /// Attempts to build a BelmeRixCmdGetPeerBDAddr from the given raw data. It will fail when the raw data is malformed.
-        /// </summary>
-        /// <param name="data">Raw data to parse.</param>
-        /// <param name="index">Current index into the data to be parsed. This is an in-out variable, it will be incremented by the number of bytes consumed.</param>
-        /// <param name="obj">When the method returns, it is set to the resulting BelmeRixCmdGetPeerBDAddr if parsing succeeded. Null otherwise.</param>
-        /// <returns>Returns true when parsing the raw data was successful. False otherwise.</returns>
-		public static bool Create(byte[] data, ref int index, out BelmeRixCmdGetPeerBDAddr obj)
-		{																
-			// On failure obj is null; whether index moved depends on the word parser.
-			bool success = false;
+        public static bool Create(byte[] data, ref int index, out BelmeRixCmdGetPeerBDAddr obj)
+        {
+            bool result = false;
             obj = null;
-  
             try
             {
-				obj = new BelmeRixCmdGetPeerBDAddr();
-		
-				// Reads the 2-byte connection handle, the whole payload.
-				success = BelmeRixWord.Create(data, ref index, out obj.m_connectionHandle);
-				if (!success)
-					return success;
-		
-                success = true;        
+                obj = new BelmeRixCmdGetPeerBDAddr();
+                result = BelmeRixByte.Create(data, ref index, out obj.m_deviceHandle);
+                if (!result) return result;
+                result = true;
             }
-            catch (Exception )
+            catch (Exception)
             {
-                success = false;
+                result = false;
             }
             finally
             {
-                if (!success)
+                if (!result)
                 {
                     obj = null;
                 }
             }
+            return result;
+        }
 
-			return success;
-		}
-#endregion
-
-#region GetBytes(): Creates this object's underlying raw-data representation, composed of the headers and byte-fields specified by the BLE Dongle Spec.
-        /// <exclude />
-        #region IBleProtocolCmd Members
-        /// <summary>
-        /// Serializes this cmd into an array of bytes.
-        /// </summary>
-        /// <param name="bytes">Non null array of bytes.</param>
         public override void GetBytes(out byte[] bytes)
         {
-			int index = 0;
-			// Output is the 2-byte connection handle.
-			bytes = new byte[0];
-			byte[] fieldData = null;
-			
-			this.m_connectionHandle.GetBytes(out fieldData);
-			ArrayResizeAndCopy(fieldData, 0, ref bytes, ref index, fieldData.Length);
-			
-		}
-#endregion
+            int index = 0;
+            bytes = new byte[0];
+            byte[] temp = null;
+            m_deviceHandle.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+        }
     }
-#endregion
 }

@@ -1,77 +1,69 @@
 using System;
-using System.Text;
-using System.Xml.Serialization;
 using RensaTor.Common.Datatypes;
 
 namespace RensaTor.Common.Hardware
 {
     /// <summary>
-    /// FE8E request that identifies the peer by a word-sized connection handle rather than an
-    /// address.
+    /// Asks for the security of the link to the peer with the given device handle (protocol 1.2
+    /// layout). Answered by EvtGetPeerDeviceSecurityRsp (0x0688).
     /// </summary>
-    [BelmeRixDongleCmd("FE8E")]
+    [BelmeRixDongleCmd("FE8E", "1.2", null)]
     [BelmeRixDongleCmdRequestTimeout("True", "5000")]
     public class BelmeRixCmdGetPeerDeviceSecurity : BelmeRixProtocolCmdBase
     {
-        BelmeRixWord m_connectionHandle;
+        private BelmeRixByte m_deviceHandle;
 
-        public BelmeRixCmdGetPeerDeviceSecurity(BelmeRixWord connectionHandle) : base("CMD_GET_PEER_DEVICE_SECURITY", "GAP")
+        public BelmeRixCmdGetPeerDeviceSecurity(BelmeRixByte deviceHandle)
+            : base("CMD_GET_PEER_DEVICE_SECURITY", "GAP")
         {
-            m_connectionHandle = connectionHandle;
+            m_deviceHandle = deviceHandle;
         }
 
-        private BelmeRixCmdGetPeerDeviceSecurity() : base("CMD_GET_PEER_DEVICE_SECURITY", "GAP")
+        private BelmeRixCmdGetPeerDeviceSecurity()
+            : base("CMD_GET_PEER_DEVICE_SECURITY", "GAP")
         {
         }
 
-        public BelmeRixWord ConnectionHandle
+        public BelmeRixByte DeviceHandle
         {
-            get { return m_connectionHandle; }
+            get { return m_deviceHandle; }
         }
 
         /// <summary>
-        /// Reads one word for the handle and moves index past it; on failure it returns false and
-        /// obj stays null.
+        /// Reads the fields in order from data at index; on failure obj is null.
         /// </summary>
         public static bool Create(byte[] data, ref int index, out BelmeRixCmdGetPeerDeviceSecurity obj)
         {
-            bool retVal = false;
+            bool result = false;
             obj = null;
             try
             {
                 obj = new BelmeRixCmdGetPeerDeviceSecurity();
-                retVal = BelmeRixWord.Create(data, ref index, out obj.m_connectionHandle);
-                if (!retVal)
-                    return retVal;
-
-                retVal = true;
+                result = BelmeRixByte.Create(data, ref index, out obj.m_deviceHandle);
+                if (!result) return result;
+                result = true;
             }
             catch (Exception)
             {
-                retVal = false;
+                result = false;
             }
             finally
             {
-                if (!retVal)
+                if (!result)
                 {
                     obj = null;
                 }
             }
-
-            return retVal;
+            return result;
         }
 
-        /// <summary>
-        /// The payload is only the handle word, as Create reads it.
-        /// </summary>
         public override void GetBytes(out byte[] bytes)
         {
             int index = 0;
-            bytes = new byte[] { };
-            byte[] data = null;
-
-            m_connectionHandle.GetBytes(out data);
-            ArrayResizeAndCopy(data, 0, ref bytes, ref index, data.Length);
+            bytes = new byte[0];
+            byte[] temp = null;
+            m_deviceHandle.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
         }
     }
 }

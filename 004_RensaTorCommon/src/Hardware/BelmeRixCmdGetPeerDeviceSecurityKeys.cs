@@ -3,80 +3,45 @@ using RensaTor.Common.Datatypes;
 
 namespace RensaTor.Common.Hardware
 {
-    /**
-	*
-	* @ingroup belmerix_hardware_common_cmds_class
-	*/
+    /// <summary>
+    /// Asks for the keys exchanged with the peer with the given device handle (protocol 1.2
+    /// layout). Answered by EvtGetPeerDeviceSecurityKeysRsp (0x0697).
+    /// </summary>
+    [BelmeRixDongleCmd("FEA0", "1.2", null)]
     [BelmeRixDongleCmdRequestTimeout("True", "5000")]
-    [BelmeRixDongleCmd("FEA0")]
-    public class BelmeRixCmdGetPeerDeviceSecurityKeys 
-        : BelmeRixProtocolCmdBase
-	{
-        /// <summary>
-        /// Wire order: the connection handle word, then the key-flags byte.
-        /// </summary>
-        private BelmeRixWord m_connectionHandle;
-        private BelmeRixByte m_keyFlags;
+    public class BelmeRixCmdGetPeerDeviceSecurityKeys : BelmeRixProtocolCmdBase
+    {
+        private BelmeRixByte m_deviceHandle;
 
-		/**
-		* Constructor.
-		* @param[in] connectionHandle
-		* @param[in] keyFlags
-		*/
-        public BelmeRixCmdGetPeerDeviceSecurityKeys(BelmeRixWord connectionHandle, BelmeRixByte keyFlags)
-			: base("CMD_GET_PEER_DEVICE_SECURITY_KEYS", "GAP")
-		{
-            m_connectionHandle = connectionHandle;
-            m_keyFlags = keyFlags;
+        public BelmeRixCmdGetPeerDeviceSecurityKeys(BelmeRixByte deviceHandle)
+            : base("CMD_GET_PEER_DEVICE_SECURITY_KEYS", "GAP")
+        {
+            m_deviceHandle = deviceHandle;
+        }
 
-		}
-
-        /// <summary>
-        /// Used only by Create so the out arguments can write the fields in place.
-        /// </summary>
         private BelmeRixCmdGetPeerDeviceSecurityKeys()
             : base("CMD_GET_PEER_DEVICE_SECURITY_KEYS", "GAP")
-		{
-		}
-
-        public BelmeRixWord ConnectionHandle
         {
-            get { return m_connectionHandle; }
         }
 
-        public BelmeRixByte KeyFlags
+        public BelmeRixByte DeviceHandle
         {
-            get { return m_keyFlags; }
+            get { return m_deviceHandle; }
         }
-
 
         /// <summary>
-        /// Parses the handle and then the flags, advancing index past both. On any failure it
-        /// returns false and obj is null; index may already have moved past the handle.
+        /// Reads the fields in order from data at index; on failure obj is null.
         /// </summary>
         public static bool Create(byte[] data, ref int index, out BelmeRixCmdGetPeerDeviceSecurityKeys obj)
         {
             bool result = false;
             obj = null;
-
             try
             {
                 obj = new BelmeRixCmdGetPeerDeviceSecurityKeys();
-                result = BelmeRixWord.Create(data, ref index, out obj.m_connectionHandle);
-                if (!result)
-                {
-                    // The finally block still runs and discards the partly built object.
-                    return result;
-                }
-
-                result = BelmeRixByte.Create(data, ref index, out obj.m_keyFlags);
-                if (!result)
-                {
-                    return result;
-                }
-
+                result = BelmeRixByte.Create(data, ref index, out obj.m_deviceHandle);
+                if (!result) return result;
                 result = true;
-
             }
             catch (Exception)
             {
@@ -84,33 +49,21 @@ namespace RensaTor.Common.Hardware
             }
             finally
             {
-                if (result == false)
+                if (!result)
                 {
                     obj = null;
                 }
             }
-			return result;
+            return result;
         }
 
-        
-        /// <summary>
-        /// Writes the handle before the flags, matching the read order in Create.
-        /// </summary>
         public override void GetBytes(out byte[] bytes)
-		{
-			int offset = 0;
-            
-			bytes = new byte[0];
-
-			byte[] tmpBytes = null;
-
-            m_connectionHandle.GetBytes(out tmpBytes);
-			ArrayResizeAndCopy (tmpBytes, 0, ref bytes, ref offset, tmpBytes.Length);
-
-            m_keyFlags.GetBytes(out tmpBytes);
-			ArrayResizeAndCopy (tmpBytes, 0, ref bytes, ref offset, tmpBytes.Length);
-
-		}		
-	}
-
+        {
+            int index = 0;
+            bytes = new byte[0];
+            byte[] temp = null;
+            m_deviceHandle.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+        }
+    }
 }

@@ -1,35 +1,41 @@
 using System;
-using System.Text;
-using System.Xml.Serialization;
 using RensaTor.Common.Datatypes;
 
 namespace RensaTor.Common.Hardware
 {
     /// <summary>
-    /// FE8D request with four one-byte fields: security level, bonding, key size and authentication
-    /// response.
+    /// Sets the security the local device asks for when pairing (protocol 1.2 layout, with the
+    /// pairing properties and the secure-connections-only mode).
     /// </summary>
+    [BelmeRixDongleCmd("FE8D", "1.2", null)]
     [BelmeRixDongleCmdRequestTimeout("True", "5000")]
-    [BelmeRixDongleCmd("FE8D")]
     public class BelmeRixCmdSetLocalDeviceSecurity : BelmeRixProtocolCmdBase
     {
-        BelmeRixByte m_securityLevel;
-        BelmeRixByte m_bonding;
-        BelmeRixByte m_encryptionKeySize;
-        BelmeRixByte m_authenticationResponse;
+        private BelmeRixByte m_securityLevel;
+        private BelmeRixByte m_bonding;
+        private BelmeRixByte m_encryptionKeySize;
+        private BelmeRixByte m_authenticationResponse;
+        private BelmeRixByte m_pairingProperties;
+        private BelmeRixByte m_secureConnectionOnlyMode;
 
-        /// <summary>
-        /// Values are stored without validation, including the key size.
-        /// </summary>
-        public BelmeRixCmdSetLocalDeviceSecurity(BelmeRixByte securityLevel, BelmeRixByte bonding, BelmeRixByte encryptionKeySize, BelmeRixByte authenticationResponse) : base("CMD_SET_LOCAL_DEVICE_SECURITY", "GAP")
+        public BelmeRixCmdSetLocalDeviceSecurity(BelmeRixByte securityLevel, BelmeRixByte bonding, BelmeRixByte encryptionKeySize, BelmeRixByte authenticationResponse, BelmeRixByte pairingProperties, BelmeRixByte secureConnectionOnlyMode)
+            : base("CMD_SET_LOCAL_DEVICE_SECURITY", "GAP")
         {
             m_securityLevel = securityLevel;
             m_bonding = bonding;
             m_encryptionKeySize = encryptionKeySize;
             m_authenticationResponse = authenticationResponse;
+            m_pairingProperties = pairingProperties;
+            m_secureConnectionOnlyMode = secureConnectionOnlyMode;
         }
 
-        private BelmeRixCmdSetLocalDeviceSecurity() : base("CMD_SET_LOCAL_DEVICE_SECURITY", "GAP")
+        public BelmeRixCmdSetLocalDeviceSecurity(BelmeRixByte securityLevel, BelmeRixByte bonding, BelmeRixByte encryptionKeySize, BelmeRixByte authenticationResponse)
+            : this(securityLevel, bonding, encryptionKeySize, authenticationResponse, new BelmeRixByte(0), new BelmeRixByte(0))
+        {
+        }
+
+        private BelmeRixCmdSetLocalDeviceSecurity()
+            : base("CMD_SET_LOCAL_DEVICE_SECURITY", "GAP")
         {
         }
 
@@ -37,12 +43,12 @@ namespace RensaTor.Common.Hardware
         {
             get { return m_securityLevel; }
         }
-        
+
         public BelmeRixByte Bonding
         {
             get { return m_bonding; }
         }
-        
+
         public BelmeRixByte EncryptionKeySize
         {
             get { return m_encryptionKeySize; }
@@ -52,71 +58,72 @@ namespace RensaTor.Common.Hardware
         {
             get { return m_authenticationResponse; }
         }
-        
-        /// <summary>
-        /// Reads four single bytes in order. A short buffer fails at the first missing byte, and
-        /// obj is then nulled.
-        /// </summary>
-        public static bool Create(byte[] data, ref int index, out BelmeRixCmdSetLocalDeviceSecurity obj)
+
+        public BelmeRixByte PairingProperties
         {
-            bool retVal = false;
-			obj = null;
-			try
-			{
-                obj = new BelmeRixCmdSetLocalDeviceSecurity();
-                retVal = BelmeRixByte.Create(data, ref index, out obj.m_securityLevel);
-                if (!retVal)
-                    return retVal;
+            get { return m_pairingProperties; }
+        }
 
-                retVal = BelmeRixByte.Create(data, ref index, out obj.m_bonding);
-                if (!retVal)
-                    return retVal;
-
-                retVal = BelmeRixByte.Create(data, ref index, out obj.m_encryptionKeySize);
-                if (!retVal)
-                    return retVal;
-
-                retVal = BelmeRixByte.Create(data, ref index, out obj.m_authenticationResponse);
-                if (!retVal)
-                    return retVal;
-
-                retVal = true;
-			}
-			catch (Exception)
-			{
-				retVal = false;
-			}
-			finally
-			{
-				if (!retVal)
-				{
-					obj = null;
-				}
-			}
-
-			return retVal;
+        public BelmeRixByte SecureConnectionOnlyMode
+        {
+            get { return m_secureConnectionOnlyMode; }
         }
 
         /// <summary>
-        /// Writes four bytes in the same order Create reads them.
+        /// Reads the fields in order from data at index; on failure obj is null.
         /// </summary>
+        public static bool Create(byte[] data, ref int index, out BelmeRixCmdSetLocalDeviceSecurity obj)
+        {
+            bool result = false;
+            obj = null;
+            try
+            {
+                obj = new BelmeRixCmdSetLocalDeviceSecurity();
+                result = BelmeRixByte.Create(data, ref index, out obj.m_securityLevel);
+                if (!result) return result;
+                result = BelmeRixByte.Create(data, ref index, out obj.m_bonding);
+                if (!result) return result;
+                result = BelmeRixByte.Create(data, ref index, out obj.m_encryptionKeySize);
+                if (!result) return result;
+                result = BelmeRixByte.Create(data, ref index, out obj.m_authenticationResponse);
+                if (!result) return result;
+                result = BelmeRixByte.Create(data, ref index, out obj.m_pairingProperties);
+                if (!result) return result;
+                result = BelmeRixByte.Create(data, ref index, out obj.m_secureConnectionOnlyMode);
+                if (!result) return result;
+                result = true;
+            }
+            catch (Exception)
+            {
+                result = false;
+            }
+            finally
+            {
+                if (!result)
+                {
+                    obj = null;
+                }
+            }
+            return result;
+        }
+
         public override void GetBytes(out byte[] bytes)
         {
             int index = 0;
-            bytes = new byte[] { };
-            byte[] data = null;
-
-            m_securityLevel.GetBytes(out data);
-            ArrayResizeAndCopy(data, 0, ref bytes, ref index, data.Length);
-
-            m_bonding.GetBytes(out data);
-            ArrayResizeAndCopy(data, 0, ref bytes, ref index, data.Length);
-
-            m_encryptionKeySize.GetBytes(out data);
-            ArrayResizeAndCopy(data, 0, ref bytes, ref index, data.Length);
-
-            m_authenticationResponse.GetBytes(out data);
-            ArrayResizeAndCopy(data, 0, ref bytes, ref index, data.Length);
+            bytes = new byte[0];
+            byte[] temp = null;
+            m_securityLevel.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+            m_bonding.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+            m_encryptionKeySize.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+            m_authenticationResponse.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+            m_pairingProperties.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+            m_secureConnectionOnlyMode.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
         }
     }
 }

@@ -4,130 +4,62 @@ using RensaTor.Common.Datatypes;
 
 namespace RensaTor.Common.Hardware
 {
-#pragma warning disable 1591     // Disable missing xmlcomment warning
-
     /// <summary>
-    /// Represents an event which is generated in response to GetBondedDevicesList command.
+    /// Response to the Get Bonded Devices List command (protocol 1.2 layout).
+    /// 
+    /// Value : 0x0695
     /// </summary>
-    [BelmeRixDongleCmd("0695")]
+    [BelmeRixDongleCmd("0695", "1.2", null)]
     public class BelmeRixEvtGetBondedDevicesListRsp : BelmeRixProtocolCmdBase
     {
-
-        #region Private Data Members
-
-        /// <summary>
-        /// The GetBondedDevicesList command opcode.
-        /// </summary>
         private BelmeRixWord m_commandOpCode;
-
-        /// <summary>
-        /// List of bonded device address list.
-        /// </summary>
         private List<BelmeRixBondedDeviceInfo> m_bondedDevicesList;
-        #endregion
 
-        #region Public Properties
+        public BelmeRixEvtGetBondedDevicesListRsp(BelmeRixWord commandOpCode, List<BelmeRixBondedDeviceInfo> bondedDevicesList)
+            : base("EVT_GET_BONDED_DEVICES_LIST_RESPONSE", "GAP")
+        {
+            m_commandOpCode = commandOpCode;
+            m_bondedDevicesList = bondedDevicesList;
+        }
 
-        /// <summary>
-        /// Gets the get bonded devices list command opcode.
-        /// </summary>
-        /// <value>
-        /// The get bonded devices list command opcode.
-        /// </value> 
+        private BelmeRixEvtGetBondedDevicesListRsp()
+            : base("EVT_GET_BONDED_DEVICES_LIST_RESPONSE", "GAP")
+        {
+        }
+
         public BelmeRixWord CommandOpCode
         {
             get { return m_commandOpCode; }
         }
 
-        /// <summary>
-        /// Gets the list of bonded device address list.
-        /// </summary>
-        /// <value>
-        /// The bonded devices list.
-        /// </value> 
         public IEnumerable<BelmeRixBondedDeviceInfo> BondedDevicesList
         {
-            // Returns the stored list itself, so a caller who casts it back to List can change
-            // this event's contents.
             get { return m_bondedDevicesList; }
         }
 
-        #endregion
-
-        #region Constructors
-
         /// <summary>
-        /// Infrastructure. Initializes a new instance of the <see cref="BelmeRixEvtGetBondedDevicesListRsp"/> class.
-        /// 
+        /// Reads the fields in order from data at index; on failure obj is null.
         /// </summary>
-        /// <param name="commandOpCode">The get bonded devices list command opcode.</param>
-        /// <param name="bondedDevicesList">List of bonded device address list.</param>
-        public BelmeRixEvtGetBondedDevicesListRsp
-                (
-                    BelmeRixWord commandOpCode,
-                    List<BelmeRixBondedDeviceInfo> bondedDevicesList
-                ) : base("EVT_GET_BONDED_DEVICES_LIST_RESPONSE", "GAP")
-        {
-            m_commandOpCode = commandOpCode;
-            // The caller's list is kept, not copied, so later changes to it show up here and in
-            // GetBytes.
-            m_bondedDevicesList = bondedDevicesList;
-        }
-
-        /// <summary>
-        /// Prevents a default instance of the <see cref="BelmeRixEvtGetBondedDevicesListRsp"/> class from being created.
-        /// Prevents a default instance of the <see cref="BelmeRixEvtGetBondedDevicesListRsp"/> class from being created.
-        /// </summary>
-        private BelmeRixEvtGetBondedDevicesListRsp()
-            : base("EVT_GET_BONDED_DEVICES_LIST_RESPONSE", "GAP") { }
-
-        #endregion
-
-        #region Create from Data Stream
-        /// <summary>
-        /// Create a <see cref="BelmeRixEvtGetBondedDevicesListRsp"/> object from the data stream.
-        /// </summary>
-        /// <param name="data">The byte stream which contains the data of <see cref="BelmeRixEvtGetBondedDevicesListRsp"/> object</param>
-        /// <param name="index">Starting index in the byte stream</param>
-        /// <param name="obj">Output parameter where the created object will be returned</param>
-        /// <returns>True if successfuly created, else false</returns>
         public static bool Create(byte[] data, ref int index, out BelmeRixEvtGetBondedDevicesListRsp obj)
         {
             bool result = false;
             obj = null;
-
             try
             {
                 obj = new BelmeRixEvtGetBondedDevicesListRsp();
                 result = BelmeRixWord.Create(data, ref index, out obj.m_commandOpCode);
                 if (!result) return result;
-
-                // The stream has no device count, so entries are read one after another until a
-                // read fails.
-                BelmeRixBondedDeviceInfo tempBondedDeviceInfo = null;
+                // The records run to the end of the data; there is no count.
+                BelmeRixBondedDeviceInfo item = null;
                 obj.m_bondedDevicesList = new List<BelmeRixBondedDeviceInfo>();
-
-                do
+                while (index < data.Length && BelmeRixBondedDeviceInfo.Create(data, ref index, out item))
                 {
-                    // Each entry is only a peer address, and a successful read advances index past
-                    // it.
-                    result = BelmeRixBondedDeviceInfo.Create(data, ref index, out tempBondedDeviceInfo);
-
-                    if ((tempBondedDeviceInfo != null) && (result == true))
-                    {
-                        obj.m_bondedDevicesList.Add(tempBondedDeviceInfo);
-                    }
+                    obj.m_bondedDevicesList.Add(item);
                 }
-                while ((tempBondedDeviceInfo != null) && (result == true));
-
-                // Any entries read so far are kept; a failed last read marks the end of the list,
-                // not an error, so an incomplete trailing entry is silently dropped.
                 result = true;
             }
             catch (Exception)
             {
-                // Only an exception from the opcode read or from an entry read makes the whole
-                // event fail.
                 result = false;
             }
             finally
@@ -137,112 +69,65 @@ namespace RensaTor.Common.Hardware
                     obj = null;
                 }
             }
-
             return result;
         }
-        #endregion
 
-        #region Overrides
-
-        /// <summary>
-        /// Gets the Byte stream for this command object.
-        /// Byte stream for this object
-        /// </summary>
-        /// <param name="bytes">The bytes.</param>
         public override void GetBytes(out byte[] bytes)
         {
             int index = 0;
             bytes = new byte[0];
             byte[] temp = null;
-
             m_commandOpCode.GetBytes(out temp);
             ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
-
-            // Entries are written back to back with no count in front, matching how Create reads
-            // until the data runs out.
-            for (int i = 0; i < m_bondedDevicesList.Count; ++i)
+            foreach (BelmeRixBondedDeviceInfo item in m_bondedDevicesList)
             {
-                m_bondedDevicesList[i].GetBytes(out temp);
+                item.GetBytes(out temp);
                 ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
             }
         }
-        #endregion
 
-        #region Bonded Device Info Implementation
         /// <summary>
-        /// Infrastructure. Class for holding the bonded device info.
+        /// One bonded device.
         /// </summary>
         public class BelmeRixBondedDeviceInfo : BelmeRixProtocolCmdBase
         {
-
-            #region Private Data Members
-
-            /// <summary>
-            /// The peer BD addr.
-            /// </summary>
             private BelmeRixBdAddr m_peerBDAddr;
-            #endregion
+            private BelmeRixByte m_deviceHandle;
 
-            #region Public Properties
+            public BelmeRixBondedDeviceInfo(BelmeRixBdAddr peerBDAddr, BelmeRixByte deviceHandle)
+            {
+                m_peerBDAddr = peerBDAddr;
+                m_deviceHandle = deviceHandle;
+            }
 
-            /// <summary>
-            /// Gets the peer BD addr.
-            /// </summary>
-            /// <value>
-            /// The peer BD addr.
-            /// </value> 
+            private BelmeRixBondedDeviceInfo()
+            {
+            }
+
             public BelmeRixBdAddr PeerBDAddr
             {
                 get { return m_peerBDAddr; }
             }
-            #endregion
 
-            #region Constructors
-
-            /// <summary>
-            /// Infrastructure. Initializes a new instance of the <see cref="BelmeRixBondedDeviceInfo"/> class.
-            /// 
-            /// </summary>
-            /// <param name="peerBDAddr">The peer BD addr.</param>
-            public BelmeRixBondedDeviceInfo
-                (
-                    BelmeRixBdAddr peerBDAddr
-                )
+            public BelmeRixByte DeviceHandle
             {
-                m_peerBDAddr = peerBDAddr;
+                get { return m_deviceHandle; }
             }
 
             /// <summary>
-            /// Prevents a default instance of the <see cref="BelmeRixBondedDeviceInfo"/> class from being created.
-            /// 
+            /// Reads the fields in order from data at index; on failure obj is null.
             /// </summary>
-            private BelmeRixBondedDeviceInfo() { }
-
-            #endregion
-
-            #region Create from Data Stream
-            /// <summary>
-            /// Create a <see cref="BelmeRixBondedDeviceInfo"/> object from the data stream.
-            /// </summary>
-            /// <param name="data">The byte stream which contains the data of <see cref="BelmeRixBondedDeviceInfo"/> object</param>
-            /// <param name="index">Starting index in the byte stream</param>
-            /// <param name="obj">Output parameter where the created object will be returned</param>
-            /// <returns>True if successfuly created, else false</returns>
             public static bool Create(byte[] data, ref int index, out BelmeRixBondedDeviceInfo obj)
             {
                 bool result = false;
                 obj = null;
-
                 try
                 {
-                    // The private constructor lets Create fill the address through an out
-                    // argument.
                     obj = new BelmeRixBondedDeviceInfo();
-
                     result = BelmeRixBdAddr.Create(data, ref index, out obj.m_peerBDAddr);
                     if (!result) return result;
-
-                    // Reached only when the address was read in full.
+                    result = BelmeRixByte.Create(data, ref index, out obj.m_deviceHandle);
+                    if (!result) return result;
                     result = true;
                 }
                 catch (Exception)
@@ -251,38 +136,24 @@ namespace RensaTor.Common.Hardware
                 }
                 finally
                 {
-                    // A failed read returns null, which the enclosing list reader takes as the end
-                    // of the list.
                     if (!result)
                     {
                         obj = null;
                     }
                 }
-
                 return result;
             }
-            #endregion
 
-            #region Overrides
-
-            /// <summary>
-            /// Gets the Byte stream for this command object.
-            /// Byte stream for this object
-            /// </summary>
-            /// <param name="bytes">The bytes.</param>
             public override void GetBytes(out byte[] bytes)
             {
                 int index = 0;
                 bytes = new byte[0];
                 byte[] temp = null;
-
                 m_peerBDAddr.GetBytes(out temp);
                 ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+                m_deviceHandle.GetBytes(out temp);
+                ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
             }
-            #endregion
         }
-        #endregion
     }
-
-#pragma warning restore 1591
 }

@@ -3,53 +3,39 @@ using RensaTor.Common.Datatypes;
 
 namespace RensaTor.Common.Hardware
 {
-    /**
-	*
-	* @ingroup belmerix_hardware_common_cmds_class
-	*/
-    [BelmeRixDongleCmd("0682")]
-    public class BelmeRixEvtGetPeerBDAddrRsp 
-        : BelmeRixProtocolCmdBase
-	{
-        /// <summary>
-        /// Wire order: opcode word, connection handle word, peer address. The two words have the
-        /// same type, so swapping them would still parse but would give wrong values.
-        /// </summary>
+    /// <summary>
+    /// Response to the Get Peer BD Addr command (protocol 1.2 layout).
+    /// 
+    /// Value : 0x0682
+    /// </summary>
+    [BelmeRixDongleCmd("0682", "1.2", null)]
+    public class BelmeRixEvtGetPeerBDAddrRsp : BelmeRixProtocolCmdBase
+    {
         private BelmeRixWord m_commandOpCode;
-        private BelmeRixWord m_connectionHandle;
+        private BelmeRixByte m_deviceHandle;
         private BelmeRixBdAddr m_peerBDAddr;
 
-		/**
-		* Constructor.
-		* @param[in] commandOpCode
-		* @param[in] connectionHandle
-		* @param[in] peerBDAddr
-		*/
-        public BelmeRixEvtGetPeerBDAddrRsp(BelmeRixWord commandOpCode, BelmeRixWord connectionHandle, BelmeRixBdAddr peerBDAddr)
-			: base("EVT_GET_PEER_BLUETOOTH_DEVICE_ADDRESS_RESPONSE", "GAP")
-		{
-            m_commandOpCode = commandOpCode;
-            m_connectionHandle = connectionHandle;
-            m_peerBDAddr = peerBDAddr;
-
-		}
-
-        /// <summary>
-        /// Used only by Create so the fields can be filled through out arguments.
-        /// </summary>
-        private BelmeRixEvtGetPeerBDAddrRsp()
+        public BelmeRixEvtGetPeerBDAddrRsp(BelmeRixWord commandOpCode, BelmeRixByte deviceHandle, BelmeRixBdAddr peerBDAddr)
             : base("EVT_GET_PEER_BLUETOOTH_DEVICE_ADDRESS_RESPONSE", "GAP")
-		{
-		}
+        {
+            m_commandOpCode = commandOpCode;
+            m_deviceHandle = deviceHandle;
+            m_peerBDAddr = peerBDAddr;
+        }
+
+        public BelmeRixEvtGetPeerBDAddrRsp()
+            : base("EVT_GET_PEER_BLUETOOTH_DEVICE_ADDRESS_RESPONSE", "GAP")
+        {
+        }
 
         public BelmeRixWord CommandOpCode
         {
             get { return m_commandOpCode; }
         }
 
-        public BelmeRixWord ConnectionHandle
+        public BelmeRixByte DeviceHandle
         {
-            get { return m_connectionHandle; }
+            get { return m_deviceHandle; }
         }
 
         public BelmeRixBdAddr PeerBDAddr
@@ -57,41 +43,23 @@ namespace RensaTor.Common.Hardware
             get { return m_peerBDAddr; }
         }
 
-
         /// <summary>
-        /// Parses the three fields in order, advancing index. Any failure or exception returns
-        /// false with obj null; index is not restored to its starting value.
+        /// Reads the fields in order from data at index; on failure obj is null.
         /// </summary>
         public static bool Create(byte[] data, ref int index, out BelmeRixEvtGetPeerBDAddrRsp obj)
         {
             bool result = false;
             obj = null;
-
             try
             {
                 obj = new BelmeRixEvtGetPeerBDAddrRsp();
                 result = BelmeRixWord.Create(data, ref index, out obj.m_commandOpCode);
-                if (!result)
-                {
-                    return result;
-                }
-
-                // The handle must be read after the opcode; both are words, so a wrong order still
-                // succeeds silently.
-                result = BelmeRixWord.Create(data, ref index, out obj.m_connectionHandle);
-                if (!result)
-                {
-                    return result;
-                }
-
+                if (!result) return result;
+                result = BelmeRixByte.Create(data, ref index, out obj.m_deviceHandle);
+                if (!result) return result;
                 result = BelmeRixBdAddr.Create(data, ref index, out obj.m_peerBDAddr);
-                if (!result)
-                {
-                    return result;
-                }
-
+                if (!result) return result;
                 result = true;
-
             }
             catch (Exception)
             {
@@ -99,37 +67,25 @@ namespace RensaTor.Common.Hardware
             }
             finally
             {
-                // Covers both an early false return and a caught exception.
-                if (result == false)
+                if (!result)
                 {
                     obj = null;
                 }
             }
-			return result;
+            return result;
         }
 
-        
-        /// <summary>
-        /// Order matches Create: opcode, handle, then address.
-        /// </summary>
         public override void GetBytes(out byte[] bytes)
-		{
-			int offset = 0;
-            
-			bytes = new byte[0];
-
-			byte[] tmpBytes = null;
-
-            m_commandOpCode.GetBytes(out tmpBytes);
-			ArrayResizeAndCopy (tmpBytes, 0, ref bytes, ref offset, tmpBytes.Length);
-
-            m_connectionHandle.GetBytes(out tmpBytes);
-			ArrayResizeAndCopy (tmpBytes, 0, ref bytes, ref offset, tmpBytes.Length);
-
-            m_peerBDAddr.GetBytes(out tmpBytes);
-			ArrayResizeAndCopy (tmpBytes, 0, ref bytes, ref offset, tmpBytes.Length);
-
-		}		
-	}
-
+        {
+            int index = 0;
+            bytes = new byte[0];
+            byte[] temp = null;
+            m_commandOpCode.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+            m_deviceHandle.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+            m_peerBDAddr.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+        }
+    }
 }

@@ -3,54 +3,39 @@ using RensaTor.Common.Datatypes;
 
 namespace RensaTor.Common.Hardware
 {
-    /**
-	*
-	* @ingroup belmerix_hardware_common_cmds_class
-	*/
-    [BelmeRixDongleCmd("0683")]
-    public class BelmeRixEvtGetPeerDeviceHandleRsp 
-        : BelmeRixProtocolCmdBase
-	{
-        /// <summary>
-        /// Same layout as the peer address response: opcode word, connection handle word, peer
-        /// address. The two word fields cannot be told apart by type, so their order is the only
-        /// thing that separates them.
-        /// </summary>
+    /// <summary>
+    /// Response to the Get Peer Device Handle command (protocol 1.2 layout).
+    /// 
+    /// Value : 0x0683
+    /// </summary>
+    [BelmeRixDongleCmd("0683", "1.2", null)]
+    public class BelmeRixEvtGetPeerDeviceHandleRsp : BelmeRixProtocolCmdBase
+    {
         private BelmeRixWord m_commandOpCode;
-        private BelmeRixWord m_connectionHandle;
+        private BelmeRixByte m_deviceHandle;
         private BelmeRixBdAddr m_peerBDAddr;
 
-		/**
-		* Constructor.
-		* @param[in] commandOpCode
-		* @param[in] connectionHandle
-		* @param[in] peerBDAddr
-		*/
-        public BelmeRixEvtGetPeerDeviceHandleRsp(BelmeRixWord commandOpCode, BelmeRixWord connectionHandle, BelmeRixBdAddr peerBDAddr)
-			: base("EVT_GET_PEER_DEVICE_HANDLE_RESPONSE", "GAP")
-		{
+        public BelmeRixEvtGetPeerDeviceHandleRsp(BelmeRixWord commandOpCode, BelmeRixByte deviceHandle, BelmeRixBdAddr peerBDAddr)
+            : base("EVT_GET_PEER_DEVICE_HANDLE_RESPONSE", "GAP")
+        {
             m_commandOpCode = commandOpCode;
-            m_connectionHandle = connectionHandle;
+            m_deviceHandle = deviceHandle;
             m_peerBDAddr = peerBDAddr;
+        }
 
-		}
-
-        /// <summary>
-        /// Used only by Create so out arguments can write the fields in place.
-        /// </summary>
         private BelmeRixEvtGetPeerDeviceHandleRsp()
             : base("EVT_GET_PEER_DEVICE_HANDLE_RESPONSE", "GAP")
-		{
-		}
+        {
+        }
 
         public BelmeRixWord CommandOpCode
         {
             get { return m_commandOpCode; }
         }
 
-        public BelmeRixWord ConnectionHandle
+        public BelmeRixByte DeviceHandle
         {
-            get { return m_connectionHandle; }
+            get { return m_deviceHandle; }
         }
 
         public BelmeRixBdAddr PeerBDAddr
@@ -58,41 +43,23 @@ namespace RensaTor.Common.Hardware
             get { return m_peerBDAddr; }
         }
 
-
         /// <summary>
-        /// Reads the opcode, handle and address in order, advancing index. Returns false with obj
-        /// null on any failure; a partial read leaves index moved forward.
+        /// Reads the fields in order from data at index; on failure obj is null.
         /// </summary>
         public static bool Create(byte[] data, ref int index, out BelmeRixEvtGetPeerDeviceHandleRsp obj)
         {
             bool result = false;
             obj = null;
-
             try
             {
                 obj = new BelmeRixEvtGetPeerDeviceHandleRsp();
                 result = BelmeRixWord.Create(data, ref index, out obj.m_commandOpCode);
-                if (!result)
-                {
-                    return result;
-                }
-
-                // A handle read in the opcode's place would parse without error, so this order
-                // must match the sender's.
-                result = BelmeRixWord.Create(data, ref index, out obj.m_connectionHandle);
-                if (!result)
-                {
-                    return result;
-                }
-
+                if (!result) return result;
+                result = BelmeRixByte.Create(data, ref index, out obj.m_deviceHandle);
+                if (!result) return result;
                 result = BelmeRixBdAddr.Create(data, ref index, out obj.m_peerBDAddr);
-                if (!result)
-                {
-                    return result;
-                }
-
+                if (!result) return result;
                 result = true;
-
             }
             catch (Exception)
             {
@@ -100,38 +67,25 @@ namespace RensaTor.Common.Hardware
             }
             finally
             {
-                // The finally block guarantees obj is null whenever result is false, including
-                // after exceptions.
-                if (result == false)
+                if (!result)
                 {
                     obj = null;
                 }
             }
-			return result;
+            return result;
         }
 
-        
-        /// <summary>
-        /// Writes fields in the same order Create reads them so the bytes round-trip.
-        /// </summary>
         public override void GetBytes(out byte[] bytes)
-		{
-			int offset = 0;
-            
-			bytes = new byte[0];
-
-			byte[] tmpBytes = null;
-
-            m_commandOpCode.GetBytes(out tmpBytes);
-			ArrayResizeAndCopy (tmpBytes, 0, ref bytes, ref offset, tmpBytes.Length);
-
-            m_connectionHandle.GetBytes(out tmpBytes);
-			ArrayResizeAndCopy (tmpBytes, 0, ref bytes, ref offset, tmpBytes.Length);
-
-            m_peerBDAddr.GetBytes(out tmpBytes);
-			ArrayResizeAndCopy (tmpBytes, 0, ref bytes, ref offset, tmpBytes.Length);
-
-		}		
-	}
-
+        {
+            int index = 0;
+            bytes = new byte[0];
+            byte[] temp = null;
+            m_commandOpCode.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+            m_deviceHandle.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+            m_peerBDAddr.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+        }
+    }
 }

@@ -839,11 +839,13 @@ namespace RensaTor.Common.Hardware
         /// starts directly with the connection handle.
         /// </summary>
         private BelmeRixWord m_connectionHandle;
+        private BelmeRixByte m_reason;
 
-        public BelmeRixEvtConnectionTerminatedNotification(BelmeRixWord connectionHandle)
+        public BelmeRixEvtConnectionTerminatedNotification(BelmeRixWord connectionHandle, BelmeRixByte reason)
             : base("EVT_CONNECTION_TERMINATED_NOTIFICATION", "GAP")
         {
             m_connectionHandle = connectionHandle;
+            m_reason = reason;
         }
 
         private BelmeRixEvtConnectionTerminatedNotification()
@@ -860,7 +862,15 @@ namespace RensaTor.Common.Hardware
         }
 
         /// <summary>
-        /// Reads only the connection handle.
+        /// The HCI reason of the disconnection.
+        /// </summary>
+        public BelmeRixByte Reason
+        {
+            get { return m_reason; }
+        }
+
+        /// <summary>
+        /// Reads the connection handle, then the reason.
         /// </summary>
         public static bool Create(byte[] data, ref int index, out BelmeRixEvtConnectionTerminatedNotification obj)
         {
@@ -870,6 +880,8 @@ namespace RensaTor.Common.Hardware
             {
                 obj = new BelmeRixEvtConnectionTerminatedNotification();
                 success = BelmeRixWord.Create(data, ref index, out obj.m_connectionHandle);
+                if (!success) return success;
+                success = BelmeRixByte.Create(data, ref index, out obj.m_reason);
                 if (!success) return success;
                 success = true;
             }
@@ -885,7 +897,7 @@ namespace RensaTor.Common.Hardware
         }
 
         /// <summary>
-        /// Writes only the connection handle, matching Create.
+        /// Writes the connection handle and the reason, matching Create.
         /// </summary>
         public override void GetBytes(out byte[] bytes)
         {
@@ -894,6 +906,8 @@ namespace RensaTor.Common.Hardware
             byte[] pBytes;
 
             m_connectionHandle.GetBytes(out pBytes);
+            BelmeRixProtocolCmdBase.ArrayResizeAndCopy(pBytes, 0, ref bytes, ref bytesArrayIndex, pBytes.Length);
+            m_reason.GetBytes(out pBytes);
             BelmeRixProtocolCmdBase.ArrayResizeAndCopy(pBytes, 0, ref bytes, ref bytesArrayIndex, pBytes.Length);
         }
     };
@@ -939,8 +953,8 @@ namespace RensaTor.Common.Hardware
     /// "EVT_PAIRING_REQUEST_RECEIVED_NOTIFICATION" Command, ID "0692"
     /// Direction: "Bootloader --> SDK HOST" Command, "End Point" 
     /// </summary>
-    [BelmeRixDongleCmd("0692")]
-    public class BelmeRixEvtPairingRequestReceivedNotificaion : BelmeRixProtocolCmdBase
+    [BelmeRixDongleCmd("0692", "1.0", "1.0")]
+    public class BelmeRixEvtPairingRequestReceivedNotification_V1_0 : BelmeRixProtocolCmdBase
     {
         /// <summary>
         /// This notification has no opcode field. Its payload starts with the connection handle.
@@ -951,7 +965,7 @@ namespace RensaTor.Common.Hardware
         private BelmeRixByte m_encryptionKeySize;
         private BelmeRixByte m_authenticationResponse;
 
-        public BelmeRixEvtPairingRequestReceivedNotificaion(BelmeRixWord connectionHandle, BelmeRixByte securityLevel, BelmeRixByte bonding, BelmeRixByte encryptionKeySize, BelmeRixByte authenticationResponse)
+        public BelmeRixEvtPairingRequestReceivedNotification_V1_0(BelmeRixWord connectionHandle, BelmeRixByte securityLevel, BelmeRixByte bonding, BelmeRixByte encryptionKeySize, BelmeRixByte authenticationResponse)
             : base("EVT_PAIRING_REQUEST_RECEIVED_NOTIFICATION", "GAP")
         {
             m_connectionHandle = connectionHandle;
@@ -961,7 +975,7 @@ namespace RensaTor.Common.Hardware
             m_authenticationResponse = authenticationResponse;
         }
 
-        private BelmeRixEvtPairingRequestReceivedNotificaion()
+        public BelmeRixEvtPairingRequestReceivedNotification_V1_0()
             : base("EVT_PAIRING_REQUEST_RECEIVED_NOTIFICATION", "GAP")
         {
         }
@@ -1010,13 +1024,13 @@ namespace RensaTor.Common.Hardware
         /// Reads the handle word, then four single bytes: security level, bonding, key size and
         /// authentication response. Any failure drops the whole object.
         /// </summary>
-        public static bool Create(byte[] data, ref int index, out BelmeRixEvtPairingRequestReceivedNotificaion obj)
+        public static bool Create(byte[] data, ref int index, out BelmeRixEvtPairingRequestReceivedNotification_V1_0 obj)
         {
             bool success = false;
             obj = null;
             try
             {
-                obj = new BelmeRixEvtPairingRequestReceivedNotificaion();
+                obj = new BelmeRixEvtPairingRequestReceivedNotification_V1_0();
                 success = BelmeRixWord.Create(data, ref index, out obj.m_connectionHandle);
                 if (!success) return success;
                 success = BelmeRixByte.Create(data, ref index, out obj.m_securityLevel);

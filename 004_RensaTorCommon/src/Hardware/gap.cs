@@ -1199,15 +1199,15 @@ namespace RensaTor.Common.Hardware
     /// This API generates BD address for a specific device.
     /// </summary>
     [BelmeRixDongleCmdRequestTimeout("True", "5000")]
-    [BelmeRixDongleCmd("FE86")]
-    public class BelmeRixCmdGenerateBdAddr : BelmeRixProtocolCmdBase
+    [BelmeRixDongleCmd("FE86", "1.0", "1.0")]
+    public class BelmeRixCmdGenerateBdAddr_V1_0 : BelmeRixProtocolCmdBase
     {
         BelmeRixByte m_bdAddrType;
         /// <summary>
         /// A constructor for sending generate BD address command
         /// </summary>
         /// <param name="bdAddrType">BD address type</param>
-        public BelmeRixCmdGenerateBdAddr(BelmeRixByte bdAddrType)
+        public BelmeRixCmdGenerateBdAddr_V1_0(BelmeRixByte bdAddrType)
             : base("CMD_GENERATE_BD_ADDR", "GAP")
         {
             m_bdAddrType = bdAddrType;
@@ -1215,7 +1215,7 @@ namespace RensaTor.Common.Hardware
         /// <summary>
         /// Private constructor used only by Create.
         /// </summary>
-        BelmeRixCmdGenerateBdAddr()
+        BelmeRixCmdGenerateBdAddr_V1_0()
             : base("CMD_GENERATE_BD_ADDR", "GAP")
         {
         }
@@ -1233,13 +1233,13 @@ namespace RensaTor.Common.Hardware
         /// A static builder method to parse command parameters
         /// </summary>       
         /// <returns>Return true if parsing succeed, return false while failed</returns>
-        public static bool Create(byte[] data, ref int index, out BelmeRixCmdGenerateBdAddr obj)
+        public static bool Create(byte[] data, ref int index, out BelmeRixCmdGenerateBdAddr_V1_0 obj)
         {
             bool err = false;
             obj = null;
             try
             {
-                obj = new BelmeRixCmdGenerateBdAddr();
+                obj = new BelmeRixCmdGenerateBdAddr_V1_0();
                 // A single byte selecting the address type is the whole parameter set.
                 err = BelmeRixByte.Create(data, ref index, out obj.m_bdAddrType);
                 if (!err)
@@ -1281,8 +1281,8 @@ namespace RensaTor.Common.Hardware
     /// This API is in response to the BELMERIX_EVT_GAP_OOB_GENERATE_DATA event, with respect to the “Out of Band” Flag received as part of BELMERIX_EVT_GAP_ENHANCED_AUTH_REQUEST_IND event in case of Secure Pairing.
     /// </summary>
     [BelmeRixDongleCmdRequestTimeout("True")]
-    [BelmeRixDongleCmd("FE87")]
-    public class BelmeRixCmdSetOOBData : BelmeRixProtocolCmdBase
+    [BelmeRixDongleCmd("FE87", "1.0", "1.0")]
+    public class BelmeRixCmdSetOOBData_V1_0 : BelmeRixProtocolCmdBase
     {
         BelmeRixByte m_oobFlag;
         /// <summary>
@@ -1296,7 +1296,7 @@ namespace RensaTor.Common.Hardware
         /// <param name="oobFlag">Represents the status of “OOB Availability” (1 = available at the device(and the payload published), 0 = not available at the device)</param>
         /// <param name="oobKey">Data sent to peer device. Not Implemented. Application can pass NULL</param>
         /// <param name="oobData">Data sent to peer device</param>
-        public BelmeRixCmdSetOOBData(BelmeRixByte oobFlag, BelmeRixData<byte> oobKey, BelmeRixData<byte> oobData)
+        public BelmeRixCmdSetOOBData_V1_0(BelmeRixByte oobFlag, BelmeRixData<byte> oobKey, BelmeRixData<byte> oobData)
             : base("CMD_SET_OOB_DATA", "GAP")
         {
             m_oobFlag = oobFlag;
@@ -1306,7 +1306,7 @@ namespace RensaTor.Common.Hardware
         /// <summary>
         /// Private constructor used only by Create; the three fields are filled there in order.
         /// </summary>
-        BelmeRixCmdSetOOBData()
+        BelmeRixCmdSetOOBData_V1_0()
             : base("CMD_SET_OOB_DATA", "GAP")
         {
         }
@@ -1344,7 +1344,7 @@ namespace RensaTor.Common.Hardware
         /// A static builder method to parse command parameters
         /// </summary>       
         /// <returns>Return true if parsing succeed, return false while failed</returns>
-        public static bool Create(byte[] data, ref int index, out BelmeRixCmdSetOOBData obj)
+        public static bool Create(byte[] data, ref int index, out BelmeRixCmdSetOOBData_V1_0 obj)
         {
             bool err = false;
             obj = null;
@@ -1353,7 +1353,7 @@ namespace RensaTor.Common.Hardware
                 // The fields are read in the same order that GetBytes writes them: flag, key, then
                 // data. Changing the order on either side breaks round-tripping. An early return
                 // still runs the finally block, so obj is cleared on any failure.
-                obj = new BelmeRixCmdSetOOBData();
+                obj = new BelmeRixCmdSetOOBData_V1_0();
                 err = BelmeRixByte.Create(data, ref index, out obj.m_oobFlag);
                 if (!err)
                 {

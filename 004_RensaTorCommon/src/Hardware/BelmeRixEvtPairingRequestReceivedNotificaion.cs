@@ -1,0 +1,124 @@
+using System;
+using RensaTor.Common.Datatypes;
+
+namespace RensaTor.Common.Hardware
+{
+    /// <summary>
+    /// A peer asks to pair (protocol 1.2 layout).
+    /// 
+    /// Value : 0x0692
+    /// </summary>
+    [BelmeRixDongleCmd("0692", "1.2", null)]
+    public class BelmeRixEvtPairingRequestReceivedNotificaion : BelmeRixProtocolCmdBase
+    {
+        private BelmeRixWord m_connectionHandle;
+        private BelmeRixByte m_securityLevel;
+        private BelmeRixByte m_bonding;
+        private BelmeRixByte m_encryptionKeySize;
+        private BelmeRixByte m_authenticationResponse;
+        private BelmeRixByte m_pairingProperties;
+
+        public BelmeRixEvtPairingRequestReceivedNotificaion(BelmeRixWord connectionHandle, BelmeRixByte securityLevel, BelmeRixByte bonding, BelmeRixByte encryptionKeySize, BelmeRixByte authenticationResponse, BelmeRixByte pairingProperties)
+            : base("EVT_PAIRING_REQUEST_RECEIVED_NOTIFICATION", "GAP")
+        {
+            m_connectionHandle = connectionHandle;
+            m_securityLevel = securityLevel;
+            m_bonding = bonding;
+            m_encryptionKeySize = encryptionKeySize;
+            m_authenticationResponse = authenticationResponse;
+            m_pairingProperties = pairingProperties;
+        }
+
+        private BelmeRixEvtPairingRequestReceivedNotificaion()
+            : base("EVT_PAIRING_REQUEST_RECEIVED_NOTIFICATION", "GAP")
+        {
+        }
+
+        public BelmeRixWord ConnectionHandle
+        {
+            get { return m_connectionHandle; }
+        }
+
+        public BelmeRixByte SecurityLevel
+        {
+            get { return m_securityLevel; }
+        }
+
+        public BelmeRixByte Bonding
+        {
+            get { return m_bonding; }
+        }
+
+        public BelmeRixByte EncryptionKeySize
+        {
+            get { return m_encryptionKeySize; }
+        }
+
+        public BelmeRixByte AuthenticationResponse
+        {
+            get { return m_authenticationResponse; }
+        }
+
+        public BelmeRixByte PairingProperties
+        {
+            get { return m_pairingProperties; }
+        }
+
+        /// <summary>
+        /// Reads the fields in order from data at index; on failure obj is null.
+        /// </summary>
+        public static bool Create(byte[] data, ref int index, out BelmeRixEvtPairingRequestReceivedNotificaion obj)
+        {
+            bool result = false;
+            obj = null;
+            try
+            {
+                obj = new BelmeRixEvtPairingRequestReceivedNotificaion();
+                result = BelmeRixWord.Create(data, ref index, out obj.m_connectionHandle);
+                if (!result) return result;
+                result = BelmeRixByte.Create(data, ref index, out obj.m_securityLevel);
+                if (!result) return result;
+                result = BelmeRixByte.Create(data, ref index, out obj.m_bonding);
+                if (!result) return result;
+                result = BelmeRixByte.Create(data, ref index, out obj.m_encryptionKeySize);
+                if (!result) return result;
+                result = BelmeRixByte.Create(data, ref index, out obj.m_authenticationResponse);
+                if (!result) return result;
+                result = BelmeRixByte.Create(data, ref index, out obj.m_pairingProperties);
+                if (!result) return result;
+                result = true;
+            }
+            catch (Exception)
+            {
+                result = false;
+            }
+            finally
+            {
+                if (!result)
+                {
+                    obj = null;
+                }
+            }
+            return result;
+        }
+
+        public override void GetBytes(out byte[] bytes)
+        {
+            int index = 0;
+            bytes = new byte[0];
+            byte[] temp = null;
+            m_connectionHandle.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+            m_securityLevel.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+            m_bonding.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+            m_encryptionKeySize.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+            m_authenticationResponse.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+            m_pairingProperties.GetBytes(out temp);
+            ArrayResizeAndCopy(temp, 0, ref bytes, ref index, temp.Length);
+        }
+    }
+}

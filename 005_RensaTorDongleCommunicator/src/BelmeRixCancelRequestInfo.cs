@@ -1,5 +1,4 @@
 using System;
-using RensaTor.Common.Compatibility.Net20;
 using RensaTor.Common.Hardware;
 
 namespace RensaTor.DongleCommunicator

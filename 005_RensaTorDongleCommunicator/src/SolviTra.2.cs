@@ -344,13 +344,45 @@ namespace RensaTor.DongleCommunicator
         {
             BelmeRixInitiatePairingRequest<Ttag> request = new BelmeRixInitiatePairingRequest<Ttag>(info, sender, this, Channel, (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
             {
+                System.Type responseType = null;
                 if (result.IsValueValid)
+                {
+                    RequestInfoMapper.TryGetTypeFromOpCode(result.Value.Value.OpCode, out responseType);
+                }
+                if (result.IsValueValid && responseType == typeof(BelmeRixEvtNegotiatedPairingParameters))
                 {
                     int offset = 0;
                     // The negotiated pairing parameters are parsed from the start of the payload.
                     BelmeRixEvtNegotiatedPairingParameters dat;
                     bool parse_res = BelmeRixEvtNegotiatedPairingParameters.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
                     this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                }
+                else if (result.IsValueValid)
+                {
+                    // A passkey entry, passkey display or numeric comparison request goes to the
+                    // pairing procedure callback.
+                    int offset = 0;
+                    bool parse_res = false;
+                    BelmeRixPairingProcedureRequest procedureRequest = null;
+                    if (responseType == typeof(BelmeRixEvtPasskeyEntryRequest))
+                    {
+                        BelmeRixEvtPasskeyEntryRequest evt;
+                        parse_res = BelmeRixEvtPasskeyEntryRequest.Create(result.Value.Value.ParamsPayload, ref offset, out evt);
+                        if (parse_res) procedureRequest = new BelmeRixPairingProcedureRequest(evt);
+                    }
+                    else if (responseType == typeof(BelmeRixEvtPasskeyDisplayRequest))
+                    {
+                        BelmeRixEvtPasskeyDisplayRequest evt;
+                        parse_res = BelmeRixEvtPasskeyDisplayRequest.Create(result.Value.Value.ParamsPayload, ref offset, out evt);
+                        if (parse_res) procedureRequest = new BelmeRixPairingProcedureRequest(evt);
+                    }
+                    else if (responseType == typeof(BelmeRixEvtNumericComparisonRequest))
+                    {
+                        BelmeRixEvtNumericComparisonRequest evt;
+                        parse_res = BelmeRixEvtNumericComparisonRequest.Create(result.Value.Value.ParamsPayload, ref offset, out evt);
+                        if (parse_res) procedureRequest = new BelmeRixPairingProcedureRequest(evt);
+                    }
+                    this.ResponseDataCallback(pairingProcedureReqCb, procedureRequest, result, err, parse_res);
                 }
                 else
                 {

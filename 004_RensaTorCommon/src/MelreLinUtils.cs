@@ -246,7 +246,7 @@ namespace RensaTor.Common
         /// <typeparam name="T"> Declares type parameter.</typeparam>
         /// <param name="parameter"> The input parameter.</param>
         /// <returns> The returned value.</returns>
-        public static string GetEnumValueDescription<T>(T parameter)
+        public static string GetEnumValueDescription<T>(this T parameter)
         {
             // When no member with a Description matches the value, the result is an empty string
             // rather than the enum name.
@@ -420,7 +420,7 @@ namespace RensaTor.Common
         /// <param name="data">The data.</param>
         /// <param name="splitChar">The split character.</param>
         /// <returns> Returns the raw data bytes as string with the specified delimiter.</returns>
-        public static string GetRawDataBytesAsString(byte[] data, char splitChar)
+        public static string GetRawDataBytesAsString(byte[] data, char splitChar = END_OF_STR_CHAR)
         {
             string ret = string.Empty;
 

@@ -147,7 +147,7 @@ namespace RensaTor.Common.Hardware
                 // Supervision timeout counts 10 ms units; a raw 400 becomes 4000 ms.
                 dataObj.AppendString(SUPERVISION_TIMEOUT_KEY, evt.SupervisionTimeout.Value * 10.0);
                 dataObj.AppendString(INITIATOR_FILTER_POLICY_KEY, evt.InitiatorFilterPolicy.Value);
-                dataObj.AppendString(LOCAL_BD_ADDR_TYPE_KEY, MelreLinBaseUtils.ConvertValueToEnum<Automation.Base.BelmeRixAutoBdAddrType, byte>(evt.LocalBDAddrType.Value).ToString());
+                dataObj.AppendString(LOCAL_BD_ADDR_TYPE_KEY, MelreLinBaseUtils.ConvertValueToEnum<Automation.BelmeRixAutoBdAddrType, byte>(evt.LocalBDAddrType.Value).ToString());
                 // CE lengths and connection scan timings count 0.625 ms units; a raw 160 becomes
                 // 100 ms.
                 dataObj.AppendString(CONNECTION_CE_LENGTH_MIN_KEY, evt.MinimumCeLength.Value * 0.625);
@@ -166,7 +166,7 @@ namespace RensaTor.Common.Hardware
                 // Scan timings use the same 0.625 ms units; a raw 16 becomes 10 ms.
                 dataObj.AppendString(SCAN_INTERVAL_KEY, evt.ScanInterval.Value * 0.625);
                 dataObj.AppendString(SCAN_WINDOW_KEY, evt.ScanWindow.Value * 0.625);
-                dataObj.AppendString(LOCAL_BD_ADDR_TYPE_KEY, MelreLinBaseUtils.ConvertValueToEnum<Automation.Base.BelmeRixAutoBdAddrType, byte>(evt.LocalBDAddrType.Value).ToString());
+                dataObj.AppendString(LOCAL_BD_ADDR_TYPE_KEY, MelreLinBaseUtils.ConvertValueToEnum<Automation.BelmeRixAutoBdAddrType, byte>(evt.LocalBDAddrType.Value).ToString());
                 dataObj.AppendString(SCAN_PROCEDURE_TYPE_KEY, MelreLinBaseUtils.ConvertValueToEnum<Automation.BelmeRixAutoDiscoveryType, byte>(evt.ScanProcedureType.Value).ToString());
                 dataObj.AppendString(SCAN_FILTER_POLICY_KEY, evt.ScanFilterPolicy.Value);
                 dataObj.AppendString(DUPLICATE_FILTER_POLICY, MelreLinBaseUtils.ConvertValueToEnum<Automation.BelmeRixAutoScanDuplicateFilterPolicy, byte>(evt.DuplicateFilterPolicy.Value).ToString());
@@ -241,6 +241,14 @@ namespace RensaTor.Common.Hardware
             // Local time from DateTime.Now, written day/month/two-digit year, with ':' before the
             // milliseconds.
             m_builder.AppendString(TIMESTAMP_KEY, DateTime.Now.ToString(LOG_TIME_STAMP_FORMAT));
+        }
+
+        /// <summary>
+        /// The command object as the type its handler was registered for.
+        /// </summary>
+        private static T ConvertToType<T>(BelmeRixProtocolCmdBase obj) where T : class
+        {
+            return obj as T;
         }
 
         private void LogAppendData(BelmeRixJsonBuilder objectBuilder)

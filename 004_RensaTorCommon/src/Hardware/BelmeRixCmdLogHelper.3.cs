@@ -13,6 +13,14 @@ namespace RensaTor.Common.Hardware
         /// Handlers take the base command type; each one casts back to its own type through
         /// ConvertToType.
         /// </summary>
+        /// <summary>
+        /// The command object as the type its handler was registered for.
+        /// </summary>
+        private static T ConvertToType<T>(BelmeRixProtocolCmdBase obj) where T : class
+        {
+            return obj as T;
+        }
+
         private void RegisterLogHandlerHelper<T>(Action<BelmeRixProtocolCmdBase> handler)
         {
             // Dictionary.Add throws if a handler is already registered for T, so each command type

@@ -20,7 +20,19 @@ namespace RensaTor.Common.Hardware
             LEVEL_0,
             LEVEL_1,
             LEVEL_2,
-            LEVEL_3
+            LEVEL_3,
+
+            LEVEL_UNDEFINED = LEVEL_0,
+            LOG_NO_LOG = LEVEL_0,
+            Normal = LEVEL_1,
+            NORMAL = LEVEL_1,
+            LogLevelBasic = LEVEL_1,
+            LOG_TYPICAL = LEVEL_1,
+            Verbose = LEVEL_2,
+            VERBOSE = LEVEL_2,
+            LOG_ONLY_RSP_EVENT = LEVEL_2,
+            Debug = LEVEL_3,
+            LOG_ALL = LEVEL_3
         }
 
         #endregion Inner Classes

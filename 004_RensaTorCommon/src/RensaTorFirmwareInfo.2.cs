@@ -7,7 +7,7 @@ namespace RensaTor.Common
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class RensaTorFirmwareInfo
+    public partial class RensaTorFirmwareInfo
     {
         
         private string versionField;

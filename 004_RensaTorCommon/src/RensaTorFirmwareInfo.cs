@@ -1,25 +1,13 @@
-/// <remarks/>
-[System.SerializableAttribute()]
-[System.Diagnostics.DebuggerStepThroughAttribute()]
-[System.ComponentModel.DesignerCategoryAttribute("code")]
-[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
-public class RensaTorFirmwareInfo
+namespace RensaTor.Common
+{
+/// <summary>
+/// The device id members of the firmware record; the others are in RensaTorFirmwareInfo.2.cs.
+/// </summary>
+public partial class RensaTorFirmwareInfo
 {
     private uint deviceIdField;
 
     private bool deviceIdFieldSpecified;
-
-    private string versionField;
-
-    private string minimumHardwareVersionField;
-
-    private string maximumHardwareVersionField;
-
-    private string minimumRensaTorVersionField;
-
-    private string recommendedRensaTorVersionField;
-
-    private string pathField;
 
     /// <remarks/>
     [System.Xml.Serialization.XmlAttributeAttribute()]
@@ -48,88 +36,5 @@ public class RensaTorFirmwareInfo
             this.deviceIdFieldSpecified = value;
         }
     }
-
-    /// <remarks/>
-    [System.Xml.Serialization.XmlAttributeAttribute()]
-    public string Version
-    {
-        get
-        {
-            return this.versionField;
-        }
-        set
-        {
-            this.versionField = value;
-        }
-    }
-
-    /// <remarks/>
-    [System.Xml.Serialization.XmlAttributeAttribute()]
-    public string MinimumHardwareVersion
-    {
-        get
-        {
-            return this.minimumHardwareVersionField;
-        }
-        set
-        {
-            this.minimumHardwareVersionField = value;
-        }
-    }
-
-    /// <remarks/>
-    [System.Xml.Serialization.XmlAttributeAttribute()]
-    public string MaximumHardwareVersion
-    {
-        get
-        {
-            return this.maximumHardwareVersionField;
-        }
-        set
-        {
-            this.maximumHardwareVersionField = value;
-        }
-    }
-
-    /// <remarks/>
-    [System.Xml.Serialization.XmlAttributeAttribute()]
-    public string MinimumRensaTorVersion
-    {
-        get
-        {
-            return this.minimumRensaTorVersionField;
-        }
-        set
-        {
-            this.minimumRensaTorVersionField = value;
-        }
-    }
-
-    /// <remarks/>
-    [System.Xml.Serialization.XmlAttributeAttribute()]
-    public string RecommendedRensaTorVersion
-    {
-        get
-        {
-            return this.recommendedRensaTorVersionField;
-        }
-        set
-        {
-            this.recommendedRensaTorVersionField = value;
-        }
-    }
-
-    /// <remarks/>
-    [System.Xml.Serialization.XmlAttributeAttribute()]
-    public string Path
-    {
-        get
-        {
-            return this.pathField;
-        }
-        set
-        {
-            this.pathField = value;
-        }
-    }
+}
 }

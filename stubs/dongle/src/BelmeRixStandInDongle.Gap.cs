@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using RensaTor.Automation;
+using RensaTor.Common.Base;
 using RensaTor.Common.Datatypes;
 using RensaTor.Common.Hardware;
 
@@ -86,7 +87,7 @@ namespace RensaTor.Stubs.Dongle
 
             // Bond list.
             On<BelmeRixCmdGetBondedDevicesList>(BelmeRixCmdGetBondedDevicesList.Create, (op, c) =>
-                Respond(op, new BelmeRixEvtGetBondedDevicesListRsp(op, m_bondList.ConvertAll(a => new BelmeRixEvtGetBondedDevicesListRsp.BelmeRixBondedDeviceInfo(a)))));
+                Respond(op, new BelmeRixEvtGetBondedDevicesListRsp(op, m_bondList.ConvertAll(a => new BelmeRixEvtGetBondedDevicesListRsp.BelmeRixBondedDeviceInfo(a, new BelmeRixByte(BondedDeviceHandleOf(a)))))));
 
             // Scan.
             On<BelmeRixCmdStartScan>(BelmeRixCmdStartScan.Create, (op, c) =>
@@ -171,14 +172,14 @@ namespace RensaTor.Stubs.Dongle
                     return;
                 }
                 Status(op, OK);
-                DropConnection(connection, true);
+                DropConnection(connection, true, HCI_LOCAL_HOST_TERMINATED);
             });
             On<BelmeRixCmdGetPeerBDAddr>(BelmeRixCmdGetPeerBDAddr.Create, (op, c) =>
             {
                 Connection connection;
-                if (TryGetConnection(op, c.ConnectionHandle, out connection))
+                if (TryGetConnection(op, c.DeviceHandle, out connection))
                 {
-                    Respond(op, new BelmeRixEvtGetPeerBDAddrRsp(op, c.ConnectionHandle, connection.Peer.Address));
+                    Respond(op, new BelmeRixEvtGetPeerBDAddrRsp(op, c.DeviceHandle, connection.Peer.Address));
                 }
             });
             On<BelmeRixCmdGetPeerDeviceHandle>(BelmeRixCmdGetPeerDeviceHandle.Create, (op, c) =>
@@ -187,7 +188,7 @@ namespace RensaTor.Stubs.Dongle
                 {
                     if (connection.Peer.Address.Equals(c.PeerBDAddr))
                     {
-                        Respond(op, new BelmeRixEvtGetPeerDeviceHandleRsp(op, new BelmeRixWord(connection.Handle), c.PeerBDAddr));
+                        Respond(op, new BelmeRixEvtGetPeerDeviceHandleRsp(op, new BelmeRixByte(DeviceHandleOf(connection)), c.PeerBDAddr));
                         return;
                     }
                 }
@@ -246,6 +247,46 @@ namespace RensaTor.Stubs.Dongle
             return OK;
         }
 
+        /// <summary>The device handle of a link: the low byte of its connection handle.</summary>
+        private static byte DeviceHandleOf(Connection connection)
+        {
+            return MelreLinBaseUtils.GetDeviceHandleFromConnectionHandle(connection.Handle);
+        }
+
+        /// <summary>
+        /// The device handle of a bonded device: that of its link while it is connected, else its
+        /// place in the bond list.
+        /// </summary>
+        private byte BondedDeviceHandleOf(BelmeRixBdAddr address)
+        {
+            foreach (var connection in m_connections.Values)
+            {
+                if (connection.Peer.Address.Equals(address))
+                {
+                    return DeviceHandleOf(connection);
+                }
+            }
+            return (byte)m_bondList.IndexOf(address);
+        }
+
+        /// <summary>
+        /// Finds the link with the given device handle; without one, the request is refused.
+        /// </summary>
+        private bool TryGetConnection(BelmeRixWord opCode, BelmeRixByte deviceHandle, out Connection connection)
+        {
+            foreach (var candidate in m_connections.Values)
+            {
+                if (DeviceHandleOf(candidate) == deviceHandle.Value)
+                {
+                    connection = candidate;
+                    return true;
+                }
+            }
+            connection = null;
+            Status(opCode, (ushort)BelmeRixAutoRequestStatus.BLE_ERROR_NO_CONNECTION);
+            return false;
+        }
+
         private BelmeRixStandInPeripheral FindPeripheral(BelmeRixBdAddr address)
         {
             return m_peripherals.Find(p => p.Address.Equals(address));
@@ -264,7 +305,7 @@ namespace RensaTor.Stubs.Dongle
             return true;
         }
 
-        private void DropConnection(Connection connection, bool notify)
+        private void DropConnection(Connection connection, bool notify, byte reason)
         {
             m_connections.Remove(connection.Handle);
             foreach (var channel in new List<L2CapChannel>(m_l2capChannels.Values))
@@ -286,7 +327,7 @@ namespace RensaTor.Stubs.Dongle
             }
             if (notify)
             {
-                Send(new BelmeRixEvtConnectionTerminatedNotification(new BelmeRixWord(connection.Handle)));
+                Send(new BelmeRixEvtConnectionTerminatedNotification(new BelmeRixWord(connection.Handle), new BelmeRixByte(reason)));
             }
         }
 
@@ -375,18 +416,20 @@ namespace RensaTor.Stubs.Dongle
                 m_bonding = c.Bonding.Value;
                 m_encryptionKeySize = c.EncryptionKeySize.Value;
                 m_authResponse = c.AuthenticationResponse.Value;
+                m_pairingProperties = c.PairingProperties.Value;
                 Ok(op);
             });
             On<BelmeRixCmdGetLocalDeviceSecurity>(BelmeRixCmdGetLocalDeviceSecurity.Create, (op, c) =>
                 Respond(op, new BelmeRixEvtGetLocalDeviceSecurityRsp(op, new BelmeRixByte(m_securityLevel), new BelmeRixByte(m_bonding),
-                    new BelmeRixByte(m_encryptionKeySize), new BelmeRixByte(m_authResponse))));
+                    new BelmeRixByte(m_encryptionKeySize), new BelmeRixByte(m_authResponse), new BelmeRixByte(m_pairingProperties))));
             On<BelmeRixCmdGetPeerDeviceSecurity>(BelmeRixCmdGetPeerDeviceSecurity.Create, (op, c) =>
             {
                 Connection connection;
-                if (TryGetConnection(op, c.ConnectionHandle, out connection))
+                if (TryGetConnection(op, c.DeviceHandle, out connection))
                 {
-                    Respond(op, new BelmeRixEvtGetPeerDeviceSecurityRsp(op, c.ConnectionHandle, new BelmeRixByte(connection.SecurityLevel),
-                        new BelmeRixByte(connection.Bonding), new BelmeRixByte(connection.KeySize), new BelmeRixByte(connection.AuthResponse)));
+                    Respond(op, new BelmeRixEvtGetPeerDeviceSecurityRsp(op, c.DeviceHandle, new BelmeRixByte(connection.SecurityLevel),
+                        new BelmeRixByte(connection.Bonding), new BelmeRixByte(connection.KeySize), new BelmeRixByte(connection.AuthResponse),
+                        new BelmeRixByte(m_pairingProperties)));
                 }
             });
             On<BelmeRixCmdSetOOBData>(BelmeRixCmdSetOOBData.Create, (op, c) => Ok(op));
@@ -404,7 +447,7 @@ namespace RensaTor.Stubs.Dongle
             On<BelmeRixCmdGetPeerDeviceSecurityKeys>(BelmeRixCmdGetPeerDeviceSecurityKeys.Create, (op, c) =>
             {
                 Connection connection;
-                if (!TryGetConnection(op, c.ConnectionHandle, out connection))
+                if (!TryGetConnection(op, c.DeviceHandle, out connection))
                 {
                     return;
                 }
@@ -414,7 +457,7 @@ namespace RensaTor.Stubs.Dongle
                     return;
                 }
                 byte[][] keys = PeerKeys(connection.Peer);
-                Respond(op, new BelmeRixEvtGetPeerDeviceSecurityKeysRsp(op, c.ConnectionHandle, new BelmeRixData<byte>(keys[0]), new BelmeRixData<byte>(keys[1]),
+                Respond(op, new BelmeRixEvtGetPeerDeviceSecurityKeysRsp(op, c.DeviceHandle, new BelmeRixByte(PEER_KEY_FLAGS), new BelmeRixData<byte>(keys[0]), new BelmeRixData<byte>(keys[1]),
                     new BelmeRixData<byte>(keys[2]), connection.Peer.Address, new BelmeRixData<byte>(keys[3])));
             });
             On<BelmeRixCmdInitiatePairingRequest>(BelmeRixCmdInitiatePairingRequest.Create, (op, c) =>
@@ -456,6 +499,22 @@ namespace RensaTor.Stubs.Dongle
                     FinishPairing(connection, false);
                 }
             });
+            On<BelmeRixCmdTerminatePairingRequest>(BelmeRixCmdTerminatePairingRequest.Create, (op, c) =>
+            {
+                foreach (var connection in m_connections.Values)
+                {
+                    if (connection.PairingPending && connection.Peer.Address.Equals(c.PeerBdAddr))
+                    {
+                        connection.PairingPending = false;
+                        Ok(op);
+                        Send(new BelmeRixEvtAuthenticationErrorNotificaion(OpCodeOf<BelmeRixCmdInitiatePairingRequest>(), new BelmeRixWord(connection.Handle),
+                            new BelmeRixByte(SMP_PASSKEY_ENTRY_FAILED)));
+                        Complete(OpCodeOf<BelmeRixCmdInitiatePairingRequest>(), (ushort)BelmeRixAutoRequestStatus.BLE_ERROR_SEC_FAILED);
+                        return;
+                    }
+                }
+                Status(op, (ushort)BelmeRixAutoRequestStatus.BLE_ERROR_INVALID_OPERATION);
+            });
             On<BelmeRixCmdPairingPasskeyResponse>(BelmeRixCmdPairingPasskeyResponse.Create, (op, c) =>
             {
                 Connection connection;
@@ -474,11 +533,13 @@ namespace RensaTor.Stubs.Dongle
                 {
                     connection.PairingPending = false;
                     Send(new BelmeRixEvtAuthenticationErrorNotificaion(pairingOp, c.ConnectionHandle, new BelmeRixByte(SMP_PASSKEY_ENTRY_FAILED)));
+                    Complete(pairingOp, (ushort)BelmeRixAutoRequestStatus.BLE_ERROR_SEC_FAILED);
                 }
                 else if (c.Passkey.Value != connection.Peer.Passkey)
                 {
                     connection.PairingPending = false;
                     Send(new BelmeRixEvtAuthenticationErrorNotificaion(pairingOp, c.ConnectionHandle, new BelmeRixByte(SMP_CONFIRM_VALUE_FAILED)));
+                    Complete(pairingOp, (ushort)BelmeRixAutoRequestStatus.BLE_ERROR_SEC_FAILED);
                 }
                 else
                 {

@@ -66,22 +66,28 @@ namespace RensaTor.Stubs.Dongle
         private const byte ATT_PREPARE_WRITE_REQ = 0x16;
         private const byte ATT_WRITE_CMD = 0x52;
         private const byte ATT_SIGNED_WRITE_CMD = 0xD2;
-        private const byte ATT_ERR_INVALID_HANDLE = 0x01;
-        private const byte ATT_ERR_READ_NOT_PERMITTED = 0x02;
-        private const byte ATT_ERR_WRITE_NOT_PERMITTED = 0x03;
-        private const byte ATT_ERR_INSUFFICIENT_AUTHENTICATION = 0x05;
-        private const byte ATT_ERR_INVALID_OFFSET = 0x07;
-        private const byte ATT_ERR_ATTRIBUTE_NOT_FOUND = 0x0A;
-        private const byte ATT_ERR_INVALID_ATTRIBUTE_LENGTH = 0x0D;
-        private const byte ATT_ERR_CCCD_IMPROPERLY_CONFIGURED = 0xFD;
+        private const byte ATT_ERR_INVALID_HANDLE = (byte)BelmeRixGattErrorCode.INVALID_HANDLE;
+        private const byte ATT_ERR_READ_NOT_PERMITTED = (byte)BelmeRixGattErrorCode.READ_NOT_PERMITTED;
+        private const byte ATT_ERR_WRITE_NOT_PERMITTED = (byte)BelmeRixGattErrorCode.WRITE_NOT_PERMITTED;
+        private const byte ATT_ERR_INSUFFICIENT_AUTHENTICATION = (byte)BelmeRixGattErrorCode.INSUFFICIENT_AUTHENTICATION;
+        private const byte ATT_ERR_INVALID_OFFSET = (byte)BelmeRixGattErrorCode.INVALID_OFFSET;
+        private const byte ATT_ERR_ATTRIBUTE_NOT_FOUND = (byte)BelmeRixGattErrorCode.ATTRIBUTE_NOT_FOUND;
+        private const byte ATT_ERR_INVALID_ATTRIBUTE_LENGTH = (byte)BelmeRixGattErrorCode.INVALID_ATTRIBUTE_LEN;
+        private const byte ATT_ERR_CCCD_IMPROPERLY_CONFIGURED = (byte)BelmeRixGattErrorCode.CCD_IMPROPERLY_CONFIGURED;
 
         // SMP pairing failure reasons, as the authentication error notification carries them.
-        private const byte SMP_PASSKEY_ENTRY_FAILED = 0x01;
-        private const byte SMP_CONFIRM_VALUE_FAILED = 0x04;
+        private const byte SMP_PASSKEY_ENTRY_FAILED = (byte)BelmeRixGapAuthenticationErrorCode.PASSKEY_ENTRY_FAILED;
+        private const byte SMP_CONFIRM_VALUE_FAILED = (byte)BelmeRixGapAuthenticationErrorCode.CONFIRM_VALUE_NOT_MATCH;
 
         // L2CAP LE credit based connection results.
         private const ushort L2CAP_CONNECTION_SUCCESSFUL = 0x0000;
         private const ushort L2CAP_LE_PSM_NOT_SUPPORTED = 0x0002;
+
+        // HCI reasons a link ends with.
+        private const byte HCI_LOCAL_HOST_TERMINATED = 0x16;
+
+        // The keys a peripheral distributes when it pairs: encryption, identity and signing.
+        private const byte PEER_KEY_FLAGS = 0x07;
 
         private const int WHITE_LIST_SIZE = 8;
         private const int RESOLVING_LIST_SIZE = 8;
@@ -115,6 +121,7 @@ namespace RensaTor.Stubs.Dongle
         private byte m_bonding = 1;
         private byte m_encryptionKeySize = 16;
         private byte m_authResponse;
+        private byte m_pairingProperties;
         private BelmeRixCmdSetScanParameters m_scanParameters;
         private BelmeRixCmdSetConnectionParameters m_connectionParameters;
         private readonly Dictionary<byte, byte> m_txPower = new Dictionary<byte, byte>();
@@ -444,6 +451,7 @@ namespace RensaTor.Stubs.Dongle
             RegisterSecurityHandlers();
             RegisterGattHandlers();
             RegisterL2CapHandlers();
+            RegisterListHandlers();
         }
 
         private void RegisterGeneralHandlers()
@@ -522,7 +530,7 @@ namespace RensaTor.Stubs.Dongle
             m_connectingTo = null;
             foreach (var connection in new List<Connection>(m_connections.Values))
             {
-                DropConnection(connection, notify);
+                DropConnection(connection, notify, HCI_LOCAL_HOST_TERMINATED);
             }
         }
 

@@ -775,7 +775,7 @@ namespace RensaTor.DongleCommunicator
         public override void ResponseReceived(BelmeRixResponseData response)
         {
             // The opcode of the incoming packet is checked first. Only then is the payload parsed.
-            BelmeRixDongleResponsePacket respPacket = (response.Value.Value as BelmeRixDongleResponsePacket);
+            BelmeRixDongleResponsePacket respPacket = (response.Value as BelmeRixDongleResponsePacket);
             Type rspType;
             // Only the resolved type is used. The result in ret is overwritten by the parse below
             // before it is ever read.

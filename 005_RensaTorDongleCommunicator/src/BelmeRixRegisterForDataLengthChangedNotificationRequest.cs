@@ -54,7 +54,7 @@ namespace RensaTor.DongleCommunicator
         {
             // Every incoming packet offered to this request is inspected. Only its opcode decides
             // whether it is the awaited notification.
-            BelmeRixDongleResponsePacket respPacket = (response.Value.Value as BelmeRixDongleResponsePacket);
+            BelmeRixDongleResponsePacket respPacket = (response.Value as BelmeRixDongleResponsePacket);
             Type rspType;
             
             // Only the resolved type is used. A packet of any other type falls through without

@@ -52,7 +52,7 @@ namespace RensaTor.DongleCommunicator
         public override void ResponseReceived(BelmeRixResponseData response)
         {
             // The opcode of the incoming response packet is what identifies the notification.
-            BelmeRixDongleResponsePacket respPacket = (response.Value.Value as BelmeRixDongleResponsePacket);
+            BelmeRixDongleResponsePacket respPacket = (response.Value as BelmeRixDongleResponsePacket);
             Type rspType;
             
             // Only the type found for the opcode is used. Anything not matching the event below is

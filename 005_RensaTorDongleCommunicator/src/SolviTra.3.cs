@@ -1,4 +1,5 @@
 using System;
+using RensaTor.Common.Base;
 using RensaTor.Common.Hardware;
 
 namespace RensaTor.DongleCommunicator

@@ -2,7 +2,6 @@ using System;
 using RensaTor.Automation;
 using RensaTor.Common.Base;
 using RensaTor.Common.Datatypes;
-using RensaTor.Common.Compatibility.Net20;
 
 namespace RensaTor.DongleCommunicator.API
 {

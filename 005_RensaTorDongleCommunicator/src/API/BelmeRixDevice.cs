@@ -154,7 +154,7 @@ namespace RensaTor.DongleCommunicator.API
                                                         {
                                                             byte enableOob = enable ? (byte)0x01 : (byte)0x00;
 
-                                                            Communicator.SetOOBData(this,
+                                                            Communicator.SetOOBData<object>(this,
                                                                                     new BelmeRixCmdSetOOBData(new BelmeRixWord(Handle),
                                                                                                            new BelmeRixByte(enableOob),
                                                                                                            new BelmeRixData<byte>(info.OobKey),
@@ -216,7 +216,7 @@ namespace RensaTor.DongleCommunicator.API
                                                                                                                     // negotiated settings. The second handles passkey,
                                                                                                                     // display and comparison procedure requests that
                                                                                                                     // arrive during pairing.
-                                                                                                                    Communicator.InitiatePairingRequest(this,
+                                                                                                                    Communicator.InitiatePairingRequest<object>(this,
                                                                                                                                                 new BelmeRixCmdInitiatePairingRequest(new BelmeRixWord(Handle)),
                                                                                                                                                 (result, _err) =>
                                                                                                                                                 {
@@ -269,7 +269,7 @@ namespace RensaTor.DongleCommunicator.API
         {
             CyErr err = BelmeRixApiUtils.SafeCall(() =>
                                                         {
-                                                            Communicator.SendSecureConnectionKeyPress(
+                                                            Communicator.SendSecureConnectionKeyPress<object>(
                                                                 this,
                                                                 new BelmeRixCmdSendSecuredConnectionKeyPress(new BelmeRixWord(Handle), new BelmeRixByte((byte)notification)),
                                                                 (result, _err) =>
@@ -341,7 +341,7 @@ namespace RensaTor.DongleCommunicator.API
                                                             // The max TX time is not taken from the caller. It
                                                             // is derived from MaxTxOctets, so the octets and the
                                                             // time always stay consistent.
-                                                            Communicator.SetConnectionDataLength(this,
+                                                            Communicator.SetConnectionDataLength<object>(this,
                                                                                                  new BelmeRixCmdSetConnectionDataLength(new BelmeRixWord(Handle), 
                                                                                                                                      new BelmeRixWord(info.MaxTxOctets), 
                                                                                                                                      new BelmeRixWord(BelmeRixApiUtils.ConvertOctetToTime(info.MaxTxOctets))
@@ -367,7 +367,7 @@ namespace RensaTor.DongleCommunicator.API
         {
             CyErr err = BelmeRixApiUtils.SafeCall(() =>
                                                         {
-                                                            Communicator.UpdateConnectionParameters(
+                                                            Communicator.UpdateConnectionParameters<object>(
                                                                 this,
                                                                 new BelmeRixCmdUpdateConnectionParameters(new BelmeRixWord(Handle),
                                                                                                        new BelmeRixWord(settings.ConnectionIntervalMinimum),
@@ -415,7 +415,7 @@ namespace RensaTor.DongleCommunicator.API
         {
             CyErr err = BelmeRixApiUtils.SafeCall(delegate()
                                                     {
-                                                        Communicator.SetLocalDeviceSecurity(this,
+                                                        Communicator.SetLocalDeviceSecurity<object>(this,
                                                                                             new BelmeRixCmdSetLocalDeviceSecurity(new BelmeRixByte((byte)settings.SecurityLevel),
                                                                                                                                new BelmeRixByte(settings.Bonding ? (byte)1 : (byte)0),
                                                                                                                                new BelmeRixByte(settings.EncryptionKeySize),
@@ -441,7 +441,7 @@ namespace RensaTor.DongleCommunicator.API
 
         private void RegisterForPairRequestFromPeerDevice()
         {
-            Communicator.RegisterForPairingRequestReceivedNotification(this,
+            Communicator.RegisterForPairingRequestReceivedNotification<object>(this,
                                                                        new BelmeRixCmdRegisterForPairingRequestNotification(new BelmeRixWord(Handle)),
                                                                        (result, _err) =>
                                                                        {
@@ -475,7 +475,7 @@ namespace RensaTor.DongleCommunicator.API
 
         private void SendConnectionParameterUpdateResponse(CyConnectionParametersResponse response)
         {
-            Communicator.UpdateConnectionParametersResponse(this,
+            Communicator.UpdateConnectionParametersResponse<object>(this,
                                                             new BelmeRixCmdUpdateConnectionParametersRsp(new BelmeRixWord(Handle), new BelmeRixWord((ushort)response)),
                                                             null,
                                                             null,
@@ -513,12 +513,12 @@ namespace RensaTor.DongleCommunicator.API
                         HandlePasskeyEntryRequest(keyPressNotificationRequired);
                         break;
                     }
-                case 0x01: //this device has display capability, show the encrypted passkey
+                case (BelmeRixPairingRequestType)0x01: //this device has display capability, show the encrypted passkey
                     {
                         HandlePasskeyDisplayRequest(request);
                         break;
                     }
-                case 0x02: //The other end is a device is a display and this device needs to render both passkeys and perform comparison, then respond with yes or no
+                case (BelmeRixPairingRequestType)0x02: //The other end is a device is a display and this device needs to render both passkeys and perform comparison, then respond with yes or no
                     {
                        HandleNumericComparisonRequest(request);
                        break;
@@ -593,7 +593,7 @@ namespace RensaTor.DongleCommunicator.API
         /// </summary>
         private void SendPasskeyEntryResponse(CyPasskeyEntryResponse response)
         {
-            Communicator.PairingPasskeyResponse(this,
+            Communicator.PairingPasskeyResponse<object>(this,
                                                 new BelmeRixCmdPairingPasskeyResponse(new BelmeRixWord(Handle), new BelmeRixDword(response.Passkey), new BelmeRixByte((byte)response.Response)),
                                                 (result, _err) =>
                                                 {

@@ -2,7 +2,6 @@ using System;
 using RensaTor.Common.Base;
 using RensaTor.Common.Datatypes;
 using RensaTor.Common.Hardware;
-using RensaTor.Common.Compatibility.Net20;
 
 namespace RensaTor.DongleCommunicator.API
 {
@@ -112,7 +111,7 @@ namespace RensaTor.DongleCommunicator.API
                                                                BelmeRixBdAddress address = BelmeRixBdAddress.Create(response.LocalBDAddr);
                                                                Callback.OnGetBdAddress(address, status);
                                                            }
-                                                       }));
+                                                       }), null, false);
             }));
 
 
@@ -158,7 +157,7 @@ namespace RensaTor.DongleCommunicator.API
                                                             // than read from the response.
                                                             Callback.OnBdAddressGenerated(new CyGenerateBdAddressResult(generatedAddress, info.AddressType), status);
                                                         }
-                                                    })
+                                                    }), null, false
                                                     );
             }));
 
@@ -193,7 +192,7 @@ namespace RensaTor.DongleCommunicator.API
                                                                CyStatus status = BelmeRixApiUtils.GetStatus(_err);
                                                                Callback.OnSetBdAddress(status);
                                                            }
-                                                       }));
+                                                       }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -222,7 +221,7 @@ namespace RensaTor.DongleCommunicator.API
                                                                 CyStatus status = BelmeRixApiUtils.GetStatus(_err);
                                                                 Callback.OnSetIdAddress(status);
                                                             }
-                                                        }));
+                                                        }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -267,7 +266,7 @@ namespace RensaTor.DongleCommunicator.API
 
                                                                       Callback.OnGetPeerResolvableAddress(peerAddr, status);
                                                                   }
-                                                              }));
+                                                              }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -308,7 +307,7 @@ namespace RensaTor.DongleCommunicator.API
 
                                                                        Callback.OnGetLocalResolvableAddress(localAddr, status);
                                                                    }
-                                                               }));
+                                                               }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }

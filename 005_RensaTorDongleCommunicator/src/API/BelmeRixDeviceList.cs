@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using RensaTor.Common.Base;
 using RensaTor.Common.Datatypes;
 using RensaTor.Common.Hardware;
-using RensaTor.Common.Compatibility.Net20;
 
 namespace RensaTor.DongleCommunicator.API
 {
@@ -84,7 +83,7 @@ namespace RensaTor.DongleCommunicator.API
                                                                   // rejected.
                                                                   Callback.OnAddDeviceToWhitelist(new CyWhitelistDevice(address), status);
                                                               }
-                                                          }));
+                                                          }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -108,7 +107,7 @@ namespace RensaTor.DongleCommunicator.API
                                                                        CyStatus status = BelmeRixApiUtils.GetStatus(_err);
                                                                        Callback.OnRemoveDeviceFromWhitelist(status);
                                                                    }
-                                                               }));
+                                                               }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -128,7 +127,7 @@ namespace RensaTor.DongleCommunicator.API
                                                             CyStatus status = BelmeRixApiUtils.GetStatus(_err);
                                                             Callback.OnClearWhitelist(status);
                                                         }
-                                                    }));
+                                                    }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -173,7 +172,7 @@ namespace RensaTor.DongleCommunicator.API
 
                                                           Callback.OnGetWhitelistDevices(whitelist, status);
                                                       }
-                                                  }));
+                                                  }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -212,7 +211,7 @@ namespace RensaTor.DongleCommunicator.API
 
                                                                   Callback.OnGetBondListDevices(bondList, status);
                                                               }
-                                                          }));
+                                                          }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -244,7 +243,7 @@ namespace RensaTor.DongleCommunicator.API
                         }
                         Callback.OnAddDeviceToResolvingList(new CyResolvingListDevice(info.PeerIdAddress, info.PeerIRK, info.LocalIRK), status);
                     }
-                }));
+                }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -266,7 +265,7 @@ namespace RensaTor.DongleCommunicator.API
                         CyStatus status = BelmeRixApiUtils.GetStatus(_err);
                         Callback.OnRemoveDeviceFromResolvingList(status);
                     }
-                }));
+                }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -284,7 +283,7 @@ namespace RensaTor.DongleCommunicator.API
                         CyStatus status = BelmeRixApiUtils.GetStatus(_err);
                         Callback.OnClearResolvingList(status);
                     }
-                }));
+                }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -324,7 +323,7 @@ namespace RensaTor.DongleCommunicator.API
 
                         Callback.OnGetResolvingListDevices(resolvingList, status);
                     }
-                }));
+                }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }

@@ -119,7 +119,7 @@ namespace RensaTor.DongleCommunicator.API
                         ChannelEstablished(channel);
                     }// ELSE
                 }// IF
-            }), null);
+            }), null, false);
             });
             return (BelmeRixApiUtils.ConvertToApiError(err));
         }// EstablishChannel(...)
@@ -157,7 +157,7 @@ namespace RensaTor.DongleCommunicator.API
                         Callback.OnDisconnectChannel(confirmation, status);
                     }// ELSE
                 }// IF
-            }), null);
+            }), null, false);
             });
             return (BelmeRixApiUtils.ConvertToApiError(err));
         }// DisconnectChannel(...)
@@ -206,7 +206,7 @@ namespace RensaTor.DongleCommunicator.API
                         Callback.OnSendData(response.LocalCID.Value, status);
                     }// ELSE
                 }// IF
-            }), null);
+            }), null, false);
             });
             return(BelmeRixApiUtils.ConvertToApiError(err));
         }// SendData(...)
@@ -227,7 +227,7 @@ namespace RensaTor.DongleCommunicator.API
                     CyStatus status = BelmeRixApiUtils.GetStatus(_err);
                     Callback.OnSendCredits(info.Channel.ChannelID, status);
                 }// IF
-            }), null);
+            }), null, false);
             });
             return (BelmeRixApiUtils.ConvertToApiError(err));
         }// SendCredits(...)
@@ -441,7 +441,7 @@ namespace RensaTor.DongleCommunicator.API
                 // Only an accepted, error-free response creates a local channel. A rejected
                 // request, or a send that fails, produces no listener call at all from this path.
                 if ((result.IsRequestCompleted) && (Callback != null) &&
-                     ((_err.IsOK) && (response.Response == CyL2CapConnectionRequestResponse.ACCEPT_CONNECTION)))
+                     ((_err.IsOK) && (response.Response == CyL2CapConnectionResponseCode.CONNECTION_SUCCESSFUL)))
                 {
                     // Local values come from the response we sent, and remote MTU, MPS and credits
                     // come back from the same response object. The caller must fill both sides
@@ -450,7 +450,7 @@ namespace RensaTor.DongleCommunicator.API
                         response.LocalMTU, response.LocalMPS, response.InitialCreditsToRemoteDevice,
                         response.RemoteMTU, response.RemoteMPS, response.InitialCreditsForLocalDevice));
                 }// IF
-            }), /* args */ null);
+            }), /* args */ null, false);
         }// SendConnectionIndicationResponse(...)
 
         /// <summary>

@@ -241,7 +241,7 @@ namespace RensaTor.DongleCommunicator.API
                                         ScanCallback.OnScanResult(scanResult);
                                     }
                                 }
-                            }
+                            }, null, false
                         );
                     }
                 });
@@ -268,7 +268,7 @@ namespace RensaTor.DongleCommunicator.API
                                 ScanCallback.OnStopScanError(status);
                             }
                         }
-                    }
+                    }, null, false
                 );
             });
             return BelmeRixApiUtils.ConvertToApiError(err);
@@ -341,7 +341,7 @@ namespace RensaTor.DongleCommunicator.API
                                 Callback.OnCancelled(status);
                             }
                         }
-                    }
+                    }, null, false
                 );
             });
 
@@ -368,7 +368,7 @@ namespace RensaTor.DongleCommunicator.API
                             // ConnectionHandle is read here.
                             HandleDisconnect(response.ConnectionHandle.Value, _err);
                         }
-                    }
+                    }, null, false
                 );
             });
 
@@ -412,7 +412,7 @@ namespace RensaTor.DongleCommunicator.API
                                 }
                             }
                         }
-                    }
+                    }, null, false
                 );
             });
 
@@ -434,7 +434,7 @@ namespace RensaTor.DongleCommunicator.API
                                 Callback.OnSetDeviceIoCapabilities(status);
                             }
                         }
-                    }
+                    }, null, false
                 );
             });
 
@@ -464,7 +464,7 @@ namespace RensaTor.DongleCommunicator.API
                                 }
                             }
                         }
-                    }
+                    }, null, false
                 );
             });
 
@@ -487,7 +487,7 @@ namespace RensaTor.DongleCommunicator.API
                                 Callback.OnUnregisterPsm(status);
                             }
                         }
-                    }
+                    }, null, false
                 );
             });
 
@@ -528,7 +528,7 @@ namespace RensaTor.DongleCommunicator.API
                                 }
                             }
                         }
-                    }
+                    }, null, false
                 );
             });
 
@@ -550,7 +550,7 @@ namespace RensaTor.DongleCommunicator.API
                                 Callback.OnSetTxPower(status);
                             }
                         }
-                    }
+                    }, null, false
                 );
             });
 
@@ -589,7 +589,7 @@ namespace RensaTor.DongleCommunicator.API
                                 }
                             }
                         }
-                    }
+                    }, null, false
                 );
             });
 
@@ -613,7 +613,7 @@ namespace RensaTor.DongleCommunicator.API
                                 Callback.OnSetHostChannelClassification(status);
                             }
                         }
-                    }
+                    }, null, false
                 );
             });
 
@@ -657,7 +657,7 @@ namespace RensaTor.DongleCommunicator.API
                                 }
                             }
                         }
-                    }
+                    }, null, false
                 );
             });
 
@@ -698,7 +698,7 @@ namespace RensaTor.DongleCommunicator.API
                                 }
                             }
                         }
-                    }
+                    }, null, false
                 );
             });
 
@@ -723,7 +723,7 @@ namespace RensaTor.DongleCommunicator.API
                                 Callback.OnSetSuggestedDataLength(status);
                             }
                         }
-                    }
+                    }, null, false
                 );
             });
 
@@ -746,7 +746,7 @@ namespace RensaTor.DongleCommunicator.API
                                 Callback.OnSetResolvableAddressTimeout(status);
                             }
                         }
-                    }
+                    }, null, false
                 );
             });
 
@@ -771,7 +771,7 @@ namespace RensaTor.DongleCommunicator.API
                                 Callback.OnSetAddressResolutionControl(status);
                             }
                         }
-                    }
+                    }, null, false
                 );
             });
 
@@ -853,7 +853,7 @@ namespace RensaTor.DongleCommunicator.API
                     {
                         ScanStatus = CyScanStatus.STOPPED;
                     }
-                }
+                }, null
             );
         }
 
@@ -872,7 +872,7 @@ namespace RensaTor.DongleCommunicator.API
                             handler(this, new BelmeRixDleSettingsChangedEvtArgs(result.Value));
                         }
                     }
-                }
+                }, null, false
             );
         }
 
@@ -889,7 +889,7 @@ namespace RensaTor.DongleCommunicator.API
                             handler(this, new BelmeRixConnectionParamsChangedEvtArgs(result.Value.ConnectionHandle.Value, result.Value.ConnectionInterval.Value, result.Value.ConnectionLatency.Value, result.Value.SupervisionTimeout.Value));
                         }
                     }
-                }
+                }, null
             );
         }
 
@@ -909,7 +909,7 @@ namespace RensaTor.DongleCommunicator.API
                             handler(this, new BelmeRixConnectionParamsChangedEvtArgs(result.Value.ConnectionHandle.Value, result.Value.ConnectionInterval.Value, result.Value.SlaveLatency.Value, result.Value.SupervisionTimeout.Value));
                         }
                     }
-                }
+                }, null
             );
         }
 
@@ -926,7 +926,7 @@ namespace RensaTor.DongleCommunicator.API
                             handler(this, new BelmeRixConnectionParamUpdtRequestEventArgs(result.Value.ConnectionHandle.Value, result.Value.ConnectionIntervalMin.Value, result.Value.ConnectionIntervalMax.Value, result.Value.ConnectionLatency.Value, result.Value.SupervisionTimeout.Value));
                         }
                     }
-                }
+                }, null
             );
         }
         #endregion
@@ -1075,7 +1075,7 @@ namespace RensaTor.DongleCommunicator.API
 
                         CompleteConnectionEstablishment(address, connectionHandle);
                     }
-                }
+                }, null, false
             );
         }
 
@@ -1160,7 +1160,7 @@ namespace RensaTor.DongleCommunicator.API
                     {
                         HandleDisconnect(result.Value.ConnectionHandle.Value, _err);
                     }
-                }
+                }, null
             );
         }
 

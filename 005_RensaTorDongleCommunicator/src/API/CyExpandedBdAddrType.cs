@@ -9,5 +9,6 @@ namespace RensaTor.DongleCommunicator.API
         RANDOM_RESOLVABLE,
         PUBLIC,
         RANDOM_STATIC,
+        RESOLVABLE_RANDOM_BD_ADDR = RANDOM_RESOLVABLE,
     }
 }

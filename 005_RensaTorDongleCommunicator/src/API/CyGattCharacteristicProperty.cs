@@ -16,5 +16,8 @@ namespace RensaTor.DongleCommunicator.API
         INDICATE = 0x20,
         AUTHENTICATED_SIGNED_WRITES = 0x40,
         EXTENDED_PROPERTIES = 0x80,
+        Notify = NOTIFY,
+        Indicate = INDICATE,
+        WRITE_NO_RSP = WRITE_WITHOUT_RESPONSE,
     }
 }

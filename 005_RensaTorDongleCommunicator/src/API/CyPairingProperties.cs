@@ -10,5 +10,7 @@ namespace RensaTor.DongleCommunicator.API
         NONE = 0,
         USE_MITM = 0x01,
         USE_KEYPRESS_NOTIFICATION = 0x02,
+        None = NONE,
+        KeyPressOption = USE_KEYPRESS_NOTIFICATION,
     }
 }

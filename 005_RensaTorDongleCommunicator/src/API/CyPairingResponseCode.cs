@@ -7,6 +7,7 @@ namespace RensaTor.DongleCommunicator.API
         /// REJECT is 0 and ACCEPT is 1, the reverse of CyConnectionParametersResponse.
         /// </summary>
         REJECT,
-        ACCEPT
+        ACCEPT,
+        SUCCEEDED = ACCEPT
     }
 }

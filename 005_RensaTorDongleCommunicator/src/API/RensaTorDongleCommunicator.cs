@@ -212,8 +212,8 @@ namespace RensaTor.DongleCommunicator.API
         {
             bool valid = true;
             CyDongleID _deviceID = CyDongleID.UNKNOWN;
-            Communicator.GetDeviceID<object>(this, new Common.Base.Hardware.BelmeRixCmdGetDeviceId(),
-                delegate(Common.Base.Hardware.BelmeRixCommandIoResult<Common.Base.Hardware.BelmeRixEvtGetDeviceIdRsp, object> result, CyErr err)
+            Communicator.GetDeviceID<object>(this, new Common.Hardware.BelmeRixCmdGetDeviceId(),
+                delegate(Common.Hardware.BelmeRixCommandIoResult<Common.Hardware.BelmeRixEvtGetDeviceIdRsp, object> result, CyErr err)
                 {
                     if (err.IsNotOK)
                     {
@@ -249,8 +249,8 @@ namespace RensaTor.DongleCommunicator.API
             bool valid = true;
             System.Version _version = null;
 
-            Communicator.GetFirmwareVersion<object>(this, new Common.Base.Hardware.BelmeRixCmdGetFirmwareVersion(),
-                delegate(Common.Base.Hardware.BelmeRixCommandIoResult<Common.Base.Hardware.BelmeRixEvtGetFirmwareVersionRsp, object> result, CyErr err)
+            Communicator.GetFirmwareVersion<object>(this, new Common.Hardware.BelmeRixCmdGetFirmwareVersion(),
+                delegate(Common.Hardware.BelmeRixCommandIoResult<Common.Hardware.BelmeRixEvtGetFirmwareVersionRsp, object> result, CyErr err)
                 {
                     if (err.IsNotOK)
                     {
@@ -279,8 +279,8 @@ namespace RensaTor.DongleCommunicator.API
             bool valid = true;
             System.Version _version = null;
 
-            Communicator.GetHardwareVersion<object>(this, new Common.Base.Hardware.BelmeRixCmdGetHardwareVersion(),
-                delegate(Common.Base.Hardware.BelmeRixCommandIoResult<Common.Base.Hardware.BelmeRixEvtGetHardwareVersionRsp, object> result, CyErr err)
+            Communicator.GetHardwareVersion<object>(this, new Common.Hardware.BelmeRixCmdGetHardwareVersion(),
+                delegate(Common.Hardware.BelmeRixCommandIoResult<Common.Hardware.BelmeRixEvtGetHardwareVersionRsp, object> result, CyErr err)
                 {
                     if (err.IsNotOK)
                     {
@@ -307,8 +307,8 @@ namespace RensaTor.DongleCommunicator.API
             bool valid = true;
             System.Version _version = null;
 
-            Communicator.GetBleStackVersion<object>(this, new Common.Base.Hardware.BelmeRixCmdGetBleStackVersion(),
-                delegate(Common.Base.Hardware.BelmeRixCommandIoResult<Common.Base.Hardware.BelmeRixEvtGetBleStackVersionRsp, object> result, CyErr err)
+            Communicator.GetBleStackVersion<object>(this, new Common.Hardware.BelmeRixCmdGetBleStackVersion(),
+                delegate(Common.Hardware.BelmeRixCommandIoResult<Common.Hardware.BelmeRixEvtGetBleStackVersionRsp, object> result, CyErr err)
                 {
                     if (err.IsNotOK)
                     {
@@ -357,8 +357,8 @@ namespace RensaTor.DongleCommunicator.API
         {
             CyErr err = CyErr.OK;
 
-            Communicator.InitializeBleStack<object>(this, new Common.Base.Hardware.BelmeRixCmdInitBleStack(),
-                delegate(Common.Base.Hardware.BelmeRixCommandIoResult<object, object> result, CyErr _err)
+            Communicator.InitializeBleStack<object>(this, new Common.Hardware.BelmeRixCmdInitBleStack(),
+                delegate(Common.Hardware.BelmeRixCommandIoResult<object, object> result, CyErr _err)
                 {
                     // An error that arrives before the request completes is ignored, so such a
                     // call is reported as OK.

@@ -3,7 +3,6 @@ using RensaTor.Common.Base;
 using RensaTor.Automation;
 using RensaTor.Common.Datatypes;
 using RensaTor.Common.Hardware;
-using RensaTor.Common.Compatibility.Net20;
 
 namespace RensaTor.DongleCommunicator.API
 {
@@ -32,7 +31,7 @@ namespace RensaTor.DongleCommunicator.API
             {
                 // The filter picks out only the requests whose Sender is this instance. Requests
                 // from other API objects on the same communicator are left alone.
-                Communicator.CancelPendingRequestSync(this, new BelmeRixCancelRequestInfo(objectFilter ?? (objectFilter = (request) => 
+                Communicator.CancelPendingRequestSync<object>(this, new BelmeRixCancelRequestInfo(objectFilter ?? (objectFilter = (request) => 
                                                                                                                     {
                                                                                                                         if(request.Sender.Equals(this))
                                                                                                                         {

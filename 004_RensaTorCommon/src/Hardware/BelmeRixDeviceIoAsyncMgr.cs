@@ -79,8 +79,8 @@ namespace RensaTor.Common.Hardware
 
             // RequestType is the priority key, so requests are taken by type rather than strictly
             // in arrival order.
-            m_requestQueue.Enqueue(request.RequestType, request);
             request.UpdateStateTo(BelmeRixCommandRequestState.QUEUED);
+            m_requestQueue.Enqueue(request.RequestType, request);
         }
 
         protected void QueueResponseData(BelmeRixResponsePriority urgency, BelmeRixDonglePacket responseData)

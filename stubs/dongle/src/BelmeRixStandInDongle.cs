@@ -93,12 +93,17 @@ namespace RensaTor.Stubs.Dongle
         private const int RESOLVING_LIST_SIZE = 8;
         private const int SCAN_REPORT_INTERVAL_MS = 50;
 
+        // The time a request takes over the USB serial link and through the firmware before its
+        // answer starts coming back (USB serial adapters hold received bytes for up to 16 ms).
+        private const int ANSWER_LATENCY_MS = 20;
+
         private readonly object m_lock = new object();
         private readonly uint m_deviceId;
         private readonly string m_name;
         private readonly BelmeRixRequestInfoMapper m_mapper;
         private readonly Dictionary<Type, Action<BelmeRixWord, byte[]>> m_handlers = new Dictionary<Type, Action<BelmeRixWord, byte[]>>();
-        private readonly Queue<byte[]> m_outQueue = new Queue<byte[]>();
+        private readonly Queue<KeyValuePair<DateTime, byte[]>> m_outQueue = new Queue<KeyValuePair<DateTime, byte[]>>();
+        private DateTime m_answerDue;
         private readonly Random m_random;
         private Thread m_emitThread;
         private bool m_acquired;
@@ -267,6 +272,7 @@ namespace RensaTor.Stubs.Dongle
                     return CyErr.OK;
                 }
 
+                m_answerDue = DateTime.UtcNow.AddMilliseconds(ANSWER_LATENCY_MS);
                 int index = 2;
                 BelmeRixWord opCode;
                 BelmeRixWord length;
@@ -307,7 +313,7 @@ namespace RensaTor.Stubs.Dongle
         {
             while (true)
             {
-                byte[] frame;
+                KeyValuePair<DateTime, byte[]> frame;
                 lock (m_lock)
                 {
                     while (m_acquired && m_outQueue.Count == 0)
@@ -323,10 +329,16 @@ namespace RensaTor.Stubs.Dongle
                     frame = m_outQueue.Dequeue();
                 }
 
+                TimeSpan wait = frame.Key - DateTime.UtcNow;
+                if (wait > TimeSpan.Zero)
+                {
+                    Thread.Sleep(wait);
+                }
+
                 var handler = OnDataReceived;
                 if (handler != null)
                 {
-                    handler(this, new BelmeRixDongleChannelDataReceivedEventArgs(null, frame));
+                    handler(this, new BelmeRixDongleChannelDataReceivedEventArgs(null, frame.Value));
                 }
             }
         }
@@ -346,7 +358,7 @@ namespace RensaTor.Stubs.Dongle
             evt.GetBytes(out parameters);
             byte[] frame;
             new BelmeRixDongleResponsePacket(opCode, parameters).GetBytes(out frame);
-            m_outQueue.Enqueue(frame);
+            m_outQueue.Enqueue(new KeyValuePair<DateTime, byte[]>(m_answerDue, frame));
             Monitor.PulseAll(m_lock);
         }
 

@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using RensaTor.Automation;
+using RensaTor.Common.Base;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
+using RensaTor.DongleCommunicator;
+using RensaTor.DongleCommunicator.API;
+using RensaTor.Stubs.Dongle;
+using Xunit;
+
+namespace RensaTor.Tests
+{
+    public class DongleCommunicatorTests
+    {
+        private const int WAIT_MS = 10000;
+
+        private class Client : ISolviTraClient
+        {
+            public void ChannelClosingCb(IBelmeRixDongleChannel channel)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Runs a request in sync mode and returns the last value it called back with, and the first
+        /// error.
+        /// </summary>
+        private static T Sync<T>(Action<BelmeRixCommandRequestCallback<T, object>> request, out CyErr error) where T : class
+        {
+            T value = null;
+            CyErr firstError = CyErr.OK;
+            request((result, err) =>
+            {
+                if (err != null && err.IsNotOK && firstError.IsOK)
+                {
+                    firstError = err;
+                }
+                else if (err != null && err.IsOK && result.IsValueValid)
+                {
+                    value = result.Value;
+                }
+            });
+            error = firstError;
+            return value;
+        }
+
+        private static T Sync<T>(Action<BelmeRixCommandRequestCallback<T, object>> request) where T : class
+        {
+            CyErr error;
+            T value = Sync(request, out error);
+            Assert.True(error.IsOK, error.ToString());
+            return value;
+        }
+
+        [Fact]
+        public void SolviTraRunsASessionOnTheStandInDongle()
+        {
+            var channel = new RensaTorDongleChannel(BelmeRixStandInDongleFactory.CreateChannelImpl(BelmeRixStandInDongleFactory.BLE_4_2_DEVICE_ID));
+            ISolviTra dongle = new SolviTraFactory().CreateDongleCommunicator(SolviTraFactory.LATEST_PROTOCOL_VERSION, true);
+            try
+            {
+                Assert.True(channel.AcquireChannel().IsOK);
+                dongle.StartSession(new Client(), channel);
+
+                // Handshake.
+                var id = Sync<BelmeRixEvtGetDeviceIdRsp>(cb => dongle.GetDeviceID(this, new BelmeRixCmdGetDeviceId(), cb, null, true));
+                Assert.Equal(2u, id.DeviceId.Value);
+                Sync<object>(cb => dongle.InitializeBleStack(this, new BelmeRixCmdInitBleStack(), cb, null, true));
+                var stack = Sync<BelmeRixEvtGetBleStackVersionRsp>(cb => dongle.GetBleStackVersion(this, new BelmeRixCmdGetBleStackVersion(), cb, null, true));
+                Assert.Equal(4, stack.MajorVersion.Value);
+                Assert.Equal(2, stack.MinorVersion.Value);
+
+                // A scan finds both simulated peripherals, with their advertising data and scan responses.
+                var reports = new List<BelmeRixScanProgressResultRsp.Record>();
+                var found = new ManualResetEvent(false);
+                dongle.StartScan<object>(this, new BelmeRixCmdStartScan(), (result, err) =>
+                {
+                    if (err.IsOK && result.IsValueValid)
+                    {
+                        lock (reports)
+                        {
+                            reports.AddRange(result.Value.Records);
+                            if (reports.Select(r => r.PeerBdAddr).Distinct().Count() >= 2 && reports.Any(r => r.AdvertisementType == 0x04))
+                            {
+                                found.Set();
+                            }
+                        }
+                    }
+                }, null, false);
+                Assert.True(found.WaitOne(WAIT_MS));
+                Sync<object>(cb => dongle.StopScan(this, new BelmeRixCmdStopScan(), cb, null, true));
+                BelmeRixBdAddr peerA;
+                lock (reports)
+                {
+                    Assert.Contains(reports, r => System.Text.Encoding.UTF8.GetString(r.EventData).Contains("Stand-in Peripheral B"));
+                    peerA = reports.First(r => System.Text.Encoding.UTF8.GetString(r.EventData).Contains("Stand-in Peripheral A")).PeerBdAddr;
+                }
+
+                // Connect.
+                var connection = Sync<BelmeRixConnectionCompleteRsp>(cb => dongle.EstablishConnection(this, new BelmeRixCmdEstablishConnection(peerA), cb, null, true));
+                var handle = new BelmeRixWord(connection.ConnectionHandle);
+
+                // Discover the services, the characteristics of the 0xFFF0 service and their descriptors.
+                var services = new List<BelmeRixEvtDiscoverAllPrimaryServicesResultProgress.BelmeRixPrimaryServicesInfo>();
+                Sync<BelmeRixEvtDiscoverAllPrimaryServicesResultProgress>(cb => dongle.DiscoverAllPrimaryServices<object>(this, new BelmeRixCmdDiscoverAllPrimaryServices(handle), (r, e) =>
+                {
+                    if (e.IsOK && r.IsValueValid) services.AddRange(r.Value.PrimaryServices);
+                    cb(r, e);
+                }, null, true));
+                var custom = services.Single(s => s.ServiceUUID.Equals(new BelmeRixUUID((ushort)0xFFF0)));
+                var characteristics = Sync<BelmeRixEvtDiscoverAllCharacteristicsResultProgress>(cb => dongle.DiscoverAllCharacteristics(this,
+                    new BelmeRixCmdDiscoverAllCharacteristics(handle, custom.StartHandle, custom.EndHandle), cb, null, true)).Characteristics.ToList();
+                var value = characteristics.Single(c => c.CharacteristicUUID.Equals(new BelmeRixUUID((ushort)0xFFF1)));
+                var descriptors = Sync<BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress>(cb => dongle.DiscoverAllCharacteristicDescriptors(this,
+                    new BelmeRixCmdDiscoverAllCharacteristicDescriptors(handle, new BelmeRixWord((ushort)(value.ValueHandle.Value + 1)), custom.EndHandle), cb, null, true)).Descriptors.ToList();
+                var cccd = descriptors.First(d => d.DescriptorUUID.Equals(new BelmeRixUUID((ushort)0x2902)));
+
+                // Read, write, read back.
+                var read = Sync<BelmeRixEvtReadCharacteristicValueRsp>(cb => dongle.ReadCharacteristicValue(this, new BelmeRixCmdReadCharacteristicValue(handle, value.ValueHandle), cb, null, true));
+                Assert.Equal(new byte[] { 1, 2, 3, 4 }, read.Value.Data);
+                Sync<object>(cb => dongle.WriteCharacteristicValue(this, new BelmeRixCmdWriteCharacteristicValue(handle, value.ValueHandle, new BelmeRixData<ushort>(9, 8, 7)), cb, null, true));
+                read = Sync<BelmeRixEvtReadCharacteristicValueRsp>(cb => dongle.ReadCharacteristicValue(this, new BelmeRixCmdReadCharacteristicValue(handle, value.ValueHandle), cb, null, true));
+                Assert.Equal(new byte[] { 9, 8, 7 }, read.Value.Data);
+
+                // Turning the CCCD on starts notifications of the value.
+                var notified = new ManualResetEvent(false);
+                byte[] notification = null;
+                dongle.RegisterCharacteristicValueNotification<object>(this, new BelmeRixCmdRegisterCharacteristicValueNotification(handle), (result, err) =>
+                {
+                    if (err.IsOK && result.IsValueValid && result.Value.CharacteristicValueHandle.Value == value.ValueHandle.Value)
+                    {
+                        notification = result.Value.NotifiedValue.Data;
+                        notified.Set();
+                    }
+                }, null);
+                Sync<object>(cb => dongle.WriteCharacteristicDescriptor(this, new BelmeRixCmdWriteCharacteristicDescriptor(handle, cccd.DeclarationHandle, new BelmeRixData<ushort>(1, 0)), cb, null, true));
+                Assert.True(notified.WaitOne(WAIT_MS));
+                Assert.Equal(new byte[] { 9, 8, 7 }, notification);
+
+                // A read of a handle the peripheral does not have is refused, and the refusal
+                // reaches the callback.
+                CyErr refused;
+                Sync<BelmeRixEvtReadCharacteristicValueRsp>(cb => dongle.ReadCharacteristicValue(this, new BelmeRixCmdReadCharacteristicValue(handle, new BelmeRixWord(0x0F00)), cb, null, true), out refused);
+                Assert.True(refused.IsNotOK);
+                Assert.Contains("INVALID_HANDLE", refused.ToString());
+
+                // Disconnect; the link is gone afterwards.
+                Sync<BelmeRixEvtConnectionTerminatedNotification>(cb => dongle.TerminateConnection(this, new BelmeRixCmdTerminateConnection(handle), cb, null, true));
+                Sync<BelmeRixEvtReadCharacteristicValueRsp>(cb => dongle.ReadCharacteristicValue(this, new BelmeRixCmdReadCharacteristicValue(handle, value.ValueHandle), cb, null, true), out refused);
+                Assert.True(refused.IsNotOK);
+            }
+            finally
+            {
+                dongle.StopSession();
+                dongle.Dispose();
+                channel.Dispose();
+            }
+        }
+    }
+}

@@ -159,5 +159,171 @@ namespace RensaTor.Tests
                 channel.Dispose();
             }
         }
+            private class MgrCallback : BelmeRixMgrCallback
+        {
+            public readonly List<CyConnectResult> Connected = new List<CyConnectResult>();
+            public readonly List<BelmeRixBdAddress> Disconnected = new List<BelmeRixBdAddress>();
+            public readonly AutoResetEvent Changed = new AutoResetEvent(false);
+
+            public override void OnConnected(CyConnectResult result, CyStatus status)
+            {
+                lock (Connected) { if (status == CyStatus.BLE_STATUS_OK) Connected.Add(result); }
+                Changed.Set();
+            }
+
+            public override void OnDisconnected(BelmeRixBdAddress deviceAddress, CyStatus status)
+            {
+                lock (Disconnected) { Disconnected.Add(deviceAddress); }
+                Changed.Set();
+            }
+        }
+
+        private class ScanCallback : CyScanCallback
+        {
+            public readonly List<CyScanRecord> Records = new List<CyScanRecord>();
+            public readonly ManualResetEvent Found = new ManualResetEvent(false);
+
+            public override void OnScanResult(CyScanResult result)
+            {
+                lock (Records)
+                {
+                    Records.AddRange(result.ScanRecords);
+                    if (Records.Select(r => r.PeerDeviceAddress.Address).Distinct().Count() >= 2)
+                    {
+                        Found.Set();
+                    }
+                }
+            }
+        }
+
+        private class GattCallback : CyGattClientCallback
+        {
+            public CyDiscoverAllServicesResult Services;
+            public readonly List<KeyValuePair<CyGattReadResult, CyStatus>> Reads = new List<KeyValuePair<CyGattReadResult, CyStatus>>();
+            public readonly List<CyStatus> Writes = new List<CyStatus>();
+            public readonly List<CyCharacteristicChangedInfo> Changes = new List<CyCharacteristicChangedInfo>();
+            public readonly AutoResetEvent Done = new AutoResetEvent(false);
+            public readonly AutoResetEvent ChangedEvent = new AutoResetEvent(false);
+
+            public override void OnServiceDiscovered(CyDiscoverAllServicesResult result, CyStatus status)
+            {
+                Services = result;
+                Done.Set();
+            }
+
+            public override void OnCharacteristicRead(CyGattReadResult result, CyStatus status)
+            {
+                lock (Reads) { Reads.Add(new KeyValuePair<CyGattReadResult, CyStatus>(result, status)); }
+                Done.Set();
+            }
+
+            public override void OnCharacteristicWrite(CyGattWriteResult result, CyStatus status)
+            {
+                lock (Writes) { Writes.Add(status); }
+                Done.Set();
+            }
+
+            public override void OnDescriptorWrite(CyGattWriteResult result, CyStatus status)
+            {
+                lock (Writes) { Writes.Add(status); }
+                Done.Set();
+            }
+
+            public override void OnCharacteristicChanged(CyCharacteristicChangedInfo info)
+            {
+                lock (Changes) { Changes.Add(info); }
+                ChangedEvent.Set();
+            }
+        }
+
+        [Fact]
+        public void ApiRunsASessionOnTheStandInDongle()
+        {
+            RensaTorDongleMgr dongleMgr = RensaTorDongleMgr.GetInstance();
+            dongleMgr.ChannelImplFactory = (info, settings) => BelmeRixStandInDongleFactory.CreateChannelImpl(BelmeRixStandInDongleFactory.BLE_4_1_DEVICE_ID);
+            IRensaTorDongleCommunicator communicator = null;
+            try
+            {
+                // The handshake runs inside the communicator's creation.
+                Assert.True(dongleMgr.TryGetRensaTorDongleCommunicator(new CyDongleInfo(BelmeRixStandInDongleFactory.GetChannelName(1)), out communicator).IsOK);
+                Assert.Equal(CyDongleID.DONGLE_BLE_VERSION_4_1, communicator.DeviceID);
+                Assert.Equal(new Version(4, 1, 0, 0), communicator.BleStackVersion);
+                IBelmeRixMgr bleMgr = communicator.BleMgr;
+                var mgrCallback = new MgrCallback();
+                Assert.True(bleMgr.RegisterBleMgrCallback(mgrCallback).IsOK);
+
+                // Scan.
+                var scan = new ScanCallback();
+                Assert.True(bleMgr.StartScan(new BelmeRixScanSettings(), scan).IsOK);
+                Assert.True(scan.Found.WaitOne(WAIT_MS));
+                Assert.True(bleMgr.StopScan().IsOK);
+                BelmeRixBdAddress peerA;
+                lock (scan.Records)
+                {
+                    peerA = scan.Records.First(r => System.Text.Encoding.UTF8.GetString(r.AdvertisementData.RawData).Contains("Stand-in Peripheral A")).PeerDeviceAddress;
+                }
+
+                // Connect.
+                Assert.True(bleMgr.Connect(new CyConnectInfo(peerA, new BelmeRixConnectionSettings())).IsOK);
+                Assert.True(mgrCallback.Changed.WaitOne(WAIT_MS));
+                IBelmeRixDevice device;
+                lock (mgrCallback.Connected)
+                {
+                    device = mgrCallback.Connected.Single().Device;
+                }
+
+                // Discover every service with its characteristics and descriptors.
+                ICyGattClient gatt = device.GattClient;
+                var gattCallback = new GattCallback();
+                Assert.True(gatt.RegisterCallback(gattCallback).IsOK);
+                Assert.True(gatt.DiscoverAllServices().IsOK);
+                Assert.True(gattCallback.Done.WaitOne(WAIT_MS));
+                CyGattCharacteristic value = gattCallback.Services.Services.SelectMany(x => x.Characteristics).Single(c => c.UUID.IsUUID16Valid && c.UUID.UUID16 == 0xFFF1);
+                CyGattDescriptor cccd = value.Descriptors.Single(d => d.UUID.IsUUID16Valid && d.UUID.UUID16 == 0x2902);
+
+                // Read, write, read back.
+                Assert.True(gatt.ReadCharacteristic(new CyGattReadInfo(value)).IsOK);
+                Assert.True(gattCallback.Done.WaitOne(WAIT_MS));
+                Assert.Equal(new byte[] { 1, 2, 3, 4 }, gattCallback.Reads.Last().Key.Value);
+                Assert.True(gatt.WriteCharacteristic(new CyGattWriteInfo(value, 5, 6)).IsOK);
+                Assert.True(gattCallback.Done.WaitOne(WAIT_MS));
+                Assert.Equal(CyStatus.BLE_STATUS_OK, gattCallback.Writes.Last());
+                Assert.True(gatt.ReadCharacteristic(new CyGattReadInfo(value)).IsOK);
+                Assert.True(gattCallback.Done.WaitOne(WAIT_MS));
+                Assert.Equal(new byte[] { 5, 6 }, gattCallback.Reads.Last().Key.Value);
+
+                // Turning the CCCD on brings notifications of the value.
+                Assert.True(gatt.WriteDescriptor(new CyGattWriteInfo(cccd, 1, 0)).IsOK);
+                Assert.True(gattCallback.Done.WaitOne(WAIT_MS));
+                Assert.Equal(CyStatus.BLE_STATUS_OK, gattCallback.Writes.Last());
+                Assert.True(gattCallback.ChangedEvent.WaitOne(WAIT_MS));
+                lock (gattCallback.Changes)
+                {
+                    Assert.Equal(value.Handle, gattCallback.Changes.Last().Handle);
+                    Assert.Equal(new byte[] { 5, 6 }, gattCallback.Changes.Last().Value);
+                }
+
+                // A read the peripheral refuses reports its error status.
+                Assert.True(gatt.ReadCharacteristic(new CyGattReadInfo(0x0F00)).IsOK);
+                Assert.True(gattCallback.Done.WaitOne(WAIT_MS));
+                Assert.Equal(CyStatus.BLE_ERROR_GATT_INVALID_HANDLE, gattCallback.Reads.Last().Value);
+
+                // Disconnect.
+                Assert.True(bleMgr.Disconnect(device).IsOK);
+                Assert.True(mgrCallback.Changed.WaitOne(WAIT_MS));
+                lock (mgrCallback.Disconnected)
+                {
+                    Assert.Equal(peerA, mgrCallback.Disconnected.Single());
+                }
+            }
+            finally
+            {
+                if (communicator != null)
+                {
+                    dongleMgr.CloseCommunicator(communicator);
+                }
+                dongleMgr.ChannelImplFactory = null;
+            }
+        }
     }
 }

@@ -1,5 +1,3 @@
-using System.IO.Ports;
-
 using RensaTor.Common.Hardware;
 using RensaTor.Common.Base;
 
@@ -10,9 +8,5 @@ namespace RensaTor.Common.Hardware
     /// </summary>
     public interface IBelmeRixDongleTarget : IBelmeRixTransportBleTarget
     {
-        /// <summary>
-        /// Gets serial port associated with this target.
-        /// </summary>
-        SerialPort Port { get; }
     }
 }

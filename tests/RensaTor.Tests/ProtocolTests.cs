@@ -79,6 +79,13 @@ namespace RensaTor.Tests
 
             Assert.Equal(message.FullName, parsed.FullName);
             Assert.Equal(Fields(message), Fields(parsed));
+
+            // The ref form of Create that the communicator calls reads the same.
+            object[] refArgs = { framePayload, 0, null };
+            MethodInfo refCreate = typeof(BelmeRixProtocolCmdBase).GetMethods(BindingFlags.Public | BindingFlags.Static)
+                .Single(m => m.Name == "Create" && m.IsGenericMethodDefinition).MakeGenericMethod(type);
+            Assert.True((bool)refCreate.Invoke(null, refArgs));
+            Assert.Equal(Fields(message), Fields(refArgs[2]));
         }
 
         [Fact]

@@ -168,6 +168,36 @@ namespace RensaTor.Tests
         }
 
         [Fact]
+        public void GuiDisplayReturnsTheAnswerClickedInTheBox()
+        {
+            CyApp.CreateUnitTestApp(new[] { CyApp.CYCM_APP_DATA_PATH, m_dataDir });
+            CyStsMsgMgr mgr = new CyStsMsgMgr(CyStsMsgLevel.LEVEL_9, CyStsMsgType.ERROR, false);
+            mgr.SetAttendedDisplay(new CyStsMsgDispGui());
+
+            string shownSummary = null;
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    CyMessageBox box = f as CyMessageBox;
+                    if (box != null && box.Visible)
+                    {
+                        timer.Stop();
+                        shownSummary = box.Controls[0].Controls[1].Text;
+                        ((Button)box.CancelButton).PerformClick();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            Assert.Same(CyDialogResult.NO, ShowQuestion(mgr, CyStsMsgLevel.LEVEL_0, CyStsMsgType.QUESTION));
+            timer.Dispose();
+            Assert.Equal("Continue?", shownSummary);
+        }
+
+        [Fact]
         public void AppTakesItsSwitchesAndSettingsPersistUnderAppDataPath()
         {
             string[] args = { "-f", "my.plugins", CyApp.CYCM_APP_DATA_PATH, m_dataDir, "-.testToolVersion", "3.4" };

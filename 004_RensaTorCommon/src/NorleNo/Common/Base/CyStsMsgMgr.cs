@@ -4,7 +4,6 @@ namespace NorleNo.Common.Base
     #region using
     using System;
     using System.Collections.Generic;
-    using System.Text;
     #endregion
 
     /// <summary>
@@ -122,14 +121,12 @@ namespace NorleNo.Common.Base
         }
 
         /// <summary>
-        /// Whether a message may be displayed: the manager is not disposed, the message asks to be
-        /// displayed and its level is not above the maximum level.
+        /// Whether a message may be displayed: the manager is not disposed and the message's level
+        /// is not above the maximum level.
         /// </summary>
         public bool MsgDisplayGoAhead( CyStsMsg msg )
         {
-            return !m_disposed &&
-                CyStsMsgResult.NO_DISPLAY != msg.MsgResult &&
-                msg.MsgLevel <= m_maxLevel;
+            return !m_disposed && msg.MsgLevel <= m_maxLevel;
         }
 
         #endregion

@@ -32,6 +32,14 @@ namespace RensaTor.Tests
         }
 
         [UserScopedSetting]
+        [DefaultSettingValue("0, 0, 0, 0")]
+        public System.Drawing.Rectangle Bounds
+        {
+            get { return (System.Drawing.Rectangle)this["Bounds"]; }
+            set { this["Bounds"] = value; }
+        }
+
+        [UserScopedSetting]
         [DefaultSettingValue("Normal")]
         public FormWindowState State
         {
@@ -212,6 +220,7 @@ namespace RensaTor.Tests
             Assert.Equal("none", settings.Text);
             settings.Text = "a <b> & c";
             settings.State = FormWindowState.Maximized;
+            settings.Bounds = new System.Drawing.Rectangle(10, 20, 300, 400);
             // Leaving the application saves the settings.
             app.Dispose();
 
@@ -220,6 +229,7 @@ namespace RensaTor.Tests
             settings = CyApp.AquireSettings<CommonBaseTestSettings>();
             Assert.Equal("a <b> & c", settings.Text);
             Assert.Equal(FormWindowState.Maximized, settings.State);
+            Assert.Equal(new System.Drawing.Rectangle(10, 20, 300, 400), settings.Bounds);
 
             settings.ResetSetting("Text");
             Assert.Equal("none", settings.Text);

@@ -43,16 +43,6 @@ namespace RensaTor.Common.Base
             }
         }
 
-        public static void RaiseEvent<T>(this EventHandler<T> handler, object sender, T e, object lockObj)
-        {
-            EventHandler<T> h;
-            lock (lockObj)
-            {
-                h = handler;
-            }
-            RaiseEvent(h, sender, e);
-        }
-
         /// <summary>
         /// True when the process runs as a 64-bit process.
         /// </summary>

@@ -25,9 +25,9 @@ namespace RensaTor.Common.Base
             Second = second;
         }
 
-        public TFirst First { get; set; }
+        public TFirst First { get; private set; }
 
-        public TSecond Second { get; set; }
+        public TSecond Second { get; private set; }
     }
 
     /// <summary>

@@ -33,7 +33,7 @@ namespace RensaTor.Common.Base
         /// <summary>
         /// The file that holds the values of the settings class named in the context.
         /// </summary>
-        public static string GetSettingsFilePath(SettingsContext context)
+        private static string GetSettingsFilePath(SettingsContext context)
         {
             string groupName = (string)context["GroupName"];
             string settingsKey = (string)context["SettingsKey"];

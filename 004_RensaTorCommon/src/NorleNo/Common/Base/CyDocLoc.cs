@@ -12,11 +12,6 @@ namespace NorleNo.Common.Base
         }
 
         public string FileName { get; private set; }
-
-        public override string ToString()
-        {
-            return FileName;
-        }
     }
 }
 #endregion

@@ -14,14 +14,13 @@ namespace NorleNo.Common.Base
     {
         #region constructors
 
-        public CyStsMsg( string module, string msgId, string msgIdDisplayString, string summary, string desc,
+        public CyStsMsg( string module, string msgId, string msgIdDisplayString, string summary,
             CyStsMsgLevel level, CyStsMsgType type, CyStsMsgResult result, CyDocLoc docLoc )
         {
             MsgModule = module;
             MsgId = msgId;
             MsgIdDisplayString = msgIdDisplayString;
             MsgSummary = summary;
-            MsgDesc = desc;
             MsgLevel = level;
             MsgType = type;
             MsgResult = result;
@@ -42,8 +41,6 @@ namespace NorleNo.Common.Base
         public string MsgIdDisplayString { get; private set; }
 
         public string MsgSummary { get; private set; }
-
-        public string MsgDesc { get; private set; }
 
         public CyStsMsgLevel MsgLevel { get; private set; }
 

@@ -91,7 +91,7 @@ namespace NorleNo.Common.Base
         public CyStsMsgDisp.CyDialogResult ShowMsg( string module, string msgId, string formattedMsg, string summary, string desc,
             object context, CyStsMsgLevel level, CyStsMsgType type, CyStsMsgResult result, CyDocLoc docLoc )
         {
-            CyStsMsg msg = new CyStsMsg( module, msgId, formattedMsg, summary, desc, level, type, result, docLoc );
+            CyStsMsg msg = new CyStsMsg( module, msgId, formattedMsg, summary, level, type, result, docLoc );
             if( !MsgDisplayGoAhead( msg ) )
             {
                 return CyStsMsgDisp.CyDialogResult.NOT_DISPLAYED;

@@ -212,12 +212,12 @@ namespace GalnoZaHostApi
 
             try
             {
-                CyStatus connectStatus = CyStatus.OK;
+                CyStatus connectStatus = CyStatus.BLE_STATUS_OK;
                 // Runs on the callback thread. m_target and IsConnected are set only when the
                 // status is OK.
                 m_bleMgrCb.ConnectedHandler = (result_, status) =>
                 {
-                    if (status != CyStatus.OK)
+                    if (status != CyStatus.BLE_STATUS_OK)
                     {
                         connectStatus = status;
                     }
@@ -244,7 +244,7 @@ namespace GalnoZaHostApi
                 {
                     sync.WaitOne();
                     // If connect failed, report as failure.
-                    if (connectStatus != CyStatus.OK)
+                    if (connectStatus != CyStatus.BLE_STATUS_OK)
                     {
                         apiError = new ZalbeVoErr(connectStatus.ToString());
                     }
@@ -279,7 +279,7 @@ namespace GalnoZaHostApi
             {
                 // Only a successful cancellation signals. Any other status leaves the waiter to
                 // hit its timeout.
-                if (CyStatus.OK == status)
+                if (CyStatus.BLE_STATUS_OK == status)
                 {
                     m_sync.Set();
                 }
@@ -335,14 +335,14 @@ namespace GalnoZaHostApi
                     if (sync)
                     {
                         m_sync.WaitOne();
-                        CyStatus terminationStatus = CyStatus.OK;
+                        CyStatus terminationStatus = CyStatus.BLE_STATUS_OK;
                         // m_terminationStatus is written by the disconnect handler under the same
                         // lock.
                         lock (m_lock)
                         {
                             terminationStatus = m_terminationStatus;
                         }
-                        if (terminationStatus != CyStatus.OK)
+                        if (terminationStatus != CyStatus.BLE_STATUS_OK)
                         {
                             error = new ZalbeVoErr(terminationStatus.ToString());
                         }

@@ -89,10 +89,10 @@ namespace GalnoZaHostApi
         private CyPairSettings GetDefaultPairSettings()
         {
             return new CyPairSettings(
-                securityLevel: CySecurityLevel.AuthenticatedLongKeyAllowMITM,
+                securityLevel: CySecurityLevel.AUTHENTICATED_PAIRING_WITH_ENCRYPTION,
                 bonding: false,
                 encryptionKeySize: DEFAULT_ENCRYPTION_KEY_SIZE,
-                properties: CyPairingProperties.None);
+                properties: CyPairingProperties.NONE);
         }
     }
 }

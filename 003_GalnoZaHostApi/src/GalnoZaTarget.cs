@@ -168,13 +168,13 @@ namespace GalnoZaHostApi
 		internal CyErr ExchangeGattMtu(ushort gattMtuToBeNegotiated)
 		{
 			AutoResetEvent sync = new AutoResetEvent(false);
-			CyStatus exchangeGattMtuStatus = CyStatus.SUCCESS;
+			CyStatus exchangeGattMtuStatus = CyStatus.BLE_STATUS_OK;
 			// Each call replaces the handler, so only the most recent exchange's locals receive
 			// the result.
 			m_gattClientCb.GattMtuExchangedHandler = delegate(CyGattExchangeMtuResult result, CyStatus status)
 			{
 				exchangeGattMtuStatus = status;
-				if (CyStatus.SUCCESS == status) 
+				if (CyStatus.BLE_STATUS_OK == status) 
 				{
 					NegotiatedGattMtuSize = result.NegotiatedGattMtu;
 				}
@@ -186,7 +186,7 @@ namespace GalnoZaHostApi
 				// Blocks with no timeout until OnGattMtuExchanged fires. The MTU property is
 				// updated only if the exchange reports SUCCESS.
 				sync.WaitOne();
-				if (CyStatus.SUCCESS != exchangeGattMtuStatus)
+				if (CyStatus.BLE_STATUS_OK != exchangeGattMtuStatus)
 				{
 					ret = new ZalbeVoErr(exchangeGattMtuStatus.ToString());
 				}
@@ -204,7 +204,7 @@ namespace GalnoZaHostApi
 			CyErr ret = CyErr.OK;
 			
 			AutoResetEvent sync = new AutoResetEvent(false);
-			CyStatus pairStatus = CyStatus.SUCCESS;
+			CyStatus pairStatus = CyStatus.BLE_STATUS_OK;
 			m_deviceCb.PairingCompletedHandler = delegate(CyStatus status)
 			{
 				pairStatus = status;
@@ -254,7 +254,7 @@ namespace GalnoZaHostApi
 				// Waits with no timeout for OnPairingCompleted. This is entered only when the pair
 				// command itself was accepted.
 				sync.WaitOne();
-				if (CyStatus.SUCCESS != pairStatus)
+				if (CyStatus.BLE_STATUS_OK != pairStatus)
 				{
 					apiError = new ZalbeVoErr(pairStatus.ToString());
 				}
@@ -279,7 +279,7 @@ namespace GalnoZaHostApi
 			{
 				// Only the first matching service is kept. An empty list or a failed status leaves
 				// any earlier m_bootloaderService in place.
-				if (CyStatus.SUCCESS == status && 0 < services.Count)
+				if (CyStatus.BLE_STATUS_OK == status && 0 < services.Count)
 				{
 					lock (m_lock)
 					{
@@ -315,7 +315,7 @@ namespace GalnoZaHostApi
 			// Requires IsBootloaderServiceAvailable to have found the service first, because
 			// m_bootloaderService is dereferenced without a null check.
 			CyStatus status = DiscoverCharacteristicAndDescriptors(m_bootloaderService);
-			if (CyStatus.SUCCESS == status)
+			if (CyStatus.BLE_STATUS_OK == status)
 			{
 				foreach (CyGattCharacteristic characteristic in m_bootloaderService.Characteristics)
 				{
@@ -346,11 +346,11 @@ namespace GalnoZaHostApi
 		/// <returns>True if supported, false otherwise</returns>
 		internal bool IsWriteWithoutResponseSupported()
 		{
-			// Masks the property byte down to the WRITE_NO_RSP bit alone, so other flags set on
+			// Masks the property byte down to the WRITE_WITHOUT_RESPONSE bit alone, so other flags set on
 			// the characteristic do not affect the result. Calling this before
 			// DiscoverBootloaderCharacteristicAndDescriptors has succeeded dereferences a null
 			// characteristic.
-			return (byte)CyGattCharacteristicProperty.WRITE_NO_RSP == (byte)((byte)m_bootloaderCharacteristic.Properties & (byte)CyGattCharacteristicProperty.WRITE_NO_RSP);
+			return (byte)CyGattCharacteristicProperty.WRITE_WITHOUT_RESPONSE == (byte)((byte)m_bootloaderCharacteristic.Properties & (byte)CyGattCharacteristicProperty.WRITE_WITHOUT_RESPONSE);
 		}
 
 		/// <summary>
@@ -381,7 +381,7 @@ namespace GalnoZaHostApi
 				// Builds the configuration value that turns on notifications for the descriptor
 				// write.
 				byte[] clientCharConfigDescValue = BelmeRixApiUtils.GetClientCharacteristicDescValue(CyGattCharacteristicProperty.NOTIFY, true);
-				CyStatus writeStatus = CyStatus.SUCCESS;
+				CyStatus writeStatus = CyStatus.BLE_STATUS_OK;
 				m_gattClientCb.DescriptorWriteHandler = delegate(CyGattWriteResult result, CyStatus status)
 				{
 					writeStatus = status;
@@ -393,7 +393,7 @@ namespace GalnoZaHostApi
 					// Waits with no timeout for OnDescriptorWrite, then replaces the result with
 					// the write status if the write failed.
 					sync.WaitOne();
-					if (CyStatus.SUCCESS != writeStatus)
+					if (CyStatus.BLE_STATUS_OK != writeStatus)
 					{
 						ret = new ZalbeVoErr(writeStatus.ToString());
 					}
@@ -410,7 +410,7 @@ namespace GalnoZaHostApi
 		internal CyErr WriteBootloaderCharacteristic(CyWriteBootloaderCharacteristicInfo info)
 		{
 			ZalbeVoErr ret;
-			CyStatus writeStatus = CyStatus.SUCCESS;
+			CyStatus writeStatus = CyStatus.BLE_STATUS_OK;
 			m_gattClientCb.CharacteristicWriteHandler = delegate(CyGattWriteResult result, CyStatus status)
 			{
 				writeStatus = status;
@@ -436,7 +436,7 @@ namespace GalnoZaHostApi
 			{
 				// Each write completes through OnCharacteristicWrite before the next command goes out.
 				m_writeSync.WaitOne();
-				if (CyStatus.SUCCESS != writeStatus)
+				if (CyStatus.BLE_STATUS_OK != writeStatus)
 				{
 					ret = new ZalbeVoErr(writeStatus.ToString());
 				}
@@ -557,7 +557,7 @@ namespace GalnoZaHostApi
 		private CyStatus DiscoverCharacteristicAndDescriptors(CyGattService service)
 		{
 			CyStatus ret = DiscoverCharacteristics(service);
-			if (CyStatus.SUCCESS != ret)
+			if (CyStatus.BLE_STATUS_OK != ret)
 			{
 				return ret;
 			}
@@ -573,7 +573,7 @@ namespace GalnoZaHostApi
 				if (nextDescValueHandle <=  characteristic.EndHandle)
 				{
 					ret = DiscoverDescriptors(characteristic);
-					if (CyStatus.SUCCESS != ret)
+					if (CyStatus.BLE_STATUS_OK != ret)
 					{
 						break;
 					}
@@ -589,7 +589,7 @@ namespace GalnoZaHostApi
 		/// <returns>Return status/error</returns>
 		private CyStatus DiscoverCharacteristics(CyGattService service)
 		{
-			CyStatus ret = CyStatus.SUCCESS;
+			CyStatus ret = CyStatus.BLE_STATUS_OK;
 			using (CyDiscoverCharacteristicHelper helper = new CyDiscoverCharacteristicHelper((BelmeRixGattClient)GattClient, service))
 			{
 				ret = helper.Run();
@@ -597,7 +597,7 @@ namespace GalnoZaHostApi
 				// characteristics the helper did collect are still used by the caller.
 				if (HELPER_STATUS_INCONSISTENT_RESULTS == (int)ret)
 				{
-					ret = CyStatus.SUCCESS;
+					ret = CyStatus.BLE_STATUS_OK;
 				}
 			}
 			return ret;			
@@ -610,7 +610,7 @@ namespace GalnoZaHostApi
 		/// <returns>Return status/error</returns>
 		private CyStatus DiscoverDescriptors(CyGattCharacteristic characteristic)
 		{
-			CyStatus ret = CyStatus.SUCCESS;
+			CyStatus ret = CyStatus.BLE_STATUS_OK;
 			using (CyDiscoverDescriptorHelper helper = new CyDiscoverDescriptorHelper((BelmeRixGattClient)GattClient, characteristic))
 			{
 				ret = helper.Run();
@@ -618,7 +618,7 @@ namespace GalnoZaHostApi
 				// matching DiscoverCharacteristics.
 				if (HELPER_STATUS_INCONSISTENT_RESULTS == (int)ret)
 				{
-					ret = CyStatus.SUCCESS;
+					ret = CyStatus.BLE_STATUS_OK;
 				}
 			}
 			return ret;		

@@ -74,6 +74,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
         private RensaTor.Common.Compatibility.Net20.Func<ISolviTra> m_communicatorProvider;
         private bool m_dongleFilteringEnabled;
         private BelmeRixTransportMgr m_transportMgr;
+        private IEnumerable<IBelmeRixDongleChannelImplProvider> m_channelImplProviders;
         private bool m_disposed;
 
         private Object m_lock = new Object();
@@ -91,10 +92,13 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
         /// <param name="transportMgr">Transport Manager </param>
         /// <param name="communicatorProvider">Dongle communicator provider</param>
         /// <param name="dongleFilterEnabled">Dongle filtering enabled flag</param>
+        /// <param name="channelImplProviders">Suppliers of the channels that are not serial ports</param>
         public BelmeRixDongleChannelMgr(BelmeRixTransportMgr transportMgr,
-            RensaTor.Common.Compatibility.Net20.Func<ISolviTra> communicatorProvider, bool dongleFilterEnabled)
+            RensaTor.Common.Compatibility.Net20.Func<ISolviTra> communicatorProvider, bool dongleFilterEnabled,
+            IEnumerable<IBelmeRixDongleChannelImplProvider> channelImplProviders)
         {
             m_transportMgr = transportMgr;
+            m_channelImplProviders = channelImplProviders;
             m_communicatorProvider = communicatorProvider;
             m_dongleFilteringEnabled = dongleFilterEnabled;
             m_channels = new CyDictionary<string, IBelmeRixDongleChannel>();
@@ -187,9 +191,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             {
                 var query = GET_COM_PORT_DEVICE_OBJ_QUERY;
 
-                var searcher = new ManagementObjectSearcher(query);
-
-                foreach (ManagementObject supportedDeviceObj in searcher.Get())
+                foreach (BelmeRixWinDevice.Win32PnpEntityInfo supportedDeviceObj in GetComPortDevices(query))
                 {
                     RensaTorSupportedDevice supportedDevice = null;
                     if (TryGetSupportedDevice(supportedDeviceObj, out supportedDevice))
@@ -312,7 +314,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             // if not match, guess first port of the same name
             if (string.IsNullOrEmpty(path))
             {
-                var ports = SerialPort.GetPortNames();
+                var ports = GetPortNames();
                 foreach (string p in ports)
                 {
                     if (pretty.Contains("(" + p + ")"))
@@ -324,6 +326,65 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             }
 
             return !string.IsNullOrEmpty(path);
+        }
+
+        /// <summary>
+        /// The port-class devices that WMI reports (where WMI is implemented), followed by the
+        /// devices of the channel impl providers.
+        /// </summary>
+        private List<BelmeRixWinDevice.Win32PnpEntityInfo> GetComPortDevices(string query)
+        {
+            var devices = new List<BelmeRixWinDevice.Win32PnpEntityInfo>();
+
+            if (BelmeRixWinDevice.IsWmiImplemented)
+            {
+                using (var searcher = new ManagementObjectSearcher(query))
+                {
+                    foreach (ManagementObject deviceObj in searcher.Get())
+                    {
+                        devices.Add(new BelmeRixWinDevice.Win32PnpEntityInfo(deviceObj));
+                    }
+                }
+            }
+
+            foreach (var provider in m_channelImplProviders)
+            {
+                foreach (string port in provider.PortNames)
+                {
+                    devices.Add(provider.GetDeviceInfo(port));
+                }
+            }
+
+            return devices;
+        }
+
+        /// <summary>
+        /// The serial port names, followed by the ports of the channel impl providers.
+        /// </summary>
+        private List<string> GetPortNames()
+        {
+            var ports = new List<string>(SerialPort.GetPortNames());
+            foreach (var provider in m_channelImplProviders)
+            {
+                ports.AddRange(provider.PortNames);
+            }
+            return ports;
+        }
+
+        /// <summary>
+        /// A new channel implementation for the port: from the provider that lists the port, else
+        /// a serial one.
+        /// </summary>
+        internal IBelmeRixDongleChannelImpl CreateChannelImpl(string port, IBelmeRixDongleChannelSettings settings)
+        {
+            foreach (var provider in m_channelImplProviders)
+            {
+                if (new List<string>(provider.PortNames).Contains(port))
+                {
+                    return provider.CreateChannelImpl(port, settings);
+                }
+            }
+            return new BelmeRixSerialDongleChannelImpl(port, settings);
         }
 
         private BelmeRixDongleTransportChannel CreateChannel(string path, string pretty, 
@@ -454,7 +515,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             }
         }
 
-        private bool TryGetSupportedDevice(ManagementObject device, out RensaTorSupportedDevice supportedDevice)
+        private bool TryGetSupportedDevice(BelmeRixWinDevice.Win32PnpEntityInfo device, out RensaTorSupportedDevice supportedDevice)
         {
             bool matched = true;
             supportedDevice = null;

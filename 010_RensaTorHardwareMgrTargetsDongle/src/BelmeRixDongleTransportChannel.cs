@@ -9,7 +9,7 @@ using System.Threading;
 namespace RensaTor.HardwareMgr.Targets.Dongle
 {
     /// <summary>
-    /// Wraps a serial dongle channel impl. It forwards its received data, keeps the targets created
+    /// Wraps a dongle channel impl. It forwards its received data, keeps the targets created
     /// on it, and notifies registered clients once when the channel is released.
     /// </summary>
     internal class BelmeRixDongleTransportChannel : IBelmeRixDongleChannel, IDisposable
@@ -350,8 +350,8 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             private IBelmeRixTargetInfo GetTargetInfoForSettings(IBelmeRixDongleChannelSettings settings, out BelmeRixDongleTransportChannel channel)
             {
                 IBelmeRixTargetInfo targetInfo = null;
-                // Each probe builds a fresh serial impl on PortNumber with the given settings.
-                channel = new BelmeRixDongleTransportChannel(this.ChannelMgr, new BelmeRixSerialDongleChannelImpl(this.PortNumber, settings), this.PrettyName, this.Tag);
+                // Each probe builds a fresh impl on PortNumber with the given settings.
+                channel = new BelmeRixDongleTransportChannel(this.ChannelMgr, this.ChannelMgr.CreateChannelImpl(this.PortNumber, settings), this.PrettyName, this.Tag);
                 var err = channel.AcquireChannel();
                 if (err.IsOK)
                 {

@@ -41,6 +41,8 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
         private LoggerRepository m_loggerRepo;
         private SolviTraFactory m_dongleCommunicatorFactory;
 
+        private List<IBelmeRixDongleChannelImplProvider> m_channelImplProviders = new List<IBelmeRixDongleChannelImplProvider>();
+
         private Boolean m_dongleFilterEnabled;
         private Boolean m_hostRequestTimeoutEnabled;
 
@@ -152,6 +154,15 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             {
                 m_loggerRepo.UnRegisterLogger(logger);
             }
+        }
+
+        /// <summary>
+        /// Adds a supplier of dongle channels that are not serial ports. Providers registered
+        /// before PostPluginsLoadedInit are listed by the channel manager.
+        /// </summary>
+        public void RegisterChannelImplProvider(IBelmeRixDongleChannelImplProvider provider)
+        {
+            m_channelImplProviders.Add(provider);
         }
 
         /// <summary>
@@ -373,7 +384,8 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                     m_dongleChannelMgr = new BelmeRixDongleChannelMgr(
                         mgr,
                         this.GetDongleCommunicatorForEnumeration,
-                        m_dongleFilterEnabled);
+                        m_dongleFilterEnabled,
+                        m_channelImplProviders);
                 }
                 catch (Exception ex)
                 {
@@ -392,6 +404,12 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                 // Create and register the target provider.
                 m_dongleTargetProvider = new BelmeRixDongleTargetProvider(CyApp.GetCurrentApp().AppVersion, this);
                 mgr.RegisterTargetProvider(m_dongleTargetProvider);
+
+                // Find and probe the dongles now that the target provider can make their targets.
+                if (m_dongleChannelMgr != null)
+                {
+                    m_dongleChannelMgr.PostLoadChannelUpdate();
+                }
             }
         }
 

@@ -93,6 +93,14 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             }
         }
 
+        public String PortName
+        {
+            get
+            {
+                return m_portName;
+            }
+        }
+
         public IBelmeRixAutoBleDevice CreateAutomationProxy()
         {
             // The proxy is a separate unsupported-target type, so automation sees that no channel

@@ -215,6 +215,14 @@ namespace RensaTor.HardwareMgr
         {
             return this.TransportMgr.GetCommunicator<T>(version);
         }
+
+        /// <summary>
+        /// The communicator for the latest protocol version.
+        /// </summary>
+        public T GetCommunicator<T>()
+        {
+            return this.GetCommunicator<T>(RensaTor.DongleCommunicator.SolviTraFactory.LATEST_PROTOCOL_VERSION);
+        }
         #endregion
 
         #region Automation

@@ -684,7 +684,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
         /// </summary>
         private void Callback<TReq, TRsp, Ttag>(TReq request, BelmeRixCommandIoResult<TRsp, Ttag> response, CyErr err, BelmeRixCommandRequestCallback<TRsp, Ttag> cb, string progressMsg = null) where TReq : BelmeRixProtocolCmdBase where TRsp : BelmeRixProtocolCmdBase
         {
-            // The first invocation for a request whose RequestState is Completed only logs the
+            // The first invocation for a request whose RequestState is Executing only logs the
             // outgoing request, shows the progress message and returns here. The caller's callback
             // is not invoked for that pass, so it only ever sees the later response passes.
             if (LogRequest(request, response, progressMsg))
@@ -745,7 +745,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             // callback passes null, so its passes always fall through to response logging and
             // reach its callback. The RequestState check lets only the pass carrying the sent
             // request be logged as a request.
-            if (request != null && response.RequestState == BelmeRixCommandRequestState.Completed)
+            if (request != null && response.RequestState == BelmeRixCommandRequestState.Executing)
             {
                 // The progress message is raised here, when the request is logged, and cleared in
                 // Callback once IsRequestCompleted is true. A command without a message neither

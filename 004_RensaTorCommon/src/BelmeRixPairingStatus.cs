@@ -1,22 +1,22 @@
 namespace RensaTor.Common
 {
     /// <summary>
-    /// Outcome of a pairing procedure.
+    /// Outcome of pairing with a peer device; NONE until a pairing has finished.
     /// </summary>
     public enum BelmeRixPairingStatus
     {
-        NOT_PAIRED,
+        NONE,
         SUCCESS,
-        FAILED
+        FAILED,
     }
 
     /// <summary>
-    /// Outcome of a bonding procedure.
+    /// Outcome of bonding with a peer device; NONE until a bonding has finished.
     /// </summary>
     public enum BelmeRixBondingStatus
     {
-        NOT_BONDED,
+        NONE,
         SUCCESS,
-        FAILED
+        FAILED,
     }
 }

@@ -4,10 +4,7 @@ using System;
 using System.Collections.Generic;
 using RensaTor.Common.Base;
 using RensaTor.Common.Hardware;
-using RensaTor.Common.Compatibility.Net20;
-using RensaTor.Framework.Controllers;
 using RensaTor.Framework;
-using RensaTor.Common.Hardware.Comm;
 
 #endregion
 

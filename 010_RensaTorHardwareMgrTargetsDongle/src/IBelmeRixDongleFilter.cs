@@ -1,4 +1,5 @@
 using System;
+using RensaTor.Common;
 
 namespace RensaTor.HardwareMgr.Targets.Dongle
 {

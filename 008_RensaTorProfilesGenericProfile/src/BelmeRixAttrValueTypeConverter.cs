@@ -1,5 +1,4 @@
 using RensaTor.Automation;
-using RensaTor.Profiles.Properties;
 using RensaTor.Common;
 
 namespace RensaTor.Profiles.GenericProfile

@@ -4,7 +4,6 @@ using System.Globalization;
 
 using RensaTor.Common.Datatypes;
 using RensaTor.Common;
-using RensaTor.Common.Base.Colors;
 using RensaTor.Common.Base;
 using RensaTor.Profiles.GenericProfile.GUI;
 using RensaTor.Profiles.GenericProfile.Model;

@@ -1,6 +1,5 @@
 using RensaTor.Common.Compatibility.Net20;
 using RensaTor.Profiles.GenericProfile;
-using RensaTor.Profiles.GenericProfile.Configuration;
 
 namespace RensaTor.Profiles.GenericProfile
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using RensaTor.Common.Compatibility.Net20;
 using RensaTor.Profiles.GenericProfile;
-using RensaTor.Profiles.GenericProfile.Configuration;
 using RensaTor.Profiles.GenericProfile.ConfigurationProvider;
 using RensaTor.Common.Hardware;
 using RensaTor.Common.Datatypes;

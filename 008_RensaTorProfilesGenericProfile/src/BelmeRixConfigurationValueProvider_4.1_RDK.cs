@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RensaTor.Profiles.GenericProfile;
-using RensaTor.Profiles.GenericProfile.Configuration;
 
 namespace RensaTor.Profiles.GenericProfile
 {

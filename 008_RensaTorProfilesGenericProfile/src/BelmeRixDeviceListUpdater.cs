@@ -169,8 +169,8 @@ namespace RensaTor.Profiles.GenericProfile
             // Sends one key request per bonded device, using its device handle.
             foreach (IBelmeRixAutoMasterDeviceListItem item in bondList)
             {
-                m_deviceList.GetPeerDeviceSecurityKeys(new Common.Base.Hardware.BelmeRixCmdGetPeerDeviceSecurityKeys(
-                    new Common.Base.Datatypes.BelmeRixByte(item.DeviceHandle)), true);
+                m_deviceList.GetPeerDeviceSecurityKeys(new global::RensaTor.Common.Hardware.BelmeRixCmdGetPeerDeviceSecurityKeys(
+                    new global::RensaTor.Common.Datatypes.BelmeRixByte(item.DeviceHandle)), true);
             }
         }
     }

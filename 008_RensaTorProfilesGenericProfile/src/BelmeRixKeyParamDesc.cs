@@ -4,7 +4,6 @@ using System.Collections;
 using RensaTor.Common.Base;
 using RensaTor.Common.Datatypes;
 using RensaTor.Common.Compatibility.Net20;
-using RensaTor.Common.Base.Utilities;
 using RensaTor.Common.Hardware;
 using RensaTor.Common;
 

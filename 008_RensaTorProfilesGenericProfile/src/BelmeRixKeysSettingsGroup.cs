@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using RensaTor.Common.Base;
 using RensaTor.Common.Datatypes;
-using RensaTor.Common.Base.Utilities;
 using RensaTor.Profiles.GenericProfile.GUI;
 
 namespace RensaTor.Profiles.GenericProfile

@@ -103,7 +103,7 @@ namespace RensaTor.Profiles.GenericProfile
         /// Creates a new server for every call. The lock covers only construction, and the update
         /// itself runs outside it, so Abort can be called while it runs.
         /// </summary>
-        public Common.Base.CyErr Program(BelmeRixPeerDeviceBootloaderInfo info, string filePath, byte[] securityKey, bool sync)
+        public global::RensaTor.Common.Base.CyErr Program(BelmeRixPeerDeviceBootloaderInfo info, string filePath, byte[] securityKey, bool sync)
         {
             Bootloader.BelmeRixOtaBootloaderHandler hanlder = null;
             BelmeRixPeerDeviceOtaBootloaderServer server;
@@ -119,7 +119,7 @@ namespace RensaTor.Profiles.GenericProfile
             return m_otaBootloader.Program(filePath, securityKey, hanlder, hanlder, sync);
         }
 
-        public Common.Base.CyErr Abort()
+        public global::RensaTor.Common.Base.CyErr Abort()
         {
             return m_otaBootloader.Abort();
         }
@@ -130,13 +130,13 @@ namespace RensaTor.Profiles.GenericProfile
         /// </summary>
         public void OnStatusChanged(Bootloader.CyBootloaderStatusChangedEventArgs status)
         {
-            if (Common.Base.CyApp.GetCurrentApp().InvokeRequired)
+            if (global::RensaTor.Common.Base.CyApp.GetCurrentApp().InvokeRequired)
             {
-                Common.Base.CyApp.GetCurrentApp().BeginInvoke(new Action<Bootloader.CyBootloaderStatusChangedEventArgs>(OnStatusChanged), status);
+                global::RensaTor.Common.Base.CyApp.GetCurrentApp().BeginInvoke(new Action<Bootloader.CyBootloaderStatusChangedEventArgs>(OnStatusChanged), status);
                 return;
             }
 
-            Common.Base.CyBasic.RaiseEvent<Bootloader.CyBootloaderStatusChangedEventArgs>(m_statusChanged, this, status);
+            global::RensaTor.Common.Base.CyBasic.RaiseEvent<Bootloader.CyBootloaderStatusChangedEventArgs>(m_statusChanged, this, status);
         }
 
         public void Dispose()
@@ -177,12 +177,12 @@ namespace RensaTor.Profiles.GenericProfile
             #region constants
 
             private const int CANCEL_CONNECTION_WAIT_TIMEOUT = 5000;
-            private const Automation.BelmeRixAutoBondingModes BONDING_MODE_REQUIRED = Automation.BelmeRixAutoBondingModes.BELMERIX_ABM_NONE;
+            private const global::RensaTor.Automation.BelmeRixAutoBondingModes BONDING_MODE_REQUIRED = global::RensaTor.Automation.BelmeRixAutoBondingModes.BELMERIX_ABM_NONE;
             #endregion
 
             #region Private Members
 
-            private Common.Base.Datatypes.BelmeRixBdAddr m_peerDeviceBdAddr;
+            private global::RensaTor.Common.Datatypes.BelmeRixBdAddr m_peerDeviceBdAddr;
             private DongleCommunicator.ISolviTra Communicator
             {
                 get { return m_profile.Communicator; }
@@ -197,16 +197,16 @@ namespace RensaTor.Profiles.GenericProfile
             private bool m_isConnected;
             private ushort m_negotiatedGattMtuSize;
             private Model.BelmeRixPeerDeviceGattDb m_gattDb;
-            private Common.Base.Compatibility.Net20.Action m_connectionLostNotificationReceiver;
+            private global::RensaTor.Common.Compatibility.Net20.Action m_connectionLostNotificationReceiver;
             /// <summary>
             /// These lock-guarded properties are read from dongle callback threads and written from
             /// the update thread.
             /// </summary>
-            private Common.Base.Compatibility.Net20.Action ConnectionLostNotificationReceiver
+            private global::RensaTor.Common.Compatibility.Net20.Action ConnectionLostNotificationReceiver
             {
                 get
                 {
-                    Common.Base.Compatibility.Net20.Action receiver;
+                    global::RensaTor.Common.Compatibility.Net20.Action receiver;
                     lock (m_lock)
                     {
                         receiver = m_connectionLostNotificationReceiver;
@@ -229,7 +229,7 @@ namespace RensaTor.Profiles.GenericProfile
             /// <summary>
             /// Backup and resture the master settings for security and bonding
             /// </summary>
-            private Automation.BelmeRixAutoBondingModes m_bondingMode;
+            private global::RensaTor.Automation.BelmeRixAutoBondingModes m_bondingMode;
             private ushort m_connectionHandle;
 
             private bool m_terminateInitiated;
@@ -261,8 +261,8 @@ namespace RensaTor.Profiles.GenericProfile
             private bool m_connectionCancelInitiated;
             private bool m_disposed;
 
-            private Automation.IBelmeRixAutoBleService m_bootloaderService;
-            private Automation.IBelmeRixAutoBleCharacteristic m_bootloaderServiceCharacteristic;
+            private global::RensaTor.Automation.IBelmeRixAutoBleService m_bootloaderService;
+            private global::RensaTor.Automation.IBelmeRixAutoBleCharacteristic m_bootloaderServiceCharacteristic;
             private Action<byte[]> m_notificationReceiver;
             private Action<byte[]> NotificationReceiver
             {
@@ -320,7 +320,7 @@ namespace RensaTor.Profiles.GenericProfile
             /// Shared no-op callback. Cancelling pending requests needs a callback but ignores the
             /// result.
             /// </summary>
-            private static Common.Base.Hardware.BelmeRixCommandRequestCallback<object, object> m_requestCallback =
+            private static global::RensaTor.Common.Hardware.BelmeRixCommandRequestCallback<object, object> m_requestCallback =
                 (result, err) => { };
             #endregion
             
@@ -351,11 +351,11 @@ namespace RensaTor.Profiles.GenericProfile
 
             #region IBelmeRixOtaBootloaderServer Implementation
 
-            private Common.Base.Datatypes.BelmeRixBdAddr PeerDeviceBdAddr
+            private global::RensaTor.Common.Datatypes.BelmeRixBdAddr PeerDeviceBdAddr
             {
                 get
                 {
-                    Common.Base.Datatypes.BelmeRixBdAddr address;
+                    global::RensaTor.Common.Datatypes.BelmeRixBdAddr address;
                     lock (m_lock)
                     {
                         address = m_peerDeviceBdAddr;
@@ -464,17 +464,17 @@ namespace RensaTor.Profiles.GenericProfile
                 RestoreMasterSettings();
             }
 
-            public Common.Base.CyErr EstablishConnection(Common.Base.Datatypes.BelmeRixBdAddr peerDeviceAddress)
+            public global::RensaTor.Common.Base.CyErr EstablishConnection(global::RensaTor.Common.Datatypes.BelmeRixBdAddr peerDeviceAddress)
             {
                 CheckNotInGuiThread();
 
                 PeerDeviceBdAddr = peerDeviceAddress;
-                Common.Base.CyErr err = Common.Base.CyErr.OK;
+                global::RensaTor.Common.Base.CyErr err = global::RensaTor.Common.Base.CyErr.OK;
 
-                Common.Base.Hardware.BelmeRixCmdEstablishConnection establishConnectCmd = new Common.Base.Hardware.BelmeRixCmdEstablishConnection(PeerDeviceBdAddr);
+                global::RensaTor.Common.Hardware.BelmeRixCmdEstablishConnection establishConnectCmd = new global::RensaTor.Common.Hardware.BelmeRixCmdEstablishConnection(PeerDeviceBdAddr);
                 // The callback writes the captured err. Because the command is sent with sync
                 // true, err is read after the callback has run.
-                Common.Base.Hardware.BelmeRixCommandRequestCallback<Common.Base.Hardware.BelmeRixConnectionCompleteRsp, object> establishConnectCb = (result, _err) =>
+                global::RensaTor.Common.Hardware.BelmeRixCommandRequestCallback<global::RensaTor.Common.Hardware.BelmeRixConnectionCompleteRsp, object> establishConnectCb = (result, _err) =>
                 {
                     if (_err.IsNotOK)
                     {
@@ -498,13 +498,13 @@ namespace RensaTor.Profiles.GenericProfile
                 return err;
             }
 
-            public Common.Base.CyErr CancelConnection()
+            public global::RensaTor.Common.Base.CyErr CancelConnection()
             {
-                Common.Base.CyErr err = Common.Base.CyErr.OK;
+                global::RensaTor.Common.Base.CyErr err = global::RensaTor.Common.Base.CyErr.OK;
                 IsConnectionCancelInitiated = true;
 
-                Common.Base.Hardware.BelmeRixCmdCancelConnection connectionCancelCmd = new Common.Base.Hardware.BelmeRixCmdCancelConnection(PeerDeviceBdAddr);
-                Common.Base.Hardware.BelmeRixCommandRequestCallback<object, object> connectionCancelCb = (result, _err) =>
+                global::RensaTor.Common.Hardware.BelmeRixCmdCancelConnection connectionCancelCmd = new global::RensaTor.Common.Hardware.BelmeRixCmdCancelConnection(PeerDeviceBdAddr);
+                global::RensaTor.Common.Hardware.BelmeRixCommandRequestCallback<object, object> connectionCancelCb = (result, _err) =>
                 {
                     // Signals only when the dongle reports the request completed without error.
                     // Otherwise a waiter runs into the timeout.
@@ -535,20 +535,20 @@ namespace RensaTor.Profiles.GenericProfile
                 return cancelCompleted;
             }
 
-            public Common.Base.CyErr RegisterConnectionLostNotificationReceiver(Common.Base.Compatibility.Net20.Action receiver)
+            public global::RensaTor.Common.Base.CyErr RegisterConnectionLostNotificationReceiver(global::RensaTor.Common.Compatibility.Net20.Action receiver)
              {
                 ConnectionLostNotificationReceiver = receiver;
-                return Common.Base.CyErr.OK;
+                return global::RensaTor.Common.Base.CyErr.OK;
              }
 
-            public Common.Base.CyErr TerminateConnection(bool sync)
+            public global::RensaTor.Common.Base.CyErr TerminateConnection(bool sync)
             {
                 if (sync)
                 { 
                     CheckNotInGuiThread();
                 }
 
-                Common.Base.CyErr err = Common.Base.CyErr.OK;
+                global::RensaTor.Common.Base.CyErr err = global::RensaTor.Common.Base.CyErr.OK;
 
                 // When not connected, no command is sent and OK is returned.
                 if (IsConnected)
@@ -556,8 +556,8 @@ namespace RensaTor.Profiles.GenericProfile
                     // Set before the command, so the disconnect event it causes is not passed to
                     // the connection-lost receiver.
                     IsConnectionTerminateInitiated = true;
-                    Common.Base.Hardware.BelmeRixCmdTerminateConnection terminateConnectionCmd = new Common.Base.Hardware.BelmeRixCmdTerminateConnection(new Common.Base.Datatypes.BelmeRixWord(m_connectionHandle));
-                    Common.Base.Hardware.BelmeRixCommandRequestCallback<Common.Base.Hardware.BelmeRixEvtConnectionTerminatedNotification, object> terminateConnectionCb = (result, _err) =>
+                    global::RensaTor.Common.Hardware.BelmeRixCmdTerminateConnection terminateConnectionCmd = new global::RensaTor.Common.Hardware.BelmeRixCmdTerminateConnection(new global::RensaTor.Common.Datatypes.BelmeRixWord(m_connectionHandle));
+                    global::RensaTor.Common.Hardware.BelmeRixCommandRequestCallback<global::RensaTor.Common.Hardware.BelmeRixEvtConnectionTerminatedNotification, object> terminateConnectionCb = (result, _err) =>
                     {
                         if (_err.IsNotOK)
                         {
@@ -578,15 +578,15 @@ namespace RensaTor.Profiles.GenericProfile
                 return err;
             }
 
-            public Common.Base.CyErr ExchangeGattMtu(ushort gattMtuToBeNegotiated)
+            public global::RensaTor.Common.Base.CyErr ExchangeGattMtu(ushort gattMtuToBeNegotiated)
             {
                 CheckNotInGuiThread();
 
-                Common.Base.CyErr err = Common.Base.CyErr.OK;
+                global::RensaTor.Common.Base.CyErr err = global::RensaTor.Common.Base.CyErr.OK;
 
-                Common.Base.Hardware.BelmeRixCmdExchangeGattMtuSize exchangeGattMtuCmd = new Common.Base.Hardware.BelmeRixCmdExchangeGattMtuSize(new Common.Base.Datatypes.BelmeRixWord(m_connectionHandle), 
-                                                                                                                                             new Common.Base.Datatypes.BelmeRixWord(gattMtuToBeNegotiated));
-                Common.Base.Hardware.BelmeRixCommandRequestCallback<Common.Base.Hardware.BelmeRixEvtExchangeGattMtuSizeRsp, object> exchangeGattMtuSizeCb =
+                global::RensaTor.Common.Hardware.BelmeRixCmdExchangeGattMtuSize exchangeGattMtuCmd = new global::RensaTor.Common.Hardware.BelmeRixCmdExchangeGattMtuSize(new global::RensaTor.Common.Datatypes.BelmeRixWord(m_connectionHandle), 
+                                                                                                                                             new global::RensaTor.Common.Datatypes.BelmeRixWord(gattMtuToBeNegotiated));
+                global::RensaTor.Common.Hardware.BelmeRixCommandRequestCallback<global::RensaTor.Common.Hardware.BelmeRixEvtExchangeGattMtuSizeRsp, object> exchangeGattMtuSizeCb =
                 (result, _err) =>
                 {
                     if (_err.IsNotOK)
@@ -607,37 +607,37 @@ namespace RensaTor.Profiles.GenericProfile
                 return err;
             }
 
-            public Common.Base.CyErr Pair()
+            public global::RensaTor.Common.Base.CyErr Pair()
             {
                 CheckNotInGuiThread();
-                Common.Base.CyErr err = Common.Base.CyErr.OK;
+                global::RensaTor.Common.Base.CyErr err = global::RensaTor.Common.Base.CyErr.OK;
                 var pairingHelper = new BelmeRixPairingHelper(this, m_profile, m_connectionHandle);
                 // The helper raises status events while Pair(true) runs, and the last SUCCESS or
                 // FAILED event decides the result. Any other status leaves the result unchanged,
                 // and OK is returned if none arrives.
                 pairingHelper.PairingStatusChanged += (Sender, e) =>
                 {
-                    if (e.BondingStatus == Common.BelmeRixPairingStatus.SUCCESS)
+                    if (e.BondingStatus == global::RensaTor.Common.BelmeRixPairingStatus.SUCCESS)
                     {
-                        err = Common.Base.CyErr.OK;
+                        err = global::RensaTor.Common.Base.CyErr.OK;
                     }
-                    else if (e.BondingStatus == Common.BelmeRixPairingStatus.FAILED)
+                    else if (e.BondingStatus == global::RensaTor.Common.BelmeRixPairingStatus.FAILED)
                     {
                         err = e.Error;
                         bool currectError = false;
-                        Automation.Base.BelmeRixAutoRequestStatus errorCode = Automation.Base.BelmeRixAutoRequestStatus.BELMERIX_APP_DEFINED_ERR;
+                        global::RensaTor.Automation.BelmeRixAutoRequestStatus errorCode = global::RensaTor.Automation.BelmeRixAutoRequestStatus.BELMERIX_APP_DEFINED_ERR;
                         // If the error can't be mapped to a code, errorCode is not used and the
                         // failure is reported as it is.
                         if (CyneRenUtils.TryGetErrorCodeFromError(err, out errorCode))
                         {
-                            currectError = (errorCode == Automation.Base.BelmeRixAutoRequestStatus.BELMERIX_GATT_ERR_DEVICE_NOT_PAIRED_FUNCTION_FAILED);
+                            currectError = (errorCode == global::RensaTor.Automation.BelmeRixAutoRequestStatus.BELMERIX_GATT_ERR_DEVICE_NOT_PAIRED_FUNCTION_FAILED);
                         }
                         // This error has to be ignored because, in the non paired state master may have tried to send a
                         // request that requires paring hence it will fail.
                         // Reset the error.
-                        if (currectError && (byte)MasterGapSettings.SecurityLevel == (byte)Automation.BelmeRixAutoSecurityModes.BELMERIX_GAP_SEC_LEVEL_1)
+                        if (currectError && (byte)MasterGapSettings.SecurityLevel == (byte)global::RensaTor.Automation.BelmeRixAutoSecurityModes.BELMERIX_GAP_SEC_LEVEL_1)
                         {
-                            err = Common.Base.CyErr.OK;
+                            err = global::RensaTor.Common.Base.CyErr.OK;
                         }
                     }
 
@@ -647,19 +647,19 @@ namespace RensaTor.Profiles.GenericProfile
                 return err;
             }
 
-            public bool IsBootloaderServiceAvailable(Common.Base.Datatypes.BelmeRixUUID bootloaderServiceUUID)
+            public bool IsBootloaderServiceAvailable(global::RensaTor.Common.Datatypes.BelmeRixUUID bootloaderServiceUUID)
             {
                 bool isAvailable = false;
                 // The attribute table is cleared so results from an earlier discovery are not
                 // mistaken for this one.
                 m_gattDb.ClearAttributeTable();
 
-                Common.Base.Hardware.BelmeRixCmdDiscoverPrimaryServicesByUUID discoverBootloaderServiceCmd = new Common.Base.Hardware.BelmeRixCmdDiscoverPrimaryServicesByUUID(new Common.Base.Datatypes.BelmeRixWord(m_connectionHandle), bootloaderServiceUUID);
+                global::RensaTor.Common.Hardware.BelmeRixCmdDiscoverPrimaryServicesByUUID discoverBootloaderServiceCmd = new global::RensaTor.Common.Hardware.BelmeRixCmdDiscoverPrimaryServicesByUUID(new global::RensaTor.Common.Datatypes.BelmeRixWord(m_connectionHandle), bootloaderServiceUUID);
 
                 var discoverBootloaderServiceErr = m_gattDb.DiscoverPrimaryServicesByUUID(discoverBootloaderServiceCmd, true);
                 if (discoverBootloaderServiceErr.IsOK)
                 {
-                    var services = m_gattDb.GetAttributesByType<Automation.IBelmeRixAutoBlePrimaryService>();
+                    var services = m_gattDb.GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBlePrimaryService>();
                     // The first non-null primary service matching the UUID is taken as the
                     // bootloader service.
                     foreach (var service in services)
@@ -680,10 +680,10 @@ namespace RensaTor.Profiles.GenericProfile
             /// Order matters: characteristics must be discovered first, then their end handles set,
             /// then descriptors searched inside the bootloader characteristic's range.
             /// </summary>
-            public Common.Base.CyErr DiscoverBootloaderCharacteristicAndDescriptors(Common.Base.Datatypes.BelmeRixUUID bootloaderCharacteristicUUID)
+            public global::RensaTor.Common.Base.CyErr DiscoverBootloaderCharacteristicAndDescriptors(global::RensaTor.Common.Datatypes.BelmeRixUUID bootloaderCharacteristicUUID)
             {
                 // Discover all charecteristics under Bltr service
-                Common.Base.CyErr err = DiscoverAllCharacteristicsInBootloaderService();
+                global::RensaTor.Common.Base.CyErr err = DiscoverAllCharacteristicsInBootloaderService();
                 if (err.IsNotOK)
                 {
                     return err;
@@ -696,7 +696,7 @@ namespace RensaTor.Profiles.GenericProfile
                 }
                 else
                 {
-                    err = new Common.Base.CyErr("Bootloader characteristic not found");
+                    err = new global::RensaTor.Common.Base.CyErr("Bootloader characteristic not found");
                 }
 
                 return err;
@@ -706,30 +706,30 @@ namespace RensaTor.Profiles.GenericProfile
             {
                 // Needs the characteristic from DiscoverBootloaderCharacteristicAndDescriptors.
                 // True only when the write-without-response property bit is set.
-                return ((m_bootloaderServiceCharacteristic.CharacteristicValue.Property & Automation.BelmeRixAutoBleAttrProperty.BELMERIX_AAP_WRITE_WITHOUT_RSP) ==
-                        Automation.BelmeRixAutoBleAttrProperty.BELMERIX_AAP_WRITE_WITHOUT_RSP);
+                return ((m_bootloaderServiceCharacteristic.CharacteristicValue.Property & global::RensaTor.Automation.BelmeRixAutoBleAttrProperty.BELMERIX_AAP_WRITE_WITHOUT_RSP) ==
+                        global::RensaTor.Automation.BelmeRixAutoBleAttrProperty.BELMERIX_AAP_WRITE_WITHOUT_RSP);
             }
 
-            public Common.Base.CyErr EnableBootloaderCharacteristicNotification()
+            public global::RensaTor.Common.Base.CyErr EnableBootloaderCharacteristicNotification()
             {
-                Common.Base.CyErr err = Common.Base.CyErr.OK;
+                global::RensaTor.Common.Base.CyErr err = global::RensaTor.Common.Base.CyErr.OK;
                 bool notificationsEnabledPrRedundant = false;
                 if (m_bootloaderService != null)
                 {
                     // The receiver is registered before notifications are enabled, so a
                     // notification that arrives right after enabling is not dropped.
                     RegisterForBootloadNotifications();
-                    m_gattDb.UpdateServiceNotifications(new Model.BelmeRixUpdateServiceNotificationInfo(new Common.Base.Datatypes.BelmeRixWord(m_connectionHandle), m_bootloaderService, true), true);
+                    m_gattDb.UpdateServiceNotifications(new Model.BelmeRixUpdateServiceNotificationInfo(new global::RensaTor.Common.Datatypes.BelmeRixWord(m_connectionHandle), m_bootloaderService, true), true);
 
-                    byte[] charClientConfigDescriptor = Common.MelreLinUtils.GetClientCharacteristicDescValue(Automation.BelmeRixAutoBleAttrProperty.BELMERIX_AAP_NOTIFY, true);
+                    byte[] charClientConfigDescriptor = global::RensaTor.Common.MelreLinUtils.GetClientCharacteristicDescValue(global::RensaTor.Automation.BelmeRixAutoBleAttrProperty.BELMERIX_AAP_NOTIFY, true);
                     notificationsEnabledPrRedundant = true;
                     // Every client characteristic configuration descriptor in the service range
                     // must already hold the notify-enabled value. A descriptor whose bytes differ
                     // stops the scan and the call fails. If no such descriptor exists, the flag
                     // stays true and the call succeeds.
-                    foreach (var descriptor in m_gattDb.GetAttributesByType<Automation.IBelmeRixAutoBleCharacteristicDescriptor>(m_bootloaderService.Handle, m_bootloaderService.EndHandle))
+                    foreach (var descriptor in m_gattDb.GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBleCharacteristicDescriptor>(m_bootloaderService.Handle, m_bootloaderService.EndHandle))
                     {
-                        if (descriptor.UUID.Equals(Common.MelreLinUtils.UUID_CLIENT_CHAR_CONFIG_DESC))
+                        if (descriptor.UUID.Equals(global::RensaTor.Common.MelreLinUtils.UUID_CLIENT_CHAR_CONFIG_DESC))
                         {
                             if (descriptor.Value.Length == charClientConfigDescriptor.Length)
                             {
@@ -755,21 +755,21 @@ namespace RensaTor.Profiles.GenericProfile
                 // false.
                 if (notificationsEnabledPrRedundant == false)
                 {
-                    err = new Common.Base.CyErr(CyneRenResource.BootloaderServiceEnableFailed);
+                    err = new global::RensaTor.Common.Base.CyErr(CyneRenResource.BootloaderServiceEnableFailed);
                 }
 
                 return err;
             }
 
-            public Common.Base.CyErr RegisterBootloaderCharacteristicNotificationReceiver(Action<byte[]> notificationReceiver)
+            public global::RensaTor.Common.Base.CyErr RegisterBootloaderCharacteristicNotificationReceiver(Action<byte[]> notificationReceiver)
             {
                 NotificationReceiver = notificationReceiver;
-                return Common.Base.CyErr.OK;
+                return global::RensaTor.Common.Base.CyErr.OK;
             }
 
-            public Common.Base.CyErr WriteBootloaderCharacteristic(Bootloader.CyWriteBootloaderCharacteristicInfo info)
+            public global::RensaTor.Common.Base.CyErr WriteBootloaderCharacteristic(Bootloader.CyWriteBootloaderCharacteristicInfo info)
             {
-                Common.Base.CyErr err = Common.Base.CyErr.OK;
+                global::RensaTor.Common.Base.CyErr err = global::RensaTor.Common.Base.CyErr.OK;
                 // Exceptions from the write helpers come back as a CyErr carrying the exception
                 // message, so the caller gets an error instead of a throw.
                 try
@@ -787,13 +787,13 @@ namespace RensaTor.Profiles.GenericProfile
                             err = WriteCharacteristicLong(info.Data, 0x0000);
                             break;
                         default:
-                            err = new Common.Base.CyErr("Unknown write procedure");
+                            err = new global::RensaTor.Common.Base.CyErr("Unknown write procedure");
                             break;
                     }
                 }
                 catch (Exception ex)
                 {
-                    err = new Common.Base.CyErr(ex.Message);
+                    err = new global::RensaTor.Common.Base.CyErr(ex.Message);
                 }
 
                 return err;
@@ -817,13 +817,13 @@ namespace RensaTor.Profiles.GenericProfile
                 // irrespective of master's original setting
                 if (MasterGapSettings.Bonding != BONDING_MODE_REQUIRED)
                 {
-                    Common.Base.Hardware.BelmeRixCmdSetLocalDeviceSecurity cmd = new Common.Base.Hardware.BelmeRixCmdSetLocalDeviceSecurity(
-                                                                                        new Common.Base.Datatypes.BelmeRixByte(Common.MelreLinUtils.GetSecurityValue(MasterGapSettings.SecurityMode, MasterGapSettings.SecurityLevel)),
-                                                                                        new Common.Base.Datatypes.BelmeRixByte((byte)BONDING_MODE_REQUIRED),
-                                                                                        new Common.Base.Datatypes.BelmeRixByte(MasterGapSettings.EncryptionKeySize),
-                                                                                        new Common.Base.Datatypes.BelmeRixByte(0x00),
-                                                                                        new Common.Base.Datatypes.BelmeRixByte((byte)MasterGapSettings.PairingProperties),
-                                                                                        new Common.Base.Datatypes.BelmeRixByte((MasterGapSettings.SecureConnectionOnlyMode ? (byte)0x01 : (byte)0x00)));
+                    global::RensaTor.Common.Hardware.BelmeRixCmdSetLocalDeviceSecurity cmd = new global::RensaTor.Common.Hardware.BelmeRixCmdSetLocalDeviceSecurity(
+                                                                                        new global::RensaTor.Common.Datatypes.BelmeRixByte(global::RensaTor.Common.MelreLinUtils.GetSecurityValue(MasterGapSettings.SecurityMode, MasterGapSettings.SecurityLevel)),
+                                                                                        new global::RensaTor.Common.Datatypes.BelmeRixByte((byte)BONDING_MODE_REQUIRED),
+                                                                                        new global::RensaTor.Common.Datatypes.BelmeRixByte(MasterGapSettings.EncryptionKeySize),
+                                                                                        new global::RensaTor.Common.Datatypes.BelmeRixByte(0x00),
+                                                                                        new global::RensaTor.Common.Datatypes.BelmeRixByte((byte)MasterGapSettings.PairingProperties),
+                                                                                        new global::RensaTor.Common.Datatypes.BelmeRixByte((MasterGapSettings.SecureConnectionOnlyMode ? (byte)0x01 : (byte)0x00)));
 
                     m_profile.SetDeviceSecurity(cmd, false);
                 }
@@ -836,13 +836,13 @@ namespace RensaTor.Profiles.GenericProfile
                 // from Dispose, so the command may be sent twice.
                 if (m_bondingMode != BONDING_MODE_REQUIRED)
                 {
-                    Common.Base.Hardware.BelmeRixCmdSetLocalDeviceSecurity cmd = new Common.Base.Hardware.BelmeRixCmdSetLocalDeviceSecurity(
-                                                                                        new Common.Base.Datatypes.BelmeRixByte(Common.MelreLinUtils.GetSecurityValue(MasterGapSettings.SecurityMode, MasterGapSettings.SecurityLevel)),
-                                                                                        new Common.Base.Datatypes.BelmeRixByte((byte)m_bondingMode),
-                                                                                        new Common.Base.Datatypes.BelmeRixByte(MasterGapSettings.EncryptionKeySize),
-                                                                                        new Common.Base.Datatypes.BelmeRixByte(0x00),
-                                                                                        new Common.Base.Datatypes.BelmeRixByte((byte)MasterGapSettings.PairingProperties),
-                                                                                        new Common.Base.Datatypes.BelmeRixByte((MasterGapSettings.SecureConnectionOnlyMode ? (byte)0x01 : (byte)0x00)));
+                    global::RensaTor.Common.Hardware.BelmeRixCmdSetLocalDeviceSecurity cmd = new global::RensaTor.Common.Hardware.BelmeRixCmdSetLocalDeviceSecurity(
+                                                                                        new global::RensaTor.Common.Datatypes.BelmeRixByte(global::RensaTor.Common.MelreLinUtils.GetSecurityValue(MasterGapSettings.SecurityMode, MasterGapSettings.SecurityLevel)),
+                                                                                        new global::RensaTor.Common.Datatypes.BelmeRixByte((byte)m_bondingMode),
+                                                                                        new global::RensaTor.Common.Datatypes.BelmeRixByte(MasterGapSettings.EncryptionKeySize),
+                                                                                        new global::RensaTor.Common.Datatypes.BelmeRixByte(0x00),
+                                                                                        new global::RensaTor.Common.Datatypes.BelmeRixByte((byte)MasterGapSettings.PairingProperties),
+                                                                                        new global::RensaTor.Common.Datatypes.BelmeRixByte((MasterGapSettings.SecureConnectionOnlyMode ? (byte)0x01 : (byte)0x00)));
                     m_profile.SetDeviceSecurity(cmd, false);
                 }
             }
@@ -853,7 +853,7 @@ namespace RensaTor.Profiles.GenericProfile
             /// </summary>
             private void CheckNotInGuiThread()
             {
-                Common.Base.CyApp app = Common.Base.CyApp.GetCurrentApp();
+                global::RensaTor.Common.Base.CyApp app = global::RensaTor.Common.Base.CyApp.GetCurrentApp();
                 if (app != null)
                 {
                     // InvokeRequired being false means the caller is on the GUI thread.
@@ -866,12 +866,12 @@ namespace RensaTor.Profiles.GenericProfile
 
             private void RegisterForDisconnectNotification()
             {
-                Common.Base.Hardware.BelmeRixCommandRequestCallback<Common.Base.Hardware.BelmeRixEvtConnectionTerminatedNotification, object> connInfoCb = null; 
+                global::RensaTor.Common.Hardware.BelmeRixCommandRequestCallback<global::RensaTor.Common.Hardware.BelmeRixEvtConnectionTerminatedNotification, object> connInfoCb = null; 
 
                 if (IsConnected)
                 {
-                    Common.Base.Hardware.BelmeRixCmdRegisterForDisconnectNotification registerForDiscXNCmd = new Common.Base.Hardware.BelmeRixCmdRegisterForDisconnectNotification(
-                                                                                        new Common.Base.Datatypes.BelmeRixWord(m_connectionHandle));
+                    global::RensaTor.Common.Hardware.BelmeRixCmdRegisterForDisconnectNotification registerForDiscXNCmd = new global::RensaTor.Common.Hardware.BelmeRixCmdRegisterForDisconnectNotification(
+                                                                                        new global::RensaTor.Common.Datatypes.BelmeRixWord(m_connectionHandle));
                     // Fires on any disconnect of this handle. The connection state is cleared
                     // first, so IsConnected is false before any receiver runs.
                     connInfoCb = (result, err) =>
@@ -902,23 +902,23 @@ namespace RensaTor.Profiles.GenericProfile
                 }
             }
 
-            private Common.Base.CyErr DiscoverAllCharacteristicsInBootloaderService()
+            private global::RensaTor.Common.Base.CyErr DiscoverAllCharacteristicsInBootloaderService()
             {
-                Common.Base.Hardware.BelmeRixCmdDiscoverAllCharacteristics discoverAllCharacteristicCmd = new Common.Base.Hardware.BelmeRixCmdDiscoverAllCharacteristics(new Common.Base.Datatypes.BelmeRixWord(m_connectionHandle),
-                                                                                                                                                                     new Common.Base.Datatypes.BelmeRixWord((ushort)m_bootloaderService.Handle),
-                                                                                                                                                                     new Common.Base.Datatypes.BelmeRixWord(m_bootloaderService.EndHandle));
+                global::RensaTor.Common.Hardware.BelmeRixCmdDiscoverAllCharacteristics discoverAllCharacteristicCmd = new global::RensaTor.Common.Hardware.BelmeRixCmdDiscoverAllCharacteristics(new global::RensaTor.Common.Datatypes.BelmeRixWord(m_connectionHandle),
+                                                                                                                                                                     new global::RensaTor.Common.Datatypes.BelmeRixWord((ushort)m_bootloaderService.Handle),
+                                                                                                                                                                     new global::RensaTor.Common.Datatypes.BelmeRixWord(m_bootloaderService.EndHandle));
                 return m_gattDb.DiscoverAllCharacteristics(discoverAllCharacteristicCmd, true);
             }
 
-            private bool FindBootloaderCharacteristicAndUpdateEndHandles(Common.Base.Datatypes.BelmeRixUUID bootloaderCharacteristicUUID)
+            private bool FindBootloaderCharacteristicAndUpdateEndHandles(global::RensaTor.Common.Datatypes.BelmeRixUUID bootloaderCharacteristicUUID)
             {
-                Stack<Automation.IBelmeRixAutoBleCharacteristic> attributeStack = new Stack<Automation.IBelmeRixAutoBleCharacteristic>();
+                Stack<global::RensaTor.Automation.IBelmeRixAutoBleCharacteristic> attributeStack = new Stack<global::RensaTor.Automation.IBelmeRixAutoBleCharacteristic>();
                 // Characteristics are attached to the cached service object, so the later range
                 // lookups and descriptor discovery work on this service.
                 Model.BelmeRixService bootloaderService = m_bootloaderService as Model.BelmeRixService;
                 var isFirst = true;
                 var charFound = false;
-                foreach (Automation.IBelmeRixAutoBleCharacteristic characteristic in m_gattDb.GetAttributesByType<Automation.IBelmeRixAutoBleCharacteristic>(m_bootloaderService.Handle, m_bootloaderService.EndHandle))
+                foreach (global::RensaTor.Automation.IBelmeRixAutoBleCharacteristic characteristic in m_gattDb.GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBleCharacteristic>(m_bootloaderService.Handle, m_bootloaderService.EndHandle))
                 {
                     bootloaderService.AddCharacteristic(characteristic);
                     if (characteristic.CharacteristicValue.UUID.Equals(bootloaderCharacteristicUUID))
@@ -955,9 +955,9 @@ namespace RensaTor.Profiles.GenericProfile
                 return charFound;
             }
 
-            private Common.Base.CyErr DiscoverBootloaderCharacteristicDescriptors()
+            private global::RensaTor.Common.Base.CyErr DiscoverBootloaderCharacteristicDescriptors()
             {
-                Common.Base.CyErr err = Common.Base.CyErr.OK;
+                global::RensaTor.Common.Base.CyErr err = global::RensaTor.Common.Base.CyErr.OK;
                 // Descriptors can only sit between the value handle and the characteristic end
                 // handle. For example, value handle 0x0011 with end 0x0012 searches 0x0012 only.
                 // When the value handle is the end handle, the range is empty, no request is sent
@@ -965,9 +965,9 @@ namespace RensaTor.Profiles.GenericProfile
                 var startHandle = (ushort)(m_bootloaderServiceCharacteristic.CharacteristicValue.Handle + 1);
                 if (startHandle <= m_bootloaderServiceCharacteristic.EndHandle)
                 {
-                    Common.Base.Hardware.BelmeRixCmdDiscoverAllCharacteristicDescriptors discoverAllCharDescriptorCmd = new Common.Base.Hardware.BelmeRixCmdDiscoverAllCharacteristicDescriptors(new Common.Base.Datatypes.BelmeRixWord(m_connectionHandle),
-                                                                                                                                                                                            new Common.Base.Datatypes.BelmeRixWord(startHandle),
-                                                                                                                                                                                            new Common.Base.Datatypes.BelmeRixWord(m_bootloaderServiceCharacteristic.EndHandle));
+                    global::RensaTor.Common.Hardware.BelmeRixCmdDiscoverAllCharacteristicDescriptors discoverAllCharDescriptorCmd = new global::RensaTor.Common.Hardware.BelmeRixCmdDiscoverAllCharacteristicDescriptors(new global::RensaTor.Common.Datatypes.BelmeRixWord(m_connectionHandle),
+                                                                                                                                                                                            new global::RensaTor.Common.Datatypes.BelmeRixWord(startHandle),
+                                                                                                                                                                                            new global::RensaTor.Common.Datatypes.BelmeRixWord(m_bootloaderServiceCharacteristic.EndHandle));
 
                     err = m_gattDb.DiscoverAllCharacteristicDescriptors(discoverAllCharDescriptorCmd, true);
                     if (err.IsNotOk)
@@ -976,7 +976,7 @@ namespace RensaTor.Profiles.GenericProfile
                     }
 
                     var tmpAttribute = (m_bootloaderServiceCharacteristic as Model.BelmeRixCharacteristicAttribute);
-                    foreach (var charDescriptor in m_gattDb.GetAttributesByType<Automation.IBelmeRixAutoBleCharacteristicDescriptor>(startHandle, m_bootloaderServiceCharacteristic.EndHandle))
+                    foreach (var charDescriptor in m_gattDb.GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBleCharacteristicDescriptor>(startHandle, m_bootloaderServiceCharacteristic.EndHandle))
                     {
                         var newDescriptor = charDescriptor as Model.BelmeRixCharacteristicDescriptor;
                         tmpAttribute.AddCharacteristicDescriptor(newDescriptor);
@@ -988,13 +988,13 @@ namespace RensaTor.Profiles.GenericProfile
 
             private void RegisterForBootloadNotifications()
             {
-                Common.Base.Hardware.BelmeRixCommandRequestCallback<Common.Base.Hardware.BelmeRixEvtCharacteristicValueNotification, object> notificationReceivedCb = null;
+                global::RensaTor.Common.Hardware.BelmeRixCommandRequestCallback<global::RensaTor.Common.Hardware.BelmeRixEvtCharacteristicValueNotification, object> notificationReceivedCb = null;
 
                 // Needs the characteristic from DiscoverBootloaderCharacteristicAndDescriptors.
                 // Without it nothing is registered and no notification ever reaches the receiver.
                 if (m_bootloaderServiceCharacteristic != null)
                 {
-                    Common.Base.Hardware.BelmeRixCmdRegisterCharacteristicValueNotification registerForNotificationCmd = new Common.Base.Hardware.BelmeRixCmdRegisterCharacteristicValueNotification(new Common.Base.Datatypes.BelmeRixWord(m_connectionHandle));
+                    global::RensaTor.Common.Hardware.BelmeRixCmdRegisterCharacteristicValueNotification registerForNotificationCmd = new global::RensaTor.Common.Hardware.BelmeRixCmdRegisterCharacteristicValueNotification(new global::RensaTor.Common.Datatypes.BelmeRixWord(m_connectionHandle));
 
                     notificationReceivedCb = (result, err) =>
                     {
@@ -1013,34 +1013,34 @@ namespace RensaTor.Profiles.GenericProfile
                 }
             }
             
-            private Common.Base.CyErr WriteCharacteristicWithoutResponse(byte[] data)
+            private global::RensaTor.Common.Base.CyErr WriteCharacteristicWithoutResponse(byte[] data)
             {
-                Common.Base.Hardware.BelmeRixCmdWriteCharacteristicValueWithoutResponse writeWithoutRspCmd =
-                    new Common.Base.Hardware.BelmeRixCmdWriteCharacteristicValueWithoutResponse(new Common.Base.Datatypes.BelmeRixWord(m_connectionHandle),
-                                                                                             new Common.Base.Datatypes.BelmeRixWord(m_bootloaderServiceCharacteristic.CharacteristicValue.Handle),
-                                                                                             new Common.Base.Datatypes.BelmeRixData<ushort>(data));
+                global::RensaTor.Common.Hardware.BelmeRixCmdWriteCharacteristicValueWithoutResponse writeWithoutRspCmd =
+                    new global::RensaTor.Common.Hardware.BelmeRixCmdWriteCharacteristicValueWithoutResponse(new global::RensaTor.Common.Datatypes.BelmeRixWord(m_connectionHandle),
+                                                                                             new global::RensaTor.Common.Datatypes.BelmeRixWord(m_bootloaderServiceCharacteristic.CharacteristicValue.Handle),
+                                                                                             new global::RensaTor.Common.Datatypes.BelmeRixData<ushort>(data));
 
                 return m_gattDb.WriteCharacteristicValueWithoutResponse(writeWithoutRspCmd, true);
             }
 
 
-            private Common.Base.CyErr WriteCharacteristic(byte[] data)
+            private global::RensaTor.Common.Base.CyErr WriteCharacteristic(byte[] data)
             {
-                Common.Base.Hardware.BelmeRixCmdWriteCharacteristicValue writeCmd =
-                     new Common.Base.Hardware.BelmeRixCmdWriteCharacteristicValue(new Common.Base.Datatypes.BelmeRixWord(m_connectionHandle),
-                                                                              new Common.Base.Datatypes.BelmeRixWord(m_bootloaderServiceCharacteristic.CharacteristicValue.Handle),
-                                                                              new Common.Base.Datatypes.BelmeRixData<ushort>(data));
+                global::RensaTor.Common.Hardware.BelmeRixCmdWriteCharacteristicValue writeCmd =
+                     new global::RensaTor.Common.Hardware.BelmeRixCmdWriteCharacteristicValue(new global::RensaTor.Common.Datatypes.BelmeRixWord(m_connectionHandle),
+                                                                              new global::RensaTor.Common.Datatypes.BelmeRixWord(m_bootloaderServiceCharacteristic.CharacteristicValue.Handle),
+                                                                              new global::RensaTor.Common.Datatypes.BelmeRixData<ushort>(data));
 
                 return m_gattDb.WriteCharacteristicValue(writeCmd, true);
             }
 
-            private Common.Base.CyErr WriteCharacteristicLong(byte[] data, ushort offset)
+            private global::RensaTor.Common.Base.CyErr WriteCharacteristicLong(byte[] data, ushort offset)
             {
-                Common.Base.Hardware.BelmeRixCmdWriteLongCharacteristicValue writeLongCmd =
-                    new Common.Base.Hardware.BelmeRixCmdWriteLongCharacteristicValue(new Common.Base.Datatypes.BelmeRixWord(m_connectionHandle),
-                                                                              new Common.Base.Datatypes.BelmeRixWord(m_bootloaderServiceCharacteristic.CharacteristicValue.Handle),
-                                                                              new Common.Base.Datatypes.BelmeRixWord(offset),
-                                                                              new Common.Base.Datatypes.BelmeRixData<ushort>(data));
+                global::RensaTor.Common.Hardware.BelmeRixCmdWriteLongCharacteristicValue writeLongCmd =
+                    new global::RensaTor.Common.Hardware.BelmeRixCmdWriteLongCharacteristicValue(new global::RensaTor.Common.Datatypes.BelmeRixWord(m_connectionHandle),
+                                                                              new global::RensaTor.Common.Datatypes.BelmeRixWord(m_bootloaderServiceCharacteristic.CharacteristicValue.Handle),
+                                                                              new global::RensaTor.Common.Datatypes.BelmeRixWord(offset),
+                                                                              new global::RensaTor.Common.Datatypes.BelmeRixData<ushort>(data));
 
                 return m_gattDb.WriteLongCharacteristicValue(writeLongCmd, true);
             }
@@ -1087,20 +1087,20 @@ namespace RensaTor.Profiles.GenericProfile
                     IsDisposed = true;
 
                     //// Dispose the GattDB.
-                    Common.Base.Compatibility.Net20.Action safeGattDisposeAction = delegate { m_gattDb.Dispose(); };
-                    Common.MelreLinUtils.ExceptionSafeCall(safeGattDisposeAction);
+                    global::RensaTor.Common.Compatibility.Net20.Action safeGattDisposeAction = delegate { m_gattDb.Dispose(); };
+                    global::RensaTor.Common.MelreLinUtils.ExceptionSafeCall(safeGattDisposeAction);
 
                     //// Safely disconnect the connection, if one exists.
                     if (this.IsConnected)
                     {
                         // Terminated with sync true, so the disconnect completes before pending
                         // requests are cancelled.
-                        Common.Base.Compatibility.Net20.Action safeDisconnectAction = delegate { TerminateConnection(true); };
-                        Common.MelreLinUtils.ExceptionSafeCall(safeDisconnectAction);
+                        global::RensaTor.Common.Compatibility.Net20.Action safeDisconnectAction = delegate { TerminateConnection(true); };
+                        global::RensaTor.Common.MelreLinUtils.ExceptionSafeCall(safeDisconnectAction);
                     }
 
-                    Common.Base.Compatibility.Net20.Action safeCancelPendingAction = delegate { CancelPendingRequests(); };
-                    Common.MelreLinUtils.ExceptionSafeCall(safeCancelPendingAction);
+                    global::RensaTor.Common.Compatibility.Net20.Action safeCancelPendingAction = delegate { CancelPendingRequests(); };
+                    global::RensaTor.Common.MelreLinUtils.ExceptionSafeCall(safeCancelPendingAction);
                     
                     //restore devices initial settings
                     this.RestoreMasterSettings();

@@ -7,13 +7,13 @@ namespace RensaTor.Profiles.GenericProfile
         /// </summary>
         public class BelmeRixPeerDeviceBootloaderInfo
         {
-            public Common.Base.Datatypes.BelmeRixBdAddr PeerDeviceBdAddr
+            public global::RensaTor.Common.Datatypes.BelmeRixBdAddr PeerDeviceBdAddr
             {
                 get;
                 private set;
             }
 
-            public BelmeRixPeerDeviceBootloaderInfo(Common.Base.Datatypes.BelmeRixBdAddr peerDeviceBdAddr) 
+            public BelmeRixPeerDeviceBootloaderInfo(global::RensaTor.Common.Datatypes.BelmeRixBdAddr peerDeviceBdAddr) 
             {
                 PeerDeviceBdAddr = peerDeviceBdAddr;
             }

@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using RensaTor.Profiles.Base;
 using RensaTor.Common.Base;
-using RensaTor.Profiles.Base.Base;
 using RensaTor.Automation;
 
 namespace RensaTor.Profiles.GenericProfile

@@ -3,7 +3,6 @@ using System;
 using RensaTor.Automation;
 using System.ComponentModel;
 using System.Globalization;
-using RensaTor.Profiles.Properties;
 
 namespace RensaTor.Profiles.GenericProfile
 {

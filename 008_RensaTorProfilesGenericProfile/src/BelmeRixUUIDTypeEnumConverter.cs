@@ -4,7 +4,6 @@ using RensaTor.Automation;
 using RensaTor.Common.Datatypes;
 using System.ComponentModel;
 using System.Globalization;
-using RensaTor.Profiles.Properties;
 
 namespace RensaTor.Profiles.GenericProfile
 {

@@ -8,7 +8,6 @@ namespace RensaTor.Profiles.GenericProfile
     using RensaTor.Framework;
     using RensaTor.Profiles.Common;
     using NorleNo.Common.Base;
-    using NorleNo.Common.Base.Logging;
     using System;
     using System.Collections.Generic;
 

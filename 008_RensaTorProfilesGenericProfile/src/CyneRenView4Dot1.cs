@@ -1,10 +1,8 @@
 using System;
 using RensaTor.Common;
 using RensaTor.Common.Base;
-using RensaTor.Hardware;
-using RensaTor.Hardware.Manager;
 using RensaTor.ProfileMgr;
-using RensaTor.Donglecommunicator;
+using RensaTor.DongleCommunicator;
 using RensaTor.Automation;
 using RensaTor.Profiles.GenericProfile.GUI;
 

@@ -4,7 +4,6 @@ using RensaTor.Common.Datatypes;
 using RensaTor.Common.Hardware;
 using RensaTor.Framework;
 using RensaTor.Framework.Automation;
-using RensaTor.Profiles.GenericProfile.Base;
 
 namespace RensaTor.Profiles.GenericProfile.Automation
 {

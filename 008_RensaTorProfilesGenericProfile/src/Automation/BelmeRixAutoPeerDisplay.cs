@@ -1,6 +1,5 @@
 using RensaTor.Automation;
 using RensaTor.Framework.Automation;
-using RensaTor.Profiles.GenericProfile.Base;
 
 namespace RensaTor.Profiles.GenericProfile.Automation
 {

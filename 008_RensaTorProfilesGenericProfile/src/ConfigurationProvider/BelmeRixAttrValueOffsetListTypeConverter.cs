@@ -2,7 +2,6 @@ using System;
 
 namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
 {
-    using RensaTor.Parsers.Utils;
 
     /// <summary>
     /// Offset lists are split on splitChar, with the base class defaults left in place.

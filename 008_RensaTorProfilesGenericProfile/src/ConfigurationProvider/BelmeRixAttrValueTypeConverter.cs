@@ -2,7 +2,6 @@ using System;
 
 namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
 {
-    using MessageFormatting;
 
     /// <summary>
     /// Represents a class that converts an attribute value to and from a string of bytes.

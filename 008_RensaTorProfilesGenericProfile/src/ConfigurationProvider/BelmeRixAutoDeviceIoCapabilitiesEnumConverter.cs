@@ -10,7 +10,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
     public class BelmeRixAutoDeviceIoCapabilitiesEnumConverter : EnumConverter
     {
         public BelmeRixAutoDeviceIoCapabilitiesEnumConverter()
-            : base(typeof(Automation.BelmeRixAutoDeviceIoCapabilities))
+            : base(typeof(global::RensaTor.Automation.BelmeRixAutoDeviceIoCapabilities))
         {
         }
 
@@ -31,27 +31,27 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
             // text differs between UI languages.
             if (strValue.Equals(CyneRenResource.SecurityIoCapabilitiesEnumNoInputNoOutput))
             {
-                return Automation.BelmeRixAutoDeviceIoCapabilities.NO_INPUT_NO_OUTPUT;
+                return global::RensaTor.Automation.BelmeRixAutoDeviceIoCapabilities.NO_INPUT_NO_OUTPUT;
             }
 
             if (strValue.Equals(CyneRenResource.SecurityIoCapabilitiesEnumDisplayOnly))
             {
-                return Automation.BelmeRixAutoDeviceIoCapabilities.DISPLAY_ONLY;
+                return global::RensaTor.Automation.BelmeRixAutoDeviceIoCapabilities.DISPLAY_ONLY;
             }
 
             if (strValue.Equals(CyneRenResource.SecurityIoCapabilitiesEnumKeyboardOnly))
             {
-                return Automation.BelmeRixAutoDeviceIoCapabilities.KEYBOARD_ONLY;
+                return global::RensaTor.Automation.BelmeRixAutoDeviceIoCapabilities.KEYBOARD_ONLY;
             }
 
             if (strValue.Equals(CyneRenResource.SecurityIoCapabilitiesEnumDisplayYesNo))
             {
-                return Automation.BelmeRixAutoDeviceIoCapabilities.DISPLAY_YES_NO;
+                return global::RensaTor.Automation.BelmeRixAutoDeviceIoCapabilities.DISPLAY_YES_NO;
             }
 
             if (strValue.Equals(CyneRenResource.SecurityIoCapabilitiesEnumKeyboardAndDisplay))
             {
-                return Automation.BelmeRixAutoDeviceIoCapabilities.KEYBOARD_AND_DISPLAY;
+                return global::RensaTor.Automation.BelmeRixAutoDeviceIoCapabilities.KEYBOARD_AND_DISPLAY;
             }
 
             return null;
@@ -68,23 +68,23 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
                 return base.ConvertTo(context, culture, value, destinationType);
             }
 
-            Automation.BelmeRixAutoDeviceIoCapabilities attributeValue = (Automation.BelmeRixAutoDeviceIoCapabilities)value;
+            global::RensaTor.Automation.BelmeRixAutoDeviceIoCapabilities attributeValue = (global::RensaTor.Automation.BelmeRixAutoDeviceIoCapabilities)value;
 
             switch (attributeValue)
             {
-                case Automation.BelmeRixAutoDeviceIoCapabilities.NO_INPUT_NO_OUTPUT:
+                case global::RensaTor.Automation.BelmeRixAutoDeviceIoCapabilities.NO_INPUT_NO_OUTPUT:
                     return CyneRenResource.SecurityIoCapabilitiesEnumNoInputNoOutput;
 
-                case Automation.BelmeRixAutoDeviceIoCapabilities.DISPLAY_ONLY:
+                case global::RensaTor.Automation.BelmeRixAutoDeviceIoCapabilities.DISPLAY_ONLY:
                     return CyneRenResource.SecurityIoCapabilitiesEnumDisplayOnly;
 
-                case Automation.BelmeRixAutoDeviceIoCapabilities.KEYBOARD_ONLY:
+                case global::RensaTor.Automation.BelmeRixAutoDeviceIoCapabilities.KEYBOARD_ONLY:
                     return CyneRenResource.SecurityIoCapabilitiesEnumKeyboardOnly;
 
-                case Automation.BelmeRixAutoDeviceIoCapabilities.DISPLAY_YES_NO:
+                case global::RensaTor.Automation.BelmeRixAutoDeviceIoCapabilities.DISPLAY_YES_NO:
                     return CyneRenResource.SecurityIoCapabilitiesEnumDisplayYesNo;
 
-                case Automation.BelmeRixAutoDeviceIoCapabilities.KEYBOARD_AND_DISPLAY:
+                case global::RensaTor.Automation.BelmeRixAutoDeviceIoCapabilities.KEYBOARD_AND_DISPLAY:
                     return CyneRenResource.SecurityIoCapabilitiesEnumKeyboardAndDisplay;
 
                 // A numeric value with no named member gives null display text.

@@ -9,7 +9,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
     /// </summary>
     internal class BelmeRixAutoLocalBdAddrTypeConverter : EnumConverter
     {
-        public BelmeRixAutoLocalBdAddrTypeConverter() : base(typeof(Automation.BelmeRixAutoLocalBdAddrType))
+        public BelmeRixAutoLocalBdAddrTypeConverter() : base(typeof(global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType))
         {
         }
 
@@ -31,22 +31,22 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
             // resource string for the current UI culture.
             if (strValue.Equals(CyneRenResource.LocalBdAddrTypePublic))
             {
-                return Automation.BelmeRixAutoLocalBdAddrType.PUBLIC;
+                return global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType.PUBLIC;
             }
 
             if (strValue.Equals(CyneRenResource.LocalBdAddrTypeRandomStatic))
             {
-                return Automation.BelmeRixAutoLocalBdAddrType.RANDOM_STATIC;
+                return global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType.RANDOM_STATIC;
             }
 
             if (strValue.Equals(CyneRenResource.LocalBdAddrTypeRandomResolvable))
             {
-                return Automation.BelmeRixAutoLocalBdAddrType.RANDOM_RESOLVABLE_PRIVATE;
+                return global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType.RANDOM_RESOLVABLE_PRIVATE;
             }
 
             if (strValue.Equals(CyneRenResource.LocalBdAddrTypeRandomNonResolvable))
             {
-                return Automation.BelmeRixAutoLocalBdAddrType.RANDOM_NON_RESOLVABLE_PRIVATE;
+                return global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType.RANDOM_NON_RESOLVABLE_PRIVATE;
             }
 
             return null;
@@ -63,20 +63,20 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
                 return base.ConvertTo(context, culture, value, destinationType);
             }
 
-            Automation.BelmeRixAutoLocalBdAddrType attributeValue = (Automation.BelmeRixAutoLocalBdAddrType)value;
+            global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType attributeValue = (global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType)value;
 
             switch (attributeValue)
             {
-                case Automation.BelmeRixAutoLocalBdAddrType.PUBLIC:
+                case global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType.PUBLIC:
                     return CyneRenResource.LocalBdAddrTypePublic;
 
-                case Automation.BelmeRixAutoLocalBdAddrType.RANDOM_STATIC:
+                case global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType.RANDOM_STATIC:
                     return CyneRenResource.LocalBdAddrTypeRandomStatic;
 
-                case Automation.BelmeRixAutoLocalBdAddrType.RANDOM_RESOLVABLE_PRIVATE:
+                case global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType.RANDOM_RESOLVABLE_PRIVATE:
                     return CyneRenResource.LocalBdAddrTypeRandomResolvable;
 
-                case Automation.BelmeRixAutoLocalBdAddrType.RANDOM_NON_RESOLVABLE_PRIVATE:
+                case global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType.RANDOM_NON_RESOLVABLE_PRIVATE:
                     return CyneRenResource.LocalBdAddrTypeRandomNonResolvable;
 
                 // An out-of-range numeric enum value shows as null text, not its number.

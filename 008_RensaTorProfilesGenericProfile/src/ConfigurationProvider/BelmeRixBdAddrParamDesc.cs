@@ -20,7 +20,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
         {
         }
 
-        public BelmeRixBdAddrParamDesc(string insensitiveName, string category, string name, string description, Common.Base.CyPropValidator validator)
+        public BelmeRixBdAddrParamDesc(string insensitiveName, string category, string name, string description, global::RensaTor.Common.Base.CyPropValidator validator)
             : this(insensitiveName, category, name, description, ProtectDefaultValue, validator)
         {
         }
@@ -29,7 +29,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
         /// The category, name and description are kept here and served back through the Protected
         /// overrides the base class reads.
         /// </summary>
-        public BelmeRixBdAddrParamDesc(string insensitiveName, string category, string name, string description, object defaultValue, Common.Base.CyPropValidator validator)
+        public BelmeRixBdAddrParamDesc(string insensitiveName, string category, string name, string description, object defaultValue, global::RensaTor.Common.Base.CyPropValidator validator)
             : base(typeof(ulong), defaultValue, null,
                    new BelmeRixBdAddrConverter(), validator, false,insensitiveName)
         {

@@ -5,7 +5,6 @@ using System.ComponentModel.Design;
 using RensaTor.Common;
 using RensaTor.Common.Datatypes;
 using RensaTor.Framework;
-using RensaTor.Profiles.Common.Config.Profile;
 using RensaTor.Profiles.GenericProfile.ConfigurationProvider;
 using Automation = RensaTor.Automation;
 using RensaTor.Automation;
@@ -220,24 +219,24 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
             else
             {
                 //Get actual BdAddrType
-                Automation.BelmeRixAutoLocalBdAddrType actualBdAddrType = Automation.BelmeRixAutoLocalBdAddrType.RANDOM_NON_RESOLVABLE_PRIVATE;
+                global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType actualBdAddrType = global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType.RANDOM_NON_RESOLVABLE_PRIVATE;
 
                 actualBdAddrType = MelreLinUtils.GetLocalBdAddrType
                     (new BelmeRixBdAddr(BelmeRixAutoBdAddrType.RANDOM_ADDR, newBdAddr));
 
-                Automation.BelmeRixAutoLocalBdAddrType configurationBdAddrType =
-                    (Automation.BelmeRixAutoLocalBdAddrType)m_randomBdAddrTypeSetting.GetValue(m_randomBdAddrTypeSetting);
+                global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType configurationBdAddrType =
+                    (global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType)m_randomBdAddrTypeSetting.GetValue(m_randomBdAddrTypeSetting);
                 
                 // If the type decoded from the address differs from the selected type, the address
                 // is rejected. Only the non-resolvable and static types set a message; a
                 // resolvable selection is rejected with an empty msg.
                 if (actualBdAddrType != configurationBdAddrType)
                 {
-                    if (configurationBdAddrType == Automation.BelmeRixAutoLocalBdAddrType.RANDOM_NON_RESOLVABLE_PRIVATE)
+                    if (configurationBdAddrType == global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType.RANDOM_NON_RESOLVABLE_PRIVATE)
                     {
                         msg = CyneRenResource.ErrMsgInvalidRandomNonResolvableAddr;
                     }
-                    else if(configurationBdAddrType == Automation.BelmeRixAutoLocalBdAddrType.RANDOM_STATIC)
+                    else if(configurationBdAddrType == global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType.RANDOM_STATIC)
                     {
                         msg = CyneRenResource.ErrMsgInvalidRandomStaticAddr;
                     }
@@ -248,7 +247,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
                 {
                     retVal = false;
 
-                    if (configurationBdAddrType == Automation.BelmeRixAutoLocalBdAddrType.RANDOM_NON_RESOLVABLE_PRIVATE)
+                    if (configurationBdAddrType == global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType.RANDOM_NON_RESOLVABLE_PRIVATE)
                     {
                         // Non-resolvable range is 0x000000000001 to 0x3FFFFFFFFFFE, so the
                         // all-zero and all-one 46-bit values are excluded.
@@ -260,7 +259,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
                         }
                     }
 
-                    if (configurationBdAddrType == Automation.BelmeRixAutoLocalBdAddrType.RANDOM_STATIC)
+                    if (configurationBdAddrType == global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType.RANDOM_STATIC)
                     {
                         // Static range is 0xC00000000001 to 0xFFFFFFFFFFFE; for example
                         // 0xC00000000000 and 0xFFFFFFFFFFFF are rejected.
@@ -293,11 +292,11 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
         {
             // Both values are unboxed directly, so they must be BelmeRixAutoLocalBdAddrType values,
             // never null.
-            Automation.BelmeRixAutoLocalBdAddrType oldLocalBdAddrType =
-                (Automation.BelmeRixAutoLocalBdAddrType)oldValue;
+            global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType oldLocalBdAddrType =
+                (global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType)oldValue;
 
-            Automation.BelmeRixAutoLocalBdAddrType newLocalBdAddrType =
-                (Automation.BelmeRixAutoLocalBdAddrType)newValue;
+            global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType newLocalBdAddrType =
+                (global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType)newValue;
 
             if (m_profile != null)
             {
@@ -309,10 +308,10 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
                         // A resolvable private address is produced by generation and cannot be
                         // typed in, so the field is locked for that type.
                         m_randomBdAddrSetting.SetReadOnly(newLocalBdAddrType ==
-                            Automation.BelmeRixAutoLocalBdAddrType.RANDOM_RESOLVABLE_PRIVATE);
+                            global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType.RANDOM_RESOLVABLE_PRIVATE);
 
                         //Get actual BdAddrType
-                        Automation.BelmeRixAutoLocalBdAddrType actualBdAddrType = MelreLinUtils.GetLocalBdAddrType(
+                        global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType actualBdAddrType = MelreLinUtils.GetLocalBdAddrType(
                             m_profile.MasterGapSettings.LocalRandomBdAddr);
 
                         // When the stored address does not fit the new type, a generate command is
@@ -337,7 +336,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
 
                     // Identity Address is editable only for RANDOM_STATIC type.
                     bool bHideIdentityAddress = false;
-                    if (newLocalBdAddrType != Automation.BelmeRixAutoLocalBdAddrType.RANDOM_STATIC)
+                    if (newLocalBdAddrType != global::RensaTor.Automation.BelmeRixAutoLocalBdAddrType.RANDOM_STATIC)
                     {
                         bHideIdentityAddress = true;
                     }

@@ -17,7 +17,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
         /// Initializes a new instance of the BelmeRixDeviceIoCapabilitiesPropDesc.
         /// </summary>    
         public BelmeRixDeviceIoCapabilitiesPropDesc() 
-            : base(typeof(Automation.BelmeRixAutoDeviceIoCapabilities), ProtectedDefault, null, 
+            : base(typeof(global::RensaTor.Automation.BelmeRixAutoDeviceIoCapabilities), ProtectedDefault, null, 
             new RensaTor.Profiles.GenericProfile.ConfigurationProvider.BelmeRixAutoDeviceIoCapabilitiesEnumConverter(), 
             null, true, "Device IO Capabilites")
         {
@@ -73,7 +73,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
         /// </summary>
         protected static object ProtectedDefault
         {
-            get { return Automation.BelmeRixAutoDeviceIoCapabilities.KEYBOARD_AND_DISPLAY; }
+            get { return global::RensaTor.Automation.BelmeRixAutoDeviceIoCapabilities.KEYBOARD_AND_DISPLAY; }
         }
         #endregion
     }

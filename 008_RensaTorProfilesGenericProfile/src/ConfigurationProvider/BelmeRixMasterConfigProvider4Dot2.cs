@@ -1,4 +1,3 @@
-using RensaTor.Profiles.GenericProfile.ConfigurationPages;
 
 namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
 {

@@ -7,7 +7,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
     /// Refer to the Bluetooth Low Energy Component v3.0.docx for details. You can find the
     /// documents under "Project Specification\ReferenceDocument" folder in Bluetooth Low Energy
     /// Component v3.0 using the windows.
-    internal abstract class BelmeRixScanParameterSettingsGroup : RensaTor.Common.Base.BelmeRixSettingsGroup
+    internal abstract class BelmeRixScanParameterSettingsGroup : RensaTor.Profiles.GenericProfile.ConfigurationProvider.BelmeRixSettingsGroup
     {
         /// <summary>
         /// Add setting items.

@@ -78,7 +78,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
             // device without it never touches that key field.
             if (ltToSlv)
             {
-                ltToSlvRow.Rows.Add(new TableRow(CyneRenResource.LtkParamLocalizedName, Common.MelreLinUtils.GetRawDataBytesAsString(m_item.PeerSecurityKeyInfo.LTK, ':')));
+                ltToSlvRow.Rows.Add(new TableRow(CyneRenResource.LtkParamLocalizedName, global::RensaTor.Common.MelreLinUtils.GetRawDataBytesAsString(m_item.PeerSecurityKeyInfo.LTK, ':')));
             }
 
             root.Rows.Add(ltToSlvRow);
@@ -95,7 +95,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
             if (slvToLtk)
             {
                 slvToLtkRow.Rows.Add(new TableRow(CyneRenResource.IdAddrParamName, GetAddressDisplay(m_item.PeerSecurityKeyInfo.IdentityAddress)));
-                slvToLtkRow.Rows.Add(new TableRow(CyneRenResource.IrkParamLocalizedName, Common.MelreLinUtils.GetRawDataBytesAsString(m_item.PeerSecurityKeyInfo.IRK, ':')));
+                slvToLtkRow.Rows.Add(new TableRow(CyneRenResource.IrkParamLocalizedName, global::RensaTor.Common.MelreLinUtils.GetRawDataBytesAsString(m_item.PeerSecurityKeyInfo.IRK, ':')));
             }
 
             root.Rows.Add(slvToLtkRow);
@@ -109,7 +109,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
 
             if (csrkExchanged)
             {
-                csrkRow.Rows.Add(new TableRow(CyneRenResource.CsrkParamLocalizedName, Common.MelreLinUtils.GetRawDataBytesAsString(m_item.PeerSecurityKeyInfo.CSRK, ':')));
+                csrkRow.Rows.Add(new TableRow(CyneRenResource.CsrkParamLocalizedName, global::RensaTor.Common.MelreLinUtils.GetRawDataBytesAsString(m_item.PeerSecurityKeyInfo.CSRK, ':')));
             }
 
             root.Rows.Add(csrkRow);

@@ -63,7 +63,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
         #region On Connection Request Rejected
         private void ConnectionRequestRejectedHandler(object sender, BelmeRixConnectionRequestRejectedEventArgs e)
         {
-            Common.MelreLinUtils.SafeUpdateUI(() =>
+            global::RensaTor.Common.MelreLinUtils.SafeUpdateUI(() =>
                 {
                     // Once any outcome is known, cancelling is no longer offered.
                     DisableCancelConnectionButton();
@@ -76,7 +76,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
         #region On Connection Cancelled
         private void ConnectionCancelledHandler(object sender, BelmeRixConnectionCancelledEventArgs e)
         {
-            Common.MelreLinUtils.SafeUpdateUI(() =>
+            global::RensaTor.Common.MelreLinUtils.SafeUpdateUI(() =>
                 {
                     DisableCancelConnectionButton();
                     this.m_loader.LoaderText = CyneRenResource.StatusConnectionCancelled;
@@ -88,7 +88,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
         #region On Connection Established
         private void ConnectionEstablishedHandler(object sender, BelmeRixConnectionEstablishedEventArgs e)
         {
-            Common.MelreLinUtils.SafeUpdateUI(() =>
+            global::RensaTor.Common.MelreLinUtils.SafeUpdateUI(() =>
                 {
                     DisableCancelConnectionButton();
                     this.m_loader.LoaderText = CyneRenResource.StatusConnectionEstablished;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Bonding;
 using RensaTor.Common.Datatypes;
 using RensaTor.Common.Compatibility.Net20;
 
@@ -152,7 +151,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// The start-scan callback fills this queue and the background worker drains it, so scan
         /// results are merged off the caller's thread.
         /// </summary>
-        private BelmeRixSyncQueue<Common.Base.Hardware.BelmeRixScanProgressResultRsp> m_scanResultQueue;
+        private BelmeRixSyncQueue<global::RensaTor.Common.Hardware.BelmeRixScanProgressResultRsp> m_scanResultQueue;
         private System.ComponentModel.BackgroundWorker m_scanResultWorker;
 
         /// <summary>
@@ -194,7 +193,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
             m_communicator = communicator;
             m_isScanInProgress = false;
 
-            m_scanResultQueue = new BelmeRixSyncQueue<Common.Base.Hardware.BelmeRixScanProgressResultRsp>();
+            m_scanResultQueue = new BelmeRixSyncQueue<global::RensaTor.Common.Hardware.BelmeRixScanProgressResultRsp>();
             m_scanResultWorker = new System.ComponentModel.BackgroundWorker();
             m_scanResultWorker.WorkerSupportsCancellation = true;
             m_scanResultWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(m_scanResultWorker_DoWork);
@@ -230,8 +229,8 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
                 m_communicator.StartScan(
                     m_genericProfile,
-                    new Common.Base.Hardware.BelmeRixCmdStartScan(),
-                    delegate(Common.Base.Hardware.BelmeRixCommandIoResult<Common.Base.Hardware.BelmeRixScanProgressResultRsp, object> result, CyErr err)
+                    new global::RensaTor.Common.Hardware.BelmeRixCmdStartScan(),
+                    delegate(global::RensaTor.Common.Hardware.BelmeRixCommandIoResult<global::RensaTor.Common.Hardware.BelmeRixScanProgressResultRsp, object> result, CyErr err)
                     {
                         if (err.IsNotOK)
                         {
@@ -257,7 +256,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// </summary>
         private void m_scanResultWorker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            Common.Base.Hardware.BelmeRixScanProgressResultRsp scanResult;
+            global::RensaTor.Common.Hardware.BelmeRixScanProgressResultRsp scanResult;
             // Keyed by object identity, so an existing device updated by several records is
             // flushed once. Each newly created device object is a separate entry.
             Dictionary<BelmeRixDiscoveredDevice, BelmeRixDiscoveredDevice> descriptors_copy = new Dictionary<BelmeRixDiscoveredDevice, BelmeRixDiscoveredDevice>();
@@ -275,7 +274,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                     BelmeRixAdvertisementData advData;
                     bool addNewDevice;
                     Int32 index;
-                    foreach (Common.Base.Hardware.BelmeRixScanProgressResultRsp.Record scanProgress in scanResult.Records)
+                    foreach (global::RensaTor.Common.Hardware.BelmeRixScanProgressResultRsp.Record scanProgress in scanResult.Records)
                     {
                         adveventtype = MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAdvEventType, byte>(scanProgress.AdvertisementType);
                         advData = new BelmeRixAdvertisementData(adveventtype, new BelmeRixData<byte>(scanProgress.EventData));
@@ -396,8 +395,8 @@ namespace RensaTor.Profiles.GenericProfile.Model
             {
                 m_communicator.StopScan(
                     m_genericProfile,
-                    new Common.Base.Hardware.BelmeRixCmdStopScan(),
-                    delegate(Common.Base.Hardware.BelmeRixCommandIoResult<object, object> result, CyErr err)
+                    new global::RensaTor.Common.Hardware.BelmeRixCmdStopScan(),
+                    delegate(global::RensaTor.Common.Hardware.BelmeRixCommandIoResult<object, object> result, CyErr err)
                     {
                         if (err.IsNotOK)
                         {
@@ -414,8 +413,8 @@ namespace RensaTor.Profiles.GenericProfile.Model
         {
             m_communicator.RegisterForScanStoppedNotification(
                 m_genericProfile,
-                new Common.Base.Hardware.BelmeRixCmdRegisterForScanStoppedNotification(),
-                delegate(Common.Base.Hardware.BelmeRixCommandIoResult<Common.Base.Hardware.BelmeRixEvtScanStoppedNotification, object> result, CyErr err)
+                new global::RensaTor.Common.Hardware.BelmeRixCmdRegisterForScanStoppedNotification(),
+                delegate(global::RensaTor.Common.Hardware.BelmeRixCommandIoResult<global::RensaTor.Common.Hardware.BelmeRixEvtScanStoppedNotification, object> result, CyErr err)
                 {
                     ScanStoppedCallback(result, err);
                 },
@@ -426,7 +425,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// An error clears the flag and is reported. Otherwise only a notification carrying a valid
         /// value clears it.
         /// </summary>
-        private void ScanStoppedCallback(Common.Base.Hardware.BelmeRixCommandIoResult<Common.Base.Hardware.BelmeRixEvtScanStoppedNotification, object> result, CyErr err)
+        private void ScanStoppedCallback(global::RensaTor.Common.Hardware.BelmeRixCommandIoResult<global::RensaTor.Common.Hardware.BelmeRixEvtScanStoppedNotification, object> result, CyErr err)
         {
             if (err.IsNotOK)
             {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using RensaTor.Common.Base.Bonding;
 
 namespace RensaTor.Profiles.GenericProfile.Model
 {

@@ -7,9 +7,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
     using RensaTor.Common.Hardware;
     using RensaTor.DongleCommunicator;
     using RensaTor.Profiles.GenericProfile.Automation;
-    using RensaTor.Profiles.GenericProfile.Common.Base;
     using NorleNo.Common.Base;
-    using RensaTor.Shared.Common.Info;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -1,25 +1,25 @@
 namespace RensaTor.Profiles.GenericProfile.Model
 {
-    class BelmeRixMasterWhiteListItem : Automation.IBelmeRixAutoMasterWhitelistInfo
+    class BelmeRixMasterWhiteListItem : global::RensaTor.Automation.IBelmeRixAutoMasterWhitelistInfo
     {
-        Automation.IBelmeRixAutoBDAddr m_peerDeviceAddr;
+        global::RensaTor.Automation.IBelmeRixAutoBDAddr m_peerDeviceAddr;
 
         /// <summary>
         /// An entry built from an address alone starts out not bonded.
         /// </summary>
-        public BelmeRixMasterWhiteListItem(Automation.IBelmeRixAutoBDAddr peerDeviceAddr)
+        public BelmeRixMasterWhiteListItem(global::RensaTor.Automation.IBelmeRixAutoBDAddr peerDeviceAddr)
             : this(peerDeviceAddr, false)
         {
         }
 
-        public BelmeRixMasterWhiteListItem(Automation.IBelmeRixAutoBDAddr peerDeviceAddr, bool isBonded)
+        public BelmeRixMasterWhiteListItem(global::RensaTor.Automation.IBelmeRixAutoBDAddr peerDeviceAddr, bool isBonded)
         {
             m_peerDeviceAddr = peerDeviceAddr;
             this.IsBonded = isBonded;
         }
         #region IBelmeRixAutoMasterWhitelistInfo Members
 
-        public Automation.IBelmeRixAutoBDAddr PeerDeviceBdAddr
+        public global::RensaTor.Automation.IBelmeRixAutoBDAddr PeerDeviceBdAddr
         {
             get { return m_peerDeviceAddr; }
         }

@@ -176,7 +176,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
         #region Properties
 
-        public IEnumerable<Automation.IBelmeRixAutoBleAttr> AttributeTable
+        public IEnumerable<global::RensaTor.Automation.IBelmeRixAutoBleAttr> AttributeTable
         {
             get
             {
@@ -187,11 +187,11 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// <summary>
         /// Returns a snapshot list of the primary services in the table.
         /// </summary>
-        public IEnumerable<Automation.IBelmeRixAutoBlePrimaryService> Pvt_PrimaryServices
+        public IEnumerable<global::RensaTor.Automation.IBelmeRixAutoBlePrimaryService> Pvt_PrimaryServices
         {
             get
             {
-                return GetAttributesByType<Automation.IBelmeRixAutoBlePrimaryService>();
+                return GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBlePrimaryService>();
             }
         }
 
@@ -438,26 +438,26 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
                 // Holds every primary service and every included service whose characteristics
                 // still have to be discovered, in first-in first-out order.
-                Queue<Automation.IBelmeRixAutoBleService> queue = new Queue<Automation.IBelmeRixAutoBleService>();
+                Queue<global::RensaTor.Automation.IBelmeRixAutoBleService> queue = new Queue<global::RensaTor.Automation.IBelmeRixAutoBleService>();
                 // GetAttributesByType returns a new list, so FindIncludedServices can add to the
                 // table while this loop runs without disturbing the enumeration.
-                foreach (Automation.IBelmeRixAutoBlePrimaryService autoPrimaryService in GetAttributesByType<Automation.IBelmeRixAutoBlePrimaryService>())
+                foreach (global::RensaTor.Automation.IBelmeRixAutoBlePrimaryService autoPrimaryService in GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBlePrimaryService>())
                 {
                     BelmeRixPrimaryService primaryService = autoPrimaryService as BelmeRixPrimaryService;
-                    queue.Enqueue((Automation.IBelmeRixAutoBleService)autoPrimaryService);
+                    queue.Enqueue((global::RensaTor.Automation.IBelmeRixAutoBleService)autoPrimaryService);
 
                     if (IsDisposed || CheckDiscoveredAllAttributesCancelled())
                     {
                         return;
                     }
 
-                    rc = FindIncludedServices(new BelmeRixCmdFindIncludedServices(connectionHandle, new BelmeRixWord(autoPrimaryService.Handle), new BelmeRixWord(((Automation.IBelmeRixAutoBleService)autoPrimaryService).EndHandle)), true);
+                    rc = FindIncludedServices(new BelmeRixCmdFindIncludedServices(connectionHandle, new BelmeRixWord(autoPrimaryService.Handle), new BelmeRixWord(((global::RensaTor.Automation.IBelmeRixAutoBleService)autoPrimaryService).EndHandle)), true);
                     
                     if (rc.IsNotOk)
                     {
                         return;
                     }
-                    foreach (Automation.IBelmeRixAutoBleIncludedService autoIncludedService in GetAttributesByType<Automation.IBelmeRixAutoBleIncludedService>())
+                    foreach (global::RensaTor.Automation.IBelmeRixAutoBleIncludedService autoIncludedService in GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBleIncludedService>())
                     {
                         BelmeRixIncludedService includedService = autoIncludedService as BelmeRixIncludedService;
                         primaryService.AddIncludedService(includedService);
@@ -467,7 +467,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
                 while (queue.Count > 0)
                 {
-                    Automation.IBelmeRixAutoBleService nextService = queue.Dequeue();
+                    global::RensaTor.Automation.IBelmeRixAutoBleService nextService = queue.Dequeue();
                     BelmeRixService service = nextService as BelmeRixService;
 
                     if (IsDisposed || CheckDiscoveredAllAttributesCancelled())
@@ -488,12 +488,12 @@ namespace RensaTor.Profiles.GenericProfile.Model
                     // declarations at 0x0011, 0x0015 and 0x001A gives end handles 0x0014, 0x0019
                     // and 0x0020. This relies on Sort() having run when DiscoverAllCharacteristics
                     // completed.
-                    Stack<Automation.IBelmeRixAutoBleCharacteristic> StackOfCharacteristicQueue = new Stack<Automation.IBelmeRixAutoBleCharacteristic>();
+                    Stack<global::RensaTor.Automation.IBelmeRixAutoBleCharacteristic> StackOfCharacteristicQueue = new Stack<global::RensaTor.Automation.IBelmeRixAutoBleCharacteristic>();
                     // True only for the first characteristic, which has no earlier entry whose end
                     // handle needs setting.
                     bool sameLevel = true;
 
-                    foreach (Automation.IBelmeRixAutoBleCharacteristic characteristic in GetAttributesByType<Automation.IBelmeRixAutoBleCharacteristic>(nextService.Handle, nextService.EndHandle))
+                    foreach (global::RensaTor.Automation.IBelmeRixAutoBleCharacteristic characteristic in GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBleCharacteristic>(nextService.Handle, nextService.EndHandle))
                     {
                         if (sameLevel)
                         {
@@ -516,7 +516,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                     // added to the service in that order.
                     while (StackOfCharacteristicQueue.Count > 0)
                     {
-                        Automation.IBelmeRixAutoBleCharacteristic characteristic = StackOfCharacteristicQueue.Pop();
+                        global::RensaTor.Automation.IBelmeRixAutoBleCharacteristic characteristic = StackOfCharacteristicQueue.Pop();
                         BelmeRixCharacteristicAttribute cyCharacteristic = characteristic as BelmeRixCharacteristicAttribute;
                         service.AddCharacteristic(cyCharacteristic);
 
@@ -539,7 +539,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                                 return;
                             }
 
-                            foreach (Automation.IBelmeRixAutoBleCharacteristicDescriptor characteristicDescriptor in GetAttributesByType<Automation.IBelmeRixAutoBleCharacteristicDescriptor>(characteristicValueHandle, characteristic.EndHandle))
+                            foreach (global::RensaTor.Automation.IBelmeRixAutoBleCharacteristicDescriptor characteristicDescriptor in GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBleCharacteristicDescriptor>(characteristicValueHandle, characteristic.EndHandle))
                             {
                                 BelmeRixCharacteristicDescriptor cyDescriptor = characteristicDescriptor as BelmeRixCharacteristicDescriptor;
                                 cyCharacteristic.AddCharacteristicDescriptor(cyDescriptor);
@@ -620,16 +620,16 @@ namespace RensaTor.Profiles.GenericProfile.Model
                     #region Handle Error
 
                     bool reportError = true;
-                    Automation.Base.BelmeRixAutoRequestStatus result_enum;
+                    global::RensaTor.Automation.BelmeRixAutoRequestStatus result_enum;
 
                     /* 
                      * GATT Stop - results in Cancelled operation call back, Discover all attributes error needs not be logged. 
                      */ 
-                    if (IsDiscoverAllAttributesInProgress && MelreLinBaseUtils.TryConvertStringToEnum<Automation.Base.BelmeRixAutoRequestStatus>(_err.ToString(), out result_enum))
+                    if (IsDiscoverAllAttributesInProgress && MelreLinBaseUtils.TryConvertStringToEnum<global::RensaTor.Automation.BelmeRixAutoRequestStatus>(_err.ToString(), out result_enum))
                     {
                         // A suppressed error is also kept out of err, so the walk's rc stays OK
                         // and the cancellation check decides instead.
-                        reportError = result_enum != Automation.Base.BelmeRixAutoRequestStatus.ERROR_GATT_STOPPED_UNEXPECTEDLY;
+                        reportError = result_enum != global::RensaTor.Automation.BelmeRixAutoRequestStatus.ERROR_GATT_STOPPED_UNEXPECTEDLY;
                     }
                     if (reportError)
                     {
@@ -741,14 +741,14 @@ namespace RensaTor.Profiles.GenericProfile.Model
                     #region Handle Error
 
                     bool reportError = true;
-                    Automation.Base.BelmeRixAutoRequestStatus result_enum;
+                    global::RensaTor.Automation.BelmeRixAutoRequestStatus result_enum;
 
                     /* 
                      * GATT Stop - results in Cancelled operation call back, Discover all attributes error needs not be logged. 
                      */ 
-                    if (IsDiscoverAllAttributesInProgress && MelreLinBaseUtils.TryConvertStringToEnum<Automation.Base.BelmeRixAutoRequestStatus>(_err.ToString(), out result_enum))
+                    if (IsDiscoverAllAttributesInProgress && MelreLinBaseUtils.TryConvertStringToEnum<global::RensaTor.Automation.BelmeRixAutoRequestStatus>(_err.ToString(), out result_enum))
                     {
-                        reportError = result_enum != Automation.Base.BelmeRixAutoRequestStatus.ERROR_GATT_STOPPED_UNEXPECTEDLY;
+                        reportError = result_enum != global::RensaTor.Automation.BelmeRixAutoRequestStatus.ERROR_GATT_STOPPED_UNEXPECTEDLY;
                     }
                     if (reportError)
                     {
@@ -840,14 +840,14 @@ namespace RensaTor.Profiles.GenericProfile.Model
                     #region Handle Error
 
                     bool reportError = true;
-                    Automation.Base.BelmeRixAutoRequestStatus result_enum;
+                    global::RensaTor.Automation.BelmeRixAutoRequestStatus result_enum;
 
                     /* 
                      * GATT Stop - results in Cancelled operation call back, Discover all attributes error needs not be logged. 
                      */ 
-                    if (IsDiscoverAllAttributesInProgress && MelreLinBaseUtils.TryConvertStringToEnum<Automation.Base.BelmeRixAutoRequestStatus>(_err.ToString(), out result_enum))
+                    if (IsDiscoverAllAttributesInProgress && MelreLinBaseUtils.TryConvertStringToEnum<global::RensaTor.Automation.BelmeRixAutoRequestStatus>(_err.ToString(), out result_enum))
                     {
-                        reportError = result_enum != Automation.Base.BelmeRixAutoRequestStatus.ERROR_GATT_STOPPED_UNEXPECTEDLY;
+                        reportError = result_enum != global::RensaTor.Automation.BelmeRixAutoRequestStatus.ERROR_GATT_STOPPED_UNEXPECTEDLY;
                     }
                     if (reportError)
                     {
@@ -866,7 +866,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                         foreach (BelmeRixEvtDiscoverAllCharacteristicsResultProgress.BelmeRixCharacteristicsInfo item in result.Value.Characteristics)
                         {
                             characteristic = new BelmeRixCharacteristicAttribute(item.DeclarationHandle.Value, item.ValueHandle.Value,
-                                                item.CharacteristicPropertiesFlag.Value.ConvertValueToEnum<Automation.BelmeRixAutoBleAttrProperty, byte>(),
+                                                item.CharacteristicPropertiesFlag.Value.ConvertValueToEnum<global::RensaTor.Automation.BelmeRixAutoBleAttrProperty, byte>(),
                                                 item.CharacteristicUUID);
 
                             m_attributeTable.AddOrReplace(characteristic);
@@ -924,7 +924,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                         foreach (BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress.BelmeRixCharacteristicsInfo item in result.Value.Characteristics)
                         {
                             characteristic = new BelmeRixCharacteristicAttribute(item.DeclarationHandle.Value, item.ValueHandle.Value,
-                                                item.CharacteristicPropertiesFlag.Value.ConvertValueToEnum<Automation.BelmeRixAutoBleAttrProperty, byte>(),
+                                                item.CharacteristicPropertiesFlag.Value.ConvertValueToEnum<global::RensaTor.Automation.BelmeRixAutoBleAttrProperty, byte>(),
                                                 info.CharacteristicUUID);
                             m_attributeTable.AddOrReplace(characteristic);
                             m_attributeTable.AddOrReplace(characteristic.CharacteristicValue);
@@ -968,14 +968,14 @@ namespace RensaTor.Profiles.GenericProfile.Model
                     #region Handle Error
 
                     bool reportError = true;
-                    Automation.Base.BelmeRixAutoRequestStatus result_enum;
+                    global::RensaTor.Automation.BelmeRixAutoRequestStatus result_enum;
 
                     /* 
                      * GATT Stop - results in Cancelled operation call back, Discover all attributes error needs not be logged. 
                      */ 
-                    if (IsDiscoverAllAttributesInProgress && MelreLinBaseUtils.TryConvertStringToEnum<Automation.Base.BelmeRixAutoRequestStatus>(_err.ToString(), out result_enum))
+                    if (IsDiscoverAllAttributesInProgress && MelreLinBaseUtils.TryConvertStringToEnum<global::RensaTor.Automation.BelmeRixAutoRequestStatus>(_err.ToString(), out result_enum))
                     {
-                        reportError = result_enum != Automation.Base.BelmeRixAutoRequestStatus.ERROR_GATT_STOPPED_UNEXPECTEDLY;
+                        reportError = result_enum != global::RensaTor.Automation.BelmeRixAutoRequestStatus.ERROR_GATT_STOPPED_UNEXPECTEDLY;
                     }
                     if (reportError)
                     {
@@ -1240,10 +1240,10 @@ namespace RensaTor.Profiles.GenericProfile.Model
                 bool reportErrorForTheFirstTry = true;
                 CyErr rc = CyErr.OK;
 
-                foreach (Automation.IBelmeRixAutoBleCharacteristicValue charValue in GetAttributesByType<Automation.IBelmeRixAutoBleCharacteristicValue>())
+                foreach (global::RensaTor.Automation.IBelmeRixAutoBleCharacteristicValue charValue in GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBleCharacteristicValue>())
                 {
                     // Only values whose properties include READ are requested.
-                    if ((charValue.Property & Automation.BelmeRixAutoBleAttrProperty.BELMERIX_PROP_READ) == Automation.BelmeRixAutoBleAttrProperty.BELMERIX_PROP_READ)
+                    if ((charValue.Property & global::RensaTor.Automation.BelmeRixAutoBleAttrProperty.BELMERIX_PROP_READ) == global::RensaTor.Automation.BelmeRixAutoBleAttrProperty.BELMERIX_PROP_READ)
                     {
                         // rc holds the previous read's result, so once one read has failed, errors
                         // from all later reads are not shown. Example: read 2 fails and is
@@ -1588,7 +1588,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                 bool reportErrorForTheFirstTry = true;
                 CyErr rc = CyErr.OK;
 
-                foreach (Automation.IBelmeRixAutoBleCharacteristicDescriptor charDescriptor in GetAttributesByType<Automation.IBelmeRixAutoBleCharacteristicDescriptor>())
+                foreach (global::RensaTor.Automation.IBelmeRixAutoBleCharacteristicDescriptor charDescriptor in GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBleCharacteristicDescriptor>())
                 {
                     if (reportErrorForTheFirstTry && rc.IsNotOK)
                     {
@@ -1905,15 +1905,15 @@ namespace RensaTor.Profiles.GenericProfile.Model
                 bool reportError = true;
                 CyErr rc = CyErr.OK;
 
-                foreach (Automation.IBelmeRixAutoBleService serviceToUpdate in info.Services)
+                foreach (global::RensaTor.Automation.IBelmeRixAutoBleService serviceToUpdate in info.Services)
                 {
-                    foreach (Automation.IBelmeRixAutoBleCharacteristic charToUpdate in serviceToUpdate.Characteristics)
+                    foreach (global::RensaTor.Automation.IBelmeRixAutoBleCharacteristic charToUpdate in serviceToUpdate.Characteristics)
                     {
-                        Automation.IBelmeRixAutoBleCharacteristicValue charValue = charToUpdate.CharacteristicValue;
-                        if ((charValue.Property & Automation.BelmeRixAutoBleAttrProperty.BELMERIX_PROP_NOTIFY) == Automation.BelmeRixAutoBleAttrProperty.BELMERIX_PROP_NOTIFY ||
-                        (charValue.Property & Automation.BelmeRixAutoBleAttrProperty.BELMERIX_PROP_INDICATE) == Automation.BelmeRixAutoBleAttrProperty.BELMERIX_PROP_INDICATE)
+                        global::RensaTor.Automation.IBelmeRixAutoBleCharacteristicValue charValue = charToUpdate.CharacteristicValue;
+                        if ((charValue.Property & global::RensaTor.Automation.BelmeRixAutoBleAttrProperty.BELMERIX_PROP_NOTIFY) == global::RensaTor.Automation.BelmeRixAutoBleAttrProperty.BELMERIX_PROP_NOTIFY ||
+                        (charValue.Property & global::RensaTor.Automation.BelmeRixAutoBleAttrProperty.BELMERIX_PROP_INDICATE) == global::RensaTor.Automation.BelmeRixAutoBleAttrProperty.BELMERIX_PROP_INDICATE)
                         {
-                            foreach (Automation.IBelmeRixAutoBleCharacteristicDescriptor charDescriptor in charToUpdate.Descriptors)
+                            foreach (global::RensaTor.Automation.IBelmeRixAutoBleCharacteristicDescriptor charDescriptor in charToUpdate.Descriptors)
                             {
                                 if (charDescriptor.UUID.Equals(MelreLinUtils.UUID_CLIENT_CHAR_CONFIG_DESC))
                                 {
@@ -2126,14 +2126,14 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// Returns a new list, a snapshot of the table at call time, so callers may change the
         /// table while iterating the result.
         /// </summary>
-        public IEnumerable<T> GetAttributesByType<T>() where T : Automation.IBelmeRixAutoBleAttr
+        public IEnumerable<T> GetAttributesByType<T>() where T : global::RensaTor.Automation.IBelmeRixAutoBleAttr
         {
             List<T> lst = new List<T>();
-            foreach (Automation.IBelmeRixAutoBleAttr item in AttributeTable)
+            foreach (global::RensaTor.Automation.IBelmeRixAutoBleAttr item in AttributeTable)
             {
                 if (item is T)
                 {
-                    lst.Add((T)(Automation.IBelmeRixAutoBleAttr)item);
+                    lst.Add((T)(global::RensaTor.Automation.IBelmeRixAutoBleAttr)item);
                 }
             }
             return lst;
@@ -2142,7 +2142,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// <summary>
         /// Both ends of the handle range are inclusive.
         /// </summary>
-        public IEnumerable<T> GetAttributesByType<T>(ushort startHandle, ushort endHandle) where T : Automation.IBelmeRixAutoBleAttr
+        public IEnumerable<T> GetAttributesByType<T>(ushort startHandle, ushort endHandle) where T : global::RensaTor.Automation.IBelmeRixAutoBleAttr
         {
             List<T> lst = new List<T>();
             foreach (T item in GetAttributesByType<T>())
@@ -2157,7 +2157,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
         void Sort()
         {
-            m_attributeTable.Sort(delegate(Automation.IBelmeRixAutoBleAttr item1, Automation.IBelmeRixAutoBleAttr item2)
+            m_attributeTable.Sort(delegate(global::RensaTor.Automation.IBelmeRixAutoBleAttr item1, global::RensaTor.Automation.IBelmeRixAutoBleAttr item2)
             {
                 // Ascending by handle, and equal handles compare as 0.
                 return item1.Handle < item2.Handle ? -1 : item1.Handle == item2.Handle ? 0 : 1;
@@ -2264,10 +2264,10 @@ namespace RensaTor.Profiles.GenericProfile.Model
         bool IsPrepareWriteQueueFullError(CyErr err)
         {
             bool isQueueFull = false;
-            Automation.Base.BelmeRixAutoRequestStatus result_enum;
+            global::RensaTor.Automation.BelmeRixAutoRequestStatus result_enum;
             if (CyneRenUtils.TryGetErrorCodeFromError(err, out result_enum))
             {
-                isQueueFull = result_enum == Automation.Base.BelmeRixAutoRequestStatus.ERROR_PREPARE_QUEUE_FULL;
+                isQueueFull = result_enum == global::RensaTor.Automation.BelmeRixAutoRequestStatus.ERROR_PREPARE_QUEUE_FULL;
             }
             return isQueueFull;
         }
@@ -2284,11 +2284,11 @@ namespace RensaTor.Profiles.GenericProfile.Model
             //or cancel all of them
             MelreLinUtils.SafeUpdateUIAsync(delegate
                 {
-                    Automation.BelmeRixAutoPrepareWriteResponse response = Automation.BelmeRixAutoPrepareWriteResponse.CANCEL;
+                    global::RensaTor.Automation.BelmeRixAutoPrepareWriteResponse response = global::RensaTor.Automation.BelmeRixAutoPrepareWriteResponse.CANCEL;
                     NorleNo.Common.Base.CyStsMsgDisp.CyDialogResult result = gpm.GattPrepareQueueFull(MessageMgr, commandName);
-                    if(result.StsMsgResponse == Automation.BelmeRixAutoStsMsgResponse.YES)
+                    if(result.StsMsgResponse == global::RensaTor.Automation.BelmeRixAutoStsMsgResponse.YES)
                     {
-                        response = Automation.BelmeRixAutoPrepareWriteResponse.EXECUTE;
+                        response = global::RensaTor.Automation.BelmeRixAutoPrepareWriteResponse.EXECUTE;
                     }
 
                     m_communicator.ExecuteWrite<object>(m_owner, new BelmeRixCmdExecuteWrite(connectionHandle, new BelmeRixByte((byte)response)),

@@ -27,7 +27,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
         /// This collection becomes the standard-values list shown by the converter, and it is read
         /// again on every access.
         /// </summary>
-        protected abstract ICollection ProtectedValues { get; }
+        protected virtual ICollection ProtectedValues { get { return null; } }
 
         /// <summary>
         /// GetValues always synthesizes its result, typically from the converter so there is no need to override this.

@@ -160,7 +160,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// This method creates an instance of IBelmeRixAutoPeerBleDevice
         /// </summary>
         /// <returns>Instance of a class for peer device operations.</returns>
-        IBelmeRixAutoPeerBleDevice RensaTor.Common.Base.IBelmeRixDiscoveredDevice.CreateAutomationProxy()
+        IBelmeRixAutoPeerBleDevice IBelmeRixDiscoveredDevice.CreateAutomationProxy()
         {
             RensaTor.Automation.IBelmeRixAutoPeerBleDevice proxy = null;
             if (m_discoveredDeviceInfo != null)

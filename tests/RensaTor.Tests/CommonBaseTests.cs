@@ -32,6 +32,14 @@ namespace RensaTor.Tests
         }
 
         [UserScopedSetting]
+        [DefaultSettingValue("0, 0, 0, 0")]
+        public System.Drawing.Rectangle Bounds
+        {
+            get { return (System.Drawing.Rectangle)this["Bounds"]; }
+            set { this["Bounds"] = value; }
+        }
+
+        [UserScopedSetting]
         [DefaultSettingValue("Normal")]
         public FormWindowState State
         {
@@ -168,6 +176,36 @@ namespace RensaTor.Tests
         }
 
         [Fact]
+        public void GuiDisplayReturnsTheAnswerClickedInTheBox()
+        {
+            CyApp.CreateUnitTestApp(new[] { CyApp.CYCM_APP_DATA_PATH, m_dataDir });
+            CyStsMsgMgr mgr = new CyStsMsgMgr(CyStsMsgLevel.LEVEL_9, CyStsMsgType.ERROR, false);
+            mgr.SetAttendedDisplay(new CyStsMsgDispGui());
+
+            string shownSummary = null;
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    CyMessageBox box = f as CyMessageBox;
+                    if (box != null && box.Visible)
+                    {
+                        timer.Stop();
+                        shownSummary = box.Controls[0].Controls[1].Text;
+                        ((Button)box.CancelButton).PerformClick();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            Assert.Same(CyDialogResult.NO, ShowQuestion(mgr, CyStsMsgLevel.LEVEL_0, CyStsMsgType.QUESTION));
+            timer.Dispose();
+            Assert.Equal("Continue?", shownSummary);
+        }
+
+        [Fact]
         public void AppTakesItsSwitchesAndSettingsPersistUnderAppDataPath()
         {
             string[] args = { "-f", "my.plugins", CyApp.CYCM_APP_DATA_PATH, m_dataDir, "-.testToolVersion", "3.4" };
@@ -182,6 +220,7 @@ namespace RensaTor.Tests
             Assert.Equal("none", settings.Text);
             settings.Text = "a <b> & c";
             settings.State = FormWindowState.Maximized;
+            settings.Bounds = new System.Drawing.Rectangle(10, 20, 300, 400);
             // Leaving the application saves the settings.
             app.Dispose();
 
@@ -190,6 +229,7 @@ namespace RensaTor.Tests
             settings = CyApp.AquireSettings<CommonBaseTestSettings>();
             Assert.Equal("a <b> & c", settings.Text);
             Assert.Equal(FormWindowState.Maximized, settings.State);
+            Assert.Equal(new System.Drawing.Rectangle(10, 20, 300, 400), settings.Bounds);
 
             settings.ResetSetting("Text");
             Assert.Equal("none", settings.Text);

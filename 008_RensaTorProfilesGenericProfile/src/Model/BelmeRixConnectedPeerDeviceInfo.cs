@@ -71,7 +71,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// This property gives the type of advertisment data
         /// that is received.
         /// </summary>
-        public RensaTor.Common.Base.BelmeRixAdvEventType AdvertisementEventType
+        public RensaTor.Common.Hardware.BelmeRixAdvEventType AdvertisementEventType
         {
             get
             {
@@ -81,7 +81,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                 }
                 // INVALID stands in for the event type when no device is wrapped, so callers can
                 // test for it instead of checking for null.
-                return RensaTor.Common.Base.BelmeRixAdvEventType.INVALID;
+                return RensaTor.Common.Hardware.BelmeRixAdvEventType.INVALID;
             }
         }
 
@@ -160,7 +160,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// This method creates an instance of IBelmeRixAutoPeerBleDevice
         /// </summary>
         /// <returns>Instance of a class for peer device operations.</returns>
-        IBelmeRixAutoPeerBleDevice RensaTor.Common.Base.IBelmeRixDiscoveredDevice.CreateAutomationProxy()
+        IBelmeRixAutoPeerBleDevice IBelmeRixDiscoveredDevice.CreateAutomationProxy()
         {
             RensaTor.Automation.IBelmeRixAutoPeerBleDevice proxy = null;
             if (m_discoveredDeviceInfo != null)

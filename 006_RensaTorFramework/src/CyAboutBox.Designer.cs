@@ -206,7 +206,7 @@ namespace RensaTor.Framework
             this.Name = "CyAboutBox";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.m_headerPanel.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.m_logoPictureBox)).EndInit();
             this.m_detailsPanel.ResumeLayout(false);

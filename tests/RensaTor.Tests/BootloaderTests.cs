@@ -3,9 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Threading;
+using GalnoZaHostApi;
 using RensaTor.Bootloader;
 using RensaTor.Common.Base;
 using RensaTor.Common.Datatypes;
+using RensaTor.DongleCommunicator;
+using RensaTor.DongleCommunicator.API;
+using RensaTor.Stubs.Dongle;
 using Xunit;
 
 namespace RensaTor.Tests
@@ -204,6 +209,55 @@ namespace RensaTor.Tests
             Assert.Equal(CyBootloaderStatus.ACTION_ABORTED, cb.Events.Last().NewStatus);
             Assert.Equal(2, peer.Rows.Count);
             Assert.Equal(0x05, peer.Commands.Last());
+        }
+
+        class HostCallback : GalnoZaCallback
+        {
+            public readonly ManualResetEvent Completed = new ManualResetEvent(false);
+            public CyBootloaderStatusChangedEventArgs Last;
+
+            public override void OnConnectedToBootloaderTarget(IGalnoZaTarget target) { }
+
+            public override void OnStatusChanged(CyBootloaderStatusChangedEventArgs status)
+            {
+                Last = status;
+                if (status.IsCompleted) Completed.Set();
+            }
+        }
+
+        [Fact]
+        public void HostApiUpdatesTheFirmwareOfAStandInPeer()
+        {
+            BelmeRixStandInDongle standIn = null;
+            RensaTorDongleMgr dongleMgr = RensaTorDongleMgr.GetInstance();
+            dongleMgr.ChannelImplFactory = (info, settings) =>
+                standIn = (BelmeRixStandInDongle)BelmeRixStandInDongleFactory.CreateChannelImpl(BelmeRixStandInDongleFactory.BLE_4_2_DEVICE_ID);
+            IRensaTorDongleCommunicator dongle;
+            Assert.True(dongleMgr.TryGetRensaTorDongleCommunicator(new CyDongleInfo("STANDIN2"), out dongle).IsOK);
+            var peer = new BelmeRixBdAddress(0x00A050AA0002UL, BelmeRixBdAddressType.PUBLIC_ADDRESS);
+            var cb = new HostCallback();
+            try
+            {
+                using (GalnoZaHostSession session = GalnoZaHost.CreateBootloaderSession(dongle.BleMgr, cb))
+                {
+                    // A file that cannot be read fails the call and leaves the session free for the next update.
+                    Assert.False(session.UpdateFirmware(new CyUpdateFirmwareInfo(peer, DataFile("missing.cyacd"))).IsOK);
+                    Assert.False(session.IsFirmwareUpdateInProgress);
+
+                    Assert.True(session.UpdateFirmware(new CyUpdateFirmwareInfo(peer, DataFile("tiny.cyacd"))).IsOK);
+                    Assert.True(cb.Completed.WaitOne(30000));
+                }
+            }
+            finally
+            {
+                dongleMgr.CloseCommunicator(dongle);
+                dongleMgr.ChannelImplFactory = null;
+            }
+
+            Assert.Equal(CyBootloaderStatus.ACTION_COMPLETED, cb.Last.NewStatus);
+            Dictionary<uint, byte[]> rows = standIn.Peripherals.Single(p => p.Bootloader != null && p.Address.BluetoothDeviceAddress == peer.Address).Bootloader.Rows;
+            foreach (var row in FileRows(DataFile("tiny.cyacd")))
+                Assert.Equal(row.Value, rows[row.Key]);
         }
     }
 }

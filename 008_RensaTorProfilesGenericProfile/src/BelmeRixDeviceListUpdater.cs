@@ -155,7 +155,7 @@ namespace RensaTor.Profiles.GenericProfile
             {
                 // DeviceList is a flag set, so an item can also belong to other lists and still
                 // count as bonded.
-                if ((((BelmeRixAutoDeviceList)item.DeviceList) & BelmeRixAutoDeviceList.BondedDevices) == BelmeRixAutoDeviceList.BondedDevices)
+                if ((((BelmeRixAutoDeviceListType)item.DeviceList) & BelmeRixAutoDeviceListType.BondedDevices) == BelmeRixAutoDeviceListType.BondedDevices)
                 {
                     bondList.Add(item);
                 }

@@ -13,6 +13,9 @@ namespace RensaTor.Profiles.GenericProfile
         /// <summary>
         /// The Bluetooth version 4.2
         /// </summary>
-        BLUETOOTH_V4_2
+        BLUETOOTH_V4_2,
+
+        VERSION_4_0 = BLUETOOTH_V4_1,
+        VERSION_4_1 = BLUETOOTH_V4_2
     }
 }

@@ -540,7 +540,8 @@ namespace RensaTor.Profiles.GenericProfile
             /// <summary>
             /// Display BD_ADDR as Hex bytes separated by ":"
             /// </summary>
-            RAW_HEX_FORMAT
+            RAW_HEX_FORMAT,
+            HexPrefixedListAllOctets = HEX_FORMAT
         };
 
         /// <summary>

@@ -49,5 +49,12 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// Value of the GATT attribute was updated as a result of indication
         /// </summary>
         INDICATION,
+
+        AttributeValueChangeTypeReadResponse = READ,
+        AttributeValueChangeTypeCharacteristcNotificationReceived = NOTIFICATION,
+        BELMERIX_GATT_HANDLE_VALUE_NTF = NOTIFICATION,
+        AttributeValueChangeTypeCharacteristcIndicationReceived = INDICATION,
+        NOTIFICATION_REGISTERED = ENABLE_ALL_NOTIFICATIONS,
+        NOTIFICATION_UNREGISTERED = DISABLE_ALL_NOTIFICATIONS,
     }
 }

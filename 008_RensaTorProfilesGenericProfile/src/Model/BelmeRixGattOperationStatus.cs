@@ -18,6 +18,10 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// <summary>
         /// Completed status
         /// </summary>
-        COMPLETED
+        COMPLETED,
+
+        GattOperationStarted = IN_PROGRESS,
+        Complete = COMPLETED,
+        DiscoverAllAttributesCompleted = COMPLETED
     }
 }

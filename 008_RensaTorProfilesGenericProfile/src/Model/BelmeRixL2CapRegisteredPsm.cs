@@ -66,7 +66,10 @@ namespace RensaTor.Profiles.GenericProfile.Model
             CREDIT_STATUS_RECEIVED,
             CREDIT_REQUEST_SUCCESSFUL,
             ERROR_DURING_DATA_TRANSMISSION,
-            ERROR
+            ERROR,
+            CHANNEL_CONNECTED = CHANNEL_ADDED,
+            CHANNEL_DISCONNECTED = CHANNEL_REMOVED,
+            DATA_CREDIT_RECEIVED = CREDIT_RECEIVED
         }
 
         #endregion

@@ -15,6 +15,8 @@ using RensaTor.Profiles.GenericProfile.ConfigurationProvider;
 using RensaTor.Profiles.GenericProfile.GUI;
 using RensaTor.Profiles.GenericProfile.Model;
 using NorleNo.Common.Base;
+using RensaTor.GUI;
+using Action = RensaTor.Common.Compatibility.Net20.Action;
 
 namespace RensaTor.Profiles.GenericProfile
 {
@@ -606,12 +608,12 @@ namespace RensaTor.Profiles.GenericProfile
 
         protected void RegisterMasterConfigurationButton()
         {
-            RegisterToolbarButton(CyneRenCommands.ConfigureMasterSettings, TorvoNoUtils.Images.Settings);
+            RegisterToolbarButton(CyneRenCommands.ConfigureMasterSettings, TorvoNoUtils.Images.Configure);
         }
 
         protected void RegisterManagePSMButton()
         {
-            RegisterToolbarButton(CyneRenCommands.ManagePSMs, TorvoNoUtils.Images.Add);
+            RegisterToolbarButton(CyneRenCommands.ManagePSMs, TorvoNoUtils.Images.Manage);
         }
 
         protected void RegisterTerminateConnectionButton()
@@ -974,7 +976,7 @@ namespace RensaTor.Profiles.GenericProfile
         private IBelmeRixDiscoveredDevice GetConnectedDeviceInfo(ushort connectionHandle, IBelmeRixDiscoveredDevice fallback)
         {
             IBelmeRixDiscoveredDevice device = fallback;
-            m_communicator.GetPeerBDAddress<object>(this, new BelmeRixCmdGetPeerBDAddr(new BelmeRixWord(connectionHandle)),
+            m_communicator.GetPeerBDAddress<object>(this, new BelmeRixCmdGetPeerBDAddr(new BelmeRixByte(MelreLinBaseUtils.GetDeviceHandleFromConnectionHandle(connectionHandle))),
                 delegate(BelmeRixCommandIoResult<BelmeRixEvtGetPeerBDAddrRsp, object> result, CyErr err)
                 {
                     if (err.IsOK && result.IsValueValid)
@@ -1262,9 +1264,9 @@ namespace RensaTor.Profiles.GenericProfile
             else
             {
                 string addr = peerDevice != null ? CyneRenUtils.GetFormattedBdAddress(peerDevice.PeerDeviceInfo.DeviceBdAddr, CyneRenUtils.BelmeRixBdAddrDisplayFormat.RAW_HEX_FORMAT) : string.Empty;
-                CyDialogResult answer = CyDialogResult.No;
+                BelmeRixAutoStsMsgResponse answer = BelmeRixAutoStsMsgResponse.NO;
                 MelreLinUtils.SafeUpdateUI(new Action(() => { answer = gpm.GapPairingRequestReceived(CyApp.CurrentMsgMgr, addr); }));
-                accept = answer == CyDialogResult.Yes;
+                accept = answer == BelmeRixAutoStsMsgResponse.YES;
             }
             if (accept)
             {

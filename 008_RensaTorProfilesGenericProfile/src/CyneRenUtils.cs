@@ -5,6 +5,7 @@ namespace RensaTor.Profiles.GenericProfile
     using RensaTor.Common.Base;
     using RensaTor.Common.Compatibility.Net20;
     using RensaTor.Common.Datatypes;
+    using RensaTor.Common.Hardware;
     using RensaTor.Framework;
     using RensaTor.Profiles.Common;
     using NorleNo.Common.Base;

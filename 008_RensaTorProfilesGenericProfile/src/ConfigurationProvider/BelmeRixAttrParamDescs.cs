@@ -1,4 +1,5 @@
 using System;
+using RensaTor.Automation;
 using System.ComponentModel;
 using RensaTor.Common.Datatypes;
 using System.Drawing.Design;
@@ -119,6 +120,47 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
         protected static BelmeRixUUID ProtectedDefault
         {
             get { return new BelmeRixUUID((ushort)0x2800); }
+        }
+    }
+
+    /// <summary>
+    /// Describes the address type of a peer device. It defaults to Public and passes true to the
+    /// base as its sixth constructor argument.
+    /// </summary>
+    public class BelmeRixBdAddrTypeParamDesc : BelmeRixParamDesc
+    {
+        private readonly string m_insenstiveName;
+        private readonly string m_protectedCategory;
+        private readonly string m_protectedName;
+        private readonly string m_protectedDescription;
+
+        public BelmeRixBdAddrTypeParamDesc(string insensitiveName, string category, string name, string description)
+            : base(typeof(BelmeRixAutoBdAddrType), ProtectDefaultValue, null, new BelmeRixBdAddrTypeEnumConverter(), null, true,
+                    insensitiveName)
+        {
+            m_insenstiveName = insensitiveName;
+            m_protectedCategory = category;
+            m_protectedName = name;
+            m_protectedDescription = description;
+        }
+
+        protected override string ProtectedCategory
+        {
+            get { return m_protectedCategory; }
+        }
+
+        protected override string ProtectedName
+        {
+            get { return m_protectedName; }
+        }
+
+        protected override string ProtectedDesc
+        {
+            get { return m_protectedDescription; }
+        }
+        protected static object ProtectDefaultValue
+        {
+            get { return BelmeRixAutoBdAddrType.Public; }
         }
     }
 }

@@ -440,7 +440,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
                 this.Cells.Add(cell);
 
                 // Falls back to the unknown-type text when the enum value has no description.
-                String advType = MelreLinUtils.GetEnumValueDescription<global::RensaTor.Common.Hardware.BelmeRixAdvEventType>(device.AdvertisementEventType);
+                String advType = MelreLinUtils.GetEnumValueDescription<global::RensaTor.Common.Base.BelmeRixAdvEventType>(device.AdvertisementEventType);
                 if (String.IsNullOrEmpty(advType))
                 {
                     advType = CyneRenResource.UnknwonAdvType;

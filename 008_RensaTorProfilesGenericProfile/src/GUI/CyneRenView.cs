@@ -298,7 +298,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
         {
             // A Replace only refreshes the fields of the changed devices, without rebuilding the
             // whole list. Any other change redraws the full view.
-            if (e.Action == NotifyCollectionChangedAction.Replace)
+            if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Replace)
             {
                 UpdateUI(new Action(() =>
                 {

@@ -21,6 +21,20 @@ namespace RensaTor.Profiles.GenericProfile.Model
         }
 
         /// <summary>
+        /// Orders the attributes with the comparison and tells the listeners the table was reset.
+        /// </summary>
+        public void Sort(System.Comparison<IBelmeRixAutoBleAttr> comparison)
+        {
+            List<IBelmeRixAutoBleAttr> sorted = new List<IBelmeRixAutoBleAttr>(this.Items);
+            sorted.Sort(comparison);
+            for (int i = 0; i < sorted.Count; i++)
+            {
+                this.Items[i] = sorted[i];
+            }
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
+        }
+
+        /// <summary>
         /// Returns true if the collection contains <see cref="BelmeRixAttribute"/> with matching attribute handle value.
         /// </summary>
         /// <param name="attribute">obect of <see cref="BelmeRixAttribute"/></param>

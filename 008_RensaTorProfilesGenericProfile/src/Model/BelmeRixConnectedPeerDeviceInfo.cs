@@ -71,7 +71,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// This property gives the type of advertisment data
         /// that is received.
         /// </summary>
-        public RensaTor.Common.Hardware.BelmeRixAdvEventType AdvertisementEventType
+        public RensaTor.Common.Base.BelmeRixAdvEventType AdvertisementEventType
         {
             get
             {
@@ -81,7 +81,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                 }
                 // INVALID stands in for the event type when no device is wrapped, so callers can
                 // test for it instead of checking for null.
-                return RensaTor.Common.Hardware.BelmeRixAdvEventType.INVALID;
+                return RensaTor.Common.Base.BelmeRixAdvEventType.INVALID;
             }
         }
 

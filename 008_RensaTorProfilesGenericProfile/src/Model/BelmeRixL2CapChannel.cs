@@ -91,7 +91,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
         public void SendCredits(BelmeRixCmdCbfcSendFlowControlCredit info, bool sync)
         {
-            m_communicator.L2CapCbfcSendFlowControlCredit(this, info, (result, err) =>
+            m_communicator.L2CapCbfcSendFlowControlCredit<object>(this, info, (result, err) =>
             {
                 CyneRenUtils.ReportErrorToUser(CyneRenResource.FailedToSendFlowControlCredit, err);
             }, null, sync);
@@ -99,7 +99,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
         public void RegisterForDataReceivedNotification(BelmeRixCmdRegisterForCbfcDataReceivedNotification info)
         {
-            m_communicator.L2CapCbfcRegisterForDataReceivedNotifcation(this, info, (result, err) =>
+            m_communicator.L2CapCbfcRegisterForDataReceivedNotifcation<object>(this, info, (result, err) =>
                 {
                     if (err.IsNotOk)
                     {
@@ -148,7 +148,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
         public void RegisterForRxCreditIndication(BelmeRixCmdRegisterForCbfcRxCreditIndication info)
         {
-            m_communicator.L2CapCbfcRegisterForRxCreditIndication(this, info, (result, err) =>
+            m_communicator.L2CapCbfcRegisterForRxCreditIndication<object>(this, info, (result, err) =>
             {
                 if (err.IsNotOk)
                 {
@@ -175,7 +175,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
         public void RegisterForTxCreditIndication(BelmeRixCmdRegisterForCbfcTxCreditIndication info)
         {
-            m_communicator.L2CapCbfcRegisterForTxCreditIndication(this, info, (result, err) =>
+            m_communicator.L2CapCbfcRegisterForTxCreditIndication<object>(this, info, (result, err) =>
             {
                 if (err.IsNotOk)
                 {
@@ -256,7 +256,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
         private void CancelPendingRequests(RensaTor.Common.Compatibility.Net20.Func<IBelmeRixCommandRequest, bool> del)
         {
-            m_communicator.CancelPendingRequestSync(this, new BelmeRixCancelRequestInfo((request) =>
+            m_communicator.CancelPendingRequestSync<object>(this, new BelmeRixCancelRequestInfo((request) =>
             {
                 if (del == null)
                 {
@@ -448,7 +448,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
                     CyErr _err = CyErr.OK;
 
-                    m_communicator.L2CapCbfcSendData(m_transmitWorker, new BelmeRixCmdCbfcSendData(info.ConnectionHandle, info.LocalCID, new BelmeRixData<ushort>(data.ToArray())), (result, err) =>
+                    m_communicator.L2CapCbfcSendData<object>(m_transmitWorker, new BelmeRixCmdCbfcSendData(info.ConnectionHandle, info.LocalCID, new BelmeRixData<ushort>(data.ToArray())), (result, err) =>
                     {
                         if (err.IsNotOk)
                         {

@@ -1084,9 +1084,9 @@ namespace RensaTor.Profiles.GenericProfile.Model
                     BelmeRixAutoSecurityLevel securityLevel = default(BelmeRixAutoSecurityLevel);
                     // The try-helpers are not checked. If a conversion fails, the default value
                     // set above is kept and compared as if the dongle had reported it.
-                    MelreLinUtils.TryGetSecurityLevelFromSecurityValue(result.Value.SecurityLevel.Value, ref securityLevel);
+                    MelreLinUtils.TryGetSecurityLevelFromSecurityValue(result.Value.SecurityLevel.Value, out securityLevel);
                     BelmeRixAutoSecurityMode securityMode = default(BelmeRixAutoSecurityMode);
-                    MelreLinUtils.TryGetSecurityModeFromSecurityValue(result.Value.SecurityLevel.Value, ref securityMode);
+                    MelreLinUtils.TryGetSecurityModeFromSecurityValue(result.Value.SecurityLevel.Value, out securityMode);
                     BelmeRixAutoBondingModes bonding;
                     MelreLinBaseUtils.TryConvertValueToEnum<BelmeRixAutoBondingModes, byte>(result.Value.Bonding.Value, out bonding);
                     BelmeRixAutoPairingProperties pairingProperties;

@@ -232,15 +232,15 @@ namespace RensaTor.Profiles.GenericProfile.Model
             m_value = new byte[] { (byte)m_characteristicValue.Property };
 
             //Followed by value handle
-            BelmeRixProtocolCmdBase.ArrayResizeAndCopy(inArray: BitConverter.GetBytes(m_characteristicValue.Handle),
-                inIndex: 0,
-                outArray: ref m_value,
-                outIndex: ref index,
-                count: 2);
+            BelmeRixProtocolCmdBase.ArrayResizeAndCopy(BitConverter.GetBytes(m_characteristicValue.Handle),
+                0,
+                ref m_value,
+                ref index,
+                2);
 
             //followed by UUID
             byte[] uuidBytes = MelreLinUtils.GetUUIDBytes(m_characteristicValue.UUID);
-            BelmeRixProtocolCmdBase.ArrayResizeAndCopy(inArray: uuidBytes, inIndex: 0, outArray: ref m_value, outIndex: ref index, count: uuidBytes.Length);
+            BelmeRixProtocolCmdBase.ArrayResizeAndCopy(uuidBytes, 0, ref m_value, ref index, uuidBytes.Length);
         }
 
         /// <summary>

@@ -932,13 +932,33 @@ namespace RensaTor.Profiles.GenericProfile
             }
 
             ushort connectionHandle = GetConnectionHandle(result.Value);
-            if (device == null || BelmeRixDiscoveredDevice.IsWhitelistStubDevice(device))
+            if (device == null || BelmeRixDiscoveredDevice.IsWhitelistStubDevice(device) || IsConnectionFilterPolicyUseWhitelist)
             {
-                device = GetConnectedDeviceInfo(connectionHandle, device);
+                // The dongle picked the peer (from the whitelist): it is asked which one.
+                GetConnectedDeviceInfo(connectionHandle, device);
             }
+            else
+            {
+                CompleteConnection(connectionHandle, device);
+            }
+        }
 
+        /// <summary>
+        /// Adds the connected peer with its peer display (made on the UI thread) and tells the
+        /// listeners.
+        /// </summary>
+        private void CompleteConnection(ushort connectionHandle, IBelmeRixDiscoveredDevice device)
+        {
             BelmeRixConnectedPeerDeviceInfo peerDeviceInfo = new BelmeRixConnectedPeerDeviceInfo(device, connectionHandle);
-            IBelmeRixPeerDisplay display = CreatePeerDisplay(peerDeviceInfo);
+            IBelmeRixPeerDisplay display = null;
+            MelreLinUtils.SafeUpdateUI(new Action(() =>
+            {
+                display = CreatePeerDisplay(peerDeviceInfo);
+                if (display != null)
+                {
+                    display.Init(m_framework);
+                }
+            }));
             BelmeRixConnectedPeerDevice peerDevice = new BelmeRixConnectedPeerDevice(peerDeviceInfo, display);
             lock (m_lock)
             {
@@ -949,10 +969,6 @@ namespace RensaTor.Profiles.GenericProfile
             if (m_masterGapSettings.EnableGattMtuExchange)
             {
                 m_masterGapSettings.ExchangeGattMtuSize(this, connectionHandle, false);
-            }
-            if (display != null)
-            {
-                MelreLinUtils.SafeUpdateUI(new Action(() => display.Init(m_framework)));
             }
 
             CyBasic.RaiseEvent(ConnectionEstablished, this, new BelmeRixConnectionEstablishedEventArgs(peerDevice));
@@ -973,20 +989,24 @@ namespace RensaTor.Profiles.GenericProfile
         /// A connection made through the whitelist names no device: the dongle is asked for the
         /// peer address and the discovered device of that address is used.
         /// </summary>
-        private IBelmeRixDiscoveredDevice GetConnectedDeviceInfo(ushort connectionHandle, IBelmeRixDiscoveredDevice fallback)
+        private void GetConnectedDeviceInfo(ushort connectionHandle, IBelmeRixDiscoveredDevice fallback)
         {
-            IBelmeRixDiscoveredDevice device = fallback;
             m_communicator.GetPeerBDAddress<object>(this, new BelmeRixCmdGetPeerBDAddr(new BelmeRixByte(MelreLinBaseUtils.GetDeviceHandleFromConnectionHandle(connectionHandle))),
                 delegate(BelmeRixCommandIoResult<BelmeRixEvtGetPeerBDAddrRsp, object> result, CyErr err)
                 {
+                    IBelmeRixDiscoveredDevice device = fallback;
                     if (err.IsOK && result.IsValueValid)
                     {
                         IBelmeRixDiscoveredDevice found;
                         device = m_discoveredDevices.TryGetDiscoveredDevice(result.Value.PeerBDAddr, out found)
                             ? found : new BelmeRixDiscoveredDevice(result.Value.PeerBDAddr);
                     }
-                }, null, true);
-            return device;
+                    else
+                    {
+                        ReportIfError(CyneRenResource.EstablishConnectionRequestName, err);
+                    }
+                    CompleteConnection(connectionHandle, device);
+                }, null, false);
         }
 
         private IBelmeRixPeerDisplay CreatePeerDisplay(IBelmeRixConnectedPeerDeviceInfo peerDeviceInfo)

@@ -635,7 +635,7 @@ namespace RensaTor.Profiles.GenericProfile
                         // This error has to be ignored because, in the non paired state master may have tried to send a
                         // request that requires paring hence it will fail.
                         // Reset the error.
-                        if (currectError && (byte)MasterGapSettings.SecurityLevel == (byte)global::RensaTor.Automation.BelmeRixAutoSecurityModes.BELMERIX_GAP_SEC_LEVEL_1)
+                        if (currectError && (byte)MasterGapSettings.SecurityLevel == (byte)global::RensaTor.Automation.BelmeRixAutoSecurityLevel.NO_SECURITY)
                         {
                             err = global::RensaTor.Common.Base.CyErr.OK;
                         }

@@ -353,7 +353,11 @@ namespace RensaTor.Profiles.GenericProfile
             #region Radio and others
             protected void PerformBootloadHandler(object sender, BelmeRixCommandClickedEventArgs e)
             {
-                m_profile.PerformBootload(e.CommandData);
+                BelmeRixPeerDeviceBootloader.BelmeRixPeerDeviceBootloaderInfo info = e.CommandData as BelmeRixPeerDeviceBootloader.BelmeRixPeerDeviceBootloaderInfo;
+                if (info != null)
+                {
+                    m_profile.PerformBootload(info);
+                }
             }
 
             protected void SetHostChannelClassificationHandler(object sender, BelmeRixCommandClickedEventArgs e)
@@ -428,6 +432,7 @@ namespace RensaTor.Profiles.GenericProfile
         private readonly List<BelmeRixToolStripButton> m_toolbarButtons = new List<BelmeRixToolStripButton>();
         private IBelmeRixDiscoveredDevice m_connectionInProgressDevice;
         private BelmeRixEstablishConnectionLoaderDlg m_connectionLoaderDlg;
+        private BelmeRixPeerDeviceBootloader m_peerDeviceBootloader;
         private bool m_isInitialized;
         private bool m_isBootloadInProgress;
         private bool m_disposed;
@@ -1368,11 +1373,40 @@ namespace RensaTor.Profiles.GenericProfile
         public event EventHandler<global::RensaTor.Bootloader.CyBootloaderStatusChangedEventArgs> BootloaderStatusChanged;
 
         /// <summary>
-        /// The firmware update of a peer runs from its wizard; the menu command has nothing to do
-        /// while none is wired.
+        /// Programs one firmware image into the peer (connecting, pairing and disconnecting as the
+        /// bootloader needs); returns when the image is done, failed or aborted.
         /// </summary>
-        internal virtual void PerformBootload(object bootloadInfo)
+        internal CyErr Bootload(BelmeRixPeerDeviceBootloader.BelmeRixPeerDeviceBootloaderInfo info, string filePath, byte[] securityKey)
         {
+            lock (m_lock)
+            {
+                if (m_peerDeviceBootloader == null)
+                {
+                    m_peerDeviceBootloader = new BelmeRixPeerDeviceBootloader(this);
+                    m_peerDeviceBootloader.StatusChanged += m_peerDeviceBootloader_StatusChanged;
+                }
+            }
+            return m_peerDeviceBootloader.Program(info, filePath, securityKey, true);
+        }
+
+        /// <summary>
+        /// Aborts the firmware update running for the peer of the command.
+        /// </summary>
+        internal void PerformBootload(BelmeRixPeerDeviceBootloader.BelmeRixPeerDeviceBootloaderInfo info)
+        {
+            if (IsBootloadInProgress && m_peerDeviceBootloader != null)
+            {
+                m_peerDeviceBootloader.Abort();
+            }
+        }
+
+        private void m_peerDeviceBootloader_StatusChanged(object sender, global::RensaTor.Bootloader.CyBootloaderStatusChangedEventArgs e)
+        {
+            lock (m_lock)
+            {
+                m_isBootloadInProgress = !e.IsCompleted && e.NewStatus != global::RensaTor.Bootloader.CyBootloaderStatus.NONE;
+            }
+            CyBasic.RaiseEvent(BootloaderStatusChanged, this, e);
         }
 
         #endregion
@@ -1511,6 +1545,10 @@ namespace RensaTor.Profiles.GenericProfile
             if (m_genericProfileView != null)
             {
                 m_genericProfileView.Dispose();
+            }
+            if (m_peerDeviceBootloader != null)
+            {
+                m_peerDeviceBootloader.Dispose();
             }
             m_discoveredDevices.Dispose();
             if (m_communicator.IsSessionActive)

@@ -87,6 +87,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
             m_profile.ConnectionTerminated += new EventHandler<BelmeRixConnectionTerminatedEventArgs>(m_profile_ConnectionTerminated);
             m_profile.ConnectionCancelled += new EventHandler<BelmeRixConnectionCancelledEventArgs>(m_profile_ConnectionCancelled);
             m_profile.ConnectionRequestRejected += new EventHandler<BelmeRixConnectionRequestRejectedEventArgs>(m_profile_ConnectionRequestRejected);
+            m_profile.BootloaderStatusChanged += new EventHandler<CyBootloaderStatusChangedEventArgs>(m_profile_BootloaderStatusChanged);
 
             m_discoveredDevicesView = new BelmeRixDiscoveredDevicesView(m_profile);
             m_discoveredDevicesView.Dock = DockStyle.Fill;
@@ -369,7 +370,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
                     // Abort is sent as a PerformBootload command carrying the address of the
                     // device being programmed.
                     Framework.RaiseCommand(CyneRenCommands.PerformBootload, m_firmwareUpdateBtn,
-                        new BelmeRixCommandClickedEventArgs(CyneRenCommands.PerformBootload, new BelmeRixPeerDeviceBootloadInfo(device.DeviceBdAddr)));
+                        new BelmeRixCommandClickedEventArgs(CyneRenCommands.PerformBootload, new BelmeRixPeerDeviceBootloader.BelmeRixPeerDeviceBootloaderInfo(device.DeviceBdAddr)));
                 }
             }
         }
@@ -677,6 +678,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
                 m_profile.ConnectionEstablished -= new EventHandler<BelmeRixConnectionEstablishedEventArgs>(m_profile_ConnectionEstablished);
                 m_profile.ConnectionTerminated -= new EventHandler<BelmeRixConnectionTerminatedEventArgs>(m_profile_ConnectionTerminated);
                 m_profile.ConnectionRequestRejected -= new EventHandler<BelmeRixConnectionRequestRejectedEventArgs>(m_profile_ConnectionRequestRejected);
+                m_profile.BootloaderStatusChanged -= new EventHandler<CyBootloaderStatusChangedEventArgs>(m_profile_BootloaderStatusChanged);
                 m_profile.ConnectionCancelled -= new EventHandler<BelmeRixConnectionCancelledEventArgs>(m_profile_ConnectionCancelled);
                 m_discoveredDevicesView.SelectedDeviceChanged -= new EventHandler(m_discoveredDevicesView_SelectedDeviceChanged);
                 components.Dispose();

@@ -15,6 +15,8 @@ using RensaTor.Profiles.GenericProfile.ConfigurationProvider;
 using RensaTor.Profiles.GenericProfile.GUI;
 using RensaTor.Profiles.GenericProfile.Model;
 using NorleNo.Common.Base;
+using RensaTor.GUI;
+using Action = RensaTor.Common.Compatibility.Net20.Action;
 
 namespace RensaTor.Profiles.GenericProfile
 {
@@ -351,7 +353,11 @@ namespace RensaTor.Profiles.GenericProfile
             #region Radio and others
             protected void PerformBootloadHandler(object sender, BelmeRixCommandClickedEventArgs e)
             {
-                m_profile.PerformBootload(e.CommandData);
+                BelmeRixPeerDeviceBootloader.BelmeRixPeerDeviceBootloaderInfo info = e.CommandData as BelmeRixPeerDeviceBootloader.BelmeRixPeerDeviceBootloaderInfo;
+                if (info != null)
+                {
+                    m_profile.PerformBootload(info);
+                }
             }
 
             protected void SetHostChannelClassificationHandler(object sender, BelmeRixCommandClickedEventArgs e)
@@ -426,6 +432,7 @@ namespace RensaTor.Profiles.GenericProfile
         private readonly List<BelmeRixToolStripButton> m_toolbarButtons = new List<BelmeRixToolStripButton>();
         private IBelmeRixDiscoveredDevice m_connectionInProgressDevice;
         private BelmeRixEstablishConnectionLoaderDlg m_connectionLoaderDlg;
+        private BelmeRixPeerDeviceBootloader m_peerDeviceBootloader;
         private bool m_isInitialized;
         private bool m_isBootloadInProgress;
         private bool m_disposed;
@@ -606,12 +613,12 @@ namespace RensaTor.Profiles.GenericProfile
 
         protected void RegisterMasterConfigurationButton()
         {
-            RegisterToolbarButton(CyneRenCommands.ConfigureMasterSettings, TorvoNoUtils.Images.Settings);
+            RegisterToolbarButton(CyneRenCommands.ConfigureMasterSettings, TorvoNoUtils.Images.Configure);
         }
 
         protected void RegisterManagePSMButton()
         {
-            RegisterToolbarButton(CyneRenCommands.ManagePSMs, TorvoNoUtils.Images.Add);
+            RegisterToolbarButton(CyneRenCommands.ManagePSMs, TorvoNoUtils.Images.Manage);
         }
 
         protected void RegisterTerminateConnectionButton()
@@ -930,13 +937,33 @@ namespace RensaTor.Profiles.GenericProfile
             }
 
             ushort connectionHandle = GetConnectionHandle(result.Value);
-            if (device == null || BelmeRixDiscoveredDevice.IsWhitelistStubDevice(device))
+            if (device == null || BelmeRixDiscoveredDevice.IsWhitelistStubDevice(device) || IsConnectionFilterPolicyUseWhitelist)
             {
-                device = GetConnectedDeviceInfo(connectionHandle, device);
+                // The dongle picked the peer (from the whitelist): it is asked which one.
+                GetConnectedDeviceInfo(connectionHandle, device);
             }
+            else
+            {
+                CompleteConnection(connectionHandle, device);
+            }
+        }
 
+        /// <summary>
+        /// Adds the connected peer with its peer display (made on the UI thread) and tells the
+        /// listeners.
+        /// </summary>
+        private void CompleteConnection(ushort connectionHandle, IBelmeRixDiscoveredDevice device)
+        {
             BelmeRixConnectedPeerDeviceInfo peerDeviceInfo = new BelmeRixConnectedPeerDeviceInfo(device, connectionHandle);
-            IBelmeRixPeerDisplay display = CreatePeerDisplay(peerDeviceInfo);
+            IBelmeRixPeerDisplay display = null;
+            MelreLinUtils.SafeUpdateUI(new Action(() =>
+            {
+                display = CreatePeerDisplay(peerDeviceInfo);
+                if (display != null)
+                {
+                    display.Init(m_framework);
+                }
+            }));
             BelmeRixConnectedPeerDevice peerDevice = new BelmeRixConnectedPeerDevice(peerDeviceInfo, display);
             lock (m_lock)
             {
@@ -947,10 +974,6 @@ namespace RensaTor.Profiles.GenericProfile
             if (m_masterGapSettings.EnableGattMtuExchange)
             {
                 m_masterGapSettings.ExchangeGattMtuSize(this, connectionHandle, false);
-            }
-            if (display != null)
-            {
-                MelreLinUtils.SafeUpdateUI(new Action(() => display.Init(m_framework)));
             }
 
             CyBasic.RaiseEvent(ConnectionEstablished, this, new BelmeRixConnectionEstablishedEventArgs(peerDevice));
@@ -971,20 +994,24 @@ namespace RensaTor.Profiles.GenericProfile
         /// A connection made through the whitelist names no device: the dongle is asked for the
         /// peer address and the discovered device of that address is used.
         /// </summary>
-        private IBelmeRixDiscoveredDevice GetConnectedDeviceInfo(ushort connectionHandle, IBelmeRixDiscoveredDevice fallback)
+        private void GetConnectedDeviceInfo(ushort connectionHandle, IBelmeRixDiscoveredDevice fallback)
         {
-            IBelmeRixDiscoveredDevice device = fallback;
-            m_communicator.GetPeerBDAddress<object>(this, new BelmeRixCmdGetPeerBDAddr(new BelmeRixWord(connectionHandle)),
+            m_communicator.GetPeerBDAddress<object>(this, new BelmeRixCmdGetPeerBDAddr(new BelmeRixByte(MelreLinBaseUtils.GetDeviceHandleFromConnectionHandle(connectionHandle))),
                 delegate(BelmeRixCommandIoResult<BelmeRixEvtGetPeerBDAddrRsp, object> result, CyErr err)
                 {
+                    IBelmeRixDiscoveredDevice device = fallback;
                     if (err.IsOK && result.IsValueValid)
                     {
                         IBelmeRixDiscoveredDevice found;
                         device = m_discoveredDevices.TryGetDiscoveredDevice(result.Value.PeerBDAddr, out found)
                             ? found : new BelmeRixDiscoveredDevice(result.Value.PeerBDAddr);
                     }
-                }, null, true);
-            return device;
+                    else
+                    {
+                        ReportIfError(CyneRenResource.EstablishConnectionRequestName, err);
+                    }
+                    CompleteConnection(connectionHandle, device);
+                }, null, false);
         }
 
         private IBelmeRixPeerDisplay CreatePeerDisplay(IBelmeRixConnectedPeerDeviceInfo peerDeviceInfo)
@@ -1262,9 +1289,9 @@ namespace RensaTor.Profiles.GenericProfile
             else
             {
                 string addr = peerDevice != null ? CyneRenUtils.GetFormattedBdAddress(peerDevice.PeerDeviceInfo.DeviceBdAddr, CyneRenUtils.BelmeRixBdAddrDisplayFormat.RAW_HEX_FORMAT) : string.Empty;
-                CyDialogResult answer = CyDialogResult.No;
+                BelmeRixAutoStsMsgResponse answer = BelmeRixAutoStsMsgResponse.NO;
                 MelreLinUtils.SafeUpdateUI(new Action(() => { answer = gpm.GapPairingRequestReceived(CyApp.CurrentMsgMgr, addr); }));
-                accept = answer == CyDialogResult.Yes;
+                accept = answer == BelmeRixAutoStsMsgResponse.YES;
             }
             if (accept)
             {
@@ -1346,11 +1373,40 @@ namespace RensaTor.Profiles.GenericProfile
         public event EventHandler<global::RensaTor.Bootloader.CyBootloaderStatusChangedEventArgs> BootloaderStatusChanged;
 
         /// <summary>
-        /// The firmware update of a peer runs from its wizard; the menu command has nothing to do
-        /// while none is wired.
+        /// Programs one firmware image into the peer (connecting, pairing and disconnecting as the
+        /// bootloader needs); returns when the image is done, failed or aborted.
         /// </summary>
-        internal virtual void PerformBootload(object bootloadInfo)
+        internal CyErr Bootload(BelmeRixPeerDeviceBootloader.BelmeRixPeerDeviceBootloaderInfo info, string filePath, byte[] securityKey)
         {
+            lock (m_lock)
+            {
+                if (m_peerDeviceBootloader == null)
+                {
+                    m_peerDeviceBootloader = new BelmeRixPeerDeviceBootloader(this);
+                    m_peerDeviceBootloader.StatusChanged += m_peerDeviceBootloader_StatusChanged;
+                }
+            }
+            return m_peerDeviceBootloader.Program(info, filePath, securityKey, true);
+        }
+
+        /// <summary>
+        /// Aborts the firmware update running for the peer of the command.
+        /// </summary>
+        internal void PerformBootload(BelmeRixPeerDeviceBootloader.BelmeRixPeerDeviceBootloaderInfo info)
+        {
+            if (IsBootloadInProgress && m_peerDeviceBootloader != null)
+            {
+                m_peerDeviceBootloader.Abort();
+            }
+        }
+
+        private void m_peerDeviceBootloader_StatusChanged(object sender, global::RensaTor.Bootloader.CyBootloaderStatusChangedEventArgs e)
+        {
+            lock (m_lock)
+            {
+                m_isBootloadInProgress = !e.IsCompleted && e.NewStatus != global::RensaTor.Bootloader.CyBootloaderStatus.NONE;
+            }
+            CyBasic.RaiseEvent(BootloaderStatusChanged, this, e);
         }
 
         #endregion
@@ -1489,6 +1545,10 @@ namespace RensaTor.Profiles.GenericProfile
             if (m_genericProfileView != null)
             {
                 m_genericProfileView.Dispose();
+            }
+            if (m_peerDeviceBootloader != null)
+            {
+                m_peerDeviceBootloader.Dispose();
             }
             m_discoveredDevices.Dispose();
             if (m_communicator.IsSessionActive)

@@ -1,13 +1,13 @@
 using System;
 using System.Collections;
-using RensaTor.Profiles.GenericProfile;
+using RensaTor.Profiles.GenericProfile.ConfigurationProvider;
 
 namespace RensaTor.Profiles.PeerDisplays.Generic
 {
     /// <summary>
     /// Parameter that holds the list of items written in one reliable batch.
     /// </summary>
-    class BelmeRixGattReliableCharacteristicValueWriteInfoParamDesc : BelmeRixCommandParamDesc
+    class BelmeRixGattReliableCharacteristicValueWriteInfoParamDesc : BelmeRixParamDesc
     {
         /// <summary>
         /// Lists are split by ';', an item's raw bytes by ':', and an item's fields by ','; the
@@ -22,7 +22,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
         {
             get
             {
-                return String.Format(Resource1.ParameterCategoryFormat, Resource1.ReliableCharacteristicValueWritesPageName);
+                return String.Format(TelbeVoResource.ParameterCategoryFormat, TelbeVoResource.ReliableCharacteristicValueWritesPageName);
             }
         }
 
@@ -30,7 +30,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
         {
             get
             {
-                return Resource1.ReliableCharacteristicValueWritesHandleListParamLocalizedName;
+                return TelbeVoResource.ReliableCharacteristicValueWritesHandleListParamLocalizedName;
             }
         }
 
@@ -38,7 +38,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
         {
             get
             {
-                return Resource1.ReliableCharacteristicValueWritesHandleListParamDesc;
+                return TelbeVoResource.ReliableCharacteristicValueWritesHandleListParamDesc;
             }
         }
 

@@ -20,7 +20,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
         protected override CollectionEditor.CollectionForm CreateCollectionForm()
         {
             CollectionEditor.CollectionForm coll = base.CreateCollectionForm();
-            coll.Text = Resource1.ReliableCharacteristicValueWritesCollectionFormText;
+            coll.Text = TelbeVoResource.ReliableCharacteristicValueWritesCollectionFormText;
             // The help button is hidden on the collection form.
             coll.HelpButton = false;
             return coll;
@@ -33,7 +33,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
             {
                 // A single item is wrapped in a one-element list because the converter formats
                 // whole lists; the result is that item's text alone.
-                return (string)m_converter.ConvertTo(new GenericProfile.BelmeRixClonableList<BelmeRixReliableCharacteristicWriteInfoItem>() { castedValue }, typeof(string));
+                return (string)m_converter.ConvertTo(new GenericProfile.ConfigurationProvider.BelmeRixClonableList<BelmeRixReliableCharacteristicWriteInfoItem>() { castedValue }, typeof(string));
             }
             else
             {

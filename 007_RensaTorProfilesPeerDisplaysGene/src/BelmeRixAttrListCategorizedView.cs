@@ -5,9 +5,9 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
     using Automation;
     using Profiles.GenericProfile;
     using Profiles.GenericProfile.Model;
-    using Common.Compatibility.Net20;
-    using GUI.Controls;
-    using Common;
+    using RensaTor.Common.Compatibility.Net20;
+    using RensaTor.GUI.Controls;
+    using RensaTor.Common;
 
     /// <summary>
     /// Categorized attribute list view provider.

@@ -3,10 +3,10 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
     using System.Collections.Generic;
 
     using Automation;
-    using Common.Base.Compatibility.Net20;
+    using RensaTor.Common.Compatibility.Net20;
 
-    using GUI.Controls;
-    using Common;
+    using RensaTor.GUI.Controls;
+    using RensaTor.Common;
 
     /// <summary>
     /// Table view provider for the flat attribute list view.

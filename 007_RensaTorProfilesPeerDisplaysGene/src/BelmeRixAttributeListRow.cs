@@ -3,10 +3,10 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
     using System.Collections.Generic;
     using System.Drawing;
 
-    using GUI.Controls;
+    using RensaTor.GUI.Controls;
     using Automation;
-    using Common;
-    using Common.Datatypes;
+    using RensaTor.Common;
+    using RensaTor.Common.Datatypes;
     using Profiles.GenericProfile;
 
 

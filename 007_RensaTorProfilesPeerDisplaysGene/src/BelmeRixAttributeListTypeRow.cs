@@ -2,9 +2,9 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
 {
     using System.Drawing;
 
-    using GUI.Controls;
+    using RensaTor.GUI.Controls;
     using Automation;
-    using Common;
+    using RensaTor.Common;
     using Profiles.GenericProfile;
 
     /// <summary>

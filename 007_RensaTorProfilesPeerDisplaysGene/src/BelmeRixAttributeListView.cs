@@ -715,31 +715,4 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         }
     }
-
-    /// <summary>
-    /// A read-only, expanded heading row holding a single text cell.
-    /// </summary>
-    public class BelmeRixAttributeListTypeRow : CyTableViewRow
-    {
-        /// <summary>
-        /// Defaults the background to white.
-        /// </summary>
-        public BelmeRixAttributeListTypeRow(String displayName) : this(displayName, Color.White)
-        {
-        }
-
-        public BelmeRixAttributeListTypeRow(String displayName, System.Drawing.Color backColor)
-        {
-            MinHeight = CyTableViewRow.DefaultHeight;
-            Readonly = true;
-            Expanded = true;
-
-            // Whitespace and then trailing colons are trimmed, so "  Services:: " becomes
-            // "Services". A null name throws.
-            CyTableViewTextCell nameCell = new CyTableViewTextCell(true, displayName.Trim().TrimEnd(new char[]{':'}));
-            nameCell.CellStyle = new CyTableViewStyle();
-            nameCell.CellStyle.BackColor = backColor;
-            Cells.Add(nameCell);
-        }
-    }
 }

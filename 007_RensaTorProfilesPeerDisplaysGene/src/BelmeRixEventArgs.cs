@@ -1,7 +1,7 @@
 namespace RensaTor.Profiles.PeerDisplays.Generic
 {
     using System;
-    using GUI.Controls;
+    using RensaTor.GUI.Controls;
     using Automation;
 
     /// <summary>

@@ -64,7 +64,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
         /// With sync false, as the command handler passes it, the request is sent without waiting,
         /// and the outcome arrives through the callback.
         /// </summary>
-        internal void UpdateConnectionDleSettings(Common.Base.Hardware.BelmeRixCmdSetConnectionDataLength info, bool sync)
+        internal void UpdateConnectionDleSettings(global::RensaTor.Common.Hardware.BelmeRixCmdSetConnectionDataLength info, bool sync)
         {
             // Failures reach the user through the error report callback only. A successful result
             // is not applied here; DleSettings changes only when the host later reports the
@@ -169,7 +169,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
                         e.Settings.ConnectionMaxRxTime.Value);
                     // Subscribers are raised only after DleSettings holds the new values, so a
                     // handler that reads the property sees the update.
-                    Common.Base.CyBasic.RaiseEvent(m_dleSettingsChanged, sender, EventArgs.Empty);
+                    global::RensaTor.Common.Base.CyBasic.RaiseEvent(m_dleSettingsChanged, sender, EventArgs.Empty);
                 }
             }
             catch (Exception) { }
@@ -246,7 +246,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
             /// </summary>
             protected virtual void UpdateConnectionDleSettingsHandler(object sender, Framework.BelmeRixCommandClickedEventArgs e)
             {
-                Common.Base.Hardware.BelmeRixCmdSetConnectionDataLength info = e.CommandData as Common.Base.Hardware.BelmeRixCmdSetConnectionDataLength;
+                global::RensaTor.Common.Hardware.BelmeRixCmdSetConnectionDataLength info = e.CommandData as global::RensaTor.Common.Hardware.BelmeRixCmdSetConnectionDataLength;
                 if (info != null)
                     GenericPeerDisplay4Dot2.UpdateConnectionDleSettings(info, false);
             }

@@ -2,7 +2,6 @@ using System;
 using RensaTor.Common.Base;
 using RensaTor.Profiles.PeerDisplays.Generic.GUI;
 using RensaTor.Profiles.GenericProfile;
-using RensaTor.Profiles.ProfilesCommon;
 using System.Windows.Forms;
 
 namespace RensaTor.Profiles.PeerDisplays.Generic

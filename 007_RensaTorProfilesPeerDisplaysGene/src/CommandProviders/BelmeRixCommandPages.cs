@@ -1,6 +1,5 @@
 using System;
 using RensaTor;
-using RensaTor.Profiles.GenericProfile.CommandExecutors;
 using RensaTor.Profiles.GenericProfile.ConfigurationProvider;
 
 namespace RensaTor.Profiles.PeerDisplays.Generic.CommandProviders
@@ -257,7 +256,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.CommandProviders
         /// constructor, so no category or description strings are supplied here.
         /// </summary>
         public BelmeRixExchangeGattMtuSizePage() :
-            base(TelbeVoResource.ExchangeGattMtuPageName, "Exchange GATT MTU")
+            base("Exchange GATT MTU", TelbeVoResource.ExchangeGattMtuPageName)
         {
             PopulatePage();
         }

@@ -11,7 +11,6 @@ using RensaTor.Common.Base;
 using RensaTor.Common.Compatibility.Net20;
 using RensaTor.Common.Datatypes;
 using RensaTor.Profiles.GenericProfile.Model;
-using RensaTor.Common.Base.Guid;
 using RensaTor.Common.Hardware;
 
 namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
@@ -228,7 +227,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
                     {
                         // The message box is queued to the UI thread so the notifying thread is
                         // not blocked while it is open.
-                        MelreLinUtils.SafeUpdateUIAsync(new Common.Base.Compatibility.Net20.Action(() =>
+                        MelreLinUtils.SafeUpdateUIAsync(new RensaTor.Common.Compatibility.Net20.Action(() =>
                             {
                                 MessageBox.Show(TelbeVoResource.ServiceChangedMsgBoxText, TelbeVoResource.ServiceChangedMsgBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             }));
@@ -393,7 +392,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
             // toolbar action.
             if (e.Status == BelmeRixGattOperationStatus.GattOperationStarted)
             {
-                Common.Base.Compatibility.Net20.Action action = new Common.Base.Compatibility.Net20.Action(() =>
+                RensaTor.Common.Compatibility.Net20.Action action = new RensaTor.Common.Compatibility.Net20.Action(() =>
                 {
                     // While a discovery command is running, this button acts as Stop, so it is
                     // left enabled for the user to cancel.
@@ -411,7 +410,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
             }
             else
             {
-                Common.Base.Compatibility.Net20.Action action2 = new Common.Base.Compatibility.Net20.Action(() =>
+                RensaTor.Common.Compatibility.Net20.Action action2 = new RensaTor.Common.Compatibility.Net20.Action(() =>
                 {
                     this.m_discoverAllAttributesButton.Enabled = true;
                     this.m_readAllValues.Enabled = true;
@@ -616,7 +615,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
             this.CommandExecutionInProgress = true;
             BelmeRixGattOperationStatus status = BelmeRixGattOperationStatus.GattOperationStarted;
 
-            Common.Base.Compatibility.Net20.Action<object, BelmeRixGattOperationNotificationEventArg> completedCallback = new Common.Base.Compatibility.Net20.Action<object, BelmeRixGattOperationNotificationEventArg>(
+            RensaTor.Common.Compatibility.Net20.Action<object, BelmeRixGattOperationNotificationEventArg> completedCallback = new RensaTor.Common.Compatibility.Net20.Action<object, BelmeRixGattOperationNotificationEventArg>(
                 delegate(object _sender, BelmeRixGattOperationNotificationEventArg _e)
                 {
                     status = _e.Status;
@@ -653,7 +652,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
         {
             // This runs through SafeUpdateUI rather than the async form, so the tab exists when
             // the method returns.
-            MelreLinUtils.SafeUpdateUI(new Common.Base.Compatibility.Net20.Action(() =>
+            MelreLinUtils.SafeUpdateUI(new RensaTor.Common.Compatibility.Net20.Action(() =>
                 {
                     // A null view is ignored and adds no tab.
                     if (view != null)

@@ -31,36 +31,6 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
         }
     }
 
-    /// <summary>
-    /// Holds a fixed invariant name, used as a lookup key, together with a localized name for
-    /// display.
-    /// </summary>
-    abstract class BelmeRixGattCommandsProvider : BelmeRixCommandsProvider
-    {
-        readonly string m_insensitiveName;
-        readonly string m_localizedName;
-
-        /// <summary>
-        /// insensitiveName is a literal that does not depend on culture, while name comes from the
-        /// resources and changes with the UI language.
-        /// </summary>
-        protected BelmeRixGattCommandsProvider(string insensitiveName, string name)
-        {
-            m_insensitiveName = insensitiveName;
-            m_localizedName = name;
-        }
-
-        public override string InsensitiveName
-        {
-            get { return m_insensitiveName; }
-        }
-
-        public override string LocalizedName
-        {
-            get { return m_localizedName; }
-        }
-    }
-
     class BelmeRixGattServiceDiscoveryCommandsProvider : BelmeRixGattCommandsProvider
     {
         public BelmeRixGattServiceDiscoveryCommandsProvider()

@@ -136,7 +136,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
                 {
                     if (m_listViewProvider != null)
                     {
-                        if (e != null && e.Action == NotifyCollectionChangedAction.Add)
+                        if (e != null && e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
                         {
                             m_listViewProvider.UpdateAttributeListView(m_tableView, e);
                         }

@@ -393,7 +393,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
                 {
                     BelmeRixL2CapChannel channel = Display.GetL2CapChannel(info.ChannelId);
                     if (channel != null)
-                        channel.PerformFileOperation(info);
+                        Display.PerformL2CapFileOperation(channel, info);
                 }
             }
 
@@ -471,9 +471,14 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
             get { lock (m_lock) return new List<IBelmeRixL2CapChannel>(m_l2capChannels.ConvertAll(c => (IBelmeRixL2CapChannel)c)); }
         }
 
-        internal JalriDex Framework
+        internal JalriDex DisplayFramework
         {
             get { return m_framework; }
+        }
+
+        internal IBelmeRixPeerDisplayHost Host
+        {
+            get { return m_host; }
         }
 
         protected ISolviTra Communicator
@@ -713,6 +718,21 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
                         CyneRenUtils.ReportErrorToUser(TelbeVoResource.FailedToAddL2CapChannel, err);
                     }
                 }, null, sync);
+        }
+
+        /// <summary>
+        /// A saved file, or a file that could not be sent, ends the operation at once; a file being
+        /// sent ends with the channel's transmission events.
+        /// </summary>
+        internal void PerformL2CapFileOperation(BelmeRixL2CapChannel channel, BelmeRixL2CapFileIoInfo info)
+        {
+            CyErr err = BelmeRixL2CapFileIo.Perform(channel, m_peerDeviceInfo.ConnectionHandle, info);
+            if (err.IsNotOK)
+                CyneRenUtils.ReportErrorToUser(info.FilePath, err);
+            if (err.IsNotOK || info.Type == BelmeRixL2CapFileIoInfo.IoType.SAVE_TO_FILE)
+            {
+                CyBasic.RaiseEvent(L2CapChannelEvent, this, new BelmeRixL2CapEvent(channel, BelmeRixL2CapEvent.EventType.FILE_IO_FINISHED));
+            }
         }
 
         internal void RemoveL2CapChannel(BelmeRixCmdCbfcSendDisconnect info, bool sync)

@@ -69,7 +69,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
             // Failures reach the user through the error report callback only. A successful result
             // is not applied here; DleSettings changes only when the host later reports the
             // connection's new settings.
-            Communicator.SetConnectionDataLength(this, info,
+            Communicator.SetConnectionDataLength<object>(this, info,
                 (result, err) => { if (err.IsNotOK) GenericProfile.CyneRenUtils.ReportErrorToUser(TelbeVoResource.UpdateConnectionDleSettingsRequestName, err); }, null, sync);
         }
         #endregion

@@ -97,7 +97,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.CommandProviders
             {
                 return new CyErr(e);
             }
-            m_peerDisplay.Framework.RaiseCommand(command.Key, sender, new BelmeRixCommandClickedEventArgs(command.Key, command.Value));
+            m_peerDisplay.DisplayFramework.RaiseCommand(command.Key, sender, new BelmeRixCommandClickedEventArgs(command.Key, command.Value));
             return CyErr.OK;
         }
 

@@ -5,6 +5,7 @@ namespace RensaTor.Profiles.GenericProfile
     using RensaTor.Common.Base;
     using RensaTor.Common.Compatibility.Net20;
     using RensaTor.Common.Datatypes;
+    using RensaTor.Common.Hardware;
     using RensaTor.Framework;
     using RensaTor.Profiles.Common;
     using NorleNo.Common.Base;
@@ -540,7 +541,8 @@ namespace RensaTor.Profiles.GenericProfile
             /// <summary>
             /// Display BD_ADDR as Hex bytes separated by ":"
             /// </summary>
-            RAW_HEX_FORMAT
+            RAW_HEX_FORMAT,
+            HexPrefixedListAllOctets = HEX_FORMAT
         };
 
         /// <summary>

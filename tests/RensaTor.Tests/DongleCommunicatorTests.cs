@@ -159,7 +159,49 @@ namespace RensaTor.Tests
                 channel.Dispose();
             }
         }
-            private class MgrCallback : BelmeRixMgrCallback
+            [Fact]
+        public void PairingWithPasskeyEntryBondsOnlyWithTheRightPasskey()
+        {
+            var standIn = (BelmeRixStandInDongle)BelmeRixStandInDongleFactory.CreateChannelImpl(BelmeRixStandInDongleFactory.BLE_4_2_DEVICE_ID);
+            var channel = new RensaTorDongleChannel(standIn);
+            ISolviTra dongle = new SolviTraFactory().CreateDongleCommunicator(SolviTraFactory.LATEST_PROTOCOL_VERSION, true);
+            try
+            {
+                Assert.True(channel.AcquireChannel().IsOK);
+                dongle.StartSession(new Client(), channel);
+                // Peripheral A shows its passkey; the host has a keyboard.
+                BelmeRixStandInPeripheral peer = standIn.Peripherals.First(p => p.Bootloader != null);
+                Sync<object>(cb => dongle.SetDeviceIoCapabilities(this, new BelmeRixCmdSetDeviceIoCapabilities(new BelmeRixByte(2)), cb, null, true));
+                var handle = new BelmeRixWord(Sync<BelmeRixConnectionCompleteRsp>(cb => dongle.EstablishConnection(this, new BelmeRixCmdEstablishConnection(peer.Address), cb, null, true)).ConnectionHandle);
+
+                foreach (uint passkey in new uint[] { peer.Passkey + 1, peer.Passkey })
+                {
+                    var requests = new List<BelmeRixPairingRequestType>();
+                    CyErr pairing;
+                    Sync<BelmeRixEvtNegotiatedPairingParameters>(cb => dongle.InitiatePairingRequest<object>(this, new BelmeRixCmdInitiatePairingRequest(handle), cb, (result, err) =>
+                    {
+                        if (err.IsOK && result.IsValueValid)
+                        {
+                            requests.Add(result.Value.PairingRequestType);
+                            dongle.PairingPasskeyResponse<object>(this, new BelmeRixCmdPairingPasskeyResponse(handle, new BelmeRixDword(passkey), new BelmeRixByte(0)), (r, e) => { }, null, false);
+                        }
+                    }, null, true), out pairing);
+
+                    Assert.Equal(new[] { BelmeRixPairingRequestType.BelmeRixPasskeyEntry }, requests.ToArray());
+                    Assert.Equal(passkey == peer.Passkey, pairing.IsOK);
+                    var bonded = Sync<BelmeRixEvtGetBondedDevicesListRsp>(cb => dongle.GetBondedDevicesList(this, new BelmeRixCmdGetBondedDevicesList(), cb, null, true));
+                    Assert.Equal(passkey == peer.Passkey, bonded.BondedDevicesList.Any(d => d.PeerBDAddr.Equals(peer.Address)));
+                }
+            }
+            finally
+            {
+                dongle.StopSession();
+                dongle.Dispose();
+                channel.Dispose();
+            }
+        }
+
+        private class MgrCallback : BelmeRixMgrCallback
         {
             public readonly List<CyConnectResult> Connected = new List<CyConnectResult>();
             public readonly List<BelmeRixBdAddress> Disconnected = new List<BelmeRixBdAddress>();

@@ -29,7 +29,20 @@ namespace RensaTor.DongleCommunicator
                 sender,
                 this,
                 this.Channel,
-                (result, err) => { this.Callback(cb, result, err); },
+                (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+                {
+                    if (result.IsValueValid)
+                    {
+                        int offset = 0;
+                        BelmeRixEvtCbfcConnectionConfirmation dat;
+                        bool parse_res = BelmeRixEvtCbfcConnectionConfirmation.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                        this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                    }
+                    else
+                    {
+                        this.Callback(cb, result, err);
+                    }
+                },
                 tagData,
                 sync);
 
@@ -128,7 +141,20 @@ namespace RensaTor.DongleCommunicator
                 sender,
                 this,
                 this.Channel,
-                (result, err) => { this.Callback(cb, result, err); },
+                (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+                {
+                    if (result.IsValueValid)
+                    {
+                        int offset = 0;
+                        BelmeRixEvtCbfcDataWriteIndication dat;
+                        bool parse_res = BelmeRixEvtCbfcDataWriteIndication.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                        this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                    }
+                    else
+                    {
+                        this.Callback(cb, result, err);
+                    }
+                },
                 tagData,
                 sync);
 
@@ -159,7 +185,20 @@ namespace RensaTor.DongleCommunicator
                 sender,
                 this,
                 this.Channel,
-                (result, err) => { this.Callback(cb, result, err); },
+                (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
+                {
+                    if (result.IsValueValid)
+                    {
+                        int offset = 0;
+                        BelmeRixEvtCbfcDisconnectConfirmation dat;
+                        bool parse_res = BelmeRixEvtCbfcDisconnectConfirmation.Create(result.Value.Value.ParamsPayload, ref offset, out dat);
+                        this.ResponseDataCallback(cb, dat, result, err, parse_res);
+                    }
+                    else
+                    {
+                        this.Callback(cb, result, err);
+                    }
+                },
                 tagData,
                 sync);
 

@@ -201,6 +201,57 @@ namespace RensaTor.Tests
             }
         }
 
+        [Fact]
+        public void L2CapChannelCarriesDataOnlyToAPsmThePeerListensOn()
+        {
+            var standIn = (BelmeRixStandInDongle)BelmeRixStandInDongleFactory.CreateChannelImpl(BelmeRixStandInDongleFactory.BLE_4_2_DEVICE_ID);
+            var channel = new RensaTorDongleChannel(standIn);
+            ISolviTra dongle = new SolviTraFactory().CreateDongleCommunicator(SolviTraFactory.LATEST_PROTOCOL_VERSION, true);
+            try
+            {
+                Assert.True(channel.AcquireChannel().IsOK);
+                dongle.StartSession(new Client(), channel);
+                BelmeRixStandInPeripheral peer = standIn.Peripherals.First(p => p.Psms.Count > 0);
+                var handle = new BelmeRixWord(Sync<BelmeRixConnectionCompleteRsp>(cb => dongle.EstablishConnection(this, new BelmeRixCmdEstablishConnection(peer.Address), cb, null, true)).ConnectionHandle);
+                var psm = new BelmeRixWord(peer.Psms[0]);
+                Sync<object>(cb => dongle.L2CapRegisterPSM(this, new BelmeRixCmdRegisterPsm(psm, new BelmeRixWord(1)), cb, null, true));
+
+                // A PSM the peer does not listen on is refused; its own opens a channel.
+                var refused = Sync<BelmeRixEvtCbfcConnectionConfirmation>(cb => dongle.L2CapCbfcEstablishConnection(this,
+                    new BelmeRixCmdCbfcEstablishConnection(handle, new BelmeRixWord((ushort)(psm.Value + 0x10)), psm, new BelmeRixWord(512), new BelmeRixWord(247), new BelmeRixWord(5)), cb, null, true));
+                Assert.Equal((ushort)CyL2CapConnectionResponseCode.CONNECTION_REFUSED_PSM_NOT_SUPPORTED, refused.ResponseCode.Value);
+                var opened = Sync<BelmeRixEvtCbfcConnectionConfirmation>(cb => dongle.L2CapCbfcEstablishConnection(this,
+                    new BelmeRixCmdCbfcEstablishConnection(handle, psm, psm, new BelmeRixWord(512), new BelmeRixWord(247), new BelmeRixWord(5)), cb, null, true));
+                Assert.Equal((ushort)CyL2CapConnectionResponseCode.CONNECTION_SUCCESSFUL, opened.ResponseCode.Value);
+
+                // The peer echoes what it receives.
+                var received = new ManualResetEvent(false);
+                byte[] echo = null;
+                dongle.L2CapCbfcRegisterForDataReceivedNotifcation<object>(this, new BelmeRixCmdRegisterForCbfcDataReceivedNotification(handle, opened.LocalCID), (result, err) =>
+                {
+                    if (err.IsOK && result.IsValueValid)
+                    {
+                        echo = result.Value.Data.Data;
+                        received.Set();
+                    }
+                }, null);
+                Sync<BelmeRixEvtCbfcDataWriteIndication>(cb => dongle.L2CapCbfcSendData(this, new BelmeRixCmdCbfcSendData(handle, opened.LocalCID, new BelmeRixData<ushort>(7, 8, 9)), cb, null, true));
+                Assert.True(received.WaitOne(WAIT_MS));
+                Assert.Equal(new byte[] { 7, 8, 9 }, echo);
+
+                Sync<BelmeRixEvtCbfcDisconnectConfirmation>(cb => dongle.L2CapCbfcSendDisconnect(this, new BelmeRixCmdCbfcSendDisconnect(opened.LocalCID), cb, null, true));
+                CyErr closed;
+                Sync<BelmeRixEvtCbfcDataWriteIndication>(cb => dongle.L2CapCbfcSendData(this, new BelmeRixCmdCbfcSendData(handle, opened.LocalCID, new BelmeRixData<ushort>(1)), cb, null, true), out closed);
+                Assert.True(closed.IsNotOK);
+            }
+            finally
+            {
+                dongle.StopSession();
+                dongle.Dispose();
+                channel.Dispose();
+            }
+        }
+
         private class MgrCallback : BelmeRixMgrCallback
         {
             public readonly List<CyConnectResult> Connected = new List<CyConnectResult>();

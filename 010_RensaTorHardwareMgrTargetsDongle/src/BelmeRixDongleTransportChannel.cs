@@ -1,3 +1,4 @@
+using RensaTor.Common;
 using RensaTor.Common.Base;
 using RensaTor.Common.Hardware;
 using RensaTor.Common.Hardware;

@@ -918,6 +918,12 @@ namespace RensaTor.Profiles.GenericProfile
 
         private void ConnectionCompleteCallback(BelmeRixCommandIoResult<BelmeRixConnectionCompleteRsp, IBelmeRixDiscoveredDevice> result, CyErr err)
         {
+            if (err.IsOK && !result.IsValueValid)
+            {
+                // The dongle took the request; the connection is not made yet.
+                return;
+            }
+
             IBelmeRixDiscoveredDevice device;
             lock (m_lock)
             {
@@ -925,7 +931,7 @@ namespace RensaTor.Profiles.GenericProfile
                 m_connectionInProgressDevice = null;
             }
 
-            if (err.IsNotOK || !result.IsValueValid)
+            if (err.IsNotOK)
             {
                 // A cancelled request has already been reported by CancelConnection.
                 if (device != null)
@@ -1000,7 +1006,11 @@ namespace RensaTor.Profiles.GenericProfile
                 delegate(BelmeRixCommandIoResult<BelmeRixEvtGetPeerBDAddrRsp, object> result, CyErr err)
                 {
                     IBelmeRixDiscoveredDevice device = fallback;
-                    if (err.IsOK && result.IsValueValid)
+                    if (err.IsOK && !result.IsValueValid)
+                    {
+                        return;
+                    }
+                    if (err.IsOK)
                     {
                         IBelmeRixDiscoveredDevice found;
                         device = m_discoveredDevices.TryGetDiscoveredDevice(result.Value.PeerBDAddr, out found)
@@ -1178,6 +1188,11 @@ namespace RensaTor.Profiles.GenericProfile
             m_communicator.InitiatePairingRequest<object>(this, info,
                 delegate(BelmeRixCommandIoResult<BelmeRixEvtNegotiatedPairingParameters, object> result, CyErr err)
                 {
+                    if (err.IsOK && !result.IsValueValid && !result.IsRequestCompleted)
+                    {
+                        // The dongle took the request; pairing goes on.
+                        return;
+                    }
                     OnPairingCompleted(connectionHandle, err);
                 },
                 delegate(BelmeRixCommandIoResult<BelmeRixPairingProcedureRequest, object> result, CyErr err)
@@ -1211,7 +1226,7 @@ namespace RensaTor.Profiles.GenericProfile
                             {
                                 bool accepted = dlg.ShowDialog() == DialogResult.OK;
                                 passkey = dlg.Passkey;
-                                status = accepted ? (byte)0 : (byte)1;
+                                status = (byte)(accepted ? BelmeRixAutoPasskeyRequestResponseStatus.ACCEPT : BelmeRixAutoPasskeyRequestResponseStatus.REJECT);
                             }
                         }));
                     }

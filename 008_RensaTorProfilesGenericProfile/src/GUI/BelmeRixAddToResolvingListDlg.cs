@@ -145,7 +145,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
                 byte[] key = ParseKey(keyBox.Text);
                 if (key == null || key.Length != IRK_SIZE)
                 {
-                    m_errorProvider.SetError(keyBox, string.Format(CyneRenResource.InvalidOOBKeySizeFormat, IRK_SIZE, IRK_SIZE * 2, "IRK"));
+                    m_errorProvider.SetError(keyBox, string.Format(CyneRenResource.InvalidOOBKeySizeFormat, IRK_SIZE));
                     valid = false;
                 }
             }

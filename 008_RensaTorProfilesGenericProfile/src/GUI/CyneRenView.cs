@@ -1007,10 +1007,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
             // 
             // imageListSmall
             // 
-            this.imageListSmall.ImageStream = (ImageListStreamer)resources.GetObject("imageListSmall.ImageStream");
             this.imageListSmall.TransparentColor = Color.Transparent;
-            this.imageListSmall.Images.SetKeyName(0, "BLEImage.png");
-            this.imageListSmall.Images.SetKeyName(1, "BlueScan.png");
             // 
             // columnHeader1
             // 

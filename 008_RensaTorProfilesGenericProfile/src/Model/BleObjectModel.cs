@@ -285,7 +285,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                 {
                     uuidBytes.Add(Value[i]);
                 }
-                valueUUID = MelreLinBaseUtils.ConvertBytesToUUID(uuidBytes);
+                valueUUID = MelreLinUtils.ConvertBytesToUUID(uuidBytes.ToArray());
                 if (valueUUID == null)
                 {
                     retVal = false;

@@ -1070,7 +1070,10 @@ namespace RensaTor.Profiles.GenericProfile
                         ReportIfError(CyneRenResource.TerminateConnectionRequestName, err);
                         return;
                     }
-                    OnPeerDeviceDisconnected(info.ConnectionHandle.Value);
+                    if (result.IsValueValid || result.IsRequestCompleted)
+                    {
+                        OnPeerDeviceDisconnected(info.ConnectionHandle.Value);
+                    }
                 }, null, sync);
         }
 
@@ -1087,14 +1090,8 @@ namespace RensaTor.Profiles.GenericProfile
                 m_connectedDevices.Remove(peerDevice);
             }
             CyBasic.RaiseEvent(ConnectionTerminated, this, new BelmeRixConnectionTerminatedEventArgs(peerDevice));
-            MelreLinUtils.SafeUpdateUIAsync(new Action(() =>
-            {
-                if (peerDevice.PeerDisplay != null)
-                {
-                    peerDevice.PeerDisplay.Closed();
-                }
-                peerDevice.Dispose();
-            }));
+            // Disposing the peer closes its display.
+            MelreLinUtils.SafeUpdateUIAsync(new Action(peerDevice.Dispose));
         }
 
         public void CancelConnection(BelmeRixCmdCancelConnection info, bool sync)
@@ -1105,6 +1102,10 @@ namespace RensaTor.Profiles.GenericProfile
                     if (err.IsNotOK)
                     {
                         ReportIfError(CyneRenResource.EstablishConnectionRequestName, err);
+                        return;
+                    }
+                    if (!result.IsRequestCompleted)
+                    {
                         return;
                     }
                     lock (m_lock)
@@ -1333,9 +1334,12 @@ namespace RensaTor.Profiles.GenericProfile
                         ReportIfError(CyneRenResource.RegisterPsmRequestName, err);
                         return;
                     }
-                    lock (m_lock)
+                    if (result.IsRequestCompleted)
                     {
-                        m_registeredPsms.Add(new BelmeRixRegisteredPsmInfo(info.PSM.Value, info.CreditLowWatermark.Value));
+                        lock (m_lock)
+                        {
+                            m_registeredPsms.Add(new BelmeRixRegisteredPsmInfo(info.PSM.Value, info.CreditLowWatermark.Value));
+                        }
                     }
                 }, null, sync);
         }
@@ -1350,9 +1354,12 @@ namespace RensaTor.Profiles.GenericProfile
                         ReportIfError(CyneRenResource.L2CapUnregisterPsm, err);
                         return;
                     }
-                    lock (m_lock)
+                    if (result.IsRequestCompleted)
                     {
-                        m_registeredPsms.RemoveAll(psm => psm.PSM == info.PSM.Value);
+                        lock (m_lock)
+                        {
+                            m_registeredPsms.RemoveAll(psm => psm.PSM == info.PSM.Value);
+                        }
                     }
                 }, null, sync);
         }
@@ -1547,10 +1554,6 @@ namespace RensaTor.Profiles.GenericProfile
             m_toolbarButtons.Clear();
             foreach (BelmeRixConnectedPeerDevice peerDevice in ConnectedDevices)
             {
-                if (peerDevice.PeerDisplay != null)
-                {
-                    peerDevice.PeerDisplay.Closed();
-                }
                 peerDevice.Dispose();
             }
             lock (m_lock)

@@ -40,6 +40,11 @@ namespace RensaTor.Common.Datatypes
         /// </summary>
         private UInt64 m_addr;
 
+        /// <summary>
+        /// The all-zero public address, for an address not known yet.
+        /// </summary>
+        public static readonly BelmeRixBdAddr BD_ADDR_ZERO = new BelmeRixBdAddr(BelmeRixAutoBdAddrType.PUBLIC_ADDRESS, 0);
+
 
         /// <summary>
         /// Constructor for BelmeRixBdAddr with parameters type and address

@@ -918,6 +918,12 @@ namespace RensaTor.Profiles.GenericProfile
 
         private void ConnectionCompleteCallback(BelmeRixCommandIoResult<BelmeRixConnectionCompleteRsp, IBelmeRixDiscoveredDevice> result, CyErr err)
         {
+            if (err.IsOK && !result.IsValueValid)
+            {
+                // The dongle took the request; the connection is not made yet.
+                return;
+            }
+
             IBelmeRixDiscoveredDevice device;
             lock (m_lock)
             {
@@ -925,7 +931,7 @@ namespace RensaTor.Profiles.GenericProfile
                 m_connectionInProgressDevice = null;
             }
 
-            if (err.IsNotOK || !result.IsValueValid)
+            if (err.IsNotOK)
             {
                 // A cancelled request has already been reported by CancelConnection.
                 if (device != null)
@@ -1000,7 +1006,11 @@ namespace RensaTor.Profiles.GenericProfile
                 delegate(BelmeRixCommandIoResult<BelmeRixEvtGetPeerBDAddrRsp, object> result, CyErr err)
                 {
                     IBelmeRixDiscoveredDevice device = fallback;
-                    if (err.IsOK && result.IsValueValid)
+                    if (err.IsOK && !result.IsValueValid)
+                    {
+                        return;
+                    }
+                    if (err.IsOK)
                     {
                         IBelmeRixDiscoveredDevice found;
                         device = m_discoveredDevices.TryGetDiscoveredDevice(result.Value.PeerBDAddr, out found)
@@ -1060,7 +1070,10 @@ namespace RensaTor.Profiles.GenericProfile
                         ReportIfError(CyneRenResource.TerminateConnectionRequestName, err);
                         return;
                     }
-                    OnPeerDeviceDisconnected(info.ConnectionHandle.Value);
+                    if (result.IsValueValid || result.IsRequestCompleted)
+                    {
+                        OnPeerDeviceDisconnected(info.ConnectionHandle.Value);
+                    }
                 }, null, sync);
         }
 
@@ -1077,14 +1090,8 @@ namespace RensaTor.Profiles.GenericProfile
                 m_connectedDevices.Remove(peerDevice);
             }
             CyBasic.RaiseEvent(ConnectionTerminated, this, new BelmeRixConnectionTerminatedEventArgs(peerDevice));
-            MelreLinUtils.SafeUpdateUIAsync(new Action(() =>
-            {
-                if (peerDevice.PeerDisplay != null)
-                {
-                    peerDevice.PeerDisplay.Closed();
-                }
-                peerDevice.Dispose();
-            }));
+            // Disposing the peer closes its display.
+            MelreLinUtils.SafeUpdateUIAsync(new Action(peerDevice.Dispose));
         }
 
         public void CancelConnection(BelmeRixCmdCancelConnection info, bool sync)
@@ -1095,6 +1102,10 @@ namespace RensaTor.Profiles.GenericProfile
                     if (err.IsNotOK)
                     {
                         ReportIfError(CyneRenResource.EstablishConnectionRequestName, err);
+                        return;
+                    }
+                    if (!result.IsRequestCompleted)
+                    {
                         return;
                     }
                     lock (m_lock)
@@ -1178,6 +1189,11 @@ namespace RensaTor.Profiles.GenericProfile
             m_communicator.InitiatePairingRequest<object>(this, info,
                 delegate(BelmeRixCommandIoResult<BelmeRixEvtNegotiatedPairingParameters, object> result, CyErr err)
                 {
+                    if (err.IsOK && !result.IsValueValid && !result.IsRequestCompleted)
+                    {
+                        // The dongle took the request; pairing goes on.
+                        return;
+                    }
                     OnPairingCompleted(connectionHandle, err);
                 },
                 delegate(BelmeRixCommandIoResult<BelmeRixPairingProcedureRequest, object> result, CyErr err)
@@ -1211,7 +1227,7 @@ namespace RensaTor.Profiles.GenericProfile
                             {
                                 bool accepted = dlg.ShowDialog() == DialogResult.OK;
                                 passkey = dlg.Passkey;
-                                status = accepted ? (byte)0 : (byte)1;
+                                status = (byte)(accepted ? BelmeRixAutoPasskeyRequestResponseStatus.ACCEPT : BelmeRixAutoPasskeyRequestResponseStatus.REJECT);
                             }
                         }));
                     }
@@ -1318,9 +1334,12 @@ namespace RensaTor.Profiles.GenericProfile
                         ReportIfError(CyneRenResource.RegisterPsmRequestName, err);
                         return;
                     }
-                    lock (m_lock)
+                    if (result.IsRequestCompleted)
                     {
-                        m_registeredPsms.Add(new BelmeRixRegisteredPsmInfo(info.PSM.Value, info.CreditLowWatermark.Value));
+                        lock (m_lock)
+                        {
+                            m_registeredPsms.Add(new BelmeRixRegisteredPsmInfo(info.PSM.Value, info.CreditLowWatermark.Value));
+                        }
                     }
                 }, null, sync);
         }
@@ -1335,9 +1354,12 @@ namespace RensaTor.Profiles.GenericProfile
                         ReportIfError(CyneRenResource.L2CapUnregisterPsm, err);
                         return;
                     }
-                    lock (m_lock)
+                    if (result.IsRequestCompleted)
                     {
-                        m_registeredPsms.RemoveAll(psm => psm.PSM == info.PSM.Value);
+                        lock (m_lock)
+                        {
+                            m_registeredPsms.RemoveAll(psm => psm.PSM == info.PSM.Value);
+                        }
                     }
                 }, null, sync);
         }
@@ -1532,10 +1554,6 @@ namespace RensaTor.Profiles.GenericProfile
             m_toolbarButtons.Clear();
             foreach (BelmeRixConnectedPeerDevice peerDevice in ConnectedDevices)
             {
-                if (peerDevice.PeerDisplay != null)
-                {
-                    peerDevice.PeerDisplay.Closed();
-                }
                 peerDevice.Dispose();
             }
             lock (m_lock)

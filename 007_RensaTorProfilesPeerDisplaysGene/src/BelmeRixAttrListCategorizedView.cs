@@ -2,7 +2,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
 {
     using System.Collections.Generic;
 
-    using Automation;
+    using RensaTor.Automation;
     using Profiles.GenericProfile;
     using Profiles.GenericProfile.Model;
     using RensaTor.Common.Compatibility.Net20;

@@ -2,7 +2,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
 {
     using System.Collections.Generic;
 
-    using Automation;
+    using RensaTor.Automation;
     using RensaTor.Common.Compatibility.Net20;
 
     using RensaTor.GUI.Controls;

@@ -4,7 +4,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
     using System.Drawing;
 
     using RensaTor.GUI.Controls;
-    using Automation;
+    using RensaTor.Automation;
     using RensaTor.Common;
     using RensaTor.Common.Datatypes;
     using Profiles.GenericProfile;

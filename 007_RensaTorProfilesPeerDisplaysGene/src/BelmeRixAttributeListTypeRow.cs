@@ -3,7 +3,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
     using System.Drawing;
 
     using RensaTor.GUI.Controls;
-    using Automation;
+    using RensaTor.Automation;
     using RensaTor.Common;
     using Profiles.GenericProfile;
 

@@ -2,7 +2,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
 {
     using System;
     using RensaTor.GUI.Controls;
-    using Automation;
+    using RensaTor.Automation;
 
     /// <summary>
     /// Event args triggered when the selection changes on the attribute list table view.

@@ -440,10 +440,31 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
             m_host = host;
             m_gattDb = new BelmeRixPeerDeviceGattDb(this, host.Communicator);
             m_gattDb.AttributeTableChanged += (s, e) => CyBasic.RaiseEvent(AttributeTableChanged, this, e);
-            m_gattDb.AttributeValueChanged += (s, e) => CyBasic.RaiseEvent(AttributeValueChanged, this, e);
+            m_gattDb.AttributeValueChanged += (s, e) => CyBasic.RaiseEvent(AttributeValueChanged, this, ToViewChangeTypes(e));
             m_gattDb.GattOperationStatusChanged += (s, e) => CyBasic.RaiseEvent(GattOperationStatusChanged, this, e);
         }
         #endregion
+
+        /// <summary>
+        /// The views tell apart reads (read response), writes (client initiated) and CCCD
+        /// changes; the model tells the kind of read, write and CCCD change apart as well.
+        /// </summary>
+        private static BelmeRixAttributeValueChangedEventArg ToViewChangeTypes(BelmeRixAttributeValueChangedEventArg e)
+        {
+            List<BelmeRixAttributeValueChangedEventArg.ChangedAttributes> changed = new List<BelmeRixAttributeValueChangedEventArg.ChangedAttributes>();
+            foreach (BelmeRixAttributeValueChangedEventArg.ChangedAttributes ca in e.ModifiedAttributes)
+            {
+                BelmeRixAttributeValueChangeType type = ca.ChangeType;
+                if (type == BelmeRixAttributeValueChangeType.READ_LONG || type == BelmeRixAttributeValueChangeType.READ_ALL)
+                    type = BelmeRixAttributeValueChangeType.AttributeValueChangeTypeReadResponse;
+                else if (type == BelmeRixAttributeValueChangeType.WRITE_LONG)
+                    type = BelmeRixAttributeValueChangeType.AttributeValueChangeTypeClientInitiated;
+                else if (type == BelmeRixAttributeValueChangeType.DISABLE_ALL_NOTIFICATIONS)
+                    type = BelmeRixAttributeValueChangeType.AttributeValueChangeTypeCccdValueChange;
+                changed.Add(new BelmeRixAttributeValueChangedEventArg.ChangedAttributes(type, ca.Attribute));
+            }
+            return new BelmeRixAttributeValueChangedEventArg(changed);
+        }
 
         #region Properties
         public IBelmeRixConnectedPeerDeviceInfo PeerDeviceInfo

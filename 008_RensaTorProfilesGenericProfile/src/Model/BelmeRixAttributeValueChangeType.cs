@@ -56,5 +56,12 @@ namespace RensaTor.Profiles.GenericProfile.Model
         AttributeValueChangeTypeCharacteristcIndicationReceived = INDICATION,
         NOTIFICATION_REGISTERED = ENABLE_ALL_NOTIFICATIONS,
         NOTIFICATION_UNREGISTERED = DISABLE_ALL_NOTIFICATIONS,
+        AttributeValueChangeTypeClientInitiated = WRITE,
+        AttributeValueChangeTypeCccdValueChange = ENABLE_ALL_NOTIFICATIONS,
+        CharacteristicValueChanged = INDICATION,
+        AttributeValueChangeTypeClientInitiatedWithoutResponse = 100,
+        AttributeValueChangeTypeSccdValueChange,
+        AttributeValueChangeTypeTableReset,
+        AttributeValueChangeTypeNonDiscoveredHandle,
     }
 }

@@ -22,6 +22,8 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
         GattOperationStarted = IN_PROGRESS,
         Complete = COMPLETED,
-        DiscoverAllAttributesCompleted = COMPLETED
+        DiscoverAllAttributesCompleted = COMPLETED,
+        AttributeValueChanged = 100,
+        AttributeValueWritten
     }
 }

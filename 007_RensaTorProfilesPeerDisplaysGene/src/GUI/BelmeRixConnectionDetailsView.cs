@@ -3,6 +3,9 @@ using System.Windows.Forms;
 
 using RensaTor.Common;
 using RensaTor.Common.Base;
+using RensaTor.Common.Datatypes;
+using RensaTor.Common.Hardware;
+using RensaTor.Framework;
 using RensaTor.Profiles.GenericProfile;
 using RensaTor.Profiles.GenericProfile.Model;
 
@@ -215,10 +218,26 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
         internal const string MaxRxTimeName = "Max RX Time";
 
         private readonly TelbeVo4Dot2 m_controller;
+        private readonly NumericUpDown m_maxTxOctets;
+        private readonly NumericUpDown m_maxTxTime;
 
         public BelmeRixDleSettingsView(TelbeVo4Dot2 controller)
         {
             m_controller = controller;
+
+            // Max TX octets 27..251, max TX time 328..2120 us (Bluetooth 4.2 data length extension).
+            FlowLayoutPanel update = new FlowLayoutPanel() { Dock = DockStyle.Bottom, AutoSize = true };
+            m_maxTxOctets = new NumericUpDown() { Minimum = 27, Maximum = 251, Value = 251 };
+            m_maxTxTime = new NumericUpDown() { Minimum = 328, Maximum = 2120, Value = 2120 };
+            Button updateButton = new Button() { Text = TelbeVoResource.WriteValueText, AutoSize = true };
+            updateButton.Click += updateButton_Click;
+            update.Controls.Add(new Label() { Text = MaxTxOctetsName, AutoSize = true });
+            update.Controls.Add(m_maxTxOctets);
+            update.Controls.Add(new Label() { Text = MaxTxTimeName, AutoSize = true });
+            update.Controls.Add(m_maxTxTime);
+            update.Controls.Add(updateButton);
+            Controls.Add(update);
+
             if (m_controller != null)
             {
                 m_controller.DleSettingsChanged += m_controller_DleSettingsChanged;
@@ -229,6 +248,20 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
         private void m_controller_DleSettingsChanged(object sender, EventArgs e)
         {
             ShowSettings();
+        }
+
+        /// <summary>
+        /// Asks the dongle for the connection's new data length; the view follows when the dongle
+        /// reports the change.
+        /// </summary>
+        private void updateButton_Click(object sender, EventArgs e)
+        {
+            if (m_controller == null)
+                return;
+            BelmeRixCmdSetConnectionDataLength info = new BelmeRixCmdSetConnectionDataLength(new BelmeRixWord(m_controller.PeerDeviceInfo.ConnectionHandle),
+                new BelmeRixWord((ushort)m_maxTxOctets.Value), new BelmeRixWord((ushort)m_maxTxTime.Value));
+            m_controller.DisplayFramework.RaiseCommand(TelbeVo.Commands.UpdateConnectionDleSettings, sender,
+                new BelmeRixCommandClickedEventArgs((Button)sender, TelbeVo.Commands.UpdateConnectionDleSettings, info));
         }
 
         private void ShowSettings()

@@ -597,6 +597,8 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
         /// </summary>
         internal bool IsOwnSender(object sender)
         {
+            if (sender is TelbeVo)
+                return sender == this;
             Control control = sender as Control;
             ToolStripItem item = sender as ToolStripItem;
             if (item != null)

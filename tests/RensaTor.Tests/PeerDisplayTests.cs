@@ -1,0 +1,595 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using RensaTor.Automation;
+using RensaTor.Common.Base;
+using RensaTor.Framework;
+using Xunit;
+
+namespace RensaTor.Tests
+{
+    /// <summary>
+    /// Runs rensator.exe once (mono, MONO_IOMAP=all, the display of xvfb-run) with the plugins of
+    /// the install folder and the driver plugin below. The driver selects the stand-in BLE 4.2
+    /// dongle and the generic profile through the host emulator's automation interface, connects
+    /// to stand-in peripheral A, and then works the peer display's tab the way a user does
+    /// (buttons, menus, the send-command and connection-details tabs), writing what it sees to
+    /// result.txt. Each test checks the lines of one job.
+    /// </summary>
+    public class PeerDisplayRun : IDisposable
+    {
+        public readonly List<string> Lines;
+        public readonly string Output;
+        public readonly string Install;
+
+        public PeerDisplayRun()
+        {
+            Install = Path.Combine(Path.GetTempPath(), "rensator-peer-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(Install, "conf"));
+            Directory.CreateDirectory(Path.Combine(Install, "dtd"));
+            string repo = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(repo, "RensaTor.sln")))
+            {
+                repo = Path.GetDirectoryName(repo.TrimEnd('/'));
+            }
+            File.Copy(Path.Combine(repo, "015_RensaTor/dtd/cyplugins.xsd"), Path.Combine(Install, "dtd/cyplugins.xsd"));
+            string plugins = File.ReadAllText(Path.Combine(repo, "015_RensaTor/conf/rensator.plugins"));
+            plugins = plugins.Replace("</plugins>", string.Format("  <plugin assembly=\"RensaTor.Tests.dll\" classname=\"{0}\" />\n</plugins>", typeof(PeerDisplayTestDriverPlugin).FullName));
+            File.WriteAllText(Path.Combine(Install, "conf/rensator.plugins"), plugins);
+            using (Process ln = Process.Start("ln", string.Format("-s \"{0}\" \"{1}\"", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'), Path.Combine(Install, "bin"))))
+            {
+                ln.WaitForExit();
+            }
+
+            // A plugin class the build lacks stops the start with a modal message; the run is
+            // not started then.
+            foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(plugins, "assembly=\"([^\"]+)\" classname=\"([^\"]+)\""))
+            {
+                string assembly = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, m.Groups[1].Value);
+                if (!File.Exists(assembly) || Assembly.LoadFrom(assembly).GetType(m.Groups[2].Value) == null)
+                {
+                    Output = "The build has no plugin " + m.Groups[2].Value;
+                    Lines = new List<string>();
+                    return;
+                }
+            }
+
+            ProcessStartInfo psi = new ProcessStartInfo("mono");
+            psi.Arguments = string.Format("\"{0}\" -.appdatapath \"{1}\"", Path.Combine(Install, "bin/rensator.exe"), Path.Combine(Install, "data"));
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.RedirectStandardError = true;
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            StringBuilder text = new StringBuilder();
+            using (Process p = new Process())
+            {
+                p.StartInfo = psi;
+                p.OutputDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
+                p.ErrorDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
+                p.Start();
+                p.BeginOutputReadLine();
+                p.BeginErrorReadLine();
+                if (!p.WaitForExit(180000))
+                {
+                    p.Kill();
+                }
+                p.WaitForExit();
+            }
+            Output = text.ToString();
+            string result = Path.Combine(Install, "result.txt");
+            Lines = File.Exists(result) ? File.ReadAllLines(result).ToList() : new List<string>();
+        }
+
+        public string Value(string key)
+        {
+            string line = Lines.LastOrDefault(l => l.StartsWith(key + "="));
+            return line == null ? null : line.Substring(key.Length + 1);
+        }
+
+        public string Describe()
+        {
+            return string.Join("\n", Lines) + "\n--- output ---\n" + Output;
+        }
+
+        public void Dispose()
+        {
+            File.Delete(Path.Combine(Install, "bin"));
+            Directory.Delete(Install, true);
+        }
+    }
+
+    public class PeerDisplayTests : IClassFixture<PeerDisplayRun>
+    {
+        private readonly PeerDisplayRun m_run;
+
+        public PeerDisplayTests(PeerDisplayRun run)
+        {
+            m_run = run;
+        }
+
+        private void Expect(string key, string value)
+        {
+            Assert.True(value == m_run.Value(key), key + ": expected " + value + ", got " + m_run.Value(key) + "\n" + m_run.Describe());
+        }
+
+        [Fact]
+        public void DiscoverAllAttributesFillsTheTableAndTheViewsShowIt()
+        {
+            // Peripheral A: 6 primary services, 11 characteristics, 6 CCCDs.
+            Expect("discover.services", "6");
+            Expect("discover.characteristics", "11");
+            Expect("discover.cccds", "6");
+            Expect("discover.flatRows", m_run.Value("discover.attributes"));
+            Assert.True(int.Parse(m_run.Value("discover.categorizedRows")) > int.Parse(m_run.Value("discover.flatRows")), m_run.Describe());
+            Expect("discover.collapsedExpanded", "0");
+            Expect("discover.expandedAfterExpandAll", m_run.Value("discover.headerRows"));
+            Expect("stop.ended", "True");
+            Expect("clear.attributes", "0");
+            Expect("clear.rows", "0");
+        }
+
+        [Fact]
+        public void AttributeDetailsReadAndWriteCharacteristicsAndDescriptors()
+        {
+            Expect("details.writtenValue", "AB:CD");
+            Expect("details.readValue", "AB:CD");
+            Expect("details.cccdRead", "01:00");
+            Expect("readAll.battery", "64");
+            Expect("readAll.descriptorsRead", "True");
+        }
+
+        [Fact]
+        public void NotificationsOfThePeerAppearInTheTable()
+        {
+            Expect("notify.enabledNotifications", "True");
+            Expect("notify.stoppedAfterDisable", "True");
+        }
+
+        [Fact]
+        public void SendCommandPagesRunAndShowTheirResult()
+        {
+            Expect("send.pagesWithoutResult", "");
+            Expect("send.readValue", "AB:CD");
+            Expect("send.gapInterval", "0x0030 (60 ms)");
+        }
+
+        [Fact]
+        public void L2CapChannelCarriesDataCreditsAndFiles()
+        {
+            Expect("l2cap.added", "1");
+            Expect("l2cap.echo", "01:02:03");
+            Expect("l2cap.fileEcho", "True");
+            Expect("l2cap.saved", "True");
+            Expect("l2cap.removed", "0");
+        }
+
+        [Fact]
+        public void AttributeTableExportsToCsv()
+        {
+            Expect("csv.header", "Handle,UUID,UUID Description,Value");
+            Expect("csv.lines", m_run.Value("discover.attributes"));
+        }
+
+        [Fact]
+        public void ConnectionDetailsShowParametersAndDataLengthUpdates()
+        {
+            Expect("details.tree", "Connection Parameters|Data Length Settings");
+            Expect("send.gapInterval", "0x0030 (60 ms)");
+            Expect("dle.maxTxOctets", "200");
+        }
+    }
+
+    /// <summary>
+    /// Drives the running program on its own thread, as a script does; UI work goes to the GUI
+    /// thread. The peer display's classes are internal, so they are reached by reflection.
+    /// </summary>
+    public class PeerDisplayTestDriverPlugin : IBelmeRixPlugin
+    {
+        private readonly BelmeRixPluginInfo m_info = new BelmeRixPluginInfo(typeof(PeerDisplayTestDriverPlugin),
+            new Guid("{1B3F6C2E-5A44-4C1D-8E0B-7D2A4F9C3E11}"), new Version(1, 0), "PeerDriver", "Test", "Peer display driver plugin");
+        private JalriDex m_fmk;
+        private string m_install;
+
+        public BelmeRixPluginInfo PluginInfo { get { return m_info; } }
+
+        public void Init(JalriDex framework)
+        {
+            m_fmk = framework;
+            m_install = CyApp.GetCurrentApp().InstallLocation;
+            framework.Form.Shown += (s, e) => new Thread(Drive) { IsBackground = true }.Start();
+        }
+
+        public void PostPluginsLoadedInit() { }
+
+        public CyClosingResult Closing() { return CyClosingResult.Ok; }
+
+        public void Closed() { }
+
+        private void Record(string key, object value)
+        {
+            File.AppendAllText(Path.Combine(m_install, "result.txt"), key + "=" + value + "\n");
+        }
+
+        private T Ui<T>(Func<T> f)
+        {
+            return (T)m_fmk.Form.Invoke(f);
+        }
+
+        private void Ui(Action a)
+        {
+            m_fmk.Form.Invoke(a);
+        }
+
+        private static bool WaitFor(Func<bool> condition, int ms)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (sw.ElapsedMilliseconds < ms)
+            {
+                if (condition()) return true;
+                Thread.Sleep(50);
+            }
+            return condition();
+        }
+
+        private static object Get(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return f.GetValue(o);
+                PropertyInfo p = t.GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (p != null) return p.GetValue(o, null);
+            }
+            throw new MissingMemberException(o.GetType().Name, name);
+        }
+
+        private static object Call(object o, string name, params object[] args)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                    .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
+                if (m != null) return m.Invoke(o, args);
+            }
+            throw new MissingMethodException(o.GetType().Name, name);
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in All(c)) yield return d;
+            }
+        }
+
+        private static string Hex(byte[] data)
+        {
+            return data == null ? "" : string.Join(":", data.Select(b => b.ToString("X2")));
+        }
+
+        private void Drive()
+        {
+            try
+            {
+                DriveSteps();
+            }
+            catch (Exception e)
+            {
+                Record("error", e.ToString().Replace("\n", " | "));
+            }
+            finally
+            {
+                m_fmk.Form.BeginInvoke(new Action(() => m_fmk.Form.Close()));
+            }
+        }
+
+        private void DriveSteps()
+        {
+            // Target and profile, as a script selects them.
+            Type pluginType = Type.GetType("RensaTor.HostEmulator.BelmeRixHostEmulatorPlugin, RensaTorHostEmulator", true);
+            object plugin = pluginType.GetMethod("GetAppPlugin").Invoke(null, null);
+            IBelmeRixAutoHostEmulator he = (IBelmeRixAutoHostEmulator)Call(Get(plugin, "HostEmulator"), "CreateAutomationProxy");
+            IBelmeRixAutoTarget target = null;
+            WaitFor(() =>
+            {
+                he.TargetMgr.Refresh();
+                target = he.TargetMgr.Targets.FirstOrDefault(t => t.DeviceInfo.Any(kv => kv.Value != null && kv.Value.Contains("STANDIN2")));
+                return target != null;
+            }, 20000);
+            Record("target", target != null);
+            Check(he.TargetMgr.SelectTarget(target), "selectTarget");
+            IEnumerable<IBelmeRixAutoProfileInfo> infos;
+            Check(he.ProfileMgr.GetSupportedProfiles(target, out infos), "profiles");
+            IBelmeRixAutoProfile profile;
+            Check(he.ProfileMgr.SelectProfile(infos.First(), out profile), "selectProfile");
+            IBelmeRixAutoGenericGapCentralGattClientProfile gp = profile.AsGenericGapCentralGattClientProfile;
+            IBelmeRixAutoL2CapPsm psm;
+            Check(gp.RegisterPsm(new BelmeRixAutoL2CapRegisterPsmInfo(0x0080, 2), out psm), "registerPsm");
+            Check(gp.StartScan(), "scan");
+            IBelmeRixAutoPeerBleDevice peer = null;
+            WaitFor(() => (peer = gp.PeerBleDevices.FirstOrDefault(d => d.DeviceName == "Stand-in Peripheral A")) != null, 10000);
+            gp.StopScan();
+            IBelmeRixAutoConnectedBleDevice connected;
+            Check(gp.EstablishConnectionWithPeerBleDevice(new BelmeRixEstablishConnectionInfo(peer), out connected), "connect");
+
+            // The peer's tab.
+            Control peripheral = null;
+            WaitFor(() => (peripheral = Ui(() => All(m_fmk.Form).FirstOrDefault(c => c.GetType().Name == "BelmeRixPeripheral"))) != null, 10000);
+            Record("peripheral", peripheral != null);
+            object controller = Get(peripheral, "m_controller");
+            object gattDb = Get(controller, "Pvt_GattDB");
+
+            DiscoverJob(peripheral, controller, gattDb);
+            DetailsJob(peripheral, controller, gattDb);
+            NotifyJob(peripheral, controller, gattDb);
+            SendCommandJob(peripheral, controller, gattDb);
+            ConnectionDetailsJob(peripheral, controller);
+            L2CapJob(peripheral, controller);
+            CsvJob(controller);
+        }
+
+        private void Check(BelmeRixAutoErr err, string step)
+        {
+            Record(step, err.IsOK ? "OK" : err.Message);
+            if (!err.IsOK) throw new InvalidOperationException(step + ": " + err.Message);
+        }
+
+        private IEnumerable<IBelmeRixAutoBleAttr> Attributes(object controller)
+        {
+            return ((IEnumerable<IBelmeRixAutoBleAttr>)Get(controller, "AttributeTable")).ToList();
+        }
+
+        private IBelmeRixAutoBleAttr ValueOf(object controller, ushort uuid)
+        {
+            return Attributes(controller).OfType<IBelmeRixAutoBleCharacteristic>()
+                .First(c => c.CharacteristicValue.UUID.ToString().ToUpperInvariant().Contains(uuid.ToString("X4"))).CharacteristicValue;
+        }
+
+        private int Rows(Control peripheral)
+        {
+            return Ui(() => ((ICollection)Get(Get(Get(peripheral, "m_attributeTableView"), "m_tableView"), "Rows")).Count);
+        }
+
+        private void Click(Control peripheral, string field)
+        {
+            Ui(() => ((ToolStripItem)Get(peripheral, field)).PerformClick());
+        }
+
+        private void DiscoverJob(Control peripheral, object controller, object gattDb)
+        {
+            Click(peripheral, "m_discoverAllAttributesButton");
+            WaitFor(() => (bool)Get(gattDb, "IsAllAttributesDiscovered"), 20000);
+            Thread.Sleep(500);
+            List<IBelmeRixAutoBleAttr> attrs = Attributes(controller).ToList();
+            Record("discover.attributes", attrs.Count);
+            Record("discover.services", attrs.OfType<IBelmeRixAutoBlePrimaryService>().Count());
+            Record("discover.characteristics", attrs.OfType<IBelmeRixAutoBleCharacteristic>().Count());
+            Record("discover.cccds", attrs.OfType<IBelmeRixAutoBleCharacteristicDescriptor>().Count(d => d.UUID.ToString().ToUpperInvariant().Contains("2902")));
+            // After a discovery the view shows the categorized list.
+            Record("discover.categorizedRows", Rows(peripheral));
+            ComboBox combo = Ui(() => ((ToolStripComboBox)Get(peripheral, "m_viewProviderComboBox")).ComboBox);
+            Func<int> expandedHeaders = () => Ui(() => ((IEnumerable)Get(Get(Get(peripheral, "m_attributeTableView"), "m_tableView"), "Rows")).Cast<object>()
+                .Count(r => r.GetType().Name.EndsWith("HeaderRow") && (bool)Get(r, "Expanded")));
+            Record("discover.headerRows", Ui(() => ((IEnumerable)Get(Get(Get(peripheral, "m_attributeTableView"), "m_tableView"), "Rows")).Cast<object>().Count(r => r.GetType().Name.EndsWith("HeaderRow"))));
+            Click(peripheral, "m_attributesViewCollapseAllButton");
+            Record("discover.collapsedExpanded", expandedHeaders());
+            Click(peripheral, "m_attributesViewExpandAllButton");
+            Record("discover.expandedAfterExpandAll", expandedHeaders());
+            Ui(() => combo.SelectedIndex = 0);
+            Thread.Sleep(300);
+            Record("discover.flatRows", Rows(peripheral));
+
+            // GATT stop while a discovery runs: the discovery ends and the button offers discovery again.
+            Click(peripheral, "m_attributesViewerClearButton");
+            Click(peripheral, "m_discoverAllAttributesButton");
+            Click(peripheral, "m_discoverAllAttributesButton");
+            bool ended = WaitFor(() => !(bool)Get(peripheral, "CommandExecutionInProgress"), 10000);
+            Record("stop.ended", ended);
+
+            Click(peripheral, "m_attributesViewerClearButton");
+            Thread.Sleep(300);
+            Record("clear.attributes", Attributes(controller).Count());
+            Record("clear.rows", Rows(peripheral));
+
+            // The table stays filled for the other jobs.
+            Click(peripheral, "m_discoverAllAttributesButton");
+            WaitFor(() => (bool)Get(gattDb, "IsAllAttributesDiscovered"), 20000);
+            Thread.Sleep(500);
+        }
+
+        private void DetailsJob(Control peripheral, object controller, object gattDb)
+        {
+            object details = Get(peripheral, "m_attributeDetailsView");
+            IBelmeRixAutoBleAttr value = ValueOf(controller, 0xFFF1);
+            Ui(() => Call(details, "UpdateView", value));
+            Ui(() => ((TextBox)Get(details, "m_valueTextBox")).Text = "AB:CD");
+            Ui(() => ((Button)Get(details, "m_writeButton")).PerformClick());
+            Thread.Sleep(500);
+            Ui(() => ((TextBox)Get(details, "m_valueTextBox")).Text = "");
+            Ui(() => ((Button)Get(details, "m_readButton")).PerformClick());
+            WaitFor(() => Hex(ValueOf(controller, 0xFFF1).Value) == "AB:CD", 5000);
+            Record("details.writtenValue", Hex(ValueOf(controller, 0xFFF1).Value));
+            Record("details.readValue", Ui(() => ((TextBox)Get(details, "m_valueTextBox")).Text));
+
+            IBelmeRixAutoBleAttr cccd = Attributes(controller).OfType<IBelmeRixAutoBleCharacteristic>()
+                .First(c => c.CharacteristicValue.Handle == value.Handle).Descriptors.First(d => d.UUID.ToString().ToUpperInvariant().Contains("2902"));
+            Ui(() => Call(details, "UpdateView", cccd));
+            Ui(() => ((TextBox)Get(details, "m_valueTextBox")).Text = "01:00");
+            Ui(() => ((Button)Get(details, "m_writeButton")).PerformClick());
+            Thread.Sleep(500);
+            Ui(() => ((Button)Get(details, "m_readButton")).PerformClick());
+            Thread.Sleep(500);
+            Record("details.cccdRead", Hex(Attributes(controller).First(a => a.Handle == cccd.Handle).Value));
+            Ui(() => ((TextBox)Get(details, "m_valueTextBox")).Text = "00:00");
+            Ui(() => ((Button)Get(details, "m_writeButton")).PerformClick());
+            Thread.Sleep(500);
+
+            // Read all characteristic values and all descriptors (the split button's menu).
+            Click(peripheral, "m_attributesViewerClearButton");
+            Click(peripheral, "m_discoverAllAttributesButton");
+            WaitFor(() => (bool)Get(gattDb, "IsAllAttributesDiscovered"), 20000);
+            Thread.Sleep(500);
+            ToolStripSplitButton readAll = (ToolStripSplitButton)Get(peripheral, "m_readAllValues");
+            Ui(() => readAll.DropDownItems[0].PerformClick());
+            WaitFor(() => Hex(ValueOf(controller, 0x2A19).Value) == "64", 5000);
+            Record("readAll.battery", Hex(ValueOf(controller, 0x2A19).Value));
+            Ui(() => readAll.DropDownItems[1].PerformClick());
+            WaitFor(() => Attributes(controller).OfType<IBelmeRixAutoBleCharacteristicDescriptor>().All(d => d.Value != null && d.Value.Length > 0), 5000);
+            Record("readAll.descriptorsRead", Attributes(controller).OfType<IBelmeRixAutoBleCharacteristicDescriptor>().All(d => d.Value != null && d.Value.Length > 0));
+        }
+
+        private int m_notifications;
+
+        private void OnAttributeValueChanged(object sender, EventArgs e)
+        {
+            foreach (object ca in (IEnumerable)Get(e, "ModifiedAttributes"))
+            {
+                object type = Get(ca, "ChangeType");
+                if (Convert.ToInt32(type) == Convert.ToInt32(Enum.Parse(type.GetType(), "NOTIFICATION")))
+                    Interlocked.Increment(ref m_notifications);
+            }
+        }
+
+        private void NotifyJob(Control peripheral, object controller, object gattDb)
+        {
+            EventInfo ev = controller.GetType().GetEvent("AttributeValueChanged");
+            Delegate handler = Delegate.CreateDelegate(ev.EventHandlerType, this, GetType().GetMethod("OnAttributeValueChanged", BindingFlags.Instance | BindingFlags.NonPublic));
+            ev.AddEventHandler(controller, handler);
+            Click(peripheral, "m_enableAllNotifications");
+            bool got = WaitFor(() => m_notifications > 3, 5000);
+            Record("notify.enabledNotifications", got);
+            Click(peripheral, "m_disableNotificationsBtn");
+            Thread.Sleep(1000);
+            int after = m_notifications;
+            Thread.Sleep(1000);
+            Record("notify.stoppedAfterDisable", m_notifications == after);
+            ev.RemoveEventHandler(controller, handler);
+        }
+
+        private void SendCommandJob(Control peripheral, object controller, object gattDb)
+        {
+            object view = Get(peripheral, "m_sendCommandView");
+            TreeView tree = (TreeView)Get(view, "m_commandTree");
+            List<string> pages = Ui(() => Pages(tree.Nodes).ToList());
+            List<string> silent = new List<string>();
+            foreach (string page in pages)
+            {
+                if (page == "Write Characteristic Value" || page == "Read Characteristic Value")
+                    continue;
+                Ui(() => Call(view, "SelectPage", page));
+                Ui(() => Call(view, "m_sendButton_Click", null, EventArgs.Empty));
+                if (!WaitFor(() => !string.IsNullOrEmpty(Ui(() => (string)Get(view, "StatusText"))) || page == "Update Connection Parameters" || page == "Exchange GATT MTU", 5000))
+                    silent.Add(page);
+                Thread.Sleep(200);
+            }
+            Record("send.pagesWithoutResult", string.Join("|", silent));
+
+            ushort handle = ValueOf(controller, 0xFFF1).Handle;
+            Ui(() => Call(view, "SelectPage", "Write Characteristic Value"));
+            Ui(() => ((CyPropBag)Call(view, "get_SelectedPage")).SetPropertyValue("Attribute Handle", handle));
+            Type list = Type.GetType("RensaTor.Profiles.GenericProfile.ConfigurationProvider.BelmeRixClonableList`1, RensaTorProfilesGenericProfile", true).MakeGenericType(typeof(byte));
+            Ui(() => ((CyPropBag)Call(view, "get_SelectedPage")).SetPropertyValue("Value", Activator.CreateInstance(list, new List<byte> { 0xAB, 0xCD })));
+            Ui(() => Call(view, "m_sendButton_Click", null, EventArgs.Empty));
+            Thread.Sleep(500);
+            Ui(() => Call(view, "SelectPage", "Read Characteristic Value"));
+            Ui(() => ((CyPropBag)Call(view, "get_SelectedPage")).SetPropertyValue("Attribute Handle", handle));
+            Ui(() => Call(view, "m_sendButton_Click", null, EventArgs.Empty));
+            WaitFor(() => Hex(ValueOf(controller, 0xFFF1).Value) == "AB:CD", 5000);
+            Record("send.readValue", Hex(ValueOf(controller, 0xFFF1).Value));
+
+            // GAP: the connection parameters view follows the update.
+            Ui(() => Call(view, "SelectPage", "Update Connection Parameters"));
+            CyPropBag gap = Ui(() => (CyPropBag)Call(view, "get_SelectedPage"));
+            Ui(() => gap.SetPropertyValue("Connection Interval Minimum", (ushort)0x0028));
+            Ui(() => gap.SetPropertyValue("Connection Interval Maximum", (ushort)0x0030));
+            Ui(() => Call(view, "m_sendButton_Click", null, EventArgs.Empty));
+            object paramsView = ParametersView(peripheral, "BelmeRixConnectionParametersView");
+            WaitFor(() => Ui(() => (string)Call(paramsView, "GetValue", "Connection Interval")) == "0x0030 (60 ms)", 5000);
+            Record("send.gapInterval", Ui(() => (string)Call(paramsView, "GetValue", "Connection Interval")));
+        }
+
+        private static IEnumerable<string> Pages(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node.Tag != null && node.Tag.GetType().Name.EndsWith("Page"))
+                    yield return (string)Get(node.Tag, "InsensitiveName");
+                foreach (string p in Pages(node.Nodes)) yield return p;
+            }
+        }
+
+        private object ParametersView(Control peripheral, string typeName)
+        {
+            return Ui(() => All(peripheral).FirstOrDefault(c => c.GetType().Name == "BelmeRixConnectionDetailsView"))
+                is Control details
+                ? Ui(() => ((TreeView)All(details).First(c => c is TreeView)).Nodes[0].Nodes.Cast<TreeNode>()
+                    .Select(n => Get(Get(n, "NodeControl"), "View")).First(v => v.GetType().Name == typeName))
+                : null;
+        }
+
+        private void ConnectionDetailsJob(Control peripheral, object controller)
+        {
+            Control details = Ui(() => All(peripheral).FirstOrDefault(c => c.GetType().Name == "BelmeRixConnectionDetailsView"));
+            Record("details.tree", Ui(() => string.Join("|", ((TreeView)All(details).First(c => c is TreeView)).Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text))));
+            object dle = ParametersView(peripheral, "BelmeRixDleSettingsView");
+            Ui(() => ((NumericUpDown)Get(dle, "m_maxTxOctets")).Value = 200);
+            Ui(() => All((Control)dle).OfType<Button>().First().PerformClick());
+            WaitFor(() => Ui(() => (string)Call(dle, "GetValue", "Max TX Octets")) == "200", 5000);
+            Record("dle.maxTxOctets", Ui(() => (string)Call(dle, "GetValue", "Max TX Octets")));
+        }
+
+        private void L2CapJob(Control peripheral, object controller)
+        {
+            Click(peripheral, "m_tsbAddNewChannel");
+            WaitFor(() => ((IEnumerable)Get(controller, "L2CapChannels")).Cast<object>().Count() == 1, 5000);
+            List<object> channels = ((IEnumerable)Get(controller, "L2CapChannels")).Cast<object>().ToList();
+            Record("l2cap.added", channels.Count);
+            object channel = channels.First();
+            ushort cid = (ushort)Get(Get(channel, "ChannelInfo"), "ChannelID");
+            object view = Get(peripheral, "m_l2capChannelsView");
+            Ui(() => Call(view, "set_SelectedL2CapChannel", channel));
+            Ui(() => Call(Get(view, "m_transmitDataTxtBox"), "SetHexByteStream", new byte[] { 1, 2, 3 }));
+            Ui(() => ((Button)Get(view, "m_sendDataBtn")).PerformClick());
+            WaitFor(() => Hex((byte[])Get(channel, "ReceivedData")) == "01:02:03", 5000);
+            Record("l2cap.echo", Hex((byte[])Get(channel, "ReceivedData")));
+            Ui(() => Call(view, "SendCredit", channel, (ushort)2));
+
+            string file = Path.Combine(m_install, "send.bin");
+            File.WriteAllBytes(file, new byte[] { 0x10, 0x20, 0x30, 0x40 });
+            Type ioType = Type.GetType("RensaTor.Profiles.GenericProfile.Model.BelmeRixL2CapFileIoInfo, RensaTorProfilesGenericProfile", true);
+            Type kind = ioType.GetNestedType("IoType");
+            Ui(() => Call(view, "m_clearBtn_Click", null, EventArgs.Empty));
+            Type commands = Type.GetType("RensaTor.Profiles.PeerDisplays.Generic.TelbeVo+Commands, RensaTorProfilesPeerDisplaysGeneric", true);
+            BelmeRixCommandID fileOp = (BelmeRixCommandID)commands.GetField("L2CapFileOperation").GetValue(null);
+            Ui(() => m_fmk.RaiseCommand(fileOp, view, new BelmeRixCommandClickedEventArgs(fileOp, Activator.CreateInstance(ioType, cid, file, Enum.Parse(kind, "SEND_FILE")))));
+            bool echoed = WaitFor(() => Hex((byte[])Get(channel, "ReceivedData")) == "10:20:30:40", 5000);
+            Record("l2cap.fileEcho", echoed);
+            string saved = Path.Combine(m_install, "received.bin");
+            Ui(() => m_fmk.RaiseCommand(fileOp, view, new BelmeRixCommandClickedEventArgs(fileOp, Activator.CreateInstance(ioType, cid, saved, Enum.Parse(kind, "SAVE_TO_FILE")))));
+            Record("l2cap.saved", File.Exists(saved) && Hex(File.ReadAllBytes(saved)) == "10:20:30:40");
+
+            Click(peripheral, "m_tsbRemoveChannel");
+            WaitFor(() => !((IEnumerable)Get(controller, "L2CapChannels")).Cast<object>().Any(), 5000);
+            Record("l2cap.removed", ((IEnumerable)Get(controller, "L2CapChannels")).Cast<object>().Count());
+        }
+
+        private void CsvJob(object controller)
+        {
+            string csv = Path.Combine(m_install, "table.csv");
+            Type commands = Type.GetType("RensaTor.Profiles.PeerDisplays.Generic.TelbeVo+Commands, RensaTorProfilesPeerDisplaysGeneric", true);
+            BelmeRixCommandID export = (BelmeRixCommandID)commands.GetField("ExportAttributeTable").GetValue(null);
+            Ui(() => m_fmk.RaiseCommand(export, null, new BelmeRixCommandClickedEventArgs(export, csv)));
+            string[] lines = File.Exists(csv) ? File.ReadAllLines(csv) : new string[0];
+            Record("csv.header", lines.FirstOrDefault());
+            Record("csv.lines", Math.Max(0, lines.Length - 1));
+        }
+    }
+}

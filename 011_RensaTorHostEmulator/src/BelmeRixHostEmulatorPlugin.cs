@@ -65,6 +65,7 @@ namespace RensaTor.HostEmulator
                 m_framework = framework;
                 m_settings = CyApp.AquireSettings<Properties.BelmeRixHostEmulatorSettings>();
                 m_hostEmulator = new BelmeRixHostEmulator(framework, m_settings);
+                framework.AutomationHost.HostEmulator = m_hostEmulator.CreateAutomationProxy();
                 // The user picks the target once the main window shows.
                 m_framework.FormLoaded += Framework_FormLoaded;
             }

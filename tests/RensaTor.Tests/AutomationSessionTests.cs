@@ -1,0 +1,160 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using NorleNo.Common.Base;
+using RensaTor.Common.Base;
+using RensaTor.Framework;
+using RensaTor.HostEmulator;
+using Xunit;
+
+namespace RensaTor.Tests
+{
+    /// <summary>
+    /// Runs the automation example (examples/AutomationExample) the way a script runs: from a
+    /// scratch install folder whose bin is the test output folder, so rensator.exe lies beside
+    /// it and the launcher starts the app in a second AppDomain of the example's process.
+    /// </summary>
+    public class AutomationSessionTests : IDisposable
+    {
+        private readonly string m_install;
+
+        public AutomationSessionTests()
+        {
+            m_install = Path.Combine(Path.GetTempPath(), "rensator-auto-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(m_install, "conf"));
+            Directory.CreateDirectory(Path.Combine(m_install, "dtd"));
+            string repo = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(repo, "RensaTor.sln")))
+            {
+                repo = Path.GetDirectoryName(repo.TrimEnd('/'));
+            }
+            File.Copy(Path.Combine(repo, "015_RensaTor/dtd/cyplugins.xsd"), Path.Combine(m_install, "dtd/cyplugins.xsd"));
+            using (Process ln = Process.Start("ln", string.Format("-s \"{0}\" \"{1}\"", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'), Path.Combine(m_install, "bin"))))
+            {
+                ln.WaitForExit();
+            }
+        }
+
+        public void Dispose()
+        {
+            File.Delete(Path.Combine(m_install, "bin"));
+            Directory.Delete(m_install, true);
+        }
+
+        /// <summary>
+        /// Runs the example with a plugin file that loads only the test plugin below; gives the
+        /// example's output and whether it ended by itself within the time limit.
+        /// </summary>
+        private bool RunExample(out string output)
+        {
+            File.WriteAllText(Path.Combine(m_install, "conf/rensator.plugins"),
+                "<plugins xmlns=\"http://vendor.example/xsd/cyplugins\">\n" +
+                "  <plugin assembly=\"RensaTor.Tests.dll\" classname=\"" + typeof(AutomationSessionTestPlugin).FullName + "\" />\n" +
+                "</plugins>\n");
+            ProcessStartInfo psi = new ProcessStartInfo("mono");
+            psi.Arguments = string.Format("\"{0}\" \"{1}\"", Path.Combine(m_install, "bin/AutomationExample.exe"), Path.Combine(m_install, "log.txt"));
+            // Under Mono the app's domain resolves its assemblies only when the script runs from
+            // the folder of rensator.exe (the launcher puts the current folder on its probing path).
+            psi.WorkingDirectory = Path.Combine(m_install, "bin");
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.RedirectStandardError = true;
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            StringBuilder text = new StringBuilder();
+            bool exited;
+            using (Process p = new Process())
+            {
+                p.StartInfo = psi;
+                p.OutputDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
+                p.ErrorDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
+                p.Start();
+                p.BeginOutputReadLine();
+                p.BeginErrorReadLine();
+                exited = p.WaitForExit(60000);
+                if (!exited)
+                {
+                    p.Kill();
+                }
+                p.WaitForExit();
+            }
+            output = text.ToString();
+            return exited;
+        }
+
+        private string[] Recorded()
+        {
+            string file = Path.Combine(m_install, "result.txt");
+            return File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+        }
+
+        [Fact]
+        public void LaunchHandsBackTheAppAndCloseEndsTheSession()
+        {
+            string output;
+            bool exited = RunExample(out output);
+
+            Assert.Contains("Launch: OK", output);
+            Assert.Contains("Close: OK", output);
+            // The GUI thread of the launch is a foreground thread: the process only ends once the
+            // closed app has left its message loop.
+            Assert.True(exited, output);
+            Assert.Equal(new[] { "shown", "closed" }, Recorded().Where(l => l == "shown" || l == "closed").ToArray());
+        }
+
+        [Fact]
+        public void StatusMessageIsAnsweredByTheScriptHandler()
+        {
+            string output;
+            RunExample(out output);
+
+            string line = output.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith("Status message hst.M0000 "));
+            Assert.NotNull(line);
+            Assert.Contains(", YES_NO): ", line);
+            Assert.EndsWith("-> YES", line);
+            Assert.Contains("answer=YES", Recorded());
+        }
+    }
+
+    /// <summary>
+    /// Asks the host emulator's question whether to leave the current target once the window
+    /// shows, and records the answer it gets.
+    /// </summary>
+    public class AutomationSessionTestPlugin : IBelmeRixPlugin
+    {
+        private readonly BelmeRixPluginInfo m_info = new BelmeRixPluginInfo(typeof(AutomationSessionTestPlugin),
+            new Guid("{0E3F6C1D-5A2B-4C7E-8D90-1B2C3D4E5F60}"), new Version(1, 0), "Automation test", "Test", "Automation test plugin");
+
+        private static void Record(string line)
+        {
+            File.AppendAllText(Path.Combine(CyApp.GetCurrentApp().InstallLocation, "result.txt"), line + "\n");
+        }
+
+        public BelmeRixPluginInfo PluginInfo { get { return m_info; } }
+
+        public void Init(JalriDex framework)
+        {
+            framework.Form.Shown += (s, e) =>
+            {
+                Record("shown");
+                CyStsMsgDisp.CyDialogResult answer = hst.DisconnectCurrentTarget(CyApp.CurrentMsgMgr, "Dongle 1", "Dongle 2");
+                Record("answer=" + answer.StsMsgResponse);
+            };
+        }
+
+        public void PostPluginsLoadedInit()
+        {
+        }
+
+        public CyClosingResult Closing()
+        {
+            return CyClosingResult.Ok;
+        }
+
+        public void Closed()
+        {
+            Record("closed");
+        }
+    }
+}

@@ -58,10 +58,11 @@ namespace RensaTor.ProfileMgr.Automation
             // The list is created before the call so the out parameter is always assigned, even
             // when SafeCall reports a failure; the caller gets an empty list rather than null.
             List<IBelmeRixAutoProfileInfo> _supportedProfiles = new List<IBelmeRixAutoProfileInfo>();
-            // The delegate adds nothing to the list, so this method always returns an empty
-            // enumeration alongside the result of SafeCall.
+            // The profiles whose providers support the target, as automation objects.
             BelmeRixAutoErr retVal = SafeCall(delegate()
             {
+                foreach (IBelmeRixProfileInfo info in this.GetProfileMgr().GetSupportedProfilesInfo((target as RensaTor.HardwareMgr.Automation.BelmeRixAutoTarget).GetTarget()))
+                    _supportedProfiles.Add(info.CreateAutomationProxy());
                 return BelmeRixAutoErr.NO_ERROR;
             });
 

@@ -74,17 +74,23 @@ namespace RensaTor.Examples.Automation
             {
                 return false;
             }
-            IBelmeRixAutoProfile profile = null;
             foreach (IBelmeRixAutoProfileInfo info in profiles)
             {
                 Console.WriteLine("Profile: {0} ({1})", info.Name, info.Description);
+            }
+            // The host emulator selects the profile along with the target; otherwise the script
+            // selects the first one that is the generic profile.
+            IBelmeRixAutoProfile profile = profileMgr.SelectedProfile;
+            foreach (IBelmeRixAutoProfileInfo info in profiles)
+            {
                 IBelmeRixAutoProfile candidate;
-                if (profile == null && profileMgr.SelectProfile(info, out candidate).IsOK && candidate.IsGenericGapCentralGattClientProfile)
+                if ((profile == null || !profile.IsGenericGapCentralGattClientProfile) &&
+                    profileMgr.SelectProfile(info, out candidate).IsOK && candidate.IsGenericGapCentralGattClientProfile)
                 {
                     profile = candidate;
                 }
             }
-            if (profile == null)
+            if (profile == null || !profile.IsGenericGapCentralGattClientProfile)
             {
                 Console.WriteLine("Generic profile: not found");
                 return false;

@@ -2,11 +2,11 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
 {
     using System.Collections.Generic;
 
-    using Automation;
-    using Common.Base.Compatibility.Net20;
+    using RensaTor.Automation;
+    using RensaTor.Common.Compatibility.Net20;
 
-    using GUI.Controls;
-    using Common;
+    using RensaTor.GUI.Controls;
+    using RensaTor.Common;
 
     /// <summary>
     /// Table view provider for the flat attribute list view.

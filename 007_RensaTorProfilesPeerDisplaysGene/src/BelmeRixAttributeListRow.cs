@@ -3,10 +3,10 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
     using System.Collections.Generic;
     using System.Drawing;
 
-    using GUI.Controls;
-    using Automation;
-    using Common;
-    using Common.Datatypes;
+    using RensaTor.GUI.Controls;
+    using RensaTor.Automation;
+    using RensaTor.Common;
+    using RensaTor.Common.Datatypes;
     using Profiles.GenericProfile;
 
 

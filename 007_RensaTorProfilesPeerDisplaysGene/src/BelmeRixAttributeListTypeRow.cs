@@ -2,9 +2,9 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
 {
     using System.Drawing;
 
-    using GUI.Controls;
-    using Automation;
-    using Common;
+    using RensaTor.GUI.Controls;
+    using RensaTor.Automation;
+    using RensaTor.Common;
     using Profiles.GenericProfile;
 
     /// <summary>

@@ -1,8 +1,8 @@
 namespace RensaTor.Profiles.PeerDisplays.Generic
 {
     using System;
-    using GUI.Controls;
-    using Automation;
+    using RensaTor.GUI.Controls;
+    using RensaTor.Automation;
 
     /// <summary>
     /// Event args triggered when the selection changes on the attribute list table view.

@@ -155,7 +155,7 @@ namespace RensaTor.Profiles.GenericProfile
             {
                 // DeviceList is a flag set, so an item can also belong to other lists and still
                 // count as bonded.
-                if ((((BelmeRixAutoDeviceList)item.DeviceList) & BelmeRixAutoDeviceList.BondedDevices) == BelmeRixAutoDeviceList.BondedDevices)
+                if ((((BelmeRixAutoDeviceListType)item.DeviceList) & BelmeRixAutoDeviceListType.BondedDevices) == BelmeRixAutoDeviceListType.BondedDevices)
                 {
                     bondList.Add(item);
                 }
@@ -169,8 +169,8 @@ namespace RensaTor.Profiles.GenericProfile
             // Sends one key request per bonded device, using its device handle.
             foreach (IBelmeRixAutoMasterDeviceListItem item in bondList)
             {
-                m_deviceList.GetPeerDeviceSecurityKeys(new Common.Base.Hardware.BelmeRixCmdGetPeerDeviceSecurityKeys(
-                    new Common.Base.Datatypes.BelmeRixByte(item.DeviceHandle)), true);
+                m_deviceList.GetPeerDeviceSecurityKeys(new global::RensaTor.Common.Hardware.BelmeRixCmdGetPeerDeviceSecurityKeys(
+                    new global::RensaTor.Common.Datatypes.BelmeRixByte(item.DeviceHandle)), true);
             }
         }
     }

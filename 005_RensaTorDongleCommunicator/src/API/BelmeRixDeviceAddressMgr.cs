@@ -1,12 +1,7 @@
 using System;
-using RensaTor.DongleCommunicator.Common.Interfaces;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Computing;
 using RensaTor.Common.Datatypes;
 using RensaTor.Common.Hardware;
-using RensaTor.Common.Base.Compatibility.Net40;
-using RensaTor.Common.Compatibility.Net20;
-using RensaTor.DongleCommunicator.Common.Callbacks.APICallbacks;
 
 namespace RensaTor.DongleCommunicator.API
 {
@@ -116,7 +111,7 @@ namespace RensaTor.DongleCommunicator.API
                                                                BelmeRixBdAddress address = BelmeRixBdAddress.Create(response.LocalBDAddr);
                                                                Callback.OnGetBdAddress(address, status);
                                                            }
-                                                       }));
+                                                       }), null, false);
             }));
 
 
@@ -162,7 +157,7 @@ namespace RensaTor.DongleCommunicator.API
                                                             // than read from the response.
                                                             Callback.OnBdAddressGenerated(new CyGenerateBdAddressResult(generatedAddress, info.AddressType), status);
                                                         }
-                                                    })
+                                                    }), null, false
                                                     );
             }));
 
@@ -197,7 +192,7 @@ namespace RensaTor.DongleCommunicator.API
                                                                CyStatus status = BelmeRixApiUtils.GetStatus(_err);
                                                                Callback.OnSetBdAddress(status);
                                                            }
-                                                       }));
+                                                       }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -226,7 +221,7 @@ namespace RensaTor.DongleCommunicator.API
                                                                 CyStatus status = BelmeRixApiUtils.GetStatus(_err);
                                                                 Callback.OnSetIdAddress(status);
                                                             }
-                                                        }));
+                                                        }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -271,7 +266,7 @@ namespace RensaTor.DongleCommunicator.API
 
                                                                       Callback.OnGetPeerResolvableAddress(peerAddr, status);
                                                                   }
-                                                              }));
+                                                              }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -312,7 +307,7 @@ namespace RensaTor.DongleCommunicator.API
 
                                                                        Callback.OnGetLocalResolvableAddress(localAddr, status);
                                                                    }
-                                                               }));
+                                                               }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
-using RensaTor.DongleCommunicator.Common.Interfaces;
 using RensaTor.Common.Base;
-using RensaTor.Common.Base.Computing;
 using RensaTor.Common.Datatypes;
 using RensaTor.Common.Hardware;
-using RensaTor.Common.Base.Compatibility.Net40;
-using RensaTor.Common.Compatibility.Net20;
-using RensaTor.DongleCommunicator.Common.Callbacks.APICallbacks;
 
 namespace RensaTor.DongleCommunicator.API
 {
@@ -88,7 +83,7 @@ namespace RensaTor.DongleCommunicator.API
                                                                   // rejected.
                                                                   Callback.OnAddDeviceToWhitelist(new CyWhitelistDevice(address), status);
                                                               }
-                                                          }));
+                                                          }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -112,7 +107,7 @@ namespace RensaTor.DongleCommunicator.API
                                                                        CyStatus status = BelmeRixApiUtils.GetStatus(_err);
                                                                        Callback.OnRemoveDeviceFromWhitelist(status);
                                                                    }
-                                                               }));
+                                                               }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -132,7 +127,7 @@ namespace RensaTor.DongleCommunicator.API
                                                             CyStatus status = BelmeRixApiUtils.GetStatus(_err);
                                                             Callback.OnClearWhitelist(status);
                                                         }
-                                                    }));
+                                                    }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -177,7 +172,7 @@ namespace RensaTor.DongleCommunicator.API
 
                                                           Callback.OnGetWhitelistDevices(whitelist, status);
                                                       }
-                                                  }));
+                                                  }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -216,7 +211,7 @@ namespace RensaTor.DongleCommunicator.API
 
                                                                   Callback.OnGetBondListDevices(bondList, status);
                                                               }
-                                                          }));
+                                                          }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -248,7 +243,7 @@ namespace RensaTor.DongleCommunicator.API
                         }
                         Callback.OnAddDeviceToResolvingList(new CyResolvingListDevice(info.PeerIdAddress, info.PeerIRK, info.LocalIRK), status);
                     }
-                }));
+                }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -270,7 +265,7 @@ namespace RensaTor.DongleCommunicator.API
                         CyStatus status = BelmeRixApiUtils.GetStatus(_err);
                         Callback.OnRemoveDeviceFromResolvingList(status);
                     }
-                }));
+                }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -288,7 +283,7 @@ namespace RensaTor.DongleCommunicator.API
                         CyStatus status = BelmeRixApiUtils.GetStatus(_err);
                         Callback.OnClearResolvingList(status);
                     }
-                }));
+                }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }
@@ -328,7 +323,7 @@ namespace RensaTor.DongleCommunicator.API
 
                         Callback.OnGetResolvingListDevices(resolvingList, status);
                     }
-                }));
+                }), null, false);
             }));
             return BelmeRixApiUtils.ConvertToApiError(result);
         }

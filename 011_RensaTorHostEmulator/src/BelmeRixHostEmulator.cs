@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using NorleNo.Common.Base;
 using RensaTor.Automation;
 using RensaTor.Common.Base;
 using RensaTor.Common.Hardware;
-using RensaTor.DongleCommunicator;
 using RensaTor.Framework;
 using RensaTor.HardwareMgr;
 using RensaTor.HardwareMgr.Automation;
@@ -176,8 +176,8 @@ namespace RensaTor.HostEmulator
         }
 
         /// <summary>
-        /// Leaves the connected target (after asking), selects the new one, initializes its BLE
-        /// stack and selects a profile for it.
+        /// Leaves the connected target (after asking), selects the new one and selects a profile
+        /// for it.
         /// </summary>
         internal CyErr ConnectTarget(IBelmeRixTransportTarget target)
         {
@@ -198,53 +198,10 @@ namespace RensaTor.HostEmulator
             CyErr err = hwm.SelectTarget(target);
             if (err.IsOk)
             {
-                err = InitBleStack(target);
-                if (err.IsNotOK)
-                {
-                    hst.InitBleStackFailed(CyApp.CurrentMsgMgr, Resources.BelmeRixHostEmulatorResource.InitBleStackCommandName);
-                    hwm.ReleaseTarget();
-                }
-                else
-                {
-                    err = SelectProfile(target);
-                }
+                err = SelectProfile(target);
             }
 
             return err;
-        }
-
-        private static CyErr InitBleStack(IBelmeRixTransportTarget target)
-        {
-            CyErr err = new CyErr("The BLE stack initialization did not complete");
-
-            ISolviTra communicator = HardwareMgr.GetCommunicator<ISolviTra>(GetProtocolVersion(target));
-            if (communicator == null)
-            {
-                return new CyErr("No communicator for the selected target");
-            }
-
-            communicator.InitializeBleStack<object>(target, new BelmeRixCmdInitBleStack(),
-                delegate(BelmeRixCommandIoResult<object, object> result, CyErr _err)
-                {
-                    if (result.IsRequestCompleted)
-                        err = _err;
-                },
-                null,
-                true);
-
-            return err;
-        }
-
-        private static Version GetProtocolVersion(IBelmeRixTransportTarget target)
-        {
-            // A target without a firmware version talks the latest protocol.
-            Version version = SolviTraFactory.LATEST_PROTOCOL_VERSION;
-            string value;
-            if (target.TargetInfo != null && target.TargetInfo.TryGetPropertyValue("FirmwareVersion", out value))
-            {
-                version = SolviTraFactory.GetProtocolVersion(new Version(value));
-            }
-            return version;
         }
 
         /// <summary>
@@ -283,7 +240,17 @@ namespace RensaTor.HostEmulator
             }
 
             IBelmeRixProfile profile = mgr.CreateProfile(target, info);
-            profile.Init(m_framework);
+            try
+            {
+                // The profile starts its session with the dongle and initializes the BLE stack.
+                profile.Init(m_framework);
+            }
+            catch (Exception ex)
+            {
+                hst.InitBleStackFailed(CyApp.CurrentMsgMgr, Resources.BelmeRixHostEmulatorResource.InitBleStackCommandName);
+                HardwareMgr.ReleaseTarget();
+                return new CyErr(ex);
+            }
             return mgr.SelectProfile(profile);
         }
 
@@ -294,7 +261,8 @@ namespace RensaTor.HostEmulator
             {
                 foreach (IBelmeRixTransportChannel channel in channelMgr.Channels)
                 {
-                    targets.AddRange(channel.Targets);
+                    // As for scripts, only the targets the tool can drive are offered.
+                    targets.AddRange(channel.Targets.Where(t => t.CreateAutomationProxy().IsAutoTarget));
                 }
             }
             return targets;

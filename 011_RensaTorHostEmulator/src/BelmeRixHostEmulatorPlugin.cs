@@ -66,8 +66,9 @@ namespace RensaTor.HostEmulator
                 m_settings = CyApp.AquireSettings<Properties.BelmeRixHostEmulatorSettings>();
                 m_hostEmulator = new BelmeRixHostEmulator(framework, m_settings);
                 framework.AutomationHost.HostEmulator = m_hostEmulator.CreateAutomationProxy();
-                // The user picks the target once the main window shows.
-                m_framework.FormLoaded += Framework_FormLoaded;
+                // The user picks the target once the main window shows. (FormLoaded waits for a
+                // paint of the form itself, which does not come when its children cover it.)
+                m_framework.Form.Shown += Form_Shown;
             }
         }
 
@@ -82,7 +83,7 @@ namespace RensaTor.HostEmulator
 
         public void Closed()
         {
-            m_framework.FormLoaded -= Framework_FormLoaded;
+            m_framework.Form.Shown -= Form_Shown;
             m_hostEmulator.Dispose();
             m_hostEmulator = null;
             m_framework = null;
@@ -90,9 +91,10 @@ namespace RensaTor.HostEmulator
 
         #endregion
 
-        private void Framework_FormLoaded(object sender, EventArgs e)
+        private void Form_Shown(object sender, EventArgs e)
         {
-            m_hostEmulator.SelectTarget();
+            // Posted, so that the other handlers of Shown run before the dialog opens.
+            m_framework.Form.BeginInvoke(new Action(m_hostEmulator.SelectTarget));
         }
     }
 }

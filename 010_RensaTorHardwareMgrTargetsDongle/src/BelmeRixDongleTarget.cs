@@ -1,5 +1,4 @@
 using System;
-using System.IO.Ports;
 using RensaTor.DongleCommunicator;
 using RensaTor.Common.Hardware;
 using RensaTor.HardwareMgr.Automation;
@@ -105,18 +104,6 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             get
             {
                 return m_targetInfo;
-            }
-        }
-
-        /// <summary>
-        /// The serial port stays inside the channel implementation (and a channel that is not a
-        /// serial port has none), so no port object is handed out.
-        /// </summary>
-        public SerialPort Port
-        {
-            get
-            {
-                return null;
             }
         }
 

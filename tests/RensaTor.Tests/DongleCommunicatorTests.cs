@@ -332,13 +332,14 @@ namespace RensaTor.Tests
         [Fact]
         public void ApiRunsASessionOnTheStandInDongle()
         {
-            RensaTorDongleMgr dongleMgr = RensaTorDongleMgr.GetInstance();
-            dongleMgr.ChannelImplFactory = (info, settings) => BelmeRixStandInDongleFactory.CreateChannelImpl(BelmeRixStandInDongleFactory.BLE_4_1_DEVICE_ID);
-            IRensaTorDongleCommunicator communicator = null;
+            // The communicator is built as RensaTorDongleMgr builds it, on a stand-in channel
+            // (the manager's channel factory is process-wide state other tests also set).
+            var communicator = new RensaTorDongleCommunicator(new SolviTraFactory().CreateDongleCommunicator(SolviTraFactory.LATEST_PROTOCOL_VERSION, true),
+                new RensaTorDongleChannel(BelmeRixStandInDongleFactory.CreateChannelImpl(BelmeRixStandInDongleFactory.BLE_4_1_DEVICE_ID)));
             try
             {
-                // The handshake runs inside the communicator's creation.
-                Assert.True(dongleMgr.TryGetRensaTorDongleCommunicator(new CyDongleInfo(BelmeRixStandInDongleFactory.GetChannelName(1)), out communicator).IsOK);
+                // The handshake runs in Initialize.
+                Assert.True(communicator.Initialize().IsOK);
                 Assert.Equal(CyDongleID.DONGLE_BLE_VERSION_4_1, communicator.DeviceID);
                 Assert.Equal(new Version(4, 1, 0, 0), communicator.BleStackVersion);
                 IBelmeRixMgr bleMgr = communicator.BleMgr;
@@ -411,11 +412,7 @@ namespace RensaTor.Tests
             }
             finally
             {
-                if (communicator != null)
-                {
-                    dongleMgr.CloseCommunicator(communicator);
-                }
-                dongleMgr.ChannelImplFactory = null;
+                communicator.Dispose();
             }
         }
     }

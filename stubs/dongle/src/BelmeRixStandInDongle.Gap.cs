@@ -325,6 +325,7 @@ namespace RensaTor.Stubs.Dongle
                     }
                 }
             }
+            UpdateNotifyTimer();
             if (notify)
             {
                 Send(new BelmeRixEvtConnectionTerminatedNotification(new BelmeRixWord(connection.Handle), new BelmeRixByte(reason)));

@@ -1,6 +1,9 @@
 using RensaTor.Automation;
 using Xunit;
 
+// The program's CyApp, the framework and the plugins are process-wide singletons, so test classes run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace RensaTor.Tests
 {
     public class AutomationTests

@@ -159,7 +159,100 @@ namespace RensaTor.Tests
                 channel.Dispose();
             }
         }
-            private class MgrCallback : BelmeRixMgrCallback
+            [Fact]
+        public void PairingWithPasskeyEntryBondsOnlyWithTheRightPasskey()
+        {
+            var standIn = (BelmeRixStandInDongle)BelmeRixStandInDongleFactory.CreateChannelImpl(BelmeRixStandInDongleFactory.BLE_4_2_DEVICE_ID);
+            var channel = new RensaTorDongleChannel(standIn);
+            ISolviTra dongle = new SolviTraFactory().CreateDongleCommunicator(SolviTraFactory.LATEST_PROTOCOL_VERSION, true);
+            try
+            {
+                Assert.True(channel.AcquireChannel().IsOK);
+                dongle.StartSession(new Client(), channel);
+                // Peripheral A shows its passkey; the host has a keyboard.
+                BelmeRixStandInPeripheral peer = standIn.Peripherals.First(p => p.Bootloader != null);
+                Sync<object>(cb => dongle.SetDeviceIoCapabilities(this, new BelmeRixCmdSetDeviceIoCapabilities(new BelmeRixByte(2)), cb, null, true));
+                var handle = new BelmeRixWord(Sync<BelmeRixConnectionCompleteRsp>(cb => dongle.EstablishConnection(this, new BelmeRixCmdEstablishConnection(peer.Address), cb, null, true)).ConnectionHandle);
+
+                foreach (uint passkey in new uint[] { peer.Passkey + 1, peer.Passkey })
+                {
+                    var requests = new List<BelmeRixPairingRequestType>();
+                    CyErr pairing;
+                    Sync<BelmeRixEvtNegotiatedPairingParameters>(cb => dongle.InitiatePairingRequest<object>(this, new BelmeRixCmdInitiatePairingRequest(handle), cb, (result, err) =>
+                    {
+                        if (err.IsOK && result.IsValueValid)
+                        {
+                            requests.Add(result.Value.PairingRequestType);
+                            dongle.PairingPasskeyResponse<object>(this, new BelmeRixCmdPairingPasskeyResponse(handle, new BelmeRixDword(passkey), new BelmeRixByte(0)), (r, e) => { }, null, false);
+                        }
+                    }, null, true), out pairing);
+
+                    Assert.Equal(new[] { BelmeRixPairingRequestType.BelmeRixPasskeyEntry }, requests.ToArray());
+                    Assert.Equal(passkey == peer.Passkey, pairing.IsOK);
+                    var bonded = Sync<BelmeRixEvtGetBondedDevicesListRsp>(cb => dongle.GetBondedDevicesList(this, new BelmeRixCmdGetBondedDevicesList(), cb, null, true));
+                    Assert.Equal(passkey == peer.Passkey, bonded.BondedDevicesList.Any(d => d.PeerBDAddr.Equals(peer.Address)));
+                }
+            }
+            finally
+            {
+                dongle.StopSession();
+                dongle.Dispose();
+                channel.Dispose();
+            }
+        }
+
+        [Fact]
+        public void L2CapChannelCarriesDataOnlyToAPsmThePeerListensOn()
+        {
+            var standIn = (BelmeRixStandInDongle)BelmeRixStandInDongleFactory.CreateChannelImpl(BelmeRixStandInDongleFactory.BLE_4_2_DEVICE_ID);
+            var channel = new RensaTorDongleChannel(standIn);
+            ISolviTra dongle = new SolviTraFactory().CreateDongleCommunicator(SolviTraFactory.LATEST_PROTOCOL_VERSION, true);
+            try
+            {
+                Assert.True(channel.AcquireChannel().IsOK);
+                dongle.StartSession(new Client(), channel);
+                BelmeRixStandInPeripheral peer = standIn.Peripherals.First(p => p.Psms.Count > 0);
+                var handle = new BelmeRixWord(Sync<BelmeRixConnectionCompleteRsp>(cb => dongle.EstablishConnection(this, new BelmeRixCmdEstablishConnection(peer.Address), cb, null, true)).ConnectionHandle);
+                var psm = new BelmeRixWord(peer.Psms[0]);
+                Sync<object>(cb => dongle.L2CapRegisterPSM(this, new BelmeRixCmdRegisterPsm(psm, new BelmeRixWord(1)), cb, null, true));
+
+                // A PSM the peer does not listen on is refused; its own opens a channel.
+                var refused = Sync<BelmeRixEvtCbfcConnectionConfirmation>(cb => dongle.L2CapCbfcEstablishConnection(this,
+                    new BelmeRixCmdCbfcEstablishConnection(handle, new BelmeRixWord((ushort)(psm.Value + 0x10)), psm, new BelmeRixWord(512), new BelmeRixWord(247), new BelmeRixWord(5)), cb, null, true));
+                Assert.Equal((ushort)CyL2CapConnectionResponseCode.CONNECTION_REFUSED_PSM_NOT_SUPPORTED, refused.ResponseCode.Value);
+                var opened = Sync<BelmeRixEvtCbfcConnectionConfirmation>(cb => dongle.L2CapCbfcEstablishConnection(this,
+                    new BelmeRixCmdCbfcEstablishConnection(handle, psm, psm, new BelmeRixWord(512), new BelmeRixWord(247), new BelmeRixWord(5)), cb, null, true));
+                Assert.Equal((ushort)CyL2CapConnectionResponseCode.CONNECTION_SUCCESSFUL, opened.ResponseCode.Value);
+
+                // The peer echoes what it receives.
+                var received = new ManualResetEvent(false);
+                byte[] echo = null;
+                dongle.L2CapCbfcRegisterForDataReceivedNotifcation<object>(this, new BelmeRixCmdRegisterForCbfcDataReceivedNotification(handle, opened.LocalCID), (result, err) =>
+                {
+                    if (err.IsOK && result.IsValueValid)
+                    {
+                        echo = result.Value.Data.Data;
+                        received.Set();
+                    }
+                }, null);
+                Sync<BelmeRixEvtCbfcDataWriteIndication>(cb => dongle.L2CapCbfcSendData(this, new BelmeRixCmdCbfcSendData(handle, opened.LocalCID, new BelmeRixData<ushort>(7, 8, 9)), cb, null, true));
+                Assert.True(received.WaitOne(WAIT_MS));
+                Assert.Equal(new byte[] { 7, 8, 9 }, echo);
+
+                Sync<BelmeRixEvtCbfcDisconnectConfirmation>(cb => dongle.L2CapCbfcSendDisconnect(this, new BelmeRixCmdCbfcSendDisconnect(opened.LocalCID), cb, null, true));
+                CyErr closed;
+                Sync<BelmeRixEvtCbfcDataWriteIndication>(cb => dongle.L2CapCbfcSendData(this, new BelmeRixCmdCbfcSendData(handle, opened.LocalCID, new BelmeRixData<ushort>(1)), cb, null, true), out closed);
+                Assert.True(closed.IsNotOK);
+            }
+            finally
+            {
+                dongle.StopSession();
+                dongle.Dispose();
+                channel.Dispose();
+            }
+        }
+
+        private class MgrCallback : BelmeRixMgrCallback
         {
             public readonly List<CyConnectResult> Connected = new List<CyConnectResult>();
             public readonly List<BelmeRixBdAddress> Disconnected = new List<BelmeRixBdAddress>();
@@ -239,13 +332,14 @@ namespace RensaTor.Tests
         [Fact]
         public void ApiRunsASessionOnTheStandInDongle()
         {
-            RensaTorDongleMgr dongleMgr = RensaTorDongleMgr.GetInstance();
-            dongleMgr.ChannelImplFactory = (info, settings) => BelmeRixStandInDongleFactory.CreateChannelImpl(BelmeRixStandInDongleFactory.BLE_4_1_DEVICE_ID);
-            IRensaTorDongleCommunicator communicator = null;
+            // The communicator is built as RensaTorDongleMgr builds it, on a stand-in channel
+            // (the manager's channel factory is process-wide state other tests also set).
+            var communicator = new RensaTorDongleCommunicator(new SolviTraFactory().CreateDongleCommunicator(SolviTraFactory.LATEST_PROTOCOL_VERSION, true),
+                new RensaTorDongleChannel(BelmeRixStandInDongleFactory.CreateChannelImpl(BelmeRixStandInDongleFactory.BLE_4_1_DEVICE_ID)));
             try
             {
-                // The handshake runs inside the communicator's creation.
-                Assert.True(dongleMgr.TryGetRensaTorDongleCommunicator(new CyDongleInfo(BelmeRixStandInDongleFactory.GetChannelName(1)), out communicator).IsOK);
+                // The handshake runs in Initialize.
+                Assert.True(communicator.Initialize().IsOK);
                 Assert.Equal(CyDongleID.DONGLE_BLE_VERSION_4_1, communicator.DeviceID);
                 Assert.Equal(new Version(4, 1, 0, 0), communicator.BleStackVersion);
                 IBelmeRixMgr bleMgr = communicator.BleMgr;
@@ -318,11 +412,7 @@ namespace RensaTor.Tests
             }
             finally
             {
-                if (communicator != null)
-                {
-                    dongleMgr.CloseCommunicator(communicator);
-                }
-                dongleMgr.ChannelImplFactory = null;
+                communicator.Dispose();
             }
         }
     }

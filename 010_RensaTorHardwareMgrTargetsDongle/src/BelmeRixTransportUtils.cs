@@ -16,5 +16,14 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
         {
             return Enum.IsDefined(typeof(BelmeRixDeviceId), value) ? (BelmeRixDeviceId)value : BelmeRixDeviceId.NotSpecified;
         }
+
+        /// <summary>
+        /// The version with its first fieldCount fields (major.minor[.revision[.build]]), as
+        /// Version.ToString(int) gives them.
+        /// </summary>
+        public static string ToString(this BelmeRixVersionInfo version, int fieldCount)
+        {
+            return new Version(version.ToString()).ToString(fieldCount);
+        }
     }
 }

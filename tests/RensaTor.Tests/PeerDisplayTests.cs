@@ -40,6 +40,10 @@ namespace RensaTor.Tests
                 repo = Path.GetDirectoryName(repo.TrimEnd('/'));
             }
             File.Copy(Path.Combine(repo, "015_RensaTor/dtd/cyplugins.xsd"), Path.Combine(Install, "dtd/cyplugins.xsd"));
+            foreach (string conf in Directory.Exists(Path.Combine(repo, "out/conf")) ? Directory.GetFiles(Path.Combine(repo, "out/conf")) : new string[0])
+            {
+                File.Copy(conf, Path.Combine(Install, "conf", Path.GetFileName(conf)), true);
+            }
             string plugins = File.ReadAllText(Path.Combine(repo, "015_RensaTor/conf/rensator.plugins"));
             plugins = plugins.Replace("</plugins>", string.Format("  <plugin assembly=\"RensaTor.Tests.dll\" classname=\"{0}\" />\n</plugins>", typeof(PeerDisplayTestDriverPlugin).FullName));
             File.WriteAllText(Path.Combine(Install, "conf/rensator.plugins"), plugins);
@@ -76,7 +80,7 @@ namespace RensaTor.Tests
                 p.Start();
                 p.BeginOutputReadLine();
                 p.BeginErrorReadLine();
-                if (!p.WaitForExit(180000))
+                if (!p.WaitForExit(120000))
                 {
                     p.Kill();
                 }

@@ -40,9 +40,12 @@ namespace RensaTor.Tests
                 repo = Path.GetDirectoryName(repo.TrimEnd('/'));
             }
             File.Copy(Path.Combine(repo, "015_RensaTor/dtd/cyplugins.xsd"), Path.Combine(Install, "dtd/cyplugins.xsd"));
-            foreach (string conf in Directory.Exists(Path.Combine(repo, "out/conf")) ? Directory.GetFiles(Path.Combine(repo, "out/conf")) : new string[0])
+            foreach (string folder in new[] { "conf", "dtd" })
             {
-                File.Copy(conf, Path.Combine(Install, "conf", Path.GetFileName(conf)), true);
+                foreach (string file in Directory.Exists(Path.Combine(repo, "out", folder)) ? Directory.GetFiles(Path.Combine(repo, "out", folder)) : new string[0])
+                {
+                    File.Copy(file, Path.Combine(Install, folder, Path.GetFileName(file)), true);
+                }
             }
             string plugins = File.ReadAllText(Path.Combine(repo, "015_RensaTor/conf/rensator.plugins"));
             plugins = plugins.Replace("</plugins>", string.Format("  <plugin assembly=\"RensaTor.Tests.dll\" classname=\"{0}\" />\n</plugins>", typeof(PeerDisplayTestDriverPlugin).FullName));

@@ -133,12 +133,24 @@ namespace RensaTor.Examples.Automation
             {
                 return false;
             }
-            foreach (IBelmeRixAutoBleAttr attribute in viewer.DiscoveredAttributes)
+            Console.WriteLine("Discovered attributes: {0}", viewer.DiscoveredAttributes.Count());
+            foreach (IBelmeRixAutoBlePrimaryService service in services)
             {
-                string description;
-                viewer.GetAttributeDescription(attribute, out description);
-                Console.WriteLine("Attribute 0x{0:X4} {1} {2} [{3}] {4}", attribute.Handle, Uuid(attribute.UUID), description,
-                    attribute.Property, Hex(attribute.Value));
+                Print("Service", viewer, service);
+                foreach (IBelmeRixAutoBleCharacteristic characteristic in service.Characteristics)
+                {
+                    // Values of readable characteristics and all descriptors are read from the peer.
+                    if ((characteristic.Property & BelmeRixAutoBleAttrProperty.READ) != 0)
+                    {
+                        viewer.ReadAttributeValue(characteristic.CharacteristicValue);
+                    }
+                    Print("  Characteristic", viewer, characteristic.CharacteristicValue);
+                    foreach (IBelmeRixAutoBleCharacteristicDescriptor descriptor in characteristic.Descriptors)
+                    {
+                        viewer.ReadAttributeValue(descriptor);
+                        Print("    Descriptor", viewer, descriptor);
+                    }
+                }
             }
 
             // Read, write and read back the custom characteristic's value.
@@ -190,6 +202,14 @@ namespace RensaTor.Examples.Automation
             Console.WriteLine("Log: {0} ({1} bytes)", logFile, new FileInfo(logFile).Length);
             Check("Disconnect", generic.TerminateConnection(connected));
             return true;
+        }
+
+        static void Print(string kind, IBelmeRixAutoPeerBleDeviceAttrViewer viewer, IBelmeRixAutoBleAttr attribute)
+        {
+            string description;
+            viewer.GetAttributeDescription(attribute, out description);
+            Console.WriteLine("{0} 0x{1:X4} {2} {3} [{4}]: {5}", kind, attribute.Handle, Uuid(attribute.UUID), description,
+                attribute.Property, Hex(attribute.Value));
         }
 
         static IBelmeRixAutoBleCharacteristic Characteristic(IEnumerable<IBelmeRixAutoBlePrimaryService> services, ushort uuid16)

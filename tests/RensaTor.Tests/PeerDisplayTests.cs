@@ -308,9 +308,10 @@ namespace RensaTor.Tests
             WaitFor(() =>
             {
                 he.TargetMgr.Refresh();
-                target = he.TargetMgr.Targets.FirstOrDefault(t => t.DeviceInfo.Any(kv => kv.Value != null && kv.Value.Contains("STANDIN2")));
+                target = he.TargetMgr.Targets.FirstOrDefault(t => t.DeviceInfo.Any(kv => kv.Value != null && kv.Value.Contains("BLE 4.2")));
                 return target != null;
             }, 20000);
+            Record("targets", string.Join(" ; ", he.TargetMgr.Targets.Select(t => string.Join(",", t.DeviceInfo.Select(kv => kv.Key + ":" + kv.Value)))));
             Record("target", target != null);
             Check(he.TargetMgr.SelectTarget(target), "selectTarget");
             IEnumerable<IBelmeRixAutoProfileInfo> infos;
@@ -318,8 +319,6 @@ namespace RensaTor.Tests
             IBelmeRixAutoProfile profile;
             Check(he.ProfileMgr.SelectProfile(infos.First(), out profile), "selectProfile");
             IBelmeRixAutoGenericGapCentralGattClientProfile gp = profile.AsGenericGapCentralGattClientProfile;
-            IBelmeRixAutoL2CapPsm psm;
-            Check(gp.RegisterPsm(new BelmeRixAutoL2CapRegisterPsmInfo(0x0080, 2), out psm), "registerPsm");
             Check(gp.StartScan(), "scan");
             IBelmeRixAutoPeerBleDevice peer = null;
             WaitFor(() => (peer = gp.PeerBleDevices.FirstOrDefault(d => d.DeviceName == "Stand-in Peripheral A")) != null, 10000);
@@ -339,8 +338,10 @@ namespace RensaTor.Tests
             NotifyJob(peripheral, controller, gattDb);
             SendCommandJob(peripheral, controller, gattDb);
             ConnectionDetailsJob(peripheral, controller);
-            L2CapJob(peripheral, controller);
             CsvJob(controller);
+            IBelmeRixAutoL2CapPsm psm;
+            Check(gp.RegisterPsm(new BelmeRixAutoL2CapRegisterPsmInfo(0x0080, 2), out psm), "registerPsm");
+            L2CapJob(peripheral, controller);
         }
 
         private void Check(BelmeRixAutoErr err, string step)

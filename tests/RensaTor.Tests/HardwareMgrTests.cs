@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using RensaTor.Common.Base;
+using RensaTor.Common.Datatypes;
 using RensaTor.Common.Hardware;
 using RensaTor.DongleCommunicator;
 using RensaTor.Framework;
@@ -221,6 +222,22 @@ namespace RensaTor.Tests
             Assert.Contains(withTimeouts, l => l.StartsWith("TIMEOUT|sent=True|result=error:"));
             Assert.Contains("TIMEOUT|sent=True|result=none", withoutTimeouts);
         }
+
+        [Fact]
+        public void TheProfilesCommunicatorTalksToTheSelectedTarget()
+        {
+            List<string> lines = Run("session", null);
+
+            // Init, scan, connect and discovery reach the selected stand-in dongle and come back.
+            Assert.Equal(new[]
+            {
+                "SESSION|select=True|active=True",
+                "SESSION|init=OK",
+                "SESSION|scan=Stand-in Peripheral A",
+                "SESSION|connect=OK",
+                "SESSION|services=True",
+            }, lines.Where(l => l.StartsWith("SESSION|")));
+        }
     }
 
     /// <summary>
@@ -303,6 +320,10 @@ namespace RensaTor.Tests
                 case "timeout":
                     ProbeTimeout(hwm);
                     break;
+
+                case "session":
+                    ProbeSession(hwm, first);
+                    break;
             }
 
             // The command log is written from the window's message loop; give it two seconds.
@@ -338,6 +359,66 @@ namespace RensaTor.Tests
 
             Thread.Sleep(7000);
             Print("TIMEOUT|sent=" + channel.Sent + "|result=" + result);
+        }
+
+        /// <summary>
+        /// Selects the target and, as the generic profile does, takes the transport manager's
+        /// communicator for the profile's protocol version, starts its session on the target's
+        /// channel and runs init, scan, connect and service discovery through it.
+        /// </summary>
+        private static void ProbeSession(LanneRio hwm, IBelmeRixTransportTarget target)
+        {
+            CyErr err = hwm.SelectTarget(target);
+            ISolviTra communicator = BelmeRixTransportMgrPlugin.GetAppPlugin().TransportMgr.GetCommunicator<ISolviTra>(SolviTraFactory.PROTOCOL_VERSION_1_2);
+            SilentChannel client = new SilentChannel();
+            communicator.StartSession(client, target.Channel as IBelmeRixDongleChannel);
+            Print("SESSION|select=" + err.IsOk + "|active=" + communicator.IsSessionActive);
+
+            string init = "none";
+            communicator.InitializeBleStack<object>(client, new BelmeRixCmdInitBleStack(), (r, e) => { init = e.IsOK ? "OK" : e.Message; }, null, true);
+            Print("SESSION|init=" + init);
+
+            BelmeRixBdAddr peer = null;
+            ManualResetEvent found = new ManualResetEvent(false);
+            communicator.StartScan<object>(client, new BelmeRixCmdStartScan(), (r, e) =>
+            {
+                if (e.IsOK && r.IsValueValid)
+                {
+                    foreach (BelmeRixScanProgressResultRsp.Record record in r.Value.Records)
+                    {
+                        if (peer == null && System.Text.Encoding.UTF8.GetString(record.EventData).Contains("Stand-in Peripheral A"))
+                        {
+                            peer = record.PeerBdAddr;
+                            found.Set();
+                        }
+                    }
+                }
+            }, null, false);
+            Print("SESSION|scan=" + (found.WaitOne(10000) ? "Stand-in Peripheral A" : "none"));
+            communicator.StopScan<object>(client, new BelmeRixCmdStopScan(), (r, e) => { }, null, true);
+
+            BelmeRixConnectionCompleteRsp connection = null;
+            string connect = "none";
+            communicator.EstablishConnection<object>(client, new BelmeRixCmdEstablishConnection(peer), (r, e) =>
+            {
+                connect = e.IsOK ? "OK" : e.Message;
+                if (e.IsOK && r.IsValueValid)
+                {
+                    connection = r.Value;
+                }
+            }, null, true);
+            Print("SESSION|connect=" + connect);
+
+            int services = 0;
+            communicator.DiscoverAllPrimaryServices<object>(client, new BelmeRixCmdDiscoverAllPrimaryServices(new BelmeRixWord(connection.ConnectionHandle)), (r, e) =>
+            {
+                if (e.IsOK && r.IsValueValid)
+                {
+                    services += r.Value.PrimaryServices.Count();
+                }
+            }, null, true);
+            Print("SESSION|services=" + (services > 0));
+            communicator.StopSession();
         }
 
         public CyClosingResult Closing()

@@ -1573,7 +1573,6 @@ namespace RensaTor.Profiles.GenericProfile
             {
                 m_communicator.StopSession();
             }
-            m_communicator.Dispose();
         }
 
         #endregion

@@ -123,10 +123,12 @@ namespace RensaTor.ProfileMgr.Automation
                 }
 
                 LanneRio hwm = LanneRioPlugin.GetAppPlugin().HardwareMgr;
+                mgr.SelectProfile(null);
 
                 // The profile is built for the target currently selected in the hardware manager,
                 // not one chosen by the caller.
                 _profile = mgr.CreateProfile(hwm.SelectedTarget, _profileInfo);
+                _profile.Init(RensaTor.Framework.JalriDex.MainFramework);
 
                 RensaTor.Common.Base.CyErr err = mgr.SelectProfile(_profile);
 

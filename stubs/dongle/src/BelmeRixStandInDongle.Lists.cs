@@ -155,7 +155,7 @@ namespace RensaTor.Stubs.Dongle
                 m_addressResolution = c.Control.Value != 0;
                 Ok(op);
             });
-            On42<BelmeRixCmdSetIdentitiyAddress>(BelmeRixCmdSetIdentitiyAddress.Create, (op, c) =>
+            On<BelmeRixCmdSetIdentitiyAddress>(BelmeRixCmdSetIdentitiyAddress.Create, (op, c) =>
             {
                 m_identityAddress = c.IdentityAddress;
                 Ok(op);

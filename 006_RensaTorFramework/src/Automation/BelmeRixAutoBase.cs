@@ -1,4 +1,6 @@
 using System;
+using System.Threading;
+using System.Windows.Forms;
 using RensaTor.Automation;
 using RensaTor.Common.Base;
 
@@ -70,24 +72,29 @@ namespace RensaTor.Framework.Automation
         }
 
         /// <summary>
-        /// Runs the call on the GUI thread of the app (the script calls in on its own thread); an
-        /// exception becomes the returned error.
+        /// Runs a device call (one that waits for the dongle) off the GUI thread, which must stay
+        /// free for the UI updates the call's responses post to it; an exception becomes the
+        /// returned error. The script calls in on its own thread, where the call runs; a call made
+        /// on the GUI thread (from a handler the app calls there) runs on a worker thread while
+        /// the GUI thread goes on handling its messages.
         /// </summary>
         protected BelmeRixAutoErr SafeCallAutomationThread(Func<BelmeRixAutoErr> call)
         {
             CyApp app = CyApp.GetCurrentApp();
-            if (app != null && app.InvokeRequired)
+            if (app == null || app.AppForm == null || app.InvokeRequired)
             {
-                try
-                {
-                    return (BelmeRixAutoErr)app.Invoke(new Func<BelmeRixAutoErr>(() => SafeCall(call)));
-                }
-                catch (Exception e)
-                {
-                    return new BelmeRixAutoErr(e);
-                }
+                return SafeCall(call);
             }
-            return SafeCall(call);
+
+            BelmeRixAutoErr result = null;
+            Thread worker = new Thread(() => result = SafeCall(call));
+            worker.IsBackground = true;
+            worker.Start();
+            while (!worker.Join(10))
+            {
+                Application.DoEvents();
+            }
+            return result;
         }
     }
 }

@@ -35,17 +35,21 @@ namespace RensaTor.Framework.Automation
         }
 
         /// <summary>
-        /// Closes the main form as File>Exit does; a plugin may keep the app open.
+        /// Closes the main form on the GUI thread, as File>Exit does; a plugin may keep the app
+        /// open.
         /// </summary>
         public BelmeRixAutoErr Close()
         {
-            return SafeCallAutomationThread(() =>
+            return SafeCall(() =>
             {
                 JalriDex framework = GetFramework();
-                framework.Form.Close();
-                return framework.Form.IsDisposed || !framework.Form.Visible
-                    ? BelmeRixAutoErr.OK
-                    : new BelmeRixAutoErr("The app was kept open");
+                return (BelmeRixAutoErr)framework.Form.Invoke(new Func<BelmeRixAutoErr>(() =>
+                {
+                    framework.Form.Close();
+                    return framework.Form.IsDisposed || !framework.Form.Visible
+                        ? BelmeRixAutoErr.OK
+                        : new BelmeRixAutoErr("The app was kept open");
+                }));
             });
         }
 

@@ -73,7 +73,9 @@ namespace RensaTor.Framework.Automation
         private void Form_Shown(object sender, EventArgs e)
         {
             m_framework.Form.Shown -= Form_Shown;
-            m_tester.AppLaunched(m_initStatus, m_automationApp);
+            // Posted, so that the start-up work the plugins post when the window shows (the host
+            // emulator's target selection) is done before the script gets the app.
+            m_framework.Form.BeginInvoke(new MethodInvoker(() => m_tester.AppLaunched(m_initStatus, m_automationApp)));
         }
 
         private void Framework_Closed(object sender, FormClosedEventArgs e)

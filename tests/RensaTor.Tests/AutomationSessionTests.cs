@@ -118,6 +118,121 @@ namespace RensaTor.Tests
     }
 
     /// <summary>
+    /// Runs the automation example once as the README says (from out/bin, with the install
+    /// folder's own plugin file, on the stand-in dongles) and keeps what it printed.
+    /// </summary>
+    public class AutomationExampleRun : IDisposable
+    {
+        public readonly string Output;
+        public readonly bool Exited;
+        public readonly string LogFile = Path.Combine(Path.GetTempPath(), "rensator-auto-" + Guid.NewGuid().ToString("N") + ".log");
+
+        public AutomationExampleRun()
+        {
+            string repo = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(repo, "RensaTor.sln")))
+            {
+                repo = Path.GetDirectoryName(repo.TrimEnd('/'));
+            }
+            string bin = Path.Combine(repo, "out/bin");
+            ProcessStartInfo psi = new ProcessStartInfo("mono");
+            psi.Arguments = string.Format("\"{0}\" \"{1}\"", Path.Combine(bin, "AutomationExample.exe"), LogFile);
+            psi.WorkingDirectory = bin;
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.RedirectStandardError = true;
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            StringBuilder text = new StringBuilder();
+            using (Process p = new Process())
+            {
+                p.StartInfo = psi;
+                p.OutputDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
+                p.ErrorDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
+                p.Start();
+                p.BeginOutputReadLine();
+                p.BeginErrorReadLine();
+                Exited = p.WaitForExit(120000);
+                if (!Exited)
+                {
+                    p.Kill();
+                }
+                p.WaitForExit();
+                Exited = Exited && p.ExitCode == 0;
+            }
+            Output = text.ToString();
+        }
+
+        public void Dispose()
+        {
+            File.Delete(LogFile);
+        }
+    }
+
+    public class AutomationExampleTests : IClassFixture<AutomationExampleRun>
+    {
+        // Remove once the host emulator is in 011's build and Find Included Services ends without
+        // an error on a service that includes none (the example then runs to its end).
+        private const string WAITS = "Waits for 011 in the build and for discovery past the primary services";
+
+        private readonly AutomationExampleRun m_run;
+
+        public AutomationExampleTests(AutomationExampleRun run)
+        {
+            m_run = run;
+        }
+
+        /// <summary>
+        /// The first line the example printed that holds all the given parts.
+        /// </summary>
+        private string Line(params string[] parts)
+        {
+            string line = m_run.Output.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => parts.All(l.Contains));
+            Assert.True(line != null, "No line with " + string.Join(", ", parts) + " in:\n" + m_run.Output);
+            return line;
+        }
+
+        [Fact(Skip = WAITS)]
+        public void ExampleRunsToItsEnd()
+        {
+            Assert.True(m_run.Exited, m_run.Output);
+            Assert.Equal("Close: OK", Line("Close:"));
+        }
+
+        [Fact(Skip = WAITS)]
+        public void ScanAndConnectGiveTheSimulatedPeer()
+        {
+            Assert.Equal("Select target handler: first target", Line("Select target handler:"));
+            Assert.StartsWith("Found: Stand-in Peripheral A ", Line("Found: Stand-in Peripheral A"));
+            Assert.Equal("Connect: OK", Line("Connect:"));
+        }
+
+        [Fact(Skip = WAITS)]
+        public void DiscoveryReadWriteAndNotificationGiveThePeersData()
+        {
+            // The stand-in peer's GATT database: the device name, the battery level (100), the
+            // custom characteristic 0xFFF1 (01 02 03 04) and its user description.
+            Assert.EndsWith(": " + Hex("Stand-in Peripheral A"), Line("Characteristic 0x", " 0x2A00 "));
+            Assert.EndsWith(": 64", Line("Characteristic 0x", " 0x2A19 "));
+            Assert.EndsWith(": " + Hex("Value"), Line("Descriptor 0x", " 0x2901 "));
+            Assert.EndsWith(": 01-02-03-04", Line("Read 0x", ": "));
+            Assert.EndsWith(": CA-FE", Line("Read 0x", "after write"));
+            Assert.EndsWith(": 64", Line("Notification 0x"));
+        }
+
+        private static string Hex(string text)
+        {
+            return BitConverter.ToString(Encoding.UTF8.GetBytes(text));
+        }
+
+        [Fact(Skip = WAITS)]
+        public void LogIsSaved()
+        {
+            Assert.Equal("Save log: OK", Line("Save log:"));
+            Assert.True(new FileInfo(m_run.LogFile).Length > 0);
+        }
+    }
+
+    /// <summary>
     /// Asks the host emulator's question whether to leave the current target once the window
     /// shows, and records the answer it gets.
     /// </summary>

@@ -87,8 +87,7 @@ namespace RensaTor.Tests
         {
             File.WriteAllText(Path.Combine(Install, "run.txt"), run);
             ProcessStartInfo psi = new ProcessStartInfo("mono");
-            // The stand-in dongles ask for tool version 1.0 at least.
-            psi.Arguments = string.Format("\"{0}\" -.appdatapath \"{1}\" -.testToolVersion 1.0", Path.Combine(Install, "bin/rensator.exe"), Path.Combine(Install, "data"));
+            psi.Arguments = string.Format("\"{0}\" -.appdatapath \"{1}\"", Path.Combine(Install, "bin/rensator.exe"), Path.Combine(Install, "data"));
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = true;
             psi.RedirectStandardError = true;

@@ -77,3 +77,96 @@ namespace RensaTor.Tests
         }
     }
 }
+
+namespace RensaTor.Tests
+{
+    using RensaTor.Automation;
+    using RensaTor.Common.Base;
+    using RensaTor.Common.Hardware;
+    using RensaTor.Framework;
+    using RensaTor.ProfileMgr;
+
+    public class ProfileMgrTests
+    {
+        class Info : IBelmeRixProfileInfo
+        {
+            public string Name { get { return "test"; } }
+            public string Description { get { return ""; } }
+            public IBelmeRixAutoProfileInfo CreateAutomationProxy() { return null; }
+        }
+
+        class Profile : IBelmeRixProfile
+        {
+            public CyClosingResult ClosingResult = CyClosingResult.Ok;
+            public bool Disposed;
+            public IBelmeRixTransportTarget Target;
+            public void Init(JalriDex framework) { }
+            public IBelmeRixProfileView View { get { return null; } }
+            public CyClosingResult Closing() { return ClosingResult; }
+            public void Closed() { }
+            public IBelmeRixAutoProfile CreateAutomationProxy() { return null; }
+            public void Dispose() { Disposed = true; }
+        }
+
+        class Provider : IBelmeRixProfileProvider
+        {
+            private readonly bool m_supported;
+            private readonly Info m_info = new Info();
+            public Provider(bool supported) { m_supported = supported; }
+            public IBelmeRixProfileInfo ProfileInfo { get { return m_info; } }
+            public bool IsTargetSupported(IBelmeRixTransportTarget target) { return m_supported; }
+            public IBelmeRixProfile CreateProfile(IBelmeRixTransportTarget target) { return new Profile { Target = target }; }
+        }
+
+        [Fact]
+        public void OffersTheProfilesOfTheProvidersThatSupportTheTarget()
+        {
+            BelmeRixHostProfileMgr mgr = new BelmeRixHostProfileMgr();
+            Provider yes = new Provider(true), no = new Provider(false);
+            mgr.AddProfileProvider(yes);
+            mgr.AddProfileProvider(yes);
+            mgr.AddProfileProvider(no);
+
+            IList<IBelmeRixProfileInfo> infos = mgr.GetSupportedProfilesInfo(null);
+            Assert.Same(yes.ProfileInfo, Assert.Single(infos));
+            Assert.IsType<Profile>(mgr.CreateProfile(null, infos[0]));
+            Assert.Null(mgr.CreateProfile(null, new Info()));
+
+            mgr.RemoveProfileProvider(yes);
+            Assert.Empty(mgr.GetSupportedProfilesInfo(null));
+        }
+
+        [Fact]
+        public void SelectingAProfileRaisesProfileChangedAndClosingAsksIt()
+        {
+            BelmeRixHostProfileMgr mgr = new BelmeRixHostProfileMgr();
+            Assert.Equal(CyClosingResult.Ok, mgr.Closing());
+
+            var changes = new List<BelmeRixProfileChangedEventArgs>();
+            mgr.ProfileChanged += (s, e) => changes.Add(e);
+            Profile first = new Profile(), second = new Profile { ClosingResult = CyClosingResult.Cancel };
+
+            Assert.True(mgr.SelectProfile(first).IsOK);
+            Assert.True(mgr.SelectProfile(first).IsOK);
+            Assert.True(mgr.SelectProfile(second).IsOK);
+            Assert.Equal(2, changes.Count);
+            Assert.Same(first, changes[1].OldProfile);
+            Assert.Same(second, changes[1].NewProfile);
+
+            // The selected profile decides whether the application may close.
+            Assert.Equal(CyClosingResult.Cancel, mgr.Closing());
+
+            // A failing handler comes back as an error; the selection has changed.
+            mgr.ProfileChanged += (s, e) => { throw new InvalidOperationException("handler failed"); };
+            CyErr err = mgr.SelectProfile(null);
+            Assert.False(err.IsOK);
+            Assert.Null(mgr.SelectedProfile);
+
+            // The manager disposes the profile it holds.
+            mgr.SelectProfile(first);
+            mgr.Dispose();
+            Assert.True(first.Disposed);
+            Assert.False(second.Disposed);
+        }
+    }
+}

@@ -39,14 +39,18 @@ namespace RensaTor.Tests
             public IBelmeRixAutoBleDevice CreateAutomationProxy() { return null; }
         }
 
+        // The tests drive the profile without its screen: without an application window the
+        // screen would be updated from the dongle's threads.
         class Factory4Dot1 : CyneRen4Dot1Factory
         {
             public override ISolviTra GetCommunicator() { return new SolviTraFactory().CreateDongleCommunicator(ProtocolVersion, false); }
+            public override RensaTor.ProfileMgr.IBelmeRixProfileView CreateView(CyneRen profile) { return null; }
         }
 
         class Factory4Dot2 : CyneRen4Dot2Factory
         {
             public override ISolviTra GetCommunicator() { return new SolviTraFactory().CreateDongleCommunicator(ProtocolVersion, false); }
+            public override RensaTor.ProfileMgr.IBelmeRixProfileView CreateView(CyneRen profile) { return null; }
         }
 
         /// <summary>Records the messages the message manager shows.</summary>
@@ -169,13 +173,35 @@ namespace RensaTor.Tests
                 profile.ConnectionEstablished += (s, e) => established.Set();
                 profile.ConnectionTerminated += (s, e) => terminated.Set();
 
-                profile.EstablishConnection(new BelmeRixCmdEstablishConnection(device.DeviceBdAddr), false);
+                profile.EstablishConnection(new BelmeRixCmdEstablishConnection(device.DeviceBdAddr), true);
                 Assert.True(established.WaitOne(WAIT), "established");
                 Assert.True(profile.IsDeviceConnected(device), "connected");
                 BelmeRixConnectedPeerDevice peer = profile.GetConnectedPeerDevice(device);
 
                 profile.TerminateConnection(new BelmeRixCmdTerminateConnection(new BelmeRixWord(peer.PeerDeviceInfo.ConnectionHandle)), false);
                 Assert.True(terminated.WaitOne(WAIT), "terminated");
+                Assert.Equal(0, profile.ActiveConnectionCount);
+            }
+        }
+
+        [Theory]
+        [InlineData(1u)]
+        [InlineData(2u)]
+        public void CancelAPendingConnection(uint deviceId)
+        {
+            using (var session = new Session(deviceId))
+            {
+                CyneRen profile = session.Profile;
+                var cancelled = new ManualResetEvent(false);
+                profile.ConnectionCancelled += (s, e) => cancelled.Set();
+
+                // A device out of range: the connection stays pending until it is cancelled.
+                var away = new BelmeRixBdAddr(BelmeRixAutoBdAddrType.PUBLIC_ADDRESS, 0x001122334455UL);
+                profile.EstablishConnection(new BelmeRixCmdEstablishConnection(away), false);
+                Assert.True(profile.IsConnectionInProgress);
+                profile.CancelConnection(new BelmeRixCmdCancelConnection(away), false);
+                Assert.True(cancelled.WaitOne(WAIT));
+                Assert.False(profile.IsConnectionInProgress);
                 Assert.Equal(0, profile.ActiveConnectionCount);
             }
         }
@@ -261,7 +287,7 @@ namespace RensaTor.Tests
                 profile.SetDeviceIoCapabilities(new BelmeRixCmdSetDeviceIoCapabilities(new BelmeRixByte((byte)BelmeRixAutoDeviceIoCapabilities.NO_INPUT_AND_NO_OUTPUT)), false);
                 var established = new ManualResetEvent(false);
                 profile.ConnectionEstablished += (s, e) => established.Set();
-                profile.EstablishConnection(new BelmeRixCmdEstablishConnection(device.DeviceBdAddr), false);
+                profile.EstablishConnection(new BelmeRixCmdEstablishConnection(device.DeviceBdAddr), true);
                 Assert.True(established.WaitOne(WAIT), "established");
                 BelmeRixConnectedPeerDevice peer = profile.GetConnectedPeerDevice(device);
 

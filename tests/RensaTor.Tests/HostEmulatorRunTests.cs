@@ -80,7 +80,7 @@ namespace RensaTor.Tests
             Start("second");
             string result = Path.Combine(Install, "result.txt");
             if (File.Exists(result))
-                Lines.AddRange(File.ReadAllLines(result));
+                Lines.InsertRange(0, File.ReadAllLines(result));
         }
 
         private void Start(string run)
@@ -100,11 +100,13 @@ namespace RensaTor.Tests
                 p.Start();
                 p.BeginOutputReadLine();
                 p.BeginErrorReadLine();
-                if (!p.WaitForExit(120000))
+                bool exited = p.WaitForExit(120000);
+                if (!exited)
                 {
                     p.Kill();
                 }
                 p.WaitForExit();
+                Lines.Add("exit." + run + "=" + exited);
             }
         }
 
@@ -138,6 +140,13 @@ namespace RensaTor.Tests
         private void Expect(string key, string value)
         {
             Assert.True(value == m_run.Value(key), key + ": expected " + value + ", got " + m_run.Value(key) + "\n" + m_run.Describe());
+        }
+
+        [Fact]
+        public void ProgramClosesWithAProfileSelectedAndWithout()
+        {
+            Expect("exit.first", "True");
+            Expect("exit.second", "True");
         }
 
         [Fact]

@@ -69,8 +69,14 @@ namespace RensaTor.Stubs.Dongle
                 if (includes.Count > 0)
                 {
                     Send(new BelmeRixEvtFindIncludedServicesResultProgress(op, c.ConnectionHandle, includes));
+                    EndProcedure(op, c.ConnectionHandle, ATT_READ_BY_TYPE_REQ, c.EndHandle.Value);
                 }
-                EndProcedure(op, c.ConnectionHandle, ATT_READ_BY_TYPE_REQ, c.EndHandle.Value);
+                else
+                {
+                    // A service without includes is the common case: the search completes without
+                    // an error (Discover All Attributes asks it of every primary service).
+                    Complete(op, OK);
+                }
             });
             On<BelmeRixCmdDiscoverAllCharacteristics>(BelmeRixCmdDiscoverAllCharacteristics.Create, (op, c) =>
             {

@@ -160,7 +160,7 @@ namespace RensaTor.Tests
             }
         }
             [Fact]
-        public void PairingWithPasskeyEntryBondsOnlyWithTheRightPasskey()
+        public void PairingWithPasskeyEntryBondsOnlyWithTheRightPasskeyAndTheBondKeepsTheKeys()
         {
             var standIn = (BelmeRixStandInDongle)BelmeRixStandInDongleFactory.CreateChannelImpl(BelmeRixStandInDongleFactory.BLE_4_2_DEVICE_ID);
             var channel = new RensaTorDongleChannel(standIn);
@@ -183,7 +183,7 @@ namespace RensaTor.Tests
                         if (err.IsOK && result.IsValueValid)
                         {
                             requests.Add(result.Value.PairingRequestType);
-                            dongle.PairingPasskeyResponse<object>(this, new BelmeRixCmdPairingPasskeyResponse(handle, new BelmeRixDword(passkey), new BelmeRixByte(0)), (r, e) => { }, null, false);
+                            dongle.PairingPasskeyResponse<object>(this, new BelmeRixCmdPairingPasskeyResponse(handle, new BelmeRixDword(passkey), new BelmeRixByte((byte)BelmeRixAutoPasskeyRequestResponseStatus.ACCEPT)), (r, e) => { }, null, false);
                         }
                     }, null, true), out pairing);
 
@@ -192,6 +192,13 @@ namespace RensaTor.Tests
                     var bonded = Sync<BelmeRixEvtGetBondedDevicesListRsp>(cb => dongle.GetBondedDevicesList(this, new BelmeRixCmdGetBondedDevicesList(), cb, null, true));
                     Assert.Equal(passkey == peer.Passkey, bonded.BondedDevicesList.Any(d => d.PeerBDAddr.Equals(peer.Address)));
                 }
+
+                // The dongle keeps a bonded peer's keys after the link ends.
+                Sync<BelmeRixEvtConnectionTerminatedNotification>(cb => dongle.TerminateConnection(this, new BelmeRixCmdTerminateConnection(handle), cb, null, true));
+                var device = Sync<BelmeRixEvtGetBondedDevicesListRsp>(cb => dongle.GetBondedDevicesList(this, new BelmeRixCmdGetBondedDevicesList(), cb, null, true))
+                    .BondedDevicesList.First(d => d.PeerBDAddr.Equals(peer.Address));
+                var keys = Sync<BelmeRixEvtGetPeerDeviceSecurityKeysRsp>(cb => dongle.GetPeerDeviceSecurityKeys(this, new BelmeRixCmdGetPeerDeviceSecurityKeys(device.DeviceHandle), cb, null, true));
+                Assert.True(keys.IdAddr.Equals(peer.Address));
             }
             finally
             {

@@ -447,19 +447,31 @@ namespace RensaTor.Stubs.Dongle
             });
             On<BelmeRixCmdGetPeerDeviceSecurityKeys>(BelmeRixCmdGetPeerDeviceSecurityKeys.Create, (op, c) =>
             {
+                // A bonded peer's keys are kept in the bond list, connected or not; those of a
+                // peer that did not bond last as long as its encrypted link.
+                BelmeRixStandInPeripheral peer = null;
+                BelmeRixBdAddr bonded = m_bondList.Find(a => BondedDeviceHandleOf(a) == c.DeviceHandle.Value);
                 Connection connection;
-                if (!TryGetConnection(op, c.DeviceHandle, out connection))
+                if (bonded != null)
+                {
+                    peer = FindPeripheral(bonded);
+                }
+                else if (!TryGetConnection(op, c.DeviceHandle, out connection))
                 {
                     return;
                 }
-                if (connection.SecurityLevel < 2)
+                else if (connection.SecurityLevel < 2)
                 {
                     Status(op, (ushort)BelmeRixAutoRequestStatus.BLE_ERROR_SEC_FAILED);
                     return;
                 }
-                byte[][] keys = PeerKeys(connection.Peer);
+                else
+                {
+                    peer = connection.Peer;
+                }
+                byte[][] keys = PeerKeys(peer);
                 Respond(op, new BelmeRixEvtGetPeerDeviceSecurityKeysRsp(op, c.DeviceHandle, new BelmeRixByte(PEER_KEY_FLAGS), new BelmeRixData<byte>(keys[0]), new BelmeRixData<byte>(keys[1]),
-                    new BelmeRixData<byte>(keys[2]), connection.Peer.Address, new BelmeRixData<byte>(keys[3])));
+                    new BelmeRixData<byte>(keys[2]), peer.Address, new BelmeRixData<byte>(keys[3])));
             });
             On<BelmeRixCmdInitiatePairingRequest>(BelmeRixCmdInitiatePairingRequest.Create, (op, c) =>
             {
@@ -530,7 +542,7 @@ namespace RensaTor.Stubs.Dongle
                 }
                 Ok(op);
                 var pairingOp = OpCodeOf<BelmeRixCmdInitiatePairingRequest>();
-                if (c.ResponseStatus.Value != 0)
+                if (c.ResponseStatus.Value != (byte)BelmeRixAutoPasskeyRequestResponseStatus.ACCEPT)
                 {
                     connection.PairingPending = false;
                     Send(new BelmeRixEvtAuthenticationErrorNotificaion(pairingOp, c.ConnectionHandle, new BelmeRixByte(SMP_PASSKEY_ENTRY_FAILED)));

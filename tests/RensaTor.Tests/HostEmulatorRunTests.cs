@@ -80,15 +80,14 @@ namespace RensaTor.Tests
             Start("second");
             string result = Path.Combine(Install, "result.txt");
             if (File.Exists(result))
-                Lines.AddRange(File.ReadAllLines(result));
+                Lines.InsertRange(0, File.ReadAllLines(result));
         }
 
         private void Start(string run)
         {
             File.WriteAllText(Path.Combine(Install, "run.txt"), run);
             ProcessStartInfo psi = new ProcessStartInfo("mono");
-            // The stand-in dongles ask for tool version 1.0 at least.
-            psi.Arguments = string.Format("\"{0}\" -.appdatapath \"{1}\" -.testToolVersion 1.0", Path.Combine(Install, "bin/rensator.exe"), Path.Combine(Install, "data"));
+            psi.Arguments = string.Format("\"{0}\" -.appdatapath \"{1}\"", Path.Combine(Install, "bin/rensator.exe"), Path.Combine(Install, "data"));
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = true;
             psi.RedirectStandardError = true;
@@ -101,11 +100,13 @@ namespace RensaTor.Tests
                 p.Start();
                 p.BeginOutputReadLine();
                 p.BeginErrorReadLine();
-                if (!p.WaitForExit(120000))
+                bool exited = p.WaitForExit(120000);
+                if (!exited)
                 {
                     p.Kill();
                 }
                 p.WaitForExit();
+                Lines.Add("exit." + run + "=" + exited);
             }
         }
 
@@ -139,6 +140,13 @@ namespace RensaTor.Tests
         private void Expect(string key, string value)
         {
             Assert.True(value == m_run.Value(key), key + ": expected " + value + ", got " + m_run.Value(key) + "\n" + m_run.Describe());
+        }
+
+        [Fact]
+        public void ProgramClosesWithAProfileSelectedAndWithout()
+        {
+            Expect("exit.first", "True");
+            Expect("exit.second", "True");
         }
 
         [Fact]

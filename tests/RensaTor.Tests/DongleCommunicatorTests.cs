@@ -83,7 +83,7 @@ namespace RensaTor.Tests
                         lock (reports)
                         {
                             reports.AddRange(result.Value.Records);
-                            if (reports.Select(r => r.PeerBdAddr).Distinct().Count() >= 2 && reports.Any(r => r.AdvertisementType == 0x04))
+                            if (new[] { "Stand-in Peripheral A", "Stand-in Peripheral B" }.All(n => reports.Any(r => System.Text.Encoding.UTF8.GetString(r.EventData).Contains(n))) && reports.Any(r => r.AdvertisementType == 0x04))
                             {
                                 found.Set();
                             }

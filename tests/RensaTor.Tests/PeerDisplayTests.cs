@@ -129,10 +129,10 @@ namespace RensaTor.Tests
         [Fact]
         public void DiscoverAllAttributesFillsTheTableAndTheViewsShowIt()
         {
-            // Peripheral A: 6 primary services, 11 characteristics, 6 CCCDs.
-            Expect("discover.services", "6");
-            Expect("discover.characteristics", "11");
-            Expect("discover.cccds", "6");
+            // Peripheral A: 5 primary services, 8 characteristics, 4 CCCDs.
+            Expect("discover.services", "5");
+            Expect("discover.characteristics", "8");
+            Expect("discover.cccds", "4");
             Expect("discover.flatRows", m_run.Value("discover.attributes"));
             Assert.True(int.Parse(m_run.Value("discover.categorizedRows")) > int.Parse(m_run.Value("discover.flatRows")), m_run.Describe());
             Expect("discover.collapsedExpanded", "0");

@@ -457,7 +457,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                     {
                         return;
                     }
-                    foreach (global::RensaTor.Automation.IBelmeRixAutoBleIncludedService autoIncludedService in GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBleIncludedService>())
+                    foreach (global::RensaTor.Automation.IBelmeRixAutoBleIncludedService autoIncludedService in GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBleIncludedService>(autoPrimaryService.Handle, ((global::RensaTor.Automation.IBelmeRixAutoBleService)autoPrimaryService).EndHandle))
                     {
                         BelmeRixIncludedService includedService = autoIncludedService as BelmeRixIncludedService;
                         primaryService.AddIncludedService(includedService);
@@ -769,8 +769,8 @@ namespace RensaTor.Profiles.GenericProfile.Model
                             m_attributeTable.AddOrReplace(includedService);
                             // Both the include declaration and the service it points to go into
                             // the table, so the included service can later be walked for
-                            // characteristics.
-                            m_attributeTable.AddOrReplace(includedService.Service);
+                            // characteristics; a primary service the table already holds stays.
+                            if (!m_attributeTable.Contains(includedService.Service)) m_attributeTable.AddOrReplace(includedService.Service);
                             // A handle-only included service that carries neither a 16-bit nor a
                             // 32-bit UUID has a 128-bit UUID. That UUID is fetched by a separate
                             // read at the included service's start handle.

@@ -134,7 +134,8 @@ namespace RensaTor.Tests
             Expect("discover.characteristics", "8");
             Expect("discover.cccds", "4");
             Expect("discover.flatRows", m_run.Value("discover.attributes"));
-            Assert.True(int.Parse(m_run.Value("discover.categorizedRows")) > int.Parse(m_run.Value("discover.flatRows")), m_run.Describe());
+            // The categorized list's top level holds one header row per service.
+            Expect("discover.categorizedRows", m_run.Value("discover.services"));
             Expect("discover.collapsedExpanded", "0");
             Expect("discover.expandedAfterExpandAll", m_run.Value("discover.headerRows"));
             Expect("stop.ended", "True");

@@ -574,6 +574,8 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
             bw.WorkerSupportsCancellation = false;
             bw.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(worker_RunWorkerCompleted);
 
+            // Set before the worker starts, so the button offers Stop before a second click.
+            this.CommandExecutionInProgress = true;
             bw.RunWorkerAsync();
         }
 
@@ -609,10 +611,6 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
 
         void worker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            // This is set from the worker thread. The setter only queues the button text change
-            // through SafeUpdateUIAsync, so touching UI state from here goes through that
-            // marshalling.
-            this.CommandExecutionInProgress = true;
             BelmeRixGattOperationStatus status = BelmeRixGattOperationStatus.GattOperationStarted;
 
             RensaTor.Common.Compatibility.Net20.Action<object, BelmeRixGattOperationNotificationEventArg> completedCallback = new RensaTor.Common.Compatibility.Net20.Action<object, BelmeRixGattOperationNotificationEventArg>(

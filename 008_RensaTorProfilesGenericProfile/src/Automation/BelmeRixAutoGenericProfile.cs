@@ -123,7 +123,7 @@ namespace RensaTor.Profiles.GenericProfile.Automation
                     CyneRen profile = GetProfile() as CyneRen;
 
                     List<IBelmeRixAutoPeerBleDevice> discoveredDevices = new List<IBelmeRixAutoPeerBleDevice>();
-                    foreach (IBelmeRixDiscoveredDevice device in profile.DiscoveredDevices)
+                    foreach (IBelmeRixDiscoveredDevice device in new List<IBelmeRixDiscoveredDevice>(profile.DiscoveredDevices))
                     {
                         discoveredDevices.Add(device.CreateAutomationProxy());
                     }

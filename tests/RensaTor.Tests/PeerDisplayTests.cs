@@ -417,6 +417,8 @@ namespace RensaTor.Tests
         private void DetailsJob(Control peripheral, object controller, object gattDb)
         {
             object details = Get(peripheral, "m_attributeDetailsView");
+            // A double-click on an attribute opens the details tab (buttons of a hidden tab do not click).
+            Ui(() => Call(peripheral, "m_attributeTableView_AttributeDoubleClicked", null, EventArgs.Empty));
             IBelmeRixAutoBleAttr value = ValueOf(controller, 0xFFF1);
             Ui(() => Call(details, "UpdateView", value));
             Ui(() => ((TextBox)Get(details, "m_valueTextBox")).Text = "AB:CD");
@@ -500,6 +502,12 @@ namespace RensaTor.Tests
                 Thread.Sleep(200);
             }
             Record("send.pagesWithoutResult", string.Join("|", silent));
+            // Discover All Characteristic Descriptors over the whole handle range entered every
+            // attribute as a descriptor; the table is discovered again.
+            Click(peripheral, "m_attributesViewerClearButton");
+            Click(peripheral, "m_discoverAllAttributesButton");
+            WaitFor(() => (bool)Get(gattDb, "IsAllAttributesDiscovered"), 20000);
+            Thread.Sleep(500);
 
             ushort handle = ValueOf(controller, 0xFFF1).Handle;
             Ui(() => Call(view, "SelectPage", "Write Characteristic Value"));

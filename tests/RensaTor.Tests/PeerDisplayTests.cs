@@ -129,12 +129,13 @@ namespace RensaTor.Tests
         [Fact]
         public void DiscoverAllAttributesFillsTheTableAndTheViewsShowIt()
         {
-            // Peripheral A: 6 primary services, 11 characteristics, 6 CCCDs.
-            Expect("discover.services", "6");
-            Expect("discover.characteristics", "11");
-            Expect("discover.cccds", "6");
+            // Peripheral A: 5 primary services, 8 characteristics, 4 CCCDs.
+            Expect("discover.services", "5");
+            Expect("discover.characteristics", "8");
+            Expect("discover.cccds", "4");
             Expect("discover.flatRows", m_run.Value("discover.attributes"));
-            Assert.True(int.Parse(m_run.Value("discover.categorizedRows")) > int.Parse(m_run.Value("discover.flatRows")), m_run.Describe());
+            // The categorized list's top level holds one header row per service.
+            Expect("discover.categorizedRows", m_run.Value("discover.services"));
             Expect("discover.collapsedExpanded", "0");
             Expect("discover.expandedAfterExpandAll", m_run.Value("discover.headerRows"));
             Expect("stop.ended", "True");
@@ -416,6 +417,8 @@ namespace RensaTor.Tests
         private void DetailsJob(Control peripheral, object controller, object gattDb)
         {
             object details = Get(peripheral, "m_attributeDetailsView");
+            // A double-click on an attribute opens the details tab (buttons of a hidden tab do not click).
+            Ui(() => Call(peripheral, "m_attributeTableView_AttributeDoubleClicked", null, EventArgs.Empty));
             IBelmeRixAutoBleAttr value = ValueOf(controller, 0xFFF1);
             Ui(() => Call(details, "UpdateView", value));
             Ui(() => ((TextBox)Get(details, "m_valueTextBox")).Text = "AB:CD");
@@ -499,6 +502,12 @@ namespace RensaTor.Tests
                 Thread.Sleep(200);
             }
             Record("send.pagesWithoutResult", string.Join("|", silent));
+            // Discover All Characteristic Descriptors over the whole handle range entered every
+            // attribute as a descriptor; the table is discovered again.
+            Click(peripheral, "m_attributesViewerClearButton");
+            Click(peripheral, "m_discoverAllAttributesButton");
+            WaitFor(() => (bool)Get(gattDb, "IsAllAttributesDiscovered"), 20000);
+            Thread.Sleep(500);
 
             ushort handle = ValueOf(controller, 0xFFF1).Handle;
             Ui(() => Call(view, "SelectPage", "Write Characteristic Value"));

@@ -199,6 +199,10 @@ namespace RensaTor.Tests
                 var away = new BelmeRixBdAddr(BelmeRixAutoBdAddrType.PUBLIC_ADDRESS, 0x001122334455UL);
                 profile.EstablishConnection(new BelmeRixCmdEstablishConnection(away), false);
                 Assert.True(profile.IsConnectionInProgress);
+                // The user cancels an attempt the dongle has taken: requests go out by priority,
+                // so a cancel issued while the profile's start-up requests still hold the connect
+                // request in the host's queue would reach the dongle first, with nothing to cancel.
+                Assert.True(Wait(() => session.StandIn.IsConnecting));
                 profile.CancelConnection(new BelmeRixCmdCancelConnection(away), false);
                 Assert.True(cancelled.WaitOne(WAIT));
                 Assert.False(profile.IsConnectionInProgress);

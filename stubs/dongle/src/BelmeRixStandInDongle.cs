@@ -192,6 +192,12 @@ namespace RensaTor.Stubs.Dongle
             get { return m_peripherals; }
         }
 
+        /// <summary>True while a connection request taken by this dongle waits for its peer.</summary>
+        public bool IsConnecting
+        {
+            get { lock (m_lock) { return m_connectingTo != null; } }
+        }
+
         #region IBelmeRixDongleChannelImpl
 
         public string Name

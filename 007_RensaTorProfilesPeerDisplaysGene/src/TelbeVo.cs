@@ -780,7 +780,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
 
         private void AddChannel(BelmeRixL2CAPChannelInfo channelInfo)
         {
-            BelmeRixL2CapChannel channel = new BelmeRixL2CapChannel(this, channelInfo, new BelmeRixL2CapChannelExtraInfo(), Communicator, this, m_peerDeviceInfo);
+            BelmeRixL2CapChannel channel = new BelmeRixL2CapChannel(this, channelInfo, null, Communicator, this, m_peerDeviceInfo);
             channel.L2CapChannelEvent += OnChannelEvent;
             lock (m_lock)
                 m_l2capChannels.Add(channel);

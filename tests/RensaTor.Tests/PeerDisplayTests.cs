@@ -367,6 +367,17 @@ namespace RensaTor.Tests
             return Ui(() => ((ICollection)Get(Get(Get(peripheral, "m_attributeTableView"), "m_tableView"), "Rows")).Count);
         }
 
+        private void Show(Control control)
+        {
+            Ui(() =>
+            {
+                for (Control c = control; c != null; c = c.Parent)
+                {
+                    if (c is TabPage) ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+                }
+            });
+        }
+
         private void Click(Control peripheral, string field)
         {
             Ui(() => ((ToolStripItem)Get(peripheral, field)).PerformClick());
@@ -417,8 +428,8 @@ namespace RensaTor.Tests
         private void DetailsJob(Control peripheral, object controller, object gattDb)
         {
             object details = Get(peripheral, "m_attributeDetailsView");
-            // A double-click on an attribute opens the details tab (buttons of a hidden tab do not click).
-            Ui(() => Call(peripheral, "m_attributeTableView_AttributeDoubleClicked", null, EventArgs.Empty));
+            // The user opens the attributes tab and its details tab (buttons of a hidden tab do not click).
+            Show((Control)details);
             IBelmeRixAutoBleAttr value = ValueOf(controller, 0xFFF1);
             Ui(() => Call(details, "UpdateView", value));
             Ui(() => ((TextBox)Get(details, "m_valueTextBox")).Text = "AB:CD");
@@ -572,6 +583,7 @@ namespace RensaTor.Tests
             object channel = channels.First();
             ushort cid = (ushort)Get(Get(channel, "ChannelInfo"), "ChannelID");
             object view = Get(peripheral, "m_l2capChannelsView");
+            Show((Control)view);
             Ui(() => Call(view, "set_SelectedL2CapChannel", channel));
             Ui(() => Call(Get(view, "m_transmitDataTxtBox"), "SetHexByteStream", new byte[] { 1, 2, 3 }));
             Ui(() => ((Button)Get(view, "m_sendDataBtn")).PerformClick());

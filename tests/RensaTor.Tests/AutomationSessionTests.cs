@@ -172,7 +172,7 @@ namespace RensaTor.Tests
     {
         // Remove once the host emulator is in 011's build and Find Included Services ends without
         // an error on a service that includes none (the example then runs to its end).
-        private const string WAITS = "Waits for 011 in the build and for discovery past the primary services";
+        private const string WAITS = "Job not running yet: the discovered characteristics carry no values (the example prints them empty)";
 
         private readonly AutomationExampleRun m_run;
 
@@ -191,14 +191,14 @@ namespace RensaTor.Tests
             return line;
         }
 
-        [Fact(Skip = WAITS)]
+        [Fact]
         public void ExampleRunsToItsEnd()
         {
             Assert.True(m_run.Exited, m_run.Output);
             Assert.Equal("Close: OK", Line("Close:"));
         }
 
-        [Fact(Skip = WAITS)]
+        [Fact]
         public void ScanAndConnectGiveTheSimulatedPeer()
         {
             Assert.Equal("Select target handler: first target", Line("Select target handler:"));
@@ -224,7 +224,7 @@ namespace RensaTor.Tests
             return BitConverter.ToString(Encoding.UTF8.GetBytes(text));
         }
 
-        [Fact(Skip = WAITS)]
+        [Fact]
         public void LogIsSaved()
         {
             Assert.Equal("Save log: OK", Line("Save log:"));

@@ -1085,6 +1085,8 @@ namespace RensaTor.Profiles.GenericProfile
                 if (wasUser && !this.IsDisposed)
                 {
                     IsDisposed = true;
+                    // A notification the dongle delivers after this no longer reaches the disposed handler.
+                    NotificationReceiver = null;
 
                     //// Dispose the GattDB.
                     global::RensaTor.Common.Compatibility.Net20.Action safeGattDisposeAction = delegate { m_gattDb.Dispose(); };

@@ -435,6 +435,9 @@ namespace RensaTor.Profiles.GenericProfile
         private BelmeRixPeerDeviceBootloader m_peerDeviceBootloader;
         private bool m_isInitialized;
         private bool m_isBootloadInProgress;
+        private const int BOOTLOAD_RESULT_TIMEOUT = 10000;
+        private readonly System.Threading.ManualResetEvent m_bootloadCompleted = new System.Threading.ManualResetEvent(false);
+        private CyErr m_bootloadResult;
         private bool m_disposed;
         [ThreadStatic]
         private static bool s_automationCommandInProgress;
@@ -1408,7 +1411,24 @@ namespace RensaTor.Profiles.GenericProfile
                     m_peerDeviceBootloader.StatusChanged += m_peerDeviceBootloader_StatusChanged;
                 }
             }
-            return m_peerDeviceBootloader.Program(info, filePath, securityKey, true);
+            m_bootloadCompleted.Reset();
+            CyErr err;
+            try
+            {
+                err = m_peerDeviceBootloader.Program(info, filePath, securityKey, true);
+            }
+            catch (Exception ex)
+            {
+                // A file that cannot be read fails before the bootloader starts.
+                return new CyErr(ex);
+            }
+            // The run's result comes with its completed status, which reaches the GUI thread
+            // after Program returns.
+            if (err.IsOK && m_bootloadCompleted.WaitOne(BOOTLOAD_RESULT_TIMEOUT))
+            {
+                err = m_bootloadResult;
+            }
+            return err;
         }
 
         /// <summary>
@@ -1427,6 +1447,11 @@ namespace RensaTor.Profiles.GenericProfile
             lock (m_lock)
             {
                 m_isBootloadInProgress = !e.IsCompleted && e.NewStatus != global::RensaTor.Bootloader.CyBootloaderStatus.NONE;
+            }
+            if (e.IsCompleted)
+            {
+                m_bootloadResult = e.Error;
+                m_bootloadCompleted.Set();
             }
             CyBasic.RaiseEvent(BootloaderStatusChanged, this, e);
         }

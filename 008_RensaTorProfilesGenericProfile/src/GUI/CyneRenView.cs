@@ -113,6 +113,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
             UpdateConnectButtonText();
             UpdateAddToWhitelistStatus();
             UpdateFirmwareUpdateButtonStatus();
+            UpdateFirmwareUpdateButtonText();
         }
 
         private void InitializeIcons()

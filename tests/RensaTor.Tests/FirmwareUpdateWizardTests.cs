@@ -1,0 +1,461 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using RensaTor.Automation;
+using RensaTor.Bootloader;
+using RensaTor.Common.Base;
+using RensaTor.Framework;
+using RensaTor.Stubs.Dongle;
+using Xunit;
+
+namespace RensaTor.Tests
+{
+    /// <summary>
+    /// Runs rensator.exe once (as PeerDisplayRun does) with the driver plugin below, which selects
+    /// the stand-in BLE 4.2 dongle and the generic profile, scans, and then runs the firmware
+    /// update wizard from the profile's Update Firmware button on the stand-in peripherals,
+    /// writing what it sees to result.txt.
+    /// </summary>
+    public class FirmwareUpdateRun : IDisposable
+    {
+        public readonly List<string> Lines = new List<string>();
+        public readonly string Output;
+        public readonly string Install;
+
+        public FirmwareUpdateRun()
+        {
+            Install = Path.Combine(Path.GetTempPath(), "rensator-ota-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(Install, "conf"));
+            Directory.CreateDirectory(Path.Combine(Install, "dtd"));
+            string repo = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(repo, "RensaTor.sln")))
+            {
+                repo = Path.GetDirectoryName(repo.TrimEnd('/'));
+            }
+            foreach (string folder in new[] { "conf", "dtd" })
+            {
+                foreach (string file in Directory.GetFiles(Path.Combine(repo, "out", folder)))
+                {
+                    File.Copy(file, Path.Combine(Install, folder, Path.GetFileName(file)), true);
+                }
+            }
+            string plugins = File.ReadAllText(Path.Combine(repo, "015_RensaTor/conf/rensator.plugins"));
+            plugins = plugins.Replace("</plugins>", string.Format("  <plugin assembly=\"RensaTor.Tests.dll\" classname=\"{0}\" />\n</plugins>", typeof(FirmwareUpdateTestDriverPlugin).FullName));
+            File.WriteAllText(Path.Combine(Install, "conf/rensator.plugins"), plugins);
+            using (Process ln = Process.Start("ln", string.Format("-s \"{0}\" \"{1}\"", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'), Path.Combine(Install, "bin"))))
+            {
+                ln.WaitForExit(10000);
+            }
+            File.WriteAllText(Path.Combine(Install, "data.dir"), Path.Combine(repo, "tests/RensaTor.Tests/data/ota"));
+
+            ProcessStartInfo psi = new ProcessStartInfo("mono");
+            psi.Arguments = string.Format("\"{0}\" -.appdatapath \"{1}\"", Path.Combine(Install, "bin/rensator.exe"), Path.Combine(Install, "data"));
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.RedirectStandardError = true;
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            StringBuilder text = new StringBuilder();
+            using (Process p = new Process())
+            {
+                p.StartInfo = psi;
+                p.OutputDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
+                p.ErrorDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
+                p.Start();
+                p.BeginOutputReadLine();
+                p.BeginErrorReadLine();
+                if (!p.WaitForExit(120000))
+                {
+                    p.Kill();
+                }
+                p.WaitForExit(10000);
+            }
+            lock (text) Output = text.ToString();
+            string result = Path.Combine(Install, "result.txt");
+            if (File.Exists(result)) Lines = File.ReadAllLines(result).ToList();
+        }
+
+        public string Value(string key)
+        {
+            string line = Lines.LastOrDefault(l => l.StartsWith(key + "="));
+            return line == null ? null : line.Substring(key.Length + 1);
+        }
+
+        public string Describe()
+        {
+            return string.Join("\n", Lines) + "\n--- output ---\n" + Output;
+        }
+
+        public void Dispose()
+        {
+            File.Delete(Path.Combine(Install, "bin"));
+            Directory.Delete(Install, true);
+        }
+    }
+
+    public class FirmwareUpdateWizardTests : IClassFixture<FirmwareUpdateRun>
+    {
+        private readonly FirmwareUpdateRun m_run;
+
+        public FirmwareUpdateWizardTests(FirmwareUpdateRun run)
+        {
+            m_run = run;
+        }
+
+        private void Expect(string key, string value)
+        {
+            Assert.True(value == m_run.Value(key), key + ": expected " + value + ", got " + m_run.Value(key) + "\n" + m_run.Describe());
+        }
+
+        [Fact]
+        public void EachUpdateTypeProgramsThePeerAndReportsSuccess()
+        {
+            Expect("combined.wizard", "True");
+            foreach (string job in new[] { "combined", "app", "stack" })
+            {
+                Expect(job + ".report", job == "stack" ? "Update BLE Stack Firmware: Success|Update Application Firmware: Success"
+                    : (job == "app" ? "Update Application Firmware: Success" : "Update Stack and Application Firmware: Success"));
+                Expect(job + ".progress", "100");
+                Expect(job + ".peerHoldsRows", "True");
+                Expect(job + ".buttonAfter", "Firmware Update");
+            }
+        }
+
+        [Fact]
+        public void StopAbortsTheUpdateInProgress()
+        {
+            Expect("abort.report", "Update Stack and Application Firmware: Fail: Bootloader Aborted [Firmware update failed.]");
+            Expect("abort.rowsBeforeEnd", "True");
+        }
+
+        [Fact]
+        public void AMissingFileOrAPeerWithoutBootloaderEndsInTheReportsError()
+        {
+            Expect("missing.report", "Update Stack and Application Firmware: Fail: Could not find file");
+            Expect("noService.report", "Update Stack and Application Firmware: Fail: Bootloader Service not found on peer device [Firmware update failed.]");
+        }
+    }
+
+    /// <summary>
+    /// Drives the running program on its own thread; UI work goes to the GUI thread. The
+    /// profile's classes are internal, so they are reached by reflection.
+    /// </summary>
+    public class FirmwareUpdateTestDriverPlugin : IBelmeRixPlugin
+    {
+        private readonly BelmeRixPluginInfo m_info = new BelmeRixPluginInfo(typeof(FirmwareUpdateTestDriverPlugin),
+            new Guid("{7C0E4F52-2B8D-4E5A-9A41-3D6F0B1C2E77}"), new Version(1, 0), "OtaDriver", "Test", "Firmware update driver plugin");
+        private JalriDex m_fmk;
+        private string m_install;
+        private string m_data;
+
+        public BelmeRixPluginInfo PluginInfo { get { return m_info; } }
+
+        public void Init(JalriDex framework)
+        {
+            m_fmk = framework;
+            m_install = CyApp.GetCurrentApp().InstallLocation;
+            m_data = File.ReadAllText(Path.Combine(m_install, "data.dir"));
+            framework.Form.Shown += (s, e) => new Thread(Drive) { IsBackground = true }.Start();
+        }
+
+        public void PostPluginsLoadedInit() { }
+
+        public CyClosingResult Closing() { return CyClosingResult.Ok; }
+
+        public void Closed() { }
+
+        private void Record(string key, object value)
+        {
+            File.AppendAllText(Path.Combine(m_install, "result.txt"), key + "=" + value + "\n");
+        }
+
+        private T Ui<T>(Func<T> f)
+        {
+            return (T)m_fmk.Form.Invoke(f);
+        }
+
+        private void Ui(Action a)
+        {
+            m_fmk.Form.Invoke(a);
+        }
+
+        private static bool WaitFor(Func<bool> condition, int ms)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (sw.ElapsedMilliseconds < ms)
+            {
+                if (condition()) return true;
+                Thread.Sleep(50);
+            }
+            return condition();
+        }
+
+        private static object Get(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return f.GetValue(o);
+                PropertyInfo p = t.GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (p != null) return p.GetValue(o, null);
+            }
+            throw new MissingMemberException(o.GetType().Name, name);
+        }
+
+        private static object Call(object o, string name, params object[] args)
+        {
+            MethodInfo m = o.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(x => x.Name == name && x.GetParameters().Length == args.Length);
+            return m.Invoke(o, args);
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in All(c)) yield return d;
+            }
+        }
+
+        private void Drive()
+        {
+            try
+            {
+                DriveSteps();
+            }
+            catch (Exception e)
+            {
+                while (e.InnerException != null) e = e.InnerException;
+                Record("error", e.ToString().Replace("\n", " | "));
+            }
+            finally
+            {
+                Ui(() =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != m_fmk.Form).ToList()) f.Close();
+                });
+                m_fmk.Form.BeginInvoke(new Action(() => m_fmk.Form.Close()));
+            }
+        }
+
+        private Control m_view;
+        private BelmeRixStandInDongle m_dongle;
+        private readonly List<CyBootloaderStatusChangedEventArgs> m_events = new List<CyBootloaderStatusChangedEventArgs>();
+        private Action<CyBootloaderStatusChangedEventArgs> m_onStatus;
+
+        private void OnStatus(object sender, CyBootloaderStatusChangedEventArgs e)
+        {
+            lock (m_events) m_events.Add(e);
+            if (m_onStatus != null) m_onStatus(e);
+        }
+
+        private void DriveSteps()
+        {
+            // The target the start asks for; the generic profile's view then fills the window.
+            Form dlg = null;
+            WaitFor(() => (dlg = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Select BLE Dongle Target"))) != null, 20000);
+            ListBox targets = Ui(() => All(dlg).OfType<ListBox>().First());
+            WaitFor(() => Ui(() => targets.Items.Count) >= 2, 10000);
+            Ui(() =>
+            {
+                targets.SelectedIndex = targets.Items.Cast<object>().ToList().FindIndex(i => i.ToString().Contains("STANDIN2"));
+                All(dlg).OfType<Button>().First(b => b.Text == "&Connect").PerformClick();
+            });
+
+            // The stand-in dongle behind the selected target, to read the rows its peer holds.
+            Type transport = Type.GetType("RensaTor.HardwareMgr.Targets.Dongle.BelmeRixDongleTransportPlugin, RensaTorHardwareMgrTargetsDongle", true);
+            object channels = Get(Get(transport.GetMethod("GetAppPlugin").Invoke(null, null), "m_dongleChannelMgr"), "m_channels");
+            m_dongle = ((IEnumerable)Get(channels, "Values")).Cast<object>().Select(c => Get(c, "m_channelImpl")).OfType<BelmeRixStandInDongle>()
+                .First(d => d.Name == BelmeRixStandInDongleFactory.GetChannelName(BelmeRixStandInDongleFactory.BLE_4_2_DEVICE_ID));
+
+            WaitFor(() => (m_view = Ui(() => All(m_fmk.Form).FirstOrDefault(c => c.GetType().Name == "CyneRenView"))) != null, 10000);
+            object cyneRen = Get(m_view, "m_profile");
+            EventInfo ev = cyneRen.GetType().GetEvent("BootloaderStatusChanged", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            ev.GetAddMethod(true).Invoke(cyneRen, new object[] { new EventHandler<CyBootloaderStatusChangedEventArgs>(OnStatus) });
+
+            // Scan until both stand-in peripherals are listed.
+            Ui(() => ((ToolStripItem)Get(m_view, "m_scanButton")).PerformClick());
+            WaitFor(() => Ui(() => ((IEnumerable)Get(cyneRen, "DiscoveredDevices")).Cast<object>().Count()) >= 2, 10000);
+            Ui(() => ((ToolStripItem)Get(m_view, "m_scanButton")).PerformClick());
+            WaitFor(() => !(bool)Get(cyneRen, "IsScanInProgress"), 5000);
+
+            BelmeRixStandInPeripheral a = m_dongle.Peripherals.First(p => p.Name == "Stand-in Peripheral A");
+            string cyacd = Path.Combine(m_data, "tiny.cyacd");
+            string cyacd2 = Path.Combine(m_data, "tiny.cyacd2");
+
+            // Stop while the first rows are programmed.
+            m_onStatus = e =>
+            {
+                if (e.NewStatus == CyBootloaderStatus.Programming)
+                {
+                    m_onStatus = null;
+                    Ui(() => ((Button)Get(m_wizard, "m_cancelButton")).PerformClick());
+                }
+            };
+            Record("abort.report", RunWizard("Stand-in Peripheral A", "m_appStackCombinedRadioBtn", cyacd, null, false));
+            Record("abort.rowsBeforeEnd", a.Bootloader.Rows.Count < 3);
+
+            Record("combined.report", RunWizard("Stand-in Peripheral A", "m_appStackCombinedRadioBtn", cyacd, null, false));
+            Record("combined.progress", m_progress);
+            Record("combined.peerHoldsRows", Holds(a, cyacd));
+            Record("combined.buttonAfter", Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Text.Replace("&", "").Trim()));
+
+            Record("app.report", RunWizard("Stand-in Peripheral A", "m_appOnlyRadioBtn", cyacd2, null, false));
+            Record("app.progress", m_progress);
+            Record("app.peerHoldsRows", Holds(a, cyacd2));
+            Record("app.buttonAfter", Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Text.Replace("&", "").Trim()));
+
+            a.Bootloader.Rows.Clear();
+            Record("stack.report", RunWizard("Stand-in Peripheral A", "m_appStackRadioBtn", cyacd, cyacd2, false));
+            Record("stack.progress", m_progress);
+            Record("stack.peerHoldsRows", Holds(a, cyacd) && Holds(a, cyacd2));
+            Record("stack.buttonAfter", Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Text.Replace("&", "").Trim()));
+
+            // A file that is gone by the time Update is clicked.
+            string gone = Path.Combine(m_install, "gone.cyacd");
+            File.Copy(cyacd, gone);
+            Record("missing.report", RunWizard("Stand-in Peripheral A", "m_appStackCombinedRadioBtn", gone, null, true));
+
+            Record("noService.report", RunWizard("Stand-in Peripheral B", "m_appStackCombinedRadioBtn", cyacd, null, false));
+        }
+
+        private Form m_wizard;
+        private int m_progress;
+
+        /// <summary>
+        /// Selects the peer in the discovered devices list, clicks Update Firmware, picks the
+        /// update type and the files, clicks Update and waits for the report page; returns the
+        /// report's rows (title: result) and closes the wizard.
+        /// </summary>
+        private string RunWizard(string peerName, string typeButton, string file1, string file2, bool deleteFile1)
+        {
+            Shot("before-" + typeButton);
+            Ui(() =>
+            {
+                object list = Get(m_view, "m_discoveredDevicesView");
+                object table = Get(list, "m_tableView");
+                object row = ((IEnumerable)Get(table, "Rows")).Cast<object>()
+                    .First(r => Get(r, "Tag") != null && Get(Get(r, "Tag"), "DeviceBdAddr").Equals(m_dongle.Peripherals.First(p => p.Name == peerName).Address));
+                table.GetType().GetProperty("CurrentCell").SetValue(table, ((IList)Get(row, "Cells"))[0], null);
+            });
+            WaitFor(() => Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Enabled), 5000);
+            Shot("selected");
+            m_fmk.Form.BeginInvoke(new Action(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).PerformClick()));
+            Form previous = m_wizard;
+            m_wizard = null;
+            m_message = null;
+            lock (m_events) m_events.Clear();
+            WaitFor(() => (m_wizard = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "BelmeRixFirmwareUpdateWizard" && f != previous && f.Visible))) != null, 10000);
+            Record("combined.wizard", m_wizard != null);
+            if (m_wizard == null) throw new InvalidOperationException("no wizard; button " + Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Enabled)
+                + " sel " + Ui(() => Get(Get(m_view, "m_discoveredDevicesView"), "SelectedDevice")) + " scan " + Get(Get(m_view, "m_profile"), "IsScanInProgress")
+                + " owner " + Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Owner.Enabled) + " connect " + Ui(() => ((ToolStripItem)Get(m_view, "m_connectButton")).Enabled)
+                + " conn " + Get(Get(m_view, "m_profile"), "IsConnectionInProgress") + " count " + Get(Get(m_view, "m_profile"), "ActiveConnectionCount"));
+            Form wizard = m_wizard;
+            Func<string, Control> control = name => Ui(() => All(wizard).First(c => c.Name == name));
+
+            Ui(() => ((RadioButton)control(typeButton)).Checked = true);
+            Ui(() => ((Button)Get(wizard, "m_nextButton")).PerformClick());
+
+            Ui(() =>
+            {
+                Control page = All(wizard).First(c => c.GetType().Name == "BelmeRixSelectFirmwareImagePage");
+                foreach (var box in new[] { Tuple.Create("m_fwFile1PathTxtBox", file1), Tuple.Create("m_fwFile2PathTxtBox", file2) })
+                {
+                    if (box.Item2 == null) continue;
+                    TextBox t = (TextBox)Get(page, box.Item1);
+                    t.Text = box.Item2;
+                    // What leaving the box does (its Validating and Validated events).
+                    Call(page, "FilePathValidating", t, new CancelEventArgs());
+                    Call(page, "FilePathValidated", t, EventArgs.Empty);
+                }
+            });
+            if (deleteFile1) File.Delete(file1);
+            m_progress = 0;
+            Ui(() => ((Button)Get(wizard, "m_nextButton")).PerformClick());
+
+            Control report = null;
+            WaitFor(() => AnswerPasskey() && (report = Ui(() => All(wizard).FirstOrDefault(c => c.GetType().Name == "BelmeRixFirmwareUpdateReportPage" && c.Visible))) != null
+                || Ui(() => ((Button)Get(wizard, "m_nextButton")).Enabled && ((Button)Get(wizard, "m_cancelButton")).Text == "&Close" && Ui(() => Get(Get(wizard, "m_stateMachineMgr"), "m_firmwareUpdatePage")).GetType()
+                    .GetField("m_worker", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Get(Get(wizard, "m_stateMachineMgr"), "m_firmwareUpdatePage")) == null), 30000);
+            if (report == null)
+            {
+                // After a failure or a stop the progress page offers Next to the report.
+                Ui(() => ((Button)Get(wizard, "m_nextButton")).PerformClick());
+                WaitFor(() => (report = Ui(() => All(wizard).FirstOrDefault(c => c.GetType().Name == "BelmeRixFirmwareUpdateReportPage"))) != null, 5000);
+            }
+            if (report == null)
+            {
+                Shot("noreport");
+                Record("page", Ui(() => string.Join(",", All(wizard).Select(c => c.GetType().Name + ":" + c.Text))));
+                lock (m_events) Record("statuses", string.Join(",", m_events.Select(e => e.NewStatus + (e.Error != null && e.Error.IsNotOK ? "(" + e.Error.Message + ")" : ""))));
+                throw new InvalidOperationException("no report page for " + file1);
+            }
+            m_progress = Ui(() => ((ProgressBar)Get(Get(Get(wizard, "m_stateMachineMgr"), "m_firmwareUpdatePage"), "m_progressBar")).Value);
+            string text = Ui(() => string.Join("|", ((ListView)Get(report, "m_resultsView")).Items.Cast<ListViewItem>()
+                .Select(i => i.SubItems[0].Text + ": " + i.SubItems[1].Text)));
+            Shot("report-" + typeButton + Path.GetFileName(file1));
+            lock (m_events) Record("statuses", string.Join(",", m_events.Select(e => e.NewStatus)));
+            Ui(() => ((Button)Get(wizard, "m_cancelButton")).PerformClick());
+            WaitFor(() => AnswerPasskey() && Ui(() => wizard.IsDisposed || !wizard.Visible), 5000);
+            if (m_message != null) text += " [" + m_message + "]";
+            WaitFor(() => Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Enabled), 5000);
+            // Only the start of the error text (a path follows it).
+            return text.Contains("Could not find file") ? text.Substring(0, text.IndexOf("Could not find file") + "Could not find file".Length) : text;
+        }
+
+        private string m_message;
+
+        /// <summary>
+        /// Enters the stand-in peer's passkey when pairing asks for it, and notes and closes the
+        /// message box a failed update shows; always true.
+        /// </summary>
+        private bool AnswerPasskey()
+        {
+            Ui(() =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" || f.GetType().Name == "CyMessageBox").ToList())
+                {
+                    if (box.GetType().Name == "MessageBoxForm") m_message = box.Text;
+                    box.Close();
+                }
+                Form passkey = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Passkey Entry");
+                if (passkey != null)
+                {
+                    All(passkey).OfType<TextBoxBase>().First().Text = "123456";
+                    All(passkey).OfType<Button>().First(b => b.Text == "&OK").PerformClick();
+                }
+            });
+            return true;
+        }
+
+        private void Shot(string name)
+        {
+            string dir = Environment.GetEnvironmentVariable("OTA_SHOTS");
+            if (dir == null) return;
+            using (Process p = Process.Start("sh", "-c \"xwd -root -silent | convert xwd:- " + Path.Combine(dir, name) + ".png\"")) p.WaitForExit(10000);
+        }
+
+        private static bool Holds(BelmeRixStandInPeripheral peer, string file)
+        {
+            bool v2 = file.EndsWith(".cyacd2");
+            foreach (string line in File.ReadAllLines(file).Skip(1))
+            {
+                byte[] b = Enumerable.Range(0, (line.Length - 1) / 2).Select(i => Convert.ToByte(line.Substring(1 + 2 * i, 2), 16)).ToArray();
+                uint address = v2 ? (uint)(b[0] << 24 | b[1] << 16 | b[2] << 8 | b[3]) : (uint)(b[0] << 16 | b[1] << 8 | b[2]);
+                byte[] data = v2 ? b.Skip(4).Take(b.Length - 5).ToArray() : b.Skip(5).Take(b.Length - 6).ToArray();
+                byte[] held;
+                if (!peer.Bootloader.Rows.TryGetValue(address, out held) || !held.SequenceEqual(data)) return false;
+            }
+            return true;
+        }
+    }
+}

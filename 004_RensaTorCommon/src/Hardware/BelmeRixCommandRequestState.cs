@@ -25,6 +25,6 @@ namespace RensaTor.Common.Hardware
         COMPLETE = COMPLETED,
         STATE_COMPLETED = COMPLETED,
         Finished = COMPLETED,
-        COMPLETING = COMPLETED
+        COMPLETING = QUEUED
     }
 }

@@ -94,7 +94,9 @@ namespace RensaTor.Profiles.GenericProfile.GUI.OTA
             else if (trigger == Triggers.CANCEL_BUTTON_CLICKED && m_worker != null && m_worker.IsAlive)
             {
                 m_statusLabel.Text = CyneRenResource.OtaWizardStatusAborting;
-                m_profile.PerformBootload(new BelmeRixPeerDeviceBootloader.BelmeRixPeerDeviceBootloaderInfo(m_info.PeerBdAddr));
+                // Stop is raised as the PerformBootload command, as the view's Abort button does.
+                RensaTor.Framework.JalriDex.MainFramework.RaiseCommand(CyneRenCommands.PerformBootload, this,
+                    new RensaTor.Framework.BelmeRixCommandClickedEventArgs(CyneRenCommands.PerformBootload, new BelmeRixPeerDeviceBootloader.BelmeRixPeerDeviceBootloaderInfo(m_info.PeerBdAddr)));
             }
         }
 

@@ -82,7 +82,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI.OTA
         public void UpdatePage(Triggers trigger)
         {
             m_titleLabel.Text = string.Format("{0} ({1})", GetUpdateTypeText(m_info.UpdateType),
-                CyneRenUtils.GetFormattedBdAddress(m_info.PeerBdAddr, CyneRenUtils.BelmeRixBdAddrDisplayFormat.RAW_HEX_FORMAT));
+                CyneRenUtils.GetFormattedBdAddress(m_info.PeerBdAddr, CyneRenUtils.BelmeRixBdAddrDisplayFormat.HEX_FORMAT));
             m_resultsView.Items.Clear();
             foreach (string title in GetTitles(m_info.UpdateType))
             {

@@ -217,9 +217,11 @@ namespace RensaTor.DongleCommunicator
                         && request.State != BelmeRixCommandRequestState.Completed
                         && request.RequestType != BelmeRixCommandType.NoResponse)
                     {
-                        // Captured before delivery; only a request that was already waiting may
-                        // release the queue masks afterwards.
-                        var shouldSignalDone = request.State == BelmeRixCommandRequestState.WaitingForResponse;
+                        // Captured before delivery; only a request that was already sent may
+                        // release the queue masks afterwards (the answer can come before
+                        // RequestExecuted marks it waiting).
+                        var shouldSignalDone = request.State == BelmeRixCommandRequestState.WaitingForResponse
+                            || request.State == BelmeRixCommandRequestState.Executing;
                         // Ensure response signal ready.   
                         request.ResponseReceived(responseObj);
                         // The first request that handles the response consumes it, and the loop
@@ -409,6 +411,8 @@ namespace RensaTor.DongleCommunicator
             {
                 lock (m_lock)
                 {
+                    if (request.State != BelmeRixCommandRequestState.Executing)
+                        return;
                     if (request.RequestType == BelmeRixCommandType.Urgent ||
                         request.RequestType == BelmeRixCommandType.High ||
                         request.RequestType == BelmeRixCommandType.Normal ||

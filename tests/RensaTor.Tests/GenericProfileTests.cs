@@ -43,13 +43,13 @@ namespace RensaTor.Tests
         // screen would be updated from the dongle's threads.
         class Factory4Dot1 : CyneRen4Dot1Factory
         {
-            public override ISolviTra GetCommunicator() { return new SolviTraFactory().CreateDongleCommunicator(ProtocolVersion, false); }
+            public override ISolviTra GetCommunicator() { return new SolviTraFactory().CreateDongleCommunicator(ProtocolVersion, true); }
             public override RensaTor.ProfileMgr.IBelmeRixProfileView CreateView(CyneRen profile) { return null; }
         }
 
         class Factory4Dot2 : CyneRen4Dot2Factory
         {
-            public override ISolviTra GetCommunicator() { return new SolviTraFactory().CreateDongleCommunicator(ProtocolVersion, false); }
+            public override ISolviTra GetCommunicator() { return new SolviTraFactory().CreateDongleCommunicator(ProtocolVersion, true); }
             public override RensaTor.ProfileMgr.IBelmeRixProfileView CreateView(CyneRen profile) { return null; }
         }
 
@@ -75,19 +75,24 @@ namespace RensaTor.Tests
             public readonly BelmeRixStandInDongle StandIn;
             public readonly CyneRen Profile;
             public readonly Messages Messages = new Messages();
+            private readonly IBelmeRixDongleChannel m_channel;
+            private readonly SynchronizationContext m_testContext = SynchronizationContext.Current;
 
             public Session(uint deviceId)
             {
+                // The profile runs as on a worker thread of the program: its background workers and
+                // controls must not take xunit's context, which waits for their operations to end.
+                SynchronizationContext.SetSynchronizationContext(null);
                 string dir = Path.Combine(Path.GetTempPath(), "RensaTorGenericProfileTests");
                 Directory.CreateDirectory(dir);
                 App = CyApp.CreateUnitTestApp(new[] { CyApp.CYCM_APP_DATA_PATH, dir });
                 CyApp.CurrentMsgMgr.AddUnattenedDisplay(new ICyStsMsgDisp[] { Messages });
                 StandIn = (BelmeRixStandInDongle)BelmeRixStandInDongleFactory.CreateChannelImpl(deviceId);
                 // 005's channel over a channel implementation (the serial one or the stand-in).
-                var channel = (IBelmeRixDongleChannel)Activator.CreateInstance(
+                m_channel = (IBelmeRixDongleChannel)Activator.CreateInstance(
                     typeof(ISolviTra).Assembly.GetType("RensaTor.DongleCommunicator.API.RensaTorDongleChannel"), StandIn);
-                Assert.True(channel.AcquireChannel().IsOK);
-                var target = new Target(channel);
+                Assert.True(m_channel.AcquireChannel().IsOK);
+                var target = new Target(m_channel);
                 CyneRenUtils.Init();
                 Profile = deviceId == BelmeRixStandInDongleFactory.BLE_4_2_DEVICE_ID
                     ? (CyneRen)new CyneRen4Dot2(new Factory4Dot2(), target)
@@ -113,8 +118,12 @@ namespace RensaTor.Tests
 
             public void Dispose()
             {
+                // The target is released first, as the hardware manager releases it: the channel's
+                // closing ends the session and frees the requests still waiting for an answer.
+                m_channel.UnAcquireChannel();
                 Profile.Closed();
                 App.Dispose();
+                SynchronizationContext.SetSynchronizationContext(m_testContext);
             }
         }
 

@@ -694,7 +694,7 @@ namespace RensaTor.Profiles.GenericProfile {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Characteristic Declaration 0x{0:X}, Characteristic Properties = 0x{1:X2}, Value_Handle=0x{2:X4}, Characteristic UUID = {3}.
+        ///   Looks up a localized string similar to Characteristic Declaration.
         /// </summary>
         public static string CharacteristicDeclaration {
             get {
@@ -1874,7 +1874,7 @@ namespace RensaTor.Profiles.GenericProfile {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Included Service 0x{0:X}, Start_Group_Handle = 0x{1:X4}, End_Group=0x{2:X4}, Service_UUID = {3}.
+        ///   Looks up a localized string similar to Included Service Declaration.
         /// </summary>
         public static string IncludedServiceDeclaration {
             get {
@@ -2956,7 +2956,7 @@ namespace RensaTor.Profiles.GenericProfile {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Primary Service 0x{0:X}, End Group Handle = 0x{1:X4}.
+        ///   Looks up a localized string similar to Primary Service Declaration.
         /// </summary>
         public static string PrimaryServiceDeclaration {
             get {
@@ -3624,7 +3624,7 @@ namespace RensaTor.Profiles.GenericProfile {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Secondary Service 0x{0:X}, Start Group Handle = 0x{1:X4}, End Group Handle = 0x{2:X4}.
+        ///   Looks up a localized string similar to Secondary Service Declaration.
         /// </summary>
         public static string SecondaryServiceDeclaration {
             get {

@@ -17,9 +17,9 @@ namespace RensaTor.Tests
 {
     /// <summary>
     /// Runs rensator.exe once (mono, MONO_IOMAP=all, the display of xvfb-run) with the plugins of
-    /// the install folder and the driver plugin below. The driver selects the stand-in BLE 4.2
-    /// dongle and the generic profile through the host emulator's automation interface, connects
-    /// to stand-in peripheral A, and then works the peer display's tab the way a user does
+    /// the install folder and the driver plugin below. The driver picks the stand-in BLE 4.2
+    /// dongle in the start dialog, scans and connects to stand-in peripheral A through the host
+    /// emulator's automation interface, and then works the peer display's tab the way a user does
     /// (buttons, menus, the send-command and connection-details tabs), writing what it sees to
     /// result.txt. Each test checks the lines of one job.
     /// </summary>
@@ -136,6 +136,7 @@ namespace RensaTor.Tests
             Expect("discover.flatRows", m_run.Value("discover.attributes"));
             // The categorized list's top level holds one header row per service.
             Expect("discover.categorizedRows", m_run.Value("discover.services"));
+            Expect("discover.firstHeader", "Primary Service Declaration: Generic Access");
             Expect("discover.collapsedExpanded", "0");
             Expect("discover.expandedAfterExpandAll", m_run.Value("discover.headerRows"));
             Expect("stop.ended", "True");
@@ -143,7 +144,7 @@ namespace RensaTor.Tests
             Expect("clear.rows", "0");
         }
 
-        [Fact(Skip = "Job not running yet: the attribute details view's Write and Read buttons stay disabled after an attribute is shown, so no read or write is sent")]
+        [Fact]
         public void AttributeDetailsReadAndWriteCharacteristicsAndDescriptors()
         {
             Expect("details.writtenValue", "AB:CD");
@@ -168,7 +169,7 @@ namespace RensaTor.Tests
             Expect("send.gapInterval", "0x0030 (60 ms)");
         }
 
-        [Fact(Skip = "Job not running yet: the L2CAP channel view's Send button stays disabled with a channel selected, so the peer's echo never comes")]
+        [Fact]
         public void L2CapChannelCarriesDataCreditsAndFiles()
         {
             Expect("l2cap.added", "1");
@@ -301,24 +302,23 @@ namespace RensaTor.Tests
 
         private void DriveSteps()
         {
-            // Target and profile, as a script selects them.
+            // Target and profile: the start dialog asks for the dongle (with no script attached);
+            // the user picks the BLE 4.2 dongle and connects. Until the dialog closes its modal
+            // loop keeps the main window disabled, and a disabled button does not click.
             Type pluginType = Type.GetType("RensaTor.HostEmulator.BelmeRixHostEmulatorPlugin, RensaTorHostEmulator", true);
             object plugin = pluginType.GetMethod("GetAppPlugin").Invoke(null, null);
             IBelmeRixAutoHostEmulator he = (IBelmeRixAutoHostEmulator)Call(Get(plugin, "HostEmulator"), "CreateAutomationProxy");
-            IBelmeRixAutoTarget target = null;
-            WaitFor(() =>
+            Form dialog = null;
+            WaitFor(() => (dialog = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal))) != null, 20000);
+            Record("targets", Ui(() => string.Join(" ; ", All(dialog).OfType<ListBox>().First().Items.Cast<object>())));
+            Ui(() =>
             {
-                he.TargetMgr.Refresh();
-                target = he.TargetMgr.Targets.FirstOrDefault(t => t.DeviceInfo.Any(kv => kv.Value != null && kv.Value.Contains("BLE 4.2")));
-                return target != null;
-            }, 20000);
-            Record("targets", string.Join(" ; ", he.TargetMgr.Targets.Select(t => string.Join(",", t.DeviceInfo.Select(kv => kv.Key + ":" + kv.Value)))));
-            Record("target", target != null);
-            Check(he.TargetMgr.SelectTarget(target), "selectTarget");
-            IEnumerable<IBelmeRixAutoProfileInfo> infos;
-            Check(he.ProfileMgr.GetSupportedProfiles(target, out infos), "profiles");
-            IBelmeRixAutoProfile profile;
-            Check(he.ProfileMgr.SelectProfile(infos.First(), out profile), "selectProfile");
+                ListBox targets = All(dialog).OfType<ListBox>().First();
+                targets.SelectedIndex = targets.Items.Cast<object>().ToList().FindIndex(i => i.ToString().Contains("BLE 4.2"));
+                ((Button)dialog.AcceptButton).PerformClick();
+            });
+            IBelmeRixAutoProfile profile = null;
+            Record("selectProfile", WaitFor(() => (profile = he.ProfileMgr.SelectedProfile) != null, 20000));
             IBelmeRixAutoGenericGapCentralGattClientProfile gp = profile.AsGenericGapCentralGattClientProfile;
             Check(gp.StartScan(), "scan");
             IBelmeRixAutoPeerBleDevice peer = null;
@@ -338,11 +338,29 @@ namespace RensaTor.Tests
             DetailsJob(peripheral, controller, gattDb);
             NotifyJob(peripheral, controller, gattDb);
             SendCommandJob(peripheral, controller, gattDb);
+            CloseMessageBoxes();
             ConnectionDetailsJob(peripheral, controller);
             CsvJob(controller);
             IBelmeRixAutoL2CapPsm psm;
             Check(gp.RegisterPsm(new BelmeRixAutoL2CapRegisterPsmInfo(0x0080, 2), out psm), "registerPsm");
+            CloseMessageBoxes();
             L2CapJob(peripheral, controller);
+        }
+
+        /// <summary>
+        /// The errors the peer answers (a read that needs authentication, the send-command pages
+        /// run with their default values) are shown in message boxes; each keeps the main window
+        /// disabled until the user presses OK on it, the last one (the only one enabled) first.
+        /// </summary>
+        private void CloseMessageBoxes()
+        {
+            WaitFor(() =>
+            {
+                Form box = Ui(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f != m_fmk.Form && f.Enabled));
+                if (box != null)
+                    Ui(() => ((Button)box.AcceptButton).PerformClick());
+                return box == null;
+            }, 20000);
         }
 
         private void Check(BelmeRixAutoErr err, string step)
@@ -395,6 +413,7 @@ namespace RensaTor.Tests
             Record("discover.cccds", attrs.OfType<IBelmeRixAutoBleCharacteristicDescriptor>().Count(d => d.UUID.ToString().ToUpperInvariant().Contains("2902")));
             // After a discovery the view shows the categorized list.
             Record("discover.categorizedRows", Rows(peripheral));
+            Record("discover.firstHeader", Ui(() => Get(((IEnumerable)Get(((IEnumerable)Get(Get(Get(peripheral, "m_attributeTableView"), "m_tableView"), "Rows")).Cast<object>().First(), "Cells")).Cast<object>().ElementAt(2), "Text")));
             ComboBox combo = Ui(() => ((ToolStripComboBox)Get(peripheral, "m_viewProviderComboBox")).ComboBox);
             Func<int> expandedHeaders = () => Ui(() => ((IEnumerable)Get(Get(Get(peripheral, "m_attributeTableView"), "m_tableView"), "Rows")).Cast<object>()
                 .Count(r => r.GetType().Name.EndsWith("HeaderRow") && (bool)Get(r, "Expanded")));

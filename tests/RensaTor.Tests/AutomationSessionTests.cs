@@ -170,10 +170,6 @@ namespace RensaTor.Tests
 
     public class AutomationExampleTests : IClassFixture<AutomationExampleRun>
     {
-        // Remove once the host emulator is in 011's build and Find Included Services ends without
-        // an error on a service that includes none (the example then runs to its end).
-        private const string WAITS = "Job not running yet: the discovered characteristics carry no values (the example prints them empty)";
-
         private readonly AutomationExampleRun m_run;
 
         public AutomationExampleTests(AutomationExampleRun run)
@@ -206,17 +202,18 @@ namespace RensaTor.Tests
             Assert.Equal("Connect: OK", Line("Connect:"));
         }
 
-        [Fact(Skip = WAITS)]
+        [Fact]
         public void DiscoveryReadWriteAndNotificationGiveThePeersData()
         {
-            // The stand-in peer's GATT database: the device name, the battery level (100), the
-            // custom characteristic 0xFFF1 (01 02 03 04) and its user description.
+            // The stand-in peer's GATT database: the device name, the battery level (100, included
+            // by the custom service), the custom characteristic 0xFFF1 (01 02 03 04) and its user
+            // description (0x0013); the battery level drains by one before each notification.
             Assert.EndsWith(": " + Hex("Stand-in Peripheral A"), Line("Characteristic 0x", " 0x2A00 "));
             Assert.EndsWith(": 64", Line("Characteristic 0x", " 0x2A19 "));
-            Assert.EndsWith(": " + Hex("Value"), Line("Descriptor 0x", " 0x2901 "));
+            Assert.EndsWith(": " + Hex("Value"), Line("Descriptor 0x0013 ", " 0x2901 "));
             Assert.EndsWith(": 01-02-03-04", Line("Read 0x", ": "));
             Assert.EndsWith(": CA-FE", Line("Read 0x", "after write"));
-            Assert.EndsWith(": 64", Line("Notification 0x"));
+            Assert.EndsWith(": 63", Line("Notification 0x000C:"));
         }
 
         private static string Hex(string text)

@@ -474,6 +474,9 @@ namespace RensaTor.Profiles.GenericProfile.Model
                     {
                         return;
                     }
+                    // The copy of an included service that the table holds as a primary service is
+                    // walked as that primary; walking it again would replace its attributes.
+                    if (!(nextService is global::RensaTor.Automation.IBelmeRixAutoBlePrimaryService) && m_attributeTable.GetAttributeFromHandle(nextService.Handle) is global::RensaTor.Automation.IBelmeRixAutoBlePrimaryService) continue;
 
                     rc = DiscoverAllCharacteristics(new BelmeRixCmdDiscoverAllCharacteristics(connectionHandle, new BelmeRixWord(nextService.Handle), new BelmeRixWord(nextService.EndHandle)), true);
 

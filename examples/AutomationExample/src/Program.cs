@@ -140,7 +140,7 @@ namespace RensaTor.Examples.Automation
                 foreach (IBelmeRixAutoBleCharacteristic characteristic in service.Characteristics)
                 {
                     // Values of readable characteristics and all descriptors are read from the peer.
-                    if ((characteristic.Property & BelmeRixAutoBleAttrProperty.READ) != 0)
+                    if ((characteristic.CharacteristicValue.Property & BelmeRixAutoBleAttrProperty.READ) != 0)
                     {
                         viewer.ReadAttributeValue(characteristic.CharacteristicValue);
                     }

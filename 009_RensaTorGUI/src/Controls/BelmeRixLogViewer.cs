@@ -37,8 +37,8 @@ namespace RensaTor.GUI.Controls
             m_textBox = new TextBox();
             m_textBox.Multiline = true;
             m_textBox.ReadOnly = true;
-            m_textBox.ScrollBars = ScrollBars.Both;
-            m_textBox.WordWrap = false;
+            m_textBox.ScrollBars = ScrollBars.Vertical;
+            m_textBox.WordWrap = true;
             m_textBox.BackColor = System.Drawing.SystemColors.Window;
             m_textBox.Dock = DockStyle.Fill;
             m_textBox.MaxLength = 0;

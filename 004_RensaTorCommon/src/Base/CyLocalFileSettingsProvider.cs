@@ -68,6 +68,8 @@ namespace RensaTor.Common.Base
             NameValueCollection stored = ReadFile(path);
             foreach (SettingsPropertyValue value in collection)
             {
+                // A value never read nor set keeps what the file holds (Mono would write it as "").
+                if (!value.Deserialized && !value.IsDirty) continue;
                 object serialized = value.SerializedValue;
                 if (serialized == null)
                 {

@@ -9,7 +9,6 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using RensaTor.Automation;
 using RensaTor.Bootloader;
 using RensaTor.Common.Base;
 using RensaTor.Framework;
@@ -117,7 +116,7 @@ namespace RensaTor.Tests
         [Fact]
         public void EachUpdateTypeProgramsThePeerAndReportsSuccess()
         {
-            Expect("combined.wizard", "True");
+            Expect("wizard", "True");
             foreach (string job in new[] { "combined", "app", "stack" })
             {
                 Expect(job + ".report", job == "stack" ? "Update BLE Stack Firmware: Success|Update Application Firmware: Success"
@@ -248,12 +247,10 @@ namespace RensaTor.Tests
 
         private Control m_view;
         private BelmeRixStandInDongle m_dongle;
-        private readonly List<CyBootloaderStatusChangedEventArgs> m_events = new List<CyBootloaderStatusChangedEventArgs>();
         private Action<CyBootloaderStatusChangedEventArgs> m_onStatus;
 
         private void OnStatus(object sender, CyBootloaderStatusChangedEventArgs e)
         {
-            lock (m_events) m_events.Add(e);
             if (m_onStatus != null) m_onStatus(e);
         }
 
@@ -291,7 +288,22 @@ namespace RensaTor.Tests
             string cyacd = Path.Combine(m_data, "tiny.cyacd");
             string cyacd2 = Path.Combine(m_data, "tiny.cyacd2");
 
+            // A peer without the bootloader service (no update reaches its rows).
+            Record("noService.report", RunWizard("Stand-in Peripheral B", "m_appStackCombinedRadioBtn", cyacd, null, false));
+
+            // Each update type: the combined image, the application only, the stack and then the application.
+            Record("combined.report", RunWizard("Stand-in Peripheral A", "m_appStackCombinedRadioBtn", cyacd, null, false));
+            Record("combined.progress", m_progress);
+            Record("combined.peerHoldsRows", Holds(a, cyacd));
+            Record("combined.buttonAfter", Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Text.Replace("&", "").Trim()));
+
+            // A file that is gone by the time Update is clicked.
+            string gone = Path.Combine(m_install, "gone.cyacd");
+            File.Copy(cyacd, gone);
+            Record("missing.report", RunWizard("Stand-in Peripheral A", "m_appStackCombinedRadioBtn", gone, null, true));
+
             // Stop while the first rows are programmed.
+            a.Bootloader.Rows.Clear();
             m_onStatus = e =>
             {
                 if (e.NewStatus == CyBootloaderStatus.Programming)
@@ -303,11 +315,6 @@ namespace RensaTor.Tests
             Record("abort.report", RunWizard("Stand-in Peripheral A", "m_appStackCombinedRadioBtn", cyacd, null, false));
             Record("abort.rowsBeforeEnd", a.Bootloader.Rows.Count < 3);
 
-            Record("combined.report", RunWizard("Stand-in Peripheral A", "m_appStackCombinedRadioBtn", cyacd, null, false));
-            Record("combined.progress", m_progress);
-            Record("combined.peerHoldsRows", Holds(a, cyacd));
-            Record("combined.buttonAfter", Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Text.Replace("&", "").Trim()));
-
             Record("app.report", RunWizard("Stand-in Peripheral A", "m_appOnlyRadioBtn", cyacd2, null, false));
             Record("app.progress", m_progress);
             Record("app.peerHoldsRows", Holds(a, cyacd2));
@@ -318,13 +325,6 @@ namespace RensaTor.Tests
             Record("stack.progress", m_progress);
             Record("stack.peerHoldsRows", Holds(a, cyacd) && Holds(a, cyacd2));
             Record("stack.buttonAfter", Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Text.Replace("&", "").Trim()));
-
-            // A file that is gone by the time Update is clicked.
-            string gone = Path.Combine(m_install, "gone.cyacd");
-            File.Copy(cyacd, gone);
-            Record("missing.report", RunWizard("Stand-in Peripheral A", "m_appStackCombinedRadioBtn", gone, null, true));
-
-            Record("noService.report", RunWizard("Stand-in Peripheral B", "m_appStackCombinedRadioBtn", cyacd, null, false));
         }
 
         private Form m_wizard;
@@ -337,7 +337,6 @@ namespace RensaTor.Tests
         /// </summary>
         private string RunWizard(string peerName, string typeButton, string file1, string file2, bool deleteFile1)
         {
-            Shot("before-" + typeButton);
             Ui(() =>
             {
                 object list = Get(m_view, "m_discoveredDevicesView");
@@ -347,18 +346,13 @@ namespace RensaTor.Tests
                 table.GetType().GetProperty("CurrentCell").SetValue(table, ((IList)Get(row, "Cells"))[0], null);
             });
             WaitFor(() => Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Enabled), 5000);
-            Shot("selected");
             m_fmk.Form.BeginInvoke(new Action(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).PerformClick()));
             Form previous = m_wizard;
             m_wizard = null;
             m_message = null;
-            lock (m_events) m_events.Clear();
             WaitFor(() => (m_wizard = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "BelmeRixFirmwareUpdateWizard" && f != previous && f.Visible))) != null, 10000);
-            Record("combined.wizard", m_wizard != null);
-            if (m_wizard == null) throw new InvalidOperationException("no wizard; button " + Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Enabled)
-                + " sel " + Ui(() => Get(Get(m_view, "m_discoveredDevicesView"), "SelectedDevice")) + " scan " + Get(Get(m_view, "m_profile"), "IsScanInProgress")
-                + " owner " + Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Owner.Enabled) + " connect " + Ui(() => ((ToolStripItem)Get(m_view, "m_connectButton")).Enabled)
-                + " conn " + Get(Get(m_view, "m_profile"), "IsConnectionInProgress") + " count " + Get(Get(m_view, "m_profile"), "ActiveConnectionCount"));
+            Record("wizard", m_wizard != null);
+            if (m_wizard == null) throw new InvalidOperationException("no wizard");
             Form wizard = m_wizard;
             Func<string, Control> control = name => Ui(() => All(wizard).First(c => c.Name == name));
 
@@ -383,29 +377,26 @@ namespace RensaTor.Tests
             Ui(() => ((Button)Get(wizard, "m_nextButton")).PerformClick());
 
             Control report = null;
-            WaitFor(() => AnswerPasskey() && (report = Ui(() => All(wizard).FirstOrDefault(c => c.GetType().Name == "BelmeRixFirmwareUpdateReportPage" && c.Visible))) != null
-                || Ui(() => ((Button)Get(wizard, "m_nextButton")).Enabled && ((Button)Get(wizard, "m_cancelButton")).Text == "&Close" && Ui(() => Get(Get(wizard, "m_stateMachineMgr"), "m_firmwareUpdatePage")).GetType()
-                    .GetField("m_worker", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Get(Get(wizard, "m_stateMachineMgr"), "m_firmwareUpdatePage")) == null), 30000);
+            // A failed or stopped update stays on the progress page (Next, Close) once its worker is done.
+            object progressPage = Get(Get(wizard, "m_stateMachineMgr"), "m_firmwareUpdatePage");
+            WaitFor(() => AnswerDialogs() && (report = Ui(() => All(wizard).FirstOrDefault(c => c.GetType().Name == "BelmeRixFirmwareUpdateReportPage" && c.Visible))) != null
+                || Ui(() => ((Button)Get(wizard, "m_cancelButton")).Text == "&Close" && Get(progressPage, "m_worker") == null), 20000);
             if (report == null)
             {
-                // After a failure or a stop the progress page offers Next to the report.
-                Ui(() => ((Button)Get(wizard, "m_nextButton")).PerformClick());
-                WaitFor(() => (report = Ui(() => All(wizard).FirstOrDefault(c => c.GetType().Name == "BelmeRixFirmwareUpdateReportPage"))) != null, 5000);
+                // Next, once no error message box holds the wizard.
+                WaitFor(() => AnswerDialogs() && Ui(() => { ((Button)Get(wizard, "m_nextButton")).PerformClick(); return true; })
+                    && (report = Ui(() => All(wizard).FirstOrDefault(c => c.GetType().Name == "BelmeRixFirmwareUpdateReportPage"))) != null, 5000);
             }
             if (report == null)
             {
-                Shot("noreport");
                 Record("page", Ui(() => string.Join(",", All(wizard).Select(c => c.GetType().Name + ":" + c.Text))));
-                lock (m_events) Record("statuses", string.Join(",", m_events.Select(e => e.NewStatus + (e.Error != null && e.Error.IsNotOK ? "(" + e.Error.Message + ")" : ""))));
                 throw new InvalidOperationException("no report page for " + file1);
             }
-            m_progress = Ui(() => ((ProgressBar)Get(Get(Get(wizard, "m_stateMachineMgr"), "m_firmwareUpdatePage"), "m_progressBar")).Value);
+            m_progress = Ui(() => ((ProgressBar)Get(progressPage, "m_progressBar")).Value);
             string text = Ui(() => string.Join("|", ((ListView)Get(report, "m_resultsView")).Items.Cast<ListViewItem>()
                 .Select(i => i.SubItems[0].Text + ": " + i.SubItems[1].Text)));
-            Shot("report-" + typeButton + Path.GetFileName(file1));
-            lock (m_events) Record("statuses", string.Join(",", m_events.Select(e => e.NewStatus)));
             Ui(() => ((Button)Get(wizard, "m_cancelButton")).PerformClick());
-            WaitFor(() => AnswerPasskey() && Ui(() => wizard.IsDisposed || !wizard.Visible), 5000);
+            WaitFor(() => AnswerDialogs() && Ui(() => wizard.IsDisposed || !wizard.Visible), 5000);
             if (m_message != null) text += " [" + m_message + "]";
             WaitFor(() => Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Enabled), 5000);
             // Only the start of the error text (a path follows it).
@@ -418,7 +409,7 @@ namespace RensaTor.Tests
         /// Enters the stand-in peer's passkey when pairing asks for it, and notes and closes the
         /// message box a failed update shows; always true.
         /// </summary>
-        private bool AnswerPasskey()
+        private bool AnswerDialogs()
         {
             Ui(() =>
             {
@@ -435,13 +426,6 @@ namespace RensaTor.Tests
                 }
             });
             return true;
-        }
-
-        private void Shot(string name)
-        {
-            string dir = Environment.GetEnvironmentVariable("OTA_SHOTS");
-            if (dir == null) return;
-            using (Process p = Process.Start("sh", "-c \"xwd -root -silent | convert xwd:- " + Path.Combine(dir, name) + ".png\"")) p.WaitForExit(10000);
         }
 
         private static bool Holds(BelmeRixStandInPeripheral peer, string file)

@@ -447,16 +447,16 @@ namespace RensaTor.DongleCommunicator
             // running timer before it is started again below.
             Callback(packet, new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(CyErr.OK, m_tagData, this.State));
 
+            // The timer runs before the packet goes out: an answer can complete the request
+            // before SendData returns, and its stop must find the timer started.
+            StartTimer();
             CyErr result = (m_channel as IBelmeRixDongleChannel).SendData(packet);
-            if (result.IsOK)
+            if (!result.IsOK)
             {
-                StartTimer();
-            }
-            else
-            {
-                // A failed send completes the request without starting the timer, so a sync waiter
-                // is released by the TrySignalCompletion that follows the next response or by
+                // A failed send completes the request and stops its timer, so a sync waiter is
+                // released by the TrySignalCompletion that follows the next response or by
                 // Dispose.
+                StopTimer();
                 this.UpdateStateTo(BelmeRixCommandRequestState.COMPLETE);
             }
         }

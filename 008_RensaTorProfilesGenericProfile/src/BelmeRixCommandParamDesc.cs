@@ -5,7 +5,7 @@ using System.Diagnostics;
 using System.Drawing.Design;
 using RensaTor.Common.Base;
 
-namespace RensaTor.Profiles.GenericProfile
+namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
 {
     /// <summary>
     /// This facilitates a single serializable bag of all the properties used to generate a command.
@@ -69,7 +69,7 @@ namespace RensaTor.Profiles.GenericProfile
     /// The descriptor for a command parameter.  Optimized for this situation.
     /// </summary>
     [DebuggerDisplay("Name = {Name}")]
-    public abstract class BelmeRixCommandParamDesc : CyPropDescriptor
+    public abstract class BelmeRixParamDesc : CyPropDescriptor
     {
         /// <summary>
         /// Derived class returns the strings to return for the description, category, and name of this descriptor
@@ -85,7 +85,7 @@ namespace RensaTor.Profiles.GenericProfile
         /// This collection becomes the standard-values list shown by the converter, and it is read
         /// again on every access.
         /// </summary>
-        protected abstract ICollection ProtectedValues { get; }
+        protected virtual ICollection ProtectedValues { get { return null; } }
 
         /// <summary>
         /// GetValues always synthesizes its result, typically from the converter so there is no need to override this.
@@ -116,7 +116,7 @@ namespace RensaTor.Profiles.GenericProfile
         /// The copy constructor
         /// </summary>
         /// <param name="orig"></param>
-        protected BelmeRixCommandParamDesc(BelmeRixCommandParamDesc orig) : base(orig) 
+        protected BelmeRixParamDesc(BelmeRixParamDesc orig) : base(orig) 
         {
             // The copy shares the deferred converter from the original but gets its own proxy
             // wrapped around it.
@@ -126,7 +126,7 @@ namespace RensaTor.Profiles.GenericProfile
         /// <summary>
         /// Constructor.  See base constructor.
         /// </summary>
-        public BelmeRixCommandParamDesc(Type paramType, object defaultValue, 
+        public BelmeRixParamDesc(Type paramType, object defaultValue, 
                                    object editor, TypeConverter converter, 
                                    CyPropValidator validator, bool isExclusive, string insensitiveName)
             : base(paramType, "DefaultName", defaultValue, "DefaultDesc", "DefaultCategory", 
@@ -142,12 +142,12 @@ namespace RensaTor.Profiles.GenericProfile
         /// </summary>
         public override CyPropDescriptor Clone()
         {
-            BelmeRixCommandParamDesc retVal = null;
+            BelmeRixParamDesc retVal = null;
             try
             {
                 // This uses the same copy-constructor lookup as the bag. A derived descriptor
                 // without a public one makes Clone return null.
-                retVal = (BelmeRixCommandParamDesc)Activator.CreateInstance(this.GetType(), new object[] { this } );
+                retVal = (BelmeRixParamDesc)Activator.CreateInstance(this.GetType(), new object[] { this } );
             }
             catch (MissingMethodException)
             {

@@ -5,8 +5,9 @@ using System.ComponentModel;
 using RensaTor.Common.Base;
 using RensaTor.Automation;
 
-namespace RensaTor.Profiles.GenericProfile
+namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
 {
+#if false // Stays out: older descriptors; the ConfigurationProvider and root-folder files of the same names are built, and the key mode and authentication key descriptors are used by nothing built
     public class BelmeRixConnectionInitiatorFilterPolicyPropDesc : BelmeRixCommandParamDesc
     {
         protected override string ProtectedCategory
@@ -815,6 +816,7 @@ namespace RensaTor.Profiles.GenericProfile
         {
         }
     }
+#endif
 
     /// <summary>
     /// Wraps an inclusive UInt16 range check as a CyPropValidator. The multiplier and unit are used
@@ -884,7 +886,7 @@ namespace RensaTor.Profiles.GenericProfile
             // The value is rejected only when it is above the 48-bit maximum.
             if (input < MIN_BDADDR || input > MAX_BDADDR)
             {
-                msg = Resource1.ErrMsgBdAddrInvalid;
+                msg = CyneRenResource.ErrMsgBdAddrInvalid;
                 result = false;
             }
             else

@@ -6,14 +6,14 @@ using RensaTor.Common.Datatypes;
 using RensaTor.Common.Base;
 using System.Drawing.Design;
 
-namespace RensaTor.Profiles.GenericProfile
+namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
 {
     #region Command Parameter Descriptor classes
     /// <summary>
     /// Describes a 16-bit attribute handle parameter shown in hexadecimal. Its default depends on
     /// whether the handle ends or starts a range.
     /// </summary>
-    public class BelmeRixAttrHandleParamDesc : BelmeRixCommandParamDesc
+    public class BelmeRixAttrHandleParamDesc : BelmeRixParamDesc
     {
         private readonly string m_insenstiveName;
         private readonly string m_protectedCategory;
@@ -24,7 +24,7 @@ namespace RensaTor.Profiles.GenericProfile
         /// endHandle only picks the default value. The editor and validator are both null, so any
         /// ushort is accepted.
         /// </summary>
-        public BelmeRixAttrHandleParamDesc(string insensitiveName, string category, string name, string description, bool endHandle)
+        public BelmeRixAttrHandleParamDesc(string insensitiveName, string category, string name, string description, bool endHandle = false)
             : base(typeof(ushort), ProtectedDefault(endHandle), null, new NumberHexConverter<ushort>(), null, false,
                     insensitiveName)
         {
@@ -71,7 +71,7 @@ namespace RensaTor.Profiles.GenericProfile
     /// <summary>
     /// Describes a UUID parameter edited as text, using the string editor and a UUID converter.
     /// </summary>
-    public class BelmeRixAttrUUIDParamDesc : BelmeRixCommandParamDesc
+    public class BelmeRixAttrUUIDParamDesc : BelmeRixParamDesc
     {
         private readonly string m_insenstiveName;
         private readonly string m_protectedCategory;
@@ -122,7 +122,7 @@ namespace RensaTor.Profiles.GenericProfile
     /// Describes the address type of a peer device. It defaults to Public and passes true to the
     /// base as its sixth constructor argument.
     /// </summary>
-    public class BelmeRixBdAddrTypeParamDesc : BelmeRixCommandParamDesc
+    public class BelmeRixBdAddrTypeParamDesc : BelmeRixParamDesc
     {
         private readonly string m_insenstiveName;
         private readonly string m_protectedCategory;
@@ -158,6 +158,7 @@ namespace RensaTor.Profiles.GenericProfile
             get { return BelmeRixAutoBdAddrType.Public; }
         }
     }
+#if false // Stays out: older copies of ConfigurationProvider/BelmeRixBdAddrParamDesc.cs, BelmeRixAttrValueOffsetParamDesc.cs, BelmeRixAttrHandleListParamDesc.cs and BelmeRixAttrValueParamDesc.cs, which are built
 
     /// <summary>
     /// Describes a device address stored as a UInt64 and shown through the address converter.
@@ -386,9 +387,11 @@ namespace RensaTor.Profiles.GenericProfile
             }
         }
     }
+#endif
     #endregion
 
     #region Property Descriptors
+#if false // Stays out: older copies of the descriptors of ConfigurationProvider/BelmeRixSettingsGroups.cs, BelmeRixDeviceIoCapabilitiesPropDesc.cs and BelmeRixAutoLocal*BdAddrTypePropDesc.cs, which are built
     /// <summary>
     /// Describes the device I/O capabilities setting on the device settings page. It defaults to
     /// NoInputNoOutput.
@@ -789,5 +792,6 @@ namespace RensaTor.Profiles.GenericProfile
             get { return null; }
         }
     }
+#endif
     #endregion
 }

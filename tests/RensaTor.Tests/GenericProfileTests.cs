@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using NorleNo.Common.Base;
 using RensaTor.Automation;
@@ -10,6 +11,7 @@ using RensaTor.Common.Base;
 using RensaTor.Common.Datatypes;
 using RensaTor.Common.Hardware;
 using RensaTor.DongleCommunicator;
+using RensaTor.Framework;
 using RensaTor.Profiles.GenericProfile;
 using RensaTor.Profiles.GenericProfile.ConfigurationProvider;
 using RensaTor.Profiles.GenericProfile.Model;
@@ -68,6 +70,78 @@ namespace RensaTor.Tests
             public void StartAutoScroll() { }
         }
 
+        /// <summary>
+        /// Passes the frames between the host and the stand-in, and keeps the opcode of each
+        /// request with the status the dongle answered it with.
+        /// </summary>
+        public class Recorder : IBelmeRixDongleChannelImpl
+        {
+            public class Request
+            {
+                public ushort OpCode;
+                public ushort? Status;
+                public override string ToString()
+                {
+                    Type type;
+                    BelmeRixRequestInfoMapper.GetRequestInfoMapperForLatestVersion().TryGetTypeFromOpCode(new BelmeRixWord(OpCode), out type);
+                    return (type != null ? type.Name : OpCode.ToString("X4")) + " status " + Status;
+                }
+            }
+
+            private readonly IBelmeRixDongleChannelImpl m_impl;
+            private readonly ushort m_statusOpCode;
+            public readonly List<Request> Requests = new List<Request>();
+
+            public Recorder(IBelmeRixDongleChannelImpl impl)
+            {
+                m_impl = impl;
+                BelmeRixWord opCode;
+                var mapper = BelmeRixRequestInfoMapper.GetRequestInfoMapperForLatestVersion();
+                mapper.TryGetOpCode(typeof(BelmeRixEvtCmdStatus), out opCode);
+                m_statusOpCode = opCode.Value;
+                impl.OnDataReceived += (s, e) =>
+                {
+                    // BD A7 | length | event opcode | request opcode | status
+                    byte[] d = e.Data;
+                    ushort evt = (ushort)(d[4] | d[5] << 8);
+                    if (evt == m_statusOpCode)
+                    {
+                        ushort op = (ushort)(d[6] | d[7] << 8);
+                        lock (Requests)
+                        {
+                            Request r = Requests.FirstOrDefault(x => x.OpCode == op && x.Status == null);
+                            if (r != null) r.Status = (ushort)(d[8] | d[9] << 8);
+                        }
+                    }
+                    var handler = OnDataReceived;
+                    if (handler != null) handler(this, e);
+                };
+            }
+
+            public string Name { get { return m_impl.Name; } }
+            public bool IsAcquired { get { return m_impl.IsAcquired; } }
+            public event EventHandler<RensaTor.DongleCommunicator.BelmeRixDongleChannelDataReceivedEventArgs> OnDataReceived;
+            public CyErr AcquireChannel() { return m_impl.AcquireChannel(); }
+            public CyErr UnAcquireChannel() { return m_impl.UnAcquireChannel(); }
+            public void Dispose() { m_impl.Dispose(); }
+
+            public CyErr SendData(BelmeRixDonglePacket packet)
+            {
+                byte[] frame;
+                packet.GetBytes(out frame);
+                lock (Requests)
+                {
+                    Requests.Add(new Request { OpCode = (ushort)(frame[2] | frame[3] << 8) });
+                }
+                return m_impl.SendData(packet);
+            }
+
+            public List<Request> Since(int mark)
+            {
+                lock (Requests) return Requests.Skip(mark).ToList();
+            }
+        }
+
         /// <summary>A profile started on a fresh stand-in dongle, as the host emulator starts it.</summary>
         class Session : IDisposable
         {
@@ -75,8 +149,13 @@ namespace RensaTor.Tests
             public readonly BelmeRixStandInDongle StandIn;
             public readonly CyneRen Profile;
             public readonly Messages Messages = new Messages();
+            public readonly Recorder Recorder;
+            public readonly JalriDex Framework;
 
-            public Session(uint deviceId)
+            /// <summary>
+            /// With a framework the profile registers its command handlers there, as in the program.
+            /// </summary>
+            public Session(uint deviceId, bool withFramework = false)
             {
                 string dir = Path.Combine(Path.GetTempPath(), "RensaTorGenericProfileTests");
                 Directory.CreateDirectory(dir);
@@ -85,14 +164,25 @@ namespace RensaTor.Tests
                 StandIn = (BelmeRixStandInDongle)BelmeRixStandInDongleFactory.CreateChannelImpl(deviceId);
                 // 005's channel over a channel implementation (the serial one or the stand-in).
                 var channel = (IBelmeRixDongleChannel)Activator.CreateInstance(
-                    typeof(ISolviTra).Assembly.GetType("RensaTor.DongleCommunicator.API.RensaTorDongleChannel"), StandIn);
+                    typeof(ISolviTra).Assembly.GetType("RensaTor.DongleCommunicator.API.RensaTorDongleChannel"), Recorder = new Recorder(StandIn));
                 Assert.True(channel.AcquireChannel().IsOK);
                 var target = new Target(channel);
                 CyneRenUtils.Init();
                 Profile = deviceId == BelmeRixStandInDongleFactory.BLE_4_2_DEVICE_ID
                     ? (CyneRen)new CyneRen4Dot2(new Factory4Dot2(), target)
                     : new CyneRen4Dot1(new Factory4Dot1(), target);
-                Profile.Init(null);
+                if (withFramework)
+                {
+                    // The main window calls the user32 stand-in, which Mono looks for beside
+                    // RensaTorFramework.dll; the test runner runs a shadow copy of it.
+                    string native = Path.Combine(Path.GetDirectoryName(typeof(JalriDex).Assembly.Location), "libuser32.so");
+                    if (!File.Exists(native))
+                    {
+                        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libuser32.so"), native);
+                    }
+                    Framework = new JalriDex();
+                }
+                Profile.Init(Framework);
             }
 
             public IBelmeRixDiscoveredDevice Scan()
@@ -114,6 +204,10 @@ namespace RensaTor.Tests
             public void Dispose()
             {
                 Profile.Closed();
+                if (Framework != null)
+                {
+                    Framework.Dispose();
+                }
                 App.Dispose();
             }
         }
@@ -310,6 +404,142 @@ namespace RensaTor.Tests
                 // No connection has this handle.
                 session.Profile.TerminateConnection(new BelmeRixCmdTerminateConnection(new BelmeRixWord(0x0042)), false);
                 Assert.True(Wait(() => { lock (session.Messages.Shown) return session.Messages.Shown.Any(m => m.StartsWith("gpm ")); }));
+            }
+        }
+        /// <summary>One raise of a command, with the data its menu, button or page gives it.</summary>
+        class Step
+        {
+            public BelmeRixCommandID Command;
+            public Func<object> Data = () => null;
+            /// <summary>What the step waits for after the dongle has answered.</summary>
+            public Func<bool> Done = () => true;
+        }
+
+        [Theory]
+        [InlineData(1u)]
+        [InlineData(2u)]
+        public void EveryRegisteredCommandRunsThroughItsHandlerOnTheDongle(uint deviceId)
+        {
+            using (var session = new Session(deviceId, true))
+            {
+                CyneRen profile = session.Profile;
+                bool ble42 = deviceId == BelmeRixStandInDongleFactory.BLE_4_2_DEVICE_ID;
+                BelmeRixBdAddr a = session.PeripheralA.Address;
+                var away = new BelmeRixBdAddr(BelmeRixAutoBdAddrType.PUBLIC_ADDRESS, 0x001122334455UL);
+                Func<BelmeRixWord> connection = () => new BelmeRixWord(profile.ActiveConnection.PeerDeviceInfo.ConnectionHandle);
+                Func<BelmeRixByte> device = () => new BelmeRixByte(MelreLinBaseUtils.GetDeviceHandleFromConnectionHandle(profile.ActiveConnection.PeerDeviceInfo.ConnectionHandle));
+                Func<byte, BelmeRixData<byte>> bytes = n => new BelmeRixData<byte>(Enumerable.Range(1, n).Select(i => (byte)i).ToArray());
+                Func<BelmeRixAutoDeviceListType, bool> listEmpty = list => profile.MasterDeviceList.IsDeviceListEmpty(list);
+
+                var steps = new List<Step>
+                {
+                    new Step { Command = CyneRenCommands.GetConnectionParameters },
+                    new Step { Command = CyneRenCommands.SetConnectionParameters, Data = () => new BelmeRixCmdSetConnectionParameters(new BelmeRixWord(0x0060), new BelmeRixWord(0x0030),
+                        new BelmeRixByte(0), new BelmeRixBdAddr(BelmeRixAutoBdAddrType.PUBLIC_ADDRESS, 0), new BelmeRixByte(0), new BelmeRixWord(0x0008), new BelmeRixWord(0x0030),
+                        new BelmeRixWord(0), new BelmeRixWord(0x01F4), new BelmeRixWord(0), new BelmeRixWord(0)) },
+                    new Step { Command = CyneRenCommands.GetScanParameters },
+                    new Step { Command = CyneRenCommands.SetScanParameters, Data = () => new BelmeRixCmdSetScanParameters(new BelmeRixByte(0), new BelmeRixByte(1), new BelmeRixWord(0x0020),
+                        new BelmeRixWord(0x0020), new BelmeRixByte(0), new BelmeRixByte(0), new BelmeRixWord(0), new BelmeRixByte(0)) },
+                    new Step { Command = CyneRenCommands.GetDeviceIoCapabilities },
+                    // Without input or output on this side the pairing below needs no passkey.
+                    new Step { Command = CyneRenCommands.SetDeviceIoCapabilities, Data = () => new BelmeRixCmdSetDeviceIoCapabilities(new BelmeRixByte((byte)BelmeRixAutoDeviceIoCapabilities.NO_INPUT_AND_NO_OUTPUT)) },
+                    new Step { Command = CyneRenCommands.GetLocalDeviceSecurity },
+                    new Step { Command = CyneRenCommands.SetLocalDeviceSecurity, Data = () => ble42
+                        ? new BelmeRixCmdSetLocalDeviceSecurity(new BelmeRixByte(1), new BelmeRixByte(1), new BelmeRixByte(16), new BelmeRixByte(0), new BelmeRixByte(0), new BelmeRixByte(0))
+                        : new BelmeRixCmdSetLocalDeviceSecurity(new BelmeRixByte(1), new BelmeRixByte(1), new BelmeRixByte(16), new BelmeRixByte(0)) },
+                    new Step { Command = CyneRenCommands.GetLocalBdAddr, Data = () => new BelmeRixCmdGetLocalBDAddr(new BelmeRixByte(0)) },
+                    new Step { Command = CyneRenCommands.SetLocalBdAddr, Data = () => new BelmeRixCmdSetLocalBDAddr(new BelmeRixBdAddr(BelmeRixAutoBdAddrType.PUBLIC_ADDRESS, 0x00A050123456UL)) },
+                    // As the Device Address settings raise it when the random address type changes.
+                    new Step { Command = CyneRenCommands.GenerateBdAddr, Data = () => new BelmeRixCmdGenerateBdAddr(new BelmeRixByte((byte)BelmeRixAutoLocalBdAddrType.RANDOM_RESOLVABLE_PRIVATE),
+                        new BelmeRixData<byte>(profile.MasterGapSettings.SecurityKeyInfo.IRK)) },
+                    new Step { Command = CyneRenCommands.GenerateSecurityKeys, Data = () => new BelmeRixCmdGenerateKeys(new BelmeRixByte(0x07)) },
+                    new Step { Command = CyneRenCommands.SetHostChannelClassification, Data = () => new BelmeRixCmdSetHostChannelClassification(new BelmeRixData<byte>(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0x1F })) },
+                    new Step { Command = CyneRenCommands.GetTxPower, Data = () => new BelmeRixCmdGetTxPower(new BelmeRixByte(0)) },
+                    new Step { Command = CyneRenCommands.SetTxPower, Data = () => new BelmeRixCmdSetTxPower(new BelmeRixByte(0), new BelmeRixByte(2)) },
+                    new Step { Command = CyneRenCommands.ManagePSMs, Data = () => new BelmeRixCmdRegisterPsm(new BelmeRixWord(0x0080), new BelmeRixWord(1)) },
+                    new Step { Command = CyneRenCommands.RegisterPSM, Data = () => new BelmeRixCmdRegisterPsm(new BelmeRixWord(0x0081), new BelmeRixWord(1)),
+                        Done = () => profile.RegisteredPSMs.Count() == 2 },
+                    new Step { Command = CyneRenCommands.UnregisterPSM, Data = () => new BelmeRixCmdUnregisterPsm(new BelmeRixWord(0x0081)),
+                        Done = () => profile.RegisteredPSMs.Count() == 1 },
+                    new Step { Command = CyneRenCommands.UnregisterAllPSMs, Done = () => !profile.RegisteredPSMs.Any() },
+                    new Step { Command = CyneRenCommands.GetWhiteList },
+                    new Step { Command = CyneRenCommands.AddDeviceToWhiteList, Data = () => new BelmeRixCmdAddDeviceToWhiteList(away),
+                        Done = () => !listEmpty(BelmeRixAutoDeviceListType.WHITELIST) },
+                    new Step { Command = CyneRenCommands.RemoveDeviceFromWhiteList, Data = () => new BelmeRixCmdRemoveDeviceFromWhiteList(away),
+                        Done = () => listEmpty(BelmeRixAutoDeviceListType.WHITELIST) },
+                    new Step { Command = CyneRenCommands.ClearWhiteList },
+                    new Step { Command = CyneRenCommands.StartScan, Done = () => profile.DiscoveredDevicesCount >= 2 },
+                    new Step { Command = CyneRenCommands.StopScan, Done = () => !profile.IsScanInProgress },
+                    new Step { Command = CyneRenCommands.EstablishConnection, Data = () => new BelmeRixCmdEstablishConnection(a), Done = () => profile.ActiveConnection != null },
+                    new Step { Command = CyneRenCommands.GetRssi, Data = () => new BelmeRixCmdGetRssi() },
+                    new Step { Command = CyneRenCommands.ExchangeGattMtu, Data = () => new BelmeRixCmdExchangeGattMtuSize(connection(), new BelmeRixWord(100)) },
+                    new Step { Command = CyneRenCommands.InitiatePairingRequest, Data = () => new BelmeRixCmdInitiatePairingRequest(connection()),
+                        Done = () => profile.ActiveConnection.PairingStatus == BelmeRixPairingStatus.SUCCESS },
+                    new Step { Command = CyneRenCommands.GetPeerDeviceSecurityKeys, Data = () => new BelmeRixCmdGetPeerDeviceSecurityKeys(device()) },
+                    new Step { Command = CyneRenCommands.SetOOBData, Data = () => new BelmeRixCmdSetOOBData(connection(), new BelmeRixByte(1), bytes(16), bytes(16)) },
+                };
+                if (ble42)
+                {
+                    steps.AddRange(new[]
+                    {
+                        new Step { Command = CyneRenCommands.GetPeerDeviceBdAddr, Data = () => new BelmeRixCmdGetPeerBDAddr(device()) },
+                        new Step { Command = CyneRenCommands.GetPeerDeviceHandle, Data = () => new BelmeRixCmdGetPeerDeviceHandle(a) },
+                        new Step { Command = CyneRenCommands.GetPeerDeviceSecurity, Data = () => new BelmeRixCmdGetPeerDeviceSecurity(device()) },
+                    });
+                }
+                steps.AddRange(new[]
+                {
+                    new Step { Command = CyneRenCommands.TerminateConnection, Data = () => new BelmeRixCmdTerminateConnection(connection()), Done = () => profile.ActiveConnection == null },
+                    new Step { Command = CyneRenCommands.EstablishConnection, Data = () => new BelmeRixCmdEstablishConnection(away), Done = () => session.StandIn.IsConnecting },
+                    new Step { Command = CyneRenCommands.CancelConnection, Data = () => new BelmeRixCmdCancelConnection(away), Done = () => !profile.IsConnectionInProgress },
+                });
+                if (ble42)
+                {
+                    steps.AddRange(new[]
+                    {
+                        new Step { Command = CyneRenCommands.GetResolvingList },
+                        new Step { Command = CyneRenCommands.AddToResolvingList, Data = () => new BelmeRixCmdAddDeviceToResolvingList(bytes(16), bytes(16), a),
+                            Done = () => !listEmpty(BelmeRixAutoDeviceListType.RESOLVING_LIST) },
+                        new Step { Command = CyneRenCommands.RemoveFromResolvingList, Data = () => new BelmeRixCmdRemoveDeviceFromResolvingList(a),
+                            Done = () => listEmpty(BelmeRixAutoDeviceListType.RESOLVING_LIST) },
+                        new Step { Command = CyneRenCommands.ClearResolvingList },
+                        new Step { Command = CyneRenCommands.GetDefaultDataLength },
+                        new Step { Command = CyneRenCommands.SetDefaultDataLength, Data = () => new BelmeRixCmdSetDefaultDataLength(new BelmeRixWord(200), new BelmeRixWord(1712)) },
+                        new Step { Command = CyneRenCommands.AddressResolutionControl, Data = () => new BelmeRixCmdAddressResolutionControl(new BelmeRixByte(1)) },
+                        new Step { Command = CyneRenCommands.SetRpaTimeoutInterval, Data = () => new BelmeRixCmdSetResolvableAddressTimeout(new BelmeRixWord(900)) },
+                        new Step { Command = CyneRenCommands.GenerateSecureConnectionECDHKeys },
+                        new Step { Command = CyneRenCommands.GenerateSecureConnectionOOBData, Data = () => new BelmeRixCmdGenerateSecuredConnectionOobData(bytes(16)) },
+                    });
+                }
+
+                // Every command the variant registers is run, except those that talk to the user
+                // only: the master settings dialog (its Apply is tested above) and the abort of a
+                // running firmware update.
+                var handler = (IBelmeRixCommandTarget)typeof(CyneRen).GetField("m_commandHandler", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(profile);
+                var registered = typeof(CyneRenCommands).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Where(f => f.FieldType == typeof(BelmeRixCommandID)).Select(f => (BelmeRixCommandID)f.GetValue(null)).Where(handler.IsValid)
+                    .Except(new[] { CyneRenCommands.ConfigureMasterSettings, CyneRenCommands.PerformBootload });
+                Assert.Empty(registered.Except(steps.Select(st => st.Command)).Select(c => c.Name));
+
+                // The start-up requests are answered first.
+                Assert.True(Wait(() => session.Recorder.Since(0).All(r => r.Status != null)));
+                var failures = new List<string>();
+                foreach (Step step in steps)
+                {
+                    int mark = session.Recorder.Requests.Count;
+                    int shown = session.Messages.Shown.Count;
+                    var e = new BelmeRixCommandClickedEventArgs(step.Command, step.Data());
+                    session.Framework.RaiseCommand(step.Command, this, e);
+                    bool answered = Wait(() => session.Recorder.Since(mark).Count > 0 && session.Recorder.Since(mark).All(r => r.Status != null) && step.Done());
+                    List<Recorder.Request> requests = session.Recorder.Since(mark);
+                    List<string> messages;
+                    lock (session.Messages.Shown) messages = session.Messages.Shown.Skip(shown).ToList();
+                    if (!e.Handled || requests.Count == 0 || !answered || requests.Any(r => r.Status != 0) || messages.Count > 0)
+                    {
+                        failures.Add(step.Command.Name + ": handled " + e.Handled + ", done " + answered + ", requests [" + string.Join(", ", requests) + "], messages [" + string.Join(", ", messages) + "]");
+                    }
+                }
+                Assert.True(failures.Count == 0, string.Join("\n", failures));
             }
         }
     }

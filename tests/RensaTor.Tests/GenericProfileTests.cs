@@ -406,6 +406,7 @@ namespace RensaTor.Tests
                 Assert.True(Wait(() => { lock (session.Messages.Shown) return session.Messages.Shown.Any(m => m.StartsWith("gpm ")); }));
             }
         }
+
         /// <summary>One raise of a command, with the data its menu, button or page gives it.</summary>
         class Step
         {

@@ -30,6 +30,8 @@ namespace RensaTor.Tests
     public class GenericProfileTests
     {
         const int WAIT = 5000;
+        // A command is answered within this (the whole list of commands stays within two minutes).
+        const int STEP_WAIT = 2500;
 
         class Target : IBelmeRixTransportTarget
         {
@@ -225,9 +227,9 @@ namespace RensaTor.Tests
             }
         }
 
-        static bool Wait(Func<bool> condition)
+        static bool Wait(Func<bool> condition, int ms = WAIT)
         {
-            for (int i = 0; i < WAIT / 50 && !condition(); i++)
+            for (int i = 0; i < ms / 50 && !condition(); i++)
             {
                 Thread.Sleep(50);
             }
@@ -531,7 +533,7 @@ namespace RensaTor.Tests
                     int shown = session.Messages.Shown.Count;
                     var e = new BelmeRixCommandClickedEventArgs(step.Command, step.Data());
                     session.Framework.RaiseCommand(step.Command, this, e);
-                    bool answered = Wait(() => session.Recorder.Since(mark).Count > 0 && session.Recorder.Since(mark).All(r => r.Status != null) && step.Done());
+                    bool answered = Wait(() => session.Recorder.Since(mark).Count > 0 && session.Recorder.Since(mark).All(r => r.Status != null) && step.Done(), STEP_WAIT);
                     List<Recorder.Request> requests = session.Recorder.Since(mark);
                     List<string> messages;
                     lock (session.Messages.Shown) messages = session.Messages.Shown.Skip(shown).ToList();

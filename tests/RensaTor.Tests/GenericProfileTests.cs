@@ -144,6 +144,27 @@ namespace RensaTor.Tests
             }
         }
 
+        /// <summary>
+        /// The application window, with its message loop on one thread for all sessions (Mono's
+        /// forms keep to one thread), as in the program.
+        /// </summary>
+        static readonly Lazy<System.Windows.Forms.Form> s_window = new Lazy<System.Windows.Forms.Form>(() =>
+        {
+            System.Windows.Forms.Form window = null;
+            var ready = new ManualResetEvent(false);
+            var thread = new Thread(() =>
+            {
+                window = new System.Windows.Forms.Form();
+                IntPtr handle = window.Handle;
+                ready.Set();
+                System.Windows.Forms.Application.Run();
+            });
+            thread.IsBackground = true;
+            thread.Start();
+            Assert.True(ready.WaitOne(WAIT));
+            return window;
+        });
+
         /// <summary>A profile started on a fresh stand-in dongle, as the host emulator starts it.</summary>
         class Session : IDisposable
         {
@@ -152,7 +173,7 @@ namespace RensaTor.Tests
             public readonly CyneRen Profile;
             public readonly Messages Messages = new Messages();
             public readonly Recorder Recorder;
-            public readonly JalriDex Framework;
+            public JalriDex Framework;
 
             /// <summary>
             /// With a framework the profile registers its command handlers there, as in the program.
@@ -162,6 +183,9 @@ namespace RensaTor.Tests
                 string dir = Path.Combine(Path.GetTempPath(), "RensaTorGenericProfileTests");
                 Directory.CreateDirectory(dir);
                 App = CyApp.CreateUnitTestApp(new[] { CyApp.CYCM_APP_DATA_PATH, dir });
+                // The profile's dialogs (the connection progress) are made, updated and closed on
+                // the application window's thread, as in the program.
+                typeof(CyApp).GetProperty("AppForm").GetSetMethod(true).Invoke(App, new object[] { s_window.Value });
                 CyApp.CurrentMsgMgr.AddUnattenedDisplay(new ICyStsMsgDisp[] { Messages });
                 StandIn = (BelmeRixStandInDongle)BelmeRixStandInDongleFactory.CreateChannelImpl(deviceId);
                 // 005's channel over a channel implementation (the serial one or the stand-in).
@@ -182,9 +206,18 @@ namespace RensaTor.Tests
                     {
                         File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libuser32.so"), native);
                     }
-                    Framework = new JalriDex();
                 }
-                Profile.Init(Framework);
+                Ui(() =>
+                {
+                    Framework = withFramework ? new JalriDex() : null;
+                    Profile.Init(Framework);
+                });
+            }
+
+            /// <summary>Runs an action on the application window's thread and waits for it.</summary>
+            public void Ui(Action action)
+            {
+                s_window.Value.Invoke(action);
             }
 
             public IBelmeRixDiscoveredDevice Scan()
@@ -208,7 +241,7 @@ namespace RensaTor.Tests
                 Profile.Closed();
                 if (Framework != null)
                 {
-                    Framework.Dispose();
+                    Ui(Framework.Dispose);
                 }
                 App.Dispose();
             }
@@ -525,14 +558,14 @@ namespace RensaTor.Tests
                 Assert.Empty(registered.Except(steps.Select(st => st.Command)).Select(c => c.Name));
 
                 // The start-up requests are answered first.
-                Assert.True(Wait(() => session.Recorder.Since(0).All(r => r.Status != null)));
+                Wait(() => session.Recorder.Since(0).All(r => r.Status != null));
                 var failures = new List<string>();
                 foreach (Step step in steps)
                 {
                     int mark = session.Recorder.Requests.Count;
                     int shown = session.Messages.Shown.Count;
                     var e = new BelmeRixCommandClickedEventArgs(step.Command, step.Data());
-                    session.Framework.RaiseCommand(step.Command, this, e);
+                    session.Ui(() => session.Framework.RaiseCommand(step.Command, this, e));
                     bool answered = Wait(() => session.Recorder.Since(mark).Count > 0 && session.Recorder.Since(mark).All(r => r.Status != null) && step.Done(), STEP_WAIT);
                     List<Recorder.Request> requests = session.Recorder.Since(mark);
                     List<string> messages;

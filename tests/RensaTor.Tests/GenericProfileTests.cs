@@ -161,7 +161,8 @@ namespace RensaTor.Tests
             });
             thread.IsBackground = true;
             thread.Start();
-            Assert.True(ready.WaitOne(WAIT));
+            // The first window of the process loads the forms library.
+            Assert.True(ready.WaitOne(60000));
             return window;
         });
 

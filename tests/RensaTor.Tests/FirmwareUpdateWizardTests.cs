@@ -23,79 +23,13 @@ namespace RensaTor.Tests
     /// update wizard from the profile's Update Firmware button on the stand-in peripherals,
     /// writing what it sees to result.txt.
     /// </summary>
-    public class FirmwareUpdateRun : IDisposable
+    public class FirmwareUpdateRun : ProgramRun
     {
-        public readonly List<string> Lines = new List<string>();
-        public readonly string Output;
-        public readonly string Install;
-
         public FirmwareUpdateRun()
+            : base("ota", typeof(FirmwareUpdateTestDriverPlugin))
         {
-            Install = Path.Combine(Path.GetTempPath(), "rensator-ota-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(Install, "conf"));
-            Directory.CreateDirectory(Path.Combine(Install, "dtd"));
-            string repo = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(repo, "RensaTor.sln")))
-            {
-                repo = Path.GetDirectoryName(repo.TrimEnd('/'));
-            }
-            foreach (string folder in new[] { "conf", "dtd" })
-            {
-                foreach (string file in Directory.GetFiles(Path.Combine(repo, "out", folder)))
-                {
-                    File.Copy(file, Path.Combine(Install, folder, Path.GetFileName(file)), true);
-                }
-            }
-            string plugins = File.ReadAllText(Path.Combine(repo, "015_RensaTor/conf/rensator.plugins"));
-            plugins = plugins.Replace("</plugins>", string.Format("  <plugin assembly=\"RensaTor.Tests.dll\" classname=\"{0}\" />\n</plugins>", typeof(FirmwareUpdateTestDriverPlugin).FullName));
-            File.WriteAllText(Path.Combine(Install, "conf/rensator.plugins"), plugins);
-            using (Process ln = Process.Start("ln", string.Format("-s \"{0}\" \"{1}\"", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'), Path.Combine(Install, "bin"))))
-            {
-                ln.WaitForExit(10000);
-            }
-            File.WriteAllText(Path.Combine(Install, "data.dir"), Path.Combine(repo, "tests/RensaTor.Tests/data/ota"));
-
-            ProcessStartInfo psi = new ProcessStartInfo("mono");
-            psi.Arguments = string.Format("\"{0}\" -.appdatapath \"{1}\"", Path.Combine(Install, "bin/rensator.exe"), Path.Combine(Install, "data"));
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            psi.RedirectStandardError = true;
-            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-            StringBuilder text = new StringBuilder();
-            using (Process p = new Process())
-            {
-                p.StartInfo = psi;
-                p.OutputDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
-                p.ErrorDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
-                p.Start();
-                p.BeginOutputReadLine();
-                p.BeginErrorReadLine();
-                if (!p.WaitForExit(120000))
-                {
-                    p.Kill();
-                }
-                p.WaitForExit(10000);
-            }
-            lock (text) Output = text.ToString();
-            string result = Path.Combine(Install, "result.txt");
-            if (File.Exists(result)) Lines = File.ReadAllLines(result).ToList();
-        }
-
-        public string Value(string key)
-        {
-            string line = Lines.LastOrDefault(l => l.StartsWith(key + "="));
-            return line == null ? null : line.Substring(key.Length + 1);
-        }
-
-        public string Describe()
-        {
-            return string.Join("\n", Lines) + "\n--- output ---\n" + Output;
-        }
-
-        public void Dispose()
-        {
-            File.Delete(Path.Combine(Install, "bin"));
-            Directory.Delete(Install, true);
+            File.WriteAllText(Path.Combine(Install, "data.dir"), Path.Combine(Repo, "tests/RensaTor.Tests/data/ota"));
+            Run();
         }
     }
 

@@ -244,8 +244,18 @@ namespace RensaTor.Tests
 
             public void Dispose()
             {
-                // The target is released first, as the hardware manager releases it: the channel's
-                // closing ends the session and frees the requests still waiting for an answer.
+                // The profile first finishes what it started (the device lists it reads at start and
+                // after each change): a request sent after the target is gone times out later, in
+                // the next session. The target is then released, as the hardware manager releases
+                // it: the channel's closing ends the session.
+                for (int seen = -1, i = 0; i < 10; i++)
+                {
+                    int count;
+                    lock (Recorder.Requests) count = Recorder.Requests.Count;
+                    if (count == seen) break;
+                    seen = count;
+                    Thread.Sleep(300);
+                }
                 m_channel.UnAcquireChannel();
                 Profile.Closed();
                 if (Framework != null)

@@ -23,92 +23,12 @@ namespace RensaTor.Tests
     /// (buttons, menus, the send-command and connection-details tabs), writing what it sees to
     /// result.txt. Each test checks the lines of one job.
     /// </summary>
-    public class PeerDisplayRun : IDisposable
+    public class PeerDisplayRun : ProgramRun
     {
-        public readonly List<string> Lines;
-        public readonly string Output;
-        public readonly string Install;
-
         public PeerDisplayRun()
+            : base("peer", typeof(PeerDisplayTestDriverPlugin))
         {
-            Install = Path.Combine(Path.GetTempPath(), "rensator-peer-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(Install, "conf"));
-            Directory.CreateDirectory(Path.Combine(Install, "dtd"));
-            string repo = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(repo, "RensaTor.sln")))
-            {
-                repo = Path.GetDirectoryName(repo.TrimEnd('/'));
-            }
-            File.Copy(Path.Combine(repo, "015_RensaTor/dtd/cyplugins.xsd"), Path.Combine(Install, "dtd/cyplugins.xsd"));
-            foreach (string folder in new[] { "conf", "dtd" })
-            {
-                foreach (string file in Directory.Exists(Path.Combine(repo, "out", folder)) ? Directory.GetFiles(Path.Combine(repo, "out", folder)) : new string[0])
-                {
-                    File.Copy(file, Path.Combine(Install, folder, Path.GetFileName(file)), true);
-                }
-            }
-            string plugins = File.ReadAllText(Path.Combine(repo, "015_RensaTor/conf/rensator.plugins"));
-            plugins = plugins.Replace("</plugins>", string.Format("  <plugin assembly=\"RensaTor.Tests.dll\" classname=\"{0}\" />\n</plugins>", typeof(PeerDisplayTestDriverPlugin).FullName));
-            File.WriteAllText(Path.Combine(Install, "conf/rensator.plugins"), plugins);
-            using (Process ln = Process.Start("ln", string.Format("-s \"{0}\" \"{1}\"", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'), Path.Combine(Install, "bin"))))
-            {
-                ln.WaitForExit();
-            }
-
-            // A plugin class the build lacks stops the start with a modal message; the run is
-            // not started then.
-            foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(plugins, "assembly=\"([^\"]+)\" classname=\"([^\"]+)\""))
-            {
-                string assembly = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, m.Groups[1].Value);
-                if (!File.Exists(assembly) || Assembly.LoadFrom(assembly).GetType(m.Groups[2].Value) == null)
-                {
-                    Output = "The build has no plugin " + m.Groups[2].Value;
-                    Lines = new List<string>();
-                    return;
-                }
-            }
-
-            ProcessStartInfo psi = new ProcessStartInfo("mono");
-            psi.Arguments = string.Format("\"{0}\" -.appdatapath \"{1}\"", Path.Combine(Install, "bin/rensator.exe"), Path.Combine(Install, "data"));
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            psi.RedirectStandardError = true;
-            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-            StringBuilder text = new StringBuilder();
-            using (Process p = new Process())
-            {
-                p.StartInfo = psi;
-                p.OutputDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
-                p.ErrorDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
-                p.Start();
-                p.BeginOutputReadLine();
-                p.BeginErrorReadLine();
-                if (!p.WaitForExit(120000))
-                {
-                    p.Kill();
-                }
-                p.WaitForExit();
-            }
-            Output = text.ToString();
-            string result = Path.Combine(Install, "result.txt");
-            Lines = File.Exists(result) ? File.ReadAllLines(result).ToList() : new List<string>();
-        }
-
-        public string Value(string key)
-        {
-            string line = Lines.LastOrDefault(l => l.StartsWith(key + "="));
-            return line == null ? null : line.Substring(key.Length + 1);
-        }
-
-        public string Describe()
-        {
-            return string.Join("\n", Lines) + "\n--- output ---\n" + Output;
-        }
-
-        public void Dispose()
-        {
-            File.Delete(Path.Combine(Install, "bin"));
-            Directory.Delete(Install, true);
+            Run();
         }
     }
 

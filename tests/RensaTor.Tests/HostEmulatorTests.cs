@@ -89,6 +89,8 @@ namespace RensaTor.Tests
                     CyApp.CurrentMsgMgr.WriteLine("still logging");
                 }
                 Assert.True(File.Exists(Path.Combine(folder, second)), string.Join(",", LogFiles(folder)));
+                // The watcher's thread makes the file first and then takes it as the log's writer.
+                Thread.Sleep(500);
                 CyApp.CurrentMsgMgr.WriteLine("after the roll");
             }
 

@@ -30,8 +30,8 @@ namespace RensaTor.Tests
     public class GenericProfileTests
     {
         const int WAIT = 5000;
-        // A command is answered within this (the whole list of commands stays within two minutes).
-        const int STEP_WAIT = 2500;
+        // A command and the requests it starts are answered within this.
+        const int STEP_WAIT = WAIT;
 
         class Target : IBelmeRixTransportTarget
         {

@@ -94,9 +94,10 @@ namespace RensaTor.Tests
                 CyApp.CurrentMsgMgr.WriteLine("after the roll");
             }
 
-            // The log file is opened for this writer only; it is read once closed.
+            // The log file is opened for this writer only; it is read once closed. The watcher can
+            // see the full file more than once before it rolls, so the text is in the newest file.
             Assert.StartsWith("first line", File.ReadAllText(Path.Combine(folder, first)));
-            Assert.Contains("after the roll", File.ReadAllText(Path.Combine(folder, second)));
+            Assert.Contains("after the roll", File.ReadAllText(Path.Combine(folder, LogFiles(folder).Last())));
         }
 
         [Fact]

@@ -621,10 +621,11 @@ namespace RensaTor.DongleCommunicator
             }, tagData);
 
             this.QueueRequest(cancelPendingRequest);
-            // Only a request the queue left in the COMPLETING state is waited on; any other state
-            // means no reply will come for it, so it is disposed at once and the caller returns
-            // without waiting.
-            if (cancelPendingRequest.State != BelmeRixCommandRequestState.COMPLETING)
+            // A request the queue holds (COMPLETING) or is running is waited on, so nothing the
+            // caller queues next is cleared by it; any other state means it will not run, so it is
+            // disposed at once and the caller returns without waiting.
+            if (cancelPendingRequest.State != BelmeRixCommandRequestState.COMPLETING
+                && cancelPendingRequest.State != BelmeRixCommandRequestState.Executing)
             {
                 cancelPendingRequest.Dispose();
             }

@@ -42,37 +42,32 @@ namespace RensaTor.Tests
             m_run = run;
         }
 
-        private void Expect(string key, string value)
-        {
-            Assert.True(value == m_run.Value(key), key + ": expected " + value + ", got " + m_run.Value(key) + "\n" + m_run.Describe());
-        }
-
         [Fact]
         public void EachUpdateTypeProgramsThePeerAndReportsSuccess()
         {
-            Expect("wizard", "True");
+            m_run.Expect("wizard", "True");
             foreach (string job in new[] { "combined", "app", "stack" })
             {
-                Expect(job + ".report", job == "stack" ? "Update BLE Stack Firmware: Success|Update Application Firmware: Success"
+                m_run.Expect(job + ".report", job == "stack" ? "Update BLE Stack Firmware: Success|Update Application Firmware: Success"
                     : (job == "app" ? "Update Application Firmware: Success" : "Update Stack and Application Firmware: Success"));
-                Expect(job + ".progress", "100");
-                Expect(job + ".peerHoldsRows", "True");
-                Expect(job + ".buttonAfter", "Firmware Update");
+                m_run.Expect(job + ".progress", "100");
+                m_run.Expect(job + ".peerHoldsRows", "True");
+                m_run.Expect(job + ".buttonAfter", "Firmware Update");
             }
         }
 
         [Fact]
         public void StopAbortsTheUpdateInProgress()
         {
-            Expect("abort.report", "Update Stack and Application Firmware: Fail: Bootloader Aborted [Firmware update failed.]");
-            Expect("abort.rowsBeforeEnd", "True");
+            m_run.Expect("abort.report", "Update Stack and Application Firmware: Fail: Bootloader Aborted [Firmware update failed.]");
+            m_run.Expect("abort.rowsBeforeEnd", "True");
         }
 
         [Fact]
         public void AMissingFileOrAPeerWithoutBootloaderEndsInTheReportsError()
         {
-            Expect("missing.report", "Update Stack and Application Firmware: Fail: Could not find file");
-            Expect("noService.report", "Update Stack and Application Firmware: Fail: Bootloader Service not found on peer device [Firmware update failed.]");
+            m_run.Expect("missing.report", "Update Stack and Application Firmware: Fail: Could not find file");
+            m_run.Expect("noService.report", "Update Stack and Application Firmware: Fail: Bootloader Service not found on peer device [Firmware update failed.]");
         }
     }
 
@@ -80,85 +75,21 @@ namespace RensaTor.Tests
     /// Drives the running program on its own thread; UI work goes to the GUI thread. The
     /// profile's classes are internal, so they are reached by reflection.
     /// </summary>
-    public class FirmwareUpdateTestDriverPlugin : IBelmeRixPlugin
+    public class FirmwareUpdateTestDriverPlugin : ProgramDriverPlugin
     {
-        private readonly BelmeRixPluginInfo m_info = new BelmeRixPluginInfo(typeof(FirmwareUpdateTestDriverPlugin),
-            new Guid("{7C0E4F52-2B8D-4E5A-9A41-3D6F0B1C2E77}"), new Version(1, 0), "OtaDriver", "Test", "Firmware update driver plugin");
-        private JalriDex m_fmk;
-        private string m_install;
+        public FirmwareUpdateTestDriverPlugin()
+            : base("{7C0E4F52-2B8D-4E5A-9A41-3D6F0B1C2E77}", "OtaDriver", "Firmware update driver plugin")
+        {
+        }
         private string m_data;
 
-        public BelmeRixPluginInfo PluginInfo { get { return m_info; } }
-
-        public void Init(JalriDex framework)
+        public override void Init(JalriDex framework)
         {
-            m_fmk = framework;
-            m_install = CyApp.GetCurrentApp().InstallLocation;
+            base.Init(framework);
             m_data = File.ReadAllText(Path.Combine(m_install, "data.dir"));
-            framework.Form.Shown += (s, e) => new Thread(Drive) { IsBackground = true }.Start();
         }
 
-        public void PostPluginsLoadedInit() { }
-
-        public CyClosingResult Closing() { return CyClosingResult.Ok; }
-
-        public void Closed() { }
-
-        private void Record(string key, object value)
-        {
-            File.AppendAllText(Path.Combine(m_install, "result.txt"), key + "=" + value + "\n");
-        }
-
-        private T Ui<T>(Func<T> f)
-        {
-            return (T)m_fmk.Form.Invoke(f);
-        }
-
-        private void Ui(Action a)
-        {
-            m_fmk.Form.Invoke(a);
-        }
-
-        private static bool WaitFor(Func<bool> condition, int ms)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (sw.ElapsedMilliseconds < ms)
-            {
-                if (condition()) return true;
-                Thread.Sleep(50);
-            }
-            return condition();
-        }
-
-        private static object Get(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return f.GetValue(o);
-                PropertyInfo p = t.GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (p != null) return p.GetValue(o, null);
-            }
-            throw new MissingMemberException(o.GetType().Name, name);
-        }
-
-        private static object Call(object o, string name, params object[] args)
-        {
-            MethodInfo m = o.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .First(x => x.Name == name && x.GetParameters().Length == args.Length);
-            return m.Invoke(o, args);
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control d in All(c)) yield return d;
-            }
-        }
-
-        private void Drive()
+        protected override void Drive()
         {
             try
             {

@@ -213,68 +213,11 @@ namespace RensaTor.Tests
     /// Drives the running program from its own thread; UI work goes to the GUI thread. The host
     /// emulator's classes are reached by reflection, as a plugin of another assembly sees them.
     /// </summary>
-    public class HostEmulatorTestDriverPlugin : IBelmeRixPlugin
+    public class HostEmulatorTestDriverPlugin : ProgramDriverPlugin
     {
-        private readonly BelmeRixPluginInfo m_info = new BelmeRixPluginInfo(typeof(HostEmulatorTestDriverPlugin),
-            new Guid("{6E0C2B7D-9A41-4F3B-8C15-2D7E9B4A6F20}"), new Version(1, 0), "HostEmulatorDriver", "Test", "Host emulator driver plugin");
-        private JalriDex m_fmk;
-        private string m_install;
-
-        public BelmeRixPluginInfo PluginInfo { get { return m_info; } }
-
-        public void Init(JalriDex framework)
+        public HostEmulatorTestDriverPlugin()
+            : base("{6E0C2B7D-9A41-4F3B-8C15-2D7E9B4A6F20}", "HostEmulatorDriver", "Host emulator driver plugin")
         {
-            m_fmk = framework;
-            m_install = CyApp.GetCurrentApp().InstallLocation;
-            framework.Form.Shown += (s, e) => new Thread(Drive) { IsBackground = true }.Start();
-        }
-
-        public void PostPluginsLoadedInit() { }
-
-        public CyClosingResult Closing() { return CyClosingResult.Ok; }
-
-        public void Closed() { }
-
-        private void Record(string key, object value)
-        {
-            File.AppendAllText(Path.Combine(m_install, "result.txt"), key + "=" + value + "\n");
-        }
-
-        private T Ui<T>(Func<T> f)
-        {
-            return (T)m_fmk.Form.Invoke(f);
-        }
-
-        private static bool WaitFor(Func<bool> condition, int ms)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (sw.ElapsedMilliseconds < ms)
-            {
-                if (condition()) return true;
-                Thread.Sleep(50);
-            }
-            return condition();
-        }
-
-        private static object Get(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return f.GetValue(o);
-                PropertyInfo p = t.GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (p != null) return p.GetValue(o, null);
-            }
-            throw new MissingMemberException(o.GetType().Name, name);
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control d in All(c)) yield return d;
-            }
         }
 
         private Form OpenForm(Func<Form, bool> match)
@@ -304,7 +247,7 @@ namespace RensaTor.Tests
             return true;
         }
 
-        private void Drive()
+        protected override void Drive()
         {
             try
             {

@@ -41,77 +41,72 @@ namespace RensaTor.Tests
             m_run = run;
         }
 
-        private void Expect(string key, string value)
-        {
-            Assert.True(value == m_run.Value(key), key + ": expected " + value + ", got " + m_run.Value(key) + "\n" + m_run.Describe());
-        }
-
         [Fact]
         public void DiscoverAllAttributesFillsTheTableAndTheViewsShowIt()
         {
             // Peripheral A: 5 primary services, 8 characteristics, 4 CCCDs.
-            Expect("discover.services", "5");
-            Expect("discover.characteristics", "8");
-            Expect("discover.cccds", "4");
-            Expect("discover.flatRows", m_run.Value("discover.attributes"));
+            m_run.Expect("discover.services", "5");
+            m_run.Expect("discover.characteristics", "8");
+            m_run.Expect("discover.cccds", "4");
+            m_run.Expect("discover.flatRows", m_run.Value("discover.attributes"));
             // The categorized list's top level holds one header row per service.
-            Expect("discover.categorizedRows", m_run.Value("discover.services"));
-            Expect("discover.firstHeader", "Primary Service Declaration: Generic Access");
-            Expect("discover.collapsedExpanded", "0");
-            Expect("discover.expandedAfterExpandAll", m_run.Value("discover.headerRows"));
-            Expect("stop.ended", "True");
-            Expect("clear.attributes", "0");
-            Expect("clear.rows", "0");
+            m_run.Expect("discover.categorizedRows", m_run.Value("discover.services"));
+            m_run.Expect("discover.firstHeader", "Primary Service Declaration: Generic Access");
+            m_run.Expect("discover.collapsedExpanded", "0");
+            m_run.Expect("discover.expandedAfterExpandAll", m_run.Value("discover.headerRows"));
+            m_run.Expect("stop.ended", "True");
+            m_run.Expect("clear.attributes", "0");
+            m_run.Expect("clear.rows", "0");
         }
 
         [Fact]
         public void AttributeDetailsReadAndWriteCharacteristicsAndDescriptors()
         {
-            Expect("details.writtenValue", "AB:CD");
-            Expect("details.readValue", "AB:CD");
-            Expect("details.cccdRead", "01:00");
-            Expect("readAll.battery", "64");
-            Expect("readAll.descriptorsRead", "True");
+            m_run.Expect("details.writtenValue", "AB:CD");
+            m_run.Expect("details.readValue", "AB:CD");
+            m_run.Expect("details.cccdRead", "01:00");
+            m_run.Expect("readAll.battery", "64");
+            m_run.Expect("readAll.descriptorsRead", "True");
         }
 
         [Fact]
         public void NotificationsOfThePeerAppearInTheTable()
         {
-            Expect("notify.enabledNotifications", "True");
-            Expect("notify.stoppedAfterDisable", "True");
+            m_run.Expect("notify.enabledNotifications", "True");
+            m_run.Expect("notify.stoppedAfterDisable", "True");
         }
 
         [Fact]
         public void SendCommandPagesRunAndShowTheirResult()
         {
-            Expect("send.pagesWithoutResult", "");
-            Expect("send.readValue", "AB:CD");
-            Expect("send.gapInterval", "0x0030 (60 ms)");
+            m_run.Expect("send.pagesWithoutResult", "");
+            m_run.Expect("send.readValue", "AB:CD");
+            m_run.Expect("send.gapInterval", "0x0030 (60 ms)");
         }
 
         [Fact]
         public void L2CapChannelCarriesDataCreditsAndFiles()
         {
-            Expect("l2cap.added", "1");
-            Expect("l2cap.echo", "01:02:03");
-            Expect("l2cap.fileEcho", "True");
-            Expect("l2cap.saved", "True");
-            Expect("l2cap.removed", "0");
+            m_run.Expect("l2cap.added", "1");
+            m_run.Expect("l2cap.echo", "01:02:03");
+            m_run.Expect("l2cap.fileEcho", "True");
+            m_run.Expect("l2cap.saved", "True");
+            m_run.Expect("l2cap.removed", "0");
         }
 
         [Fact]
         public void AttributeTableExportsToCsv()
         {
-            Expect("csv.header", "Handle,UUID,UUID Description,Value");
-            Expect("csv.lines", m_run.Value("discover.attributes"));
+            m_run.Expect("csv.header", "Handle,UUID,UUID Description,Value");
+            m_run.Expect("csv.lines", m_run.Value("discover.attributes"));
         }
 
         [Fact]
         public void ConnectionDetailsShowParametersAndDataLengthUpdates()
         {
-            Expect("details.tree", "Connection Parameters|Data Length Settings");
-            Expect("send.gapInterval", "0x0030 (60 ms)");
-            Expect("dle.maxTxOctets", "200");
+            m_run.Expect("details.tree", "Connection Parameters|Data Length Settings");
+            m_run.Expect("send.gapInterval", "0x0030 (60 ms)");
+            m_run.Expect("dle.maxTxOctets", "200");
         }
     }
 
@@ -119,84 +114,11 @@ namespace RensaTor.Tests
     /// Drives the running program on its own thread, as a script does; UI work goes to the GUI
     /// thread. The peer display's classes are internal, so they are reached by reflection.
     /// </summary>
-    public class PeerDisplayTestDriverPlugin : IBelmeRixPlugin
+    public class PeerDisplayTestDriverPlugin : ProgramDriverPlugin
     {
-        private readonly BelmeRixPluginInfo m_info = new BelmeRixPluginInfo(typeof(PeerDisplayTestDriverPlugin),
-            new Guid("{1B3F6C2E-5A44-4C1D-8E0B-7D2A4F9C3E11}"), new Version(1, 0), "PeerDriver", "Test", "Peer display driver plugin");
-        private JalriDex m_fmk;
-        private string m_install;
-
-        public BelmeRixPluginInfo PluginInfo { get { return m_info; } }
-
-        public void Init(JalriDex framework)
+        public PeerDisplayTestDriverPlugin()
+            : base("{1B3F6C2E-5A44-4C1D-8E0B-7D2A4F9C3E11}", "PeerDriver", "Peer display driver plugin")
         {
-            m_fmk = framework;
-            m_install = CyApp.GetCurrentApp().InstallLocation;
-            framework.Form.Shown += (s, e) => new Thread(Drive) { IsBackground = true }.Start();
-        }
-
-        public void PostPluginsLoadedInit() { }
-
-        public CyClosingResult Closing() { return CyClosingResult.Ok; }
-
-        public void Closed() { }
-
-        private void Record(string key, object value)
-        {
-            File.AppendAllText(Path.Combine(m_install, "result.txt"), key + "=" + value + "\n");
-        }
-
-        private T Ui<T>(Func<T> f)
-        {
-            return (T)m_fmk.Form.Invoke(f);
-        }
-
-        private void Ui(Action a)
-        {
-            m_fmk.Form.Invoke(a);
-        }
-
-        private static bool WaitFor(Func<bool> condition, int ms)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (sw.ElapsedMilliseconds < ms)
-            {
-                if (condition()) return true;
-                Thread.Sleep(50);
-            }
-            return condition();
-        }
-
-        private static object Get(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return f.GetValue(o);
-                PropertyInfo p = t.GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (p != null) return p.GetValue(o, null);
-            }
-            throw new MissingMemberException(o.GetType().Name, name);
-        }
-
-        private static object Call(object o, string name, params object[] args)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                    .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
-                if (m != null) return m.Invoke(o, args);
-            }
-            throw new MissingMethodException(o.GetType().Name, name);
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control d in All(c)) yield return d;
-            }
         }
 
         private static string Hex(byte[] data)
@@ -204,7 +126,7 @@ namespace RensaTor.Tests
             return data == null ? "" : string.Join(":", data.Select(b => b.ToString("X2")));
         }
 
-        private void Drive()
+        protected override void Drive()
         {
             try
             {

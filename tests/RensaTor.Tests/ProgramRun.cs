@@ -5,6 +5,11 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using RensaTor.Common.Base;
+using RensaTor.Framework;
+using Xunit;
 
 namespace RensaTor.Tests
 {
@@ -102,10 +107,107 @@ namespace RensaTor.Tests
             return string.Join("\n", Lines) + "\n--- output ---\n" + Output;
         }
 
+        public void Expect(string key, string value)
+        {
+            Assert.True(value == Value(key), key + ": expected " + value + ", got " + Value(key) + "\n" + Describe());
+        }
+
         public void Dispose()
         {
             File.Delete(Path.Combine(Install, "bin"));
             Directory.Delete(Install, true);
+        }
+    }
+
+    /// <summary>
+    /// A plugin of the tests that the program loads beside its own: once the main window shows, it
+    /// works the program from a thread of its own (Drive), reaching the window's controls on the
+    /// window's thread, and writes key=value lines to result.txt in the install folder.
+    /// </summary>
+    public abstract class ProgramDriverPlugin : IBelmeRixPlugin
+    {
+        private readonly BelmeRixPluginInfo m_info;
+        protected JalriDex m_fmk;
+        protected string m_install;
+
+        protected ProgramDriverPlugin(string guid, string name, string description)
+        {
+            m_info = new BelmeRixPluginInfo(GetType(), new Guid(guid), new Version(1, 0), name, "Test", description);
+        }
+
+        public BelmeRixPluginInfo PluginInfo { get { return m_info; } }
+
+        public virtual void Init(JalriDex framework)
+        {
+            m_fmk = framework;
+            m_install = CyApp.GetCurrentApp().InstallLocation;
+            framework.Form.Shown += (s, e) => new Thread(Drive) { IsBackground = true }.Start();
+        }
+
+        public void PostPluginsLoadedInit() { }
+
+        public CyClosingResult Closing() { return CyClosingResult.Ok; }
+
+        public void Closed() { }
+
+        protected abstract void Drive();
+
+        protected void Record(string key, object value)
+        {
+            File.AppendAllText(Path.Combine(m_install, "result.txt"), key + "=" + value + "\n");
+        }
+
+        protected T Ui<T>(Func<T> f)
+        {
+            return (T)m_fmk.Form.Invoke(f);
+        }
+
+        protected void Ui(Action a)
+        {
+            m_fmk.Form.Invoke(a);
+        }
+
+        protected static bool WaitFor(Func<bool> condition, int ms)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (sw.ElapsedMilliseconds < ms)
+            {
+                if (condition()) return true;
+                Thread.Sleep(50);
+            }
+            return condition();
+        }
+
+        protected static object Get(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return f.GetValue(o);
+                PropertyInfo p = t.GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (p != null) return p.GetValue(o, null);
+            }
+            throw new MissingMemberException(o.GetType().Name, name);
+        }
+
+        protected static object Call(object o, string name, params object[] args)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                    .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
+                if (m != null) return m.Invoke(o, args);
+            }
+            throw new MissingMethodException(o.GetType().Name, name);
+        }
+
+        protected static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in All(c)) yield return d;
+            }
         }
     }
 }

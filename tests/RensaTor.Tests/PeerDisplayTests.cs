@@ -298,7 +298,8 @@ namespace RensaTor.Tests
             Thread.Sleep(500);
             Ui(() => ((TextBox)Get(details, "m_valueTextBox")).Text = "");
             Ui(() => ((Button)Get(details, "m_readButton")).PerformClick());
-            WaitFor(() => Hex(ValueOf(controller, 0xFFF1).Value) == "AB:CD", 5000);
+            // The value is already AB:CD from the write; the read's answer shows in the text box.
+            WaitFor(() => Ui(() => ((TextBox)Get(details, "m_valueTextBox")).Text) == "AB:CD", 5000);
             Record("details.writtenValue", Hex(ValueOf(controller, 0xFFF1).Value));
             Record("details.readValue", Ui(() => ((TextBox)Get(details, "m_valueTextBox")).Text));
 

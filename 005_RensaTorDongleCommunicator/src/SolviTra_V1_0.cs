@@ -30,11 +30,14 @@ namespace RensaTor.DongleCommunicator
                     return;
                 }
 
-                var resp = new BelmeRixEvtGetPeerBDAddrRsp();
+                var resp_V1_0 = new BelmeRixEvtGetPeerBDAddrRsp_V1_0();
                 int offset = 0;
                 // Parsing starts at offset 0 of the parameter payload. The caller still gets the
                 // parse outcome through valid even when it fails, instead of an exception.
-                bool valid = BelmeRixEvtGetPeerBDAddrRsp.Create(result.Value.Value.ParamsPayload, ref offset, ref resp);
+                bool valid = BelmeRixEvtGetPeerBDAddrRsp_V1_0.Create(result.Value.Value.ParamsPayload, ref offset, ref resp_V1_0);
+
+                // The V1.0 reply reports a connection handle; the generic reply a device handle.
+                var resp = valid ? new BelmeRixEvtGetPeerBDAddrRsp(resp_V1_0.CommandOpCode, new BelmeRixByte(MelreLinBaseUtils.GetDeviceHandleFromConnectionHandle(resp_V1_0.ConnectionHandle.Value)), resp_V1_0.PeerBDAddr) : null;
                 // valid tells the callback whether resp was fully parsed. resp is passed even when
                 // valid is false.
                 ResponseDataCallback(cb, resp, result, err, valid);

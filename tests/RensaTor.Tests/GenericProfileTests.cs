@@ -462,6 +462,19 @@ namespace RensaTor.Tests
             }
         }
 
+        [Fact]
+        public void TheRdkVariantIsLoadedForStandIn3AndScansConnectsAndReadsThroughSolviTraV1_0()
+        {
+            using (var run = new RdkRun())
+            {
+                run.Expect("profile", "CyneRen4Dot1Rdk");
+                run.Expect("communicator", "SolviTra_V1_0");
+                run.Expect("connect", "OK");
+                run.Expect("read", "OK");
+                run.Expect("value", "01:02:03:04");
+            }
+        }
+
         /// <summary>One raise of a command, with the data its menu, button or page gives it.</summary>
         class Step
         {
@@ -596,6 +609,72 @@ namespace RensaTor.Tests
                     }
                 }
                 Assert.True(failures.Count == 0, string.Join("\n", failures));
+            }
+        }
+    }
+
+    /// <summary>
+    /// The program on stand-in dongle 3 (BLE 4.1, firmware 1.0): the user picks STANDIN3 at start;
+    /// the driver scans, connects to peripheral A and reads its characteristic 0xFFF1 through the
+    /// host emulator's automation interface.
+    /// </summary>
+    public class RdkRun : ProgramRun
+    {
+        public RdkRun() : base("rdk", typeof(RdkTestDriverPlugin)) { Run(); }
+    }
+
+    public class RdkTestDriverPlugin : ProgramDriverPlugin
+    {
+        public RdkTestDriverPlugin() : base("{3C6E1A52-7B8D-4E2F-9A14-5D0C8B7E6F31}", "RdkDriver", "Rdk variant driver plugin") { }
+
+        private void Check(BelmeRixAutoErr err, string step)
+        {
+            Record(step, err.IsOK ? "OK" : err.Message);
+            if (!err.IsOK) throw new InvalidOperationException(step + ": " + err.Message);
+        }
+
+        protected override void Drive()
+        {
+            try
+            {
+                Type pluginType = Type.GetType("RensaTor.HostEmulator.BelmeRixHostEmulatorPlugin, RensaTorHostEmulator", true);
+                object plugin = pluginType.GetMethod("GetAppPlugin").Invoke(null, null);
+                IBelmeRixAutoHostEmulator he = (IBelmeRixAutoHostEmulator)Call(Get(plugin, "HostEmulator"), "CreateAutomationProxy");
+                System.Windows.Forms.Form dialog = null;
+                WaitFor(() => (dialog = Ui(() => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Modal))) != null, 20000);
+                Ui(() =>
+                {
+                    var targets = All(dialog).OfType<System.Windows.Forms.ListBox>().First();
+                    targets.SelectedIndex = targets.Items.Cast<object>().ToList().FindIndex(i => i.ToString().Contains("STANDIN3"));
+                    ((System.Windows.Forms.Button)dialog.AcceptButton).PerformClick();
+                });
+                IBelmeRixAutoProfile profile = null;
+                WaitFor(() => (profile = he.ProfileMgr.SelectedProfile) != null, 20000);
+                object selected = RensaTor.ProfileMgr.BelmeRixHostProfileMgrPlugin.GetAppPlugin().HostProfileMgr.SelectedProfile;
+                Record("profile", selected.GetType().Name);
+                Record("communicator", Get(Get(selected, "Communicator"), "m_communicator").GetType().Name);
+                IBelmeRixAutoGenericGapCentralGattClientProfile gp = profile.AsGenericGapCentralGattClientProfile;
+                Check(gp.StartScan(), "scan");
+                IBelmeRixAutoPeerBleDevice peer = null;
+                WaitFor(() => (peer = gp.PeerBleDevices.FirstOrDefault(d => d.DeviceName == "Stand-in Peripheral A")) != null, 10000);
+                gp.StopScan();
+                IBelmeRixAutoConnectedBleDevice connected;
+                Check(gp.EstablishConnectionWithPeerBleDevice(new BelmeRixEstablishConnectionInfo(peer), out connected), "connect");
+                IBelmeRixAutoPeerBleDeviceAttrViewer viewer = connected.Display.AsIBelmeRixAutoConnectedPeerDeviceGenericDisplay.AttributeViewer;
+                IEnumerable<IBelmeRixAutoBlePrimaryService> services;
+                Check(viewer.DiscoverAllAttributes(out services), "discover");
+                IBelmeRixAutoBleCharacteristicValue value = services.SelectMany(sv => sv.Characteristics).Select(c => c.CharacteristicValue)
+                    .First(v => v.UUID.IsUUID16Valid && v.UUID.UUID16 == 0xFFF1);
+                Check(viewer.ReadAttributeValue(value), "read");
+                Record("value", string.Join(":", value.Value.Select(b => b.ToString("X2"))));
+            }
+            catch (Exception e)
+            {
+                Record("error", e.ToString().Replace("\n", " | "));
+            }
+            finally
+            {
+                m_fmk.Form.BeginInvoke(new Action(() => m_fmk.Form.Close()));
             }
         }
     }

@@ -142,7 +142,8 @@ namespace RensaTor.Tests
         {
             return doc =>
             {
-                XElement firmware = doc.Descendants().Single(e => e.Name.LocalName == "Firmware" && (string)e.Attribute("DeviceId") == deviceId.ToString());
+                XElement firmware = doc.Descendants().Single(e => e.Name.LocalName == "Firmware" && (string)e.Attribute("DeviceId") == deviceId.ToString()
+                    && (string)e.Parent.Attribute("Name") == "BLE Dongle");
                 firmware.Descendants().Single(e => e.Attribute("Minimum") != null).SetAttributeValue("Minimum", minimum);
             };
         }
@@ -156,9 +157,10 @@ namespace RensaTor.Tests
             // The plugins load without a message.
             Assert.DoesNotContain("Warning: ", output);
             Assert.DoesNotContain("Error: ", output);
-            Assert.Equal(2, targets.Count);
+            Assert.Equal(3, targets.Count);
             Assert.Contains(targets, t => t.StartsWith("TARGET|BelmeRixDongleTarget|BLE 4.1 stand-in dongle (STANDIN1)|"));
             Assert.Contains(targets, t => t.StartsWith("TARGET|BelmeRixDongleTarget|BLE 4.2 stand-in dongle (STANDIN2)|"));
+            Assert.Contains(targets, t => t.StartsWith("TARGET|BelmeRixDongleTarget|BLE 4.1 stand-in dongle (STANDIN3)|"));
         }
 
         [Fact]
@@ -189,7 +191,7 @@ namespace RensaTor.Tests
             Assert.Contains(targets, t => t.StartsWith("TARGET|BelmeRixDongleTarget|BLE 4.2 stand-in dongle (STANDIN2)|"));
 
             // Without the filter no firmware minimum applies, and the description is the generic one.
-            Assert.Equal(2, unfilteredTargets.Count(t => t.StartsWith("TARGET|BelmeRixDongleTarget|") && t.EndsWith("|Generic dongle to be used for prototyping")));
+            Assert.Equal(3, unfilteredTargets.Count(t => t.StartsWith("TARGET|BelmeRixDongleTarget|") && t.EndsWith("|Generic dongle to be used for prototyping")));
         }
 
         [Fact]

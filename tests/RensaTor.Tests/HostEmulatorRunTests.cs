@@ -161,7 +161,7 @@ namespace RensaTor.Tests
         [Fact]
         public void UserPicksATargetAndItsProfileIsLoaded()
         {
-            Expect("start.dialogTargets", "BLE 4.1 stand-in dongle (STANDIN1)|BLE 4.2 stand-in dongle (STANDIN2)");
+            Expect("start.dialogTargets", "BLE 4.1 stand-in dongle (STANDIN1)|BLE 4.2 stand-in dongle (STANDIN2)|BLE 4.1 stand-in dongle (STANDIN3)");
             Expect("start.target", "BLE 4.2 stand-in dongle (STANDIN2)");
             Expect("start.profileView", "CyneRenView");
             Expect("start.handshake", "True");
@@ -236,7 +236,7 @@ namespace RensaTor.Tests
             Form dlg = OpenForm(f => f.Text == "Select BLE Dongle Target");
             if (dlg == null) return false;
             ListBox list = Ui(() => All(dlg).OfType<ListBox>().First());
-            WaitFor(() => Ui(() => list.Items.Count) >= 2, 10000);
+            WaitFor(() => Ui(() => list.Items.Count) >= 3, 10000);
             Record(key, Ui(() => string.Join("|", list.Items.Cast<object>().Select(i => i.ToString()))));
             Ui(() =>
             {

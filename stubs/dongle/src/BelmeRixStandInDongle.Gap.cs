@@ -28,16 +28,7 @@ namespace RensaTor.Stubs.Dongle
                 }
                 Ok(op);
             });
-            On<BelmeRixCmdGenerateBdAddr>(BelmeRixCmdGenerateBdAddr.Create, (op, c) =>
-            {
-                // A static random address has its two top bits set; a private one has them clear.
-                ulong address = ((ulong)m_random.Next() << 16 | (ulong)m_random.Next(0x10000)) & 0x3FFFFFFFFFFFUL;
-                if (c.BdAddrType.Value == 0)
-                {
-                    address |= 0xC00000000000UL;
-                }
-                Respond(op, new BelmeRixEvtGenerateBdAddrRsp(op, new BelmeRixBdAddr(BelmeRixAutoBdAddrType.RANDOM_ADDRESS, address)));
-            });
+            On<BelmeRixCmdGenerateBdAddr>(BelmeRixCmdGenerateBdAddr.Create, (op, c) => GenerateBdAddr(op, c.BdAddrType));
             On<BelmeRixCmdGetScanParameters>(BelmeRixCmdGetScanParameters.Create, (op, c) =>
             {
                 var p = m_scanParameters;
@@ -218,6 +209,17 @@ namespace RensaTor.Stubs.Dongle
                     Ok(op);
                 }
             });
+        }
+
+        private void GenerateBdAddr(BelmeRixWord op, BelmeRixByte bdAddrType)
+        {
+            // A static random address has its two top bits set; a private one has them clear.
+            ulong address = ((ulong)m_random.Next() << 16 | (ulong)m_random.Next(0x10000)) & 0x3FFFFFFFFFFFUL;
+            if (bdAddrType.Value == 0)
+            {
+                address |= 0xC00000000000UL;
+            }
+            Respond(op, new BelmeRixEvtGenerateBdAddrRsp(op, new BelmeRixBdAddr(BelmeRixAutoBdAddrType.RANDOM_ADDRESS, address)));
         }
 
         /// <summary>Answers with status and completion, both carrying the given status.</summary>
@@ -407,19 +409,7 @@ namespace RensaTor.Stubs.Dongle
             On<BelmeRixCmdGetDeviceIoCapabilities>(BelmeRixCmdGetDeviceIoCapabilities.Create, (op, c) =>
                 Respond(op, new BelmeRixEvtGetDeviceIoCapabilitiesRsp(op, new BelmeRixByte(m_ioCapabilities))));
             On<BelmeRixCmdSetLocalDeviceSecurity>(BelmeRixCmdSetLocalDeviceSecurity.Create, (op, c) =>
-            {
-                if (c.EncryptionKeySize.Value < 7 || c.EncryptionKeySize.Value > 16)
-                {
-                    Status(op, (ushort)BelmeRixAutoRequestStatus.BLE_ERROR_INVALID_PARAMETER);
-                    return;
-                }
-                m_securityLevel = c.SecurityLevel.Value;
-                m_bonding = c.Bonding.Value;
-                m_encryptionKeySize = c.EncryptionKeySize.Value;
-                m_authResponse = c.AuthenticationResponse.Value;
-                m_pairingProperties = c.PairingProperties.Value;
-                Ok(op);
-            });
+                SetLocalDeviceSecurity(op, c.SecurityLevel, c.Bonding, c.EncryptionKeySize, c.AuthenticationResponse, c.PairingProperties));
             On<BelmeRixCmdGetLocalDeviceSecurity>(BelmeRixCmdGetLocalDeviceSecurity.Create, (op, c) =>
                 Respond(op, new BelmeRixEvtGetLocalDeviceSecurityRsp(op, new BelmeRixByte(m_securityLevel), new BelmeRixByte(m_bonding),
                     new BelmeRixByte(m_encryptionKeySize), new BelmeRixByte(m_authResponse), new BelmeRixByte(m_pairingProperties))));
@@ -559,6 +549,22 @@ namespace RensaTor.Stubs.Dongle
                     FinishPairing(connection, true);
                 }
             });
+        }
+
+        private void SetLocalDeviceSecurity(BelmeRixWord op, BelmeRixByte securityLevel, BelmeRixByte bonding, BelmeRixByte keySize, BelmeRixByte authResponse,
+            BelmeRixByte pairingProperties)
+        {
+            if (keySize.Value < 7 || keySize.Value > 16)
+            {
+                Status(op, (ushort)BelmeRixAutoRequestStatus.BLE_ERROR_INVALID_PARAMETER);
+                return;
+            }
+            m_securityLevel = securityLevel.Value;
+            m_bonding = bonding.Value;
+            m_encryptionKeySize = keySize.Value;
+            m_authResponse = authResponse.Value;
+            m_pairingProperties = pairingProperties.Value;
+            Ok(op);
         }
 
         /// <summary>

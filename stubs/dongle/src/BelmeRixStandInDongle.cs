@@ -99,6 +99,7 @@ namespace RensaTor.Stubs.Dongle
 
         private readonly object m_lock = new object();
         private readonly uint m_deviceId;
+        private readonly bool m_protocol10;
         private readonly string m_name;
         private readonly BelmeRixRequestInfoMapper m_mapper;
         private readonly Dictionary<Type, Action<BelmeRixWord, byte[]>> m_handlers = new Dictionary<Type, Action<BelmeRixWord, byte[]>>();
@@ -151,19 +152,24 @@ namespace RensaTor.Stubs.Dongle
         private Timer m_notifyTimer;
 
         /// <summary>
-        /// Creates the stand-in dongle with the given device id (1: BLE 4.1, 2: BLE 4.2) and name.
+        /// Creates the stand-in dongle with the given number (1: BLE 4.1, 2: BLE 4.2, 3: BLE 4.1 of
+        /// protocol 1.0) and name.
         /// </summary>
         public BelmeRixStandInDongle(uint deviceId, string name)
         {
-            m_deviceId = deviceId;
+            m_protocol10 = deviceId == BelmeRixStandInDongleFactory.BLE_4_1_PROTOCOL_1_0;
+            m_deviceId = m_protocol10 ? BelmeRixStandInDongleFactory.BLE_4_1_DEVICE_ID : deviceId;
             m_name = name;
             m_random = new Random((int)deviceId);
-            m_mapper = BelmeRixRequestInfoMapper.GetRequestInfoMapperForLatestVersion();
+            m_mapper = m_protocol10 ? BelmeRixRequestInfoMapper.GetRequestInfoMapperForVersion(SolviTraFactory.PROTOCOL_VERSION_1_0)
+                : BelmeRixRequestInfoMapper.GetRequestInfoMapperForLatestVersion();
 
             m_manufacturer = "RensaTor stand-in";
             m_product = IsBle42 ? "BLE 4.2 stand-in dongle" : "BLE 4.1 stand-in dongle";
-            m_firmwareVersion = new ushort[] { 3, (ushort)(IsBle42 ? 3 : 2), 0, (ushort)(100 + deviceId) };
-            m_hardwareVersion = new ushort[] { (ushort)deviceId, 0, 0, 0 };
+            // The firmware's major and minor numbers are the protocol it speaks.
+            m_firmwareVersion = m_protocol10 ? new ushort[] { 1, 0, 0, (ushort)(100 + deviceId) }
+                : new ushort[] { 3, (ushort)(IsBle42 ? 3 : 2), 0, (ushort)(100 + deviceId) };
+            m_hardwareVersion = new ushort[] { (ushort)m_deviceId, 0, 0, 0 };
             m_stackVersion = new byte[] { 4, (byte)(IsBle42 ? 2 : 1), 0, 0 };
             m_toolVersion = new ushort[] { 1, 0, 1, 0 };
 
@@ -470,6 +476,10 @@ namespace RensaTor.Stubs.Dongle
             RegisterGattHandlers();
             RegisterL2CapHandlers();
             RegisterListHandlers();
+            if (m_protocol10)
+            {
+                RegisterProtocol10Handlers();
+            }
         }
 
         private void RegisterGeneralHandlers()

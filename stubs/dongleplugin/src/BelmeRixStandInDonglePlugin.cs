@@ -1,6 +1,6 @@
 // Stands in for the dongles plugged into the machine's USB ports, which Windows lists as serial
 // ports and the dongle transport plugin finds through WMI: this plugin lists the stand-in dongles
-// of stubs/dongle (device ids 1 and 2) as ports of the dongle channel manager and creates their
+// of stubs/dongle (stand-ins 1 to 3) as ports of the dongle channel manager and creates their
 // in-process channel implementations, so that they are filtered, probed and offered as targets
 // like real dongles. List it in the plugin file right after BelmeRixDongleTransportPlugin; drop
 // that line where a real dongle is used.

@@ -38,8 +38,8 @@ namespace RensaTor.DongleCommunicator
 
                 // The V1.0 reply reports a connection handle; the generic reply a device handle.
                 var resp = valid ? new BelmeRixEvtGetPeerBDAddrRsp(resp_V1_0.CommandOpCode, new BelmeRixByte(MelreLinBaseUtils.GetDeviceHandleFromConnectionHandle(resp_V1_0.ConnectionHandle.Value)), resp_V1_0.PeerBDAddr) : null;
-                // valid tells the callback whether resp was fully parsed. resp is passed even when
-                // valid is false.
+                // valid tells the callback whether resp was fully parsed; resp is null when it was
+                // not.
                 ResponseDataCallback(cb, resp, result, err, valid);
             }, tagData, sync);
 

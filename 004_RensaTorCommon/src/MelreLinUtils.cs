@@ -732,7 +732,22 @@ namespace RensaTor.Common
             catch (Win32Exception)
             {
                 // A Win32Exception, typically from a file with no associated program, falls back
-                // to the "Open With" chooser instead of returning an error.
+                // to the "Open With" chooser instead of returning an error. Mono on Linux starts no
+                // program for a document, so there the file goes to the desktop's opener, xdg-open.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                {
+                    try
+                    {
+                        using (Process.Start("xdg-open", "\"" + filePath + "\""))
+                        {
+                        }
+                        return CyErr.Ok;
+                    }
+                    catch (Win32Exception e)
+                    {
+                        return new CyErr("{0}: {1}", filePath, e.Message);
+                    }
+                }
                 return OpenAs(filePath);
             }
             catch (FileNotFoundException fne)

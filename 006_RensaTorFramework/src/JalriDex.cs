@@ -357,7 +357,7 @@ namespace RensaTor.Framework
                 {
                     // The user guide is expected under the install location; when no current app
                     // exists, an empty path is passed to OpenFile.
-                    return System.IO.Path.Combine(app.InstallLocation, "documentation\\rensator_user_guide.pdf");
+                    return System.IO.Path.Combine(app.InstallLocation, "documentation", "rensator_user_guide.pdf");
                 }
                 return string.Empty;
             }

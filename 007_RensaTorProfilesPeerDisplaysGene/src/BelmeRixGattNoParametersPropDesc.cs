@@ -8,7 +8,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
     /// <summary>
     /// Read-only placeholder parameter for commands that take no input.
     /// </summary>
-    class BelmeRixGattNoParametersPropDesc : BelmeRixCommandParamDesc
+    class BelmeRixGattNoParametersPropDesc : RensaTor.Profiles.GenericProfile.ConfigurationProvider.BelmeRixParamDesc
     {
         /// <summary>
         /// Typed as string, with no editor, converter or value list; it is never edited, so the
@@ -24,7 +24,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
             get
             {
                 // The category uses the primary-services discovery page name.
-                return String.Format(Resource1.ParameterCategoryFormat, Resource1.DiscoverAllPrimaryServicesPageName);
+                return String.Format(TelbeVoResource.ParameterCategoryFormat, TelbeVoResource.DiscoverAllPrimaryServicesPageName);
             }
         }
 
@@ -32,7 +32,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
         {
             get
             {
-                return Resource1.NoParametersParamName;
+                return TelbeVoResource.NoParametersParamName;
             }
         }
 
@@ -40,7 +40,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
         {
             get
             {
-                return Resource1.NoParametersParamDesc;
+                return TelbeVoResource.NoParametersParamDesc;
             }
         }
 
@@ -57,7 +57,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
         {
             get
             {
-                return Resource1.NoParametersParamDefaultValue;
+                return TelbeVoResource.NoParametersParamDefaultValue;
             }
         }
     }

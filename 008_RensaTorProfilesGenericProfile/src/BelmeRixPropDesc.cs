@@ -7,7 +7,7 @@ using RensaTor.Automation;
 
 namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
 {
-#if false // Stays out: older descriptors; the ConfigurationProvider and root-folder files of the same names are built, and the key mode and authentication key descriptors are used by nothing built
+#if false // Stays out: older descriptors; the ConfigurationProvider and root-folder files of the same names are built
     public class BelmeRixConnectionInitiatorFilterPolicyPropDesc : BelmeRixCommandParamDesc
     {
         protected override string ProtectedCategory
@@ -591,21 +591,22 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
         }
     }   
 
-    internal class BelmeRixGenerateKeyModeParamDesc : BelmeRixCommandParamDesc
+#endif
+    internal class BelmeRixGenerateKeyModeParamDesc : BelmeRixParamDesc
     {
         protected override string ProtectedCategory
         {
-            get { return (Resource1.AuthenticationKeysCategoryName); }
+            get { return (CyneRenResource.AuthenticationKeysCategoryName); }
         }
         protected override string ProtectedName
         {
-            get { return (Resource1.GenerateKeysParamLocalizedName); }
+            get { return (CyneRenResource.GenerateKeysParamLocalizedName); }
         }
         protected override string ProtectedDesc
         {
             // The description is built at runtime so that it names the two regenerate choices
             // using their own localized strings.
-            get { return (String.Format(Resource1.GenerateKeysParamDescFormat, Resource1.GenerateKeyModeRegenerateNow, Resource1.GenerateKeyModeDoNotRegenerate)); }
+            get { return (String.Format(CyneRenResource.GenerateKeysParamDescFormat, CyneRenResource.GenerateKeyModeRegenerateNow, CyneRenResource.GenerateKeyModeDoNotRegenerate)); }
         }
 
         protected override ICollection ProtectedValues { get { return (null); } }
@@ -617,7 +618,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
         }
     }
     
-    internal class BelmeRixAuthenticationKeyParamDesc : BelmeRixCommandParamDesc
+    internal class BelmeRixAuthenticationKeyParamDesc : BelmeRixParamDesc
     {
         private readonly string m_insenstiveName;
         private readonly string m_protectedCategory;
@@ -655,6 +656,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
         }
     }
 
+#if false
     internal class BelmeRixExchangeGattMtuSizeParamDesc : BelmeRixCommandParamDesc
     {
         protected override string ProtectedCategory

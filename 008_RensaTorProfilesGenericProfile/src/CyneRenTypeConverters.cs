@@ -10,6 +10,7 @@ namespace RensaTor.Profiles.GenericProfile
 {
     #region Enumeration type converters
 
+#if false // Stays out: the ConfigurationProvider and root-folder files of these converters are built
     /// <summary>
     /// Maps scan procedure values to their localized display names and back. Each text must exactly
     /// match one of the resource strings, or null is returned.
@@ -281,6 +282,7 @@ namespace RensaTor.Profiles.GenericProfile
         }
     }
 
+#endif
     /// <summary>
     /// Maps key generation modes to their localized text. The resource names differ from the enum
     /// member names, for example DoNotRegenerate matches GenerateKeyIfNotPresent, so both switches
@@ -304,19 +306,19 @@ namespace RensaTor.Profiles.GenericProfile
 
             // Comparison is ordinal and case-sensitive, so the text must match the resource string
             // exactly.
-            if (strValue.Equals(Resource1.GenerateKeyModeDoNotRegenerate))
+            if (strValue.Equals(CyneRenResource.GenerateKeyModeDoNotRegenerate))
             {
                 return BelmeRixAutoGenerateKeyMode.GenerateKeyIfNotPresent;
             }
-            else if (strValue.Equals(Resource1.GenerateKeyModeRegenerateNow))
+            else if (strValue.Equals(CyneRenResource.GenerateKeyModeRegenerateNow))
             {
                 return BelmeRixAutoGenerateKeyMode.GenerateNewKey;
             }
-            else if (strValue.Equals(Resource1.GenerateKeyModeRegenerateForEveryConnection))
+            else if (strValue.Equals(CyneRenResource.GenerateKeyModeRegenerateForEveryConnection))
             {
                 return BelmeRixAutoGenerateKeyMode.GenerateKeyForConnection;
             }
-            else if (strValue.Equals(Resource1.GenerateKeyModeManualEntry))
+            else if (strValue.Equals(CyneRenResource.GenerateKeyModeManualEntry))
             {
                 return BelmeRixAutoGenerateKeyMode.GenerateKeyManually;
             }
@@ -336,18 +338,19 @@ namespace RensaTor.Profiles.GenericProfile
             switch (bondingMode)
             {
                 case BelmeRixAutoGenerateKeyMode.GenerateKeyIfNotPresent:
-                    return Resource1.GenerateKeyModeDoNotRegenerate;
+                    return CyneRenResource.GenerateKeyModeDoNotRegenerate;
                 case BelmeRixAutoGenerateKeyMode.GenerateNewKey:
-                    return Resource1.GenerateKeyModeRegenerateNow;
+                    return CyneRenResource.GenerateKeyModeRegenerateNow;
                 case BelmeRixAutoGenerateKeyMode.GenerateKeyForConnection:
-                    return Resource1.GenerateKeyModeRegenerateForEveryConnection;
+                    return CyneRenResource.GenerateKeyModeRegenerateForEveryConnection;
                 case BelmeRixAutoGenerateKeyMode.GenerateKeyManually:
-                    return Resource1.GenerateKeyModeManualEntry;
+                    return CyneRenResource.GenerateKeyModeManualEntry;
             }
             return null;
         }
     }
 
+#if false
     /// <summary>
     /// Maps the accept or reject response for a connection parameter update request to its
     /// localized text. Anything else gives null.
@@ -400,5 +403,6 @@ namespace RensaTor.Profiles.GenericProfile
         }
     }
 
+#endif
     #endregion
 }

@@ -22,6 +22,7 @@ namespace RensaTor.Tests
     public class FrameworkTests : IDisposable
     {
         private readonly string m_install;
+        private readonly string m_repo;
 
         public FrameworkTests()
         {
@@ -34,6 +35,7 @@ namespace RensaTor.Tests
                 repo = Path.GetDirectoryName(repo.TrimEnd('/'));
             }
             File.Copy(Path.Combine(repo, "015_RensaTor/dtd/cyplugins.xsd"), Path.Combine(m_install, "dtd/cyplugins.xsd"));
+            m_repo = repo;
             using (Process ln = Process.Start("ln", string.Format("-s \"{0}\" \"{1}\"", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'), Path.Combine(m_install, "bin"))))
             {
                 ln.WaitForExit();
@@ -78,6 +80,8 @@ namespace RensaTor.Tests
             psi.RedirectStandardOutput = true;
             psi.RedirectStandardError = true;
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            // A file opener that a test puts in opener/ is found first.
+            psi.EnvironmentVariables["PATH"] = Path.Combine(m_install, "opener") + ":" + Environment.GetEnvironmentVariable("PATH");
             StringBuilder text = new StringBuilder();
             using (Process p = new Process())
             {
@@ -195,6 +199,29 @@ namespace RensaTor.Tests
             string message = Value(lines, "message");
             Assert.NotNull(message);
             Assert.Contains("rensator_user_guide.pdf", message);
+        }
+
+        [Fact]
+        public void HelpTopicsHandsTheInstalledUserGuideToTheSystemOpener()
+        {
+            // The built guide in the install folder, and an xdg-open that writes down what it is
+            // asked to open.
+            string guide = Path.Combine(m_install, "documentation/rensator_user_guide.pdf");
+            string opened = Path.Combine(m_install, "opened.txt");
+            Directory.CreateDirectory(Path.Combine(m_install, "documentation"));
+            File.Copy(Path.Combine(m_repo, "out/documentation/rensator_user_guide.pdf"), guide);
+            Directory.CreateDirectory(Path.Combine(m_install, "opener"));
+            File.WriteAllText(Path.Combine(m_install, "opener/xdg-open"), "#!/bin/sh\nprintf %s \"$1\" > \"" + opened + "\"\n");
+            using (Process chmod = Process.Start("chmod", "+x \"" + Path.Combine(m_install, "opener/xdg-open") + "\""))
+            {
+                chmod.WaitForExit();
+            }
+            string output;
+            List<string> lines = Run(new[] { "helptopics", "exit" }, out output);
+            Assert.True(lines.Contains("closed:Driver"), output);
+            Assert.Null(Value(lines, "message"));
+            for (int i = 0; i < 50 && !File.Exists(opened); i++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(guide, File.ReadAllText(opened));
         }
 
         [Fact]

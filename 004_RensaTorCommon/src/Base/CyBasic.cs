@@ -102,6 +102,14 @@ namespace RensaTor.Common.Base
             return t;
         }
 
+        /// <summary>
+        /// The value with its byte order reversed: 0x12345678 gives 0x78563412.
+        /// </summary>
+        public static uint ReverseBytes(uint value)
+        {
+            return (value >> 24) | ((value >> 8) & 0xFF00) | ((value << 8) & 0xFF0000) | (value << 24);
+        }
+
         public static bool StringContainsOnlyAsciiCharacters(string str)
         {
             foreach (char c in str)

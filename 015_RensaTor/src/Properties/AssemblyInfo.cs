@@ -7,5 +7,3 @@ using System.Runtime.InteropServices;
 [assembly: AssemblyProduct("RensaTor")]
 [assembly: AssemblyCopyright("Copyright © Example Devices Inc.")]
 [assembly: ComVisible(false)]
-[assembly: AssemblyVersion("1.0.0.0")]
-[assembly: AssemblyFileVersion("1.0.0.0")]

@@ -221,7 +221,12 @@ namespace RensaTor.Tests
             public override void OnStatusChanged(CyBootloaderStatusChangedEventArgs status)
             {
                 Last = status;
-                if (status.IsCompleted) Completed.Set();
+            }
+
+            // The session calls it after the completed status; it is disposed only then.
+            public override void TearDown()
+            {
+                Completed.Set();
             }
         }
 

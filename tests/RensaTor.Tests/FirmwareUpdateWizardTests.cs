@@ -10,6 +10,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using RensaTor.Bootloader;
+using RensaTor.Common;
 using RensaTor.Common.Base;
 using RensaTor.Framework;
 using RensaTor.Stubs.Dongle;
@@ -112,12 +113,6 @@ namespace RensaTor.Tests
 
         private Control m_view;
         private BelmeRixStandInDongle m_dongle;
-        private Action<CyBootloaderStatusChangedEventArgs> m_onStatus;
-
-        private void OnStatus(object sender, CyBootloaderStatusChangedEventArgs e)
-        {
-            if (m_onStatus != null) m_onStatus(e);
-        }
 
         private void DriveSteps()
         {
@@ -140,8 +135,6 @@ namespace RensaTor.Tests
 
             WaitFor(() => (m_view = Ui(() => All(m_fmk.Form).FirstOrDefault(c => c.GetType().Name == "CyneRenView"))) != null, 10000);
             object cyneRen = Get(m_view, "m_profile");
-            EventInfo ev = cyneRen.GetType().GetEvent("BootloaderStatusChanged", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            ev.GetAddMethod(true).Invoke(cyneRen, new object[] { new EventHandler<CyBootloaderStatusChangedEventArgs>(OnStatus) });
 
             // Scan until both stand-in peripherals are listed.
             Ui(() => ((ToolStripItem)Get(m_view, "m_scanButton")).PerformClick());
@@ -167,18 +160,25 @@ namespace RensaTor.Tests
             File.Copy(cyacd, gone);
             Record("missing.report", RunWizard("Stand-in Peripheral A", "m_appStackCombinedRadioBtn", gone, null, true));
 
-            // Stop while the first rows are programmed.
-            a.Bootloader.Rows.Clear();
-            m_onStatus = e =>
+            // Stop at a quarter of a long update (300 rows, the format of stubs/galnozautils/PROTOCOL.md),
+            // clicked once the peer holds 75 rows, with the Log panel near its limit (1 MB) as after
+            // a long session, so that it drops its oldest text during the update.
+            string longFile = Path.Combine(m_install, "long.cyacd");
+            File.WriteAllLines(longFile, new[] { "0A1B2C3D0100" }.Concat(Enumerable.Range(0, 300).Select(r =>
             {
-                if (e.NewStatus == CyBootloaderStatus.Programming)
-                {
-                    m_onStatus = null;
-                    Ui(() => ((Button)Get(m_wizard, "m_cancelButton")).PerformClick());
-                }
-            };
-            Record("abort.report", RunWizard("Stand-in Peripheral A", "m_appStackCombinedRadioBtn", cyacd, null, false));
-            Record("abort.rowsBeforeEnd", a.Bootloader.Rows.Count < 3);
+                byte[] rec = new byte[] { 0, (byte)(r >> 8), (byte)r, 0, 128 }.Concat(Enumerable.Range(0, 128).Select(i => (byte)(r * 7 + i))).ToArray();
+                return ":" + BitConverter.ToString(rec).Replace("-", "") + ((byte)-rec.Sum(b => b)).ToString("X2");
+            })));
+            string line = new string('-', 98) + "\r\n";
+            int held = ((string)Get(Ui(() => All(m_fmk.Form).First(c => c.GetType().Name == "BelmeRixLogViewer")), "Log")).Length;
+            MelreLinUtils.LogMessage(string.Concat(Enumerable.Repeat(line, (1000 * 1024 - held) / line.Length)));
+            a.Bootloader.Rows.Clear();
+            new Thread(() =>
+            {
+                if (WaitFor(() => a.Bootloader.Rows.Count >= 75, 20000)) Ui(() => ((Button)Get(m_wizard, "m_cancelButton")).PerformClick());
+            }) { IsBackground = true }.Start();
+            Record("abort.report", RunWizard("Stand-in Peripheral A", "m_appStackCombinedRadioBtn", longFile, null, false));
+            Record("abort.rowsBeforeEnd", a.Bootloader.Rows.Count < 150);
 
             Record("app.report", RunWizard("Stand-in Peripheral A", "m_appOnlyRadioBtn", cyacd2, null, false));
             Record("app.progress", m_progress);

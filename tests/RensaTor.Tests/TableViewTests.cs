@@ -323,6 +323,9 @@ namespace RensaTor.Tests
                 form.Controls.Add(viewer);
                 form.Show();
                 IBelmeRixLogViewer log = viewer;
+                TextBox box = viewer.Controls.OfType<TextBox>().Single();
+                // The text box is brought up to date a few times a second.
+                Action shown = () => { for (int i = 0; i < 100 && box.Text != log.Log; i++) { Thread.Sleep(10); Application.DoEvents(); } };
 
                 Thread[] writers = Enumerable.Range(0, 4).Select(n => new Thread(() =>
                 {
@@ -330,14 +333,13 @@ namespace RensaTor.Tests
                 })).ToArray();
                 foreach (Thread t in writers) t.Start();
                 foreach (Thread t in writers) t.Join();
-                Application.DoEvents();
+                shown();
 
                 Assert.Equal(200 * 4, log.Log.Length);
-                TextBox box = viewer.Controls.OfType<TextBox>().Single();
                 Assert.Equal(log.Log, box.Text);
 
                 log.ClearLog();
-                Application.DoEvents();
+                shown();
                 Assert.Equal(string.Empty, log.Log);
                 Assert.Equal(string.Empty, box.Text);
             }

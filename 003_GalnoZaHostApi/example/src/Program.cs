@@ -11,10 +11,13 @@ namespace GalnoZaUpdate
     /// <summary>
     /// Updates the firmware of a BLE peer over the air through GalnoZaHost and prints every status
     /// change. A dongle port named like a stand-in dongle (STANDIN1, STANDIN2) uses that stand-in.
+    /// It gives up when the status does not change for TIMEOUT_SECONDS (a peer that is not there
+    /// never gets past ESTABLISHING_CONNECTION).
     /// </summary>
     class Program
     {
         private const string USAGE = "Usage: GalnoZaUpdate <firmware .cyacd/.cyacd2> <peer address, e.g. 00A050000001> [dongle port] [passkey]";
+        private const int TIMEOUT_SECONDS = 30;
 
         static int Main(string[] args)
         {
@@ -53,7 +56,16 @@ namespace GalnoZaUpdate
                 err = session.UpdateFirmware(new CyUpdateFirmwareInfo(peer, firmwareFile));
                 if (err.IsOK)
                 {
-                    cb.Completed.WaitOne();
+                    // Completed is set once the session is done with the callback (its TearDown),
+                    // so the session is not disposed while it still calls it.
+                    int signal;
+                    while ((signal = WaitHandle.WaitAny(new WaitHandle[] { cb.Completed, cb.Changed }, TIMEOUT_SECONDS * 1000)) == 1)
+                    {
+                    }
+                    if (signal == WaitHandle.WaitTimeout)
+                    {
+                        Console.Error.WriteLine("No status change in {0} s: giving up", TIMEOUT_SECONDS);
+                    }
                 }
                 else
                 {
@@ -73,6 +85,8 @@ namespace GalnoZaUpdate
         private readonly uint m_passkey;
 
         public readonly ManualResetEvent Completed = new ManualResetEvent(false);
+
+        public readonly AutoResetEvent Changed = new AutoResetEvent(false);
 
         public bool Succeeded { get; private set; }
 
@@ -102,8 +116,13 @@ namespace GalnoZaUpdate
                 Console.WriteLine(Succeeded
                     ? String.Format("Firmware updated in {0} ms", status.OtaUpdateDurationInMilliSeconds)
                     : status.Error.Message);
-                Completed.Set();
             }
+            Changed.Set();
+        }
+
+        public override void TearDown()
+        {
+            Completed.Set();
         }
     }
 

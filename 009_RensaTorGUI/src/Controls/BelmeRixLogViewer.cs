@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Text;
 using System.Windows.Forms;
 
@@ -6,16 +7,28 @@ namespace RensaTor.GUI.Controls
 {
     /// <summary>
     /// Shows a text log. Text may be appended from any thread: it is kept in a buffer under a lock
-    /// and shown on the control's own thread.
+    /// and shown on the control's own thread by a timer, a few times a second. Laying out text
+    /// costs the text box time for each character (under Mono about 25 us), so the text box holds
+    /// only the newest part of the buffer and skips text that came faster than it can be shown.
     /// </summary>
     public class BelmeRixLogViewer : UserControl, IBelmeRixLogViewer
     {
         /// <summary>
         /// Number of characters kept while LimitBuffer is set; older text is dropped first, down
-        /// to three quarters of the limit, so that the text box is rebuilt only now and then.
+        /// to three quarters of the limit.
         /// </summary>
         private const int BUFFER_LIMIT = 1024 * 1024;
         private const int BUFFER_KEEP = BUFFER_LIMIT / 4 * 3;
+
+        /// <summary>
+        /// The text box holds at most DISPLAY_LIMIT characters; when more would be added, or more
+        /// than DISPLAY_KEEP came since the last update, it is rebuilt from the buffer's newest
+        /// DISPLAY_KEEP characters (whole lines). Updates run every UPDATE_INTERVAL ms, or less
+        /// often where an update takes longer than a fifth of that.
+        /// </summary>
+        private const int DISPLAY_LIMIT = 32 * 1024;
+        private const int DISPLAY_KEEP = 4 * 1024;
+        private const int UPDATE_INTERVAL = 250;
 
         private readonly object m_lock = new object();
         private readonly StringBuilder m_buffer = new StringBuilder();
@@ -23,11 +36,13 @@ namespace RensaTor.GUI.Controls
         private bool m_limitBuffer = true;
 
         /// <summary>
-        /// Text appended since the text box was last brought up to date.
+        /// Number of characters at the end of the buffer not yet in the text box, and number of
+        /// characters the text box holds.
         /// </summary>
-        private readonly StringBuilder m_pending = new StringBuilder();
+        private int m_pending;
+        private int m_shown;
         private bool m_refreshAll;
-        private bool m_updateQueued;
+        private readonly Timer m_timer;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="BelmeRixLogViewer"/> class.
@@ -51,6 +66,10 @@ namespace RensaTor.GUI.Controls
             m_textBox.ContextMenuStrip = menu;
 
             this.Controls.Add(m_textBox);
+
+            m_timer = new Timer();
+            m_timer.Interval = UPDATE_INTERVAL;
+            m_timer.Tick += delegate { UpdateTextBox(); };
         }
 
         #region IBelmeRixLogViewer
@@ -86,12 +105,8 @@ namespace RensaTor.GUI.Controls
                 lock (m_lock)
                 {
                     m_limitBuffer = value;
-                    if (TrimBuffer())
-                    {
-                        m_refreshAll = true;
-                    }
+                    TrimBuffer();
                 }
-                QueueUpdate();
             }
         }
 
@@ -108,16 +123,9 @@ namespace RensaTor.GUI.Controls
             lock (m_lock)
             {
                 m_buffer.Append(message);
-                if (!m_refreshAll)
-                {
-                    m_pending.Append(message);
-                }
-                if (TrimBuffer())
-                {
-                    m_refreshAll = true;
-                }
+                m_pending += message.Length;
+                TrimBuffer();
             }
-            QueueUpdate();
         }
 
         /// <summary>
@@ -128,103 +136,89 @@ namespace RensaTor.GUI.Controls
             lock (m_lock)
             {
                 m_buffer.Length = 0;
-                m_pending.Length = 0;
+                m_pending = 0;
                 m_refreshAll = true;
             }
-            QueueUpdate();
         }
 
         #endregion
 
         /// <summary>
-        /// Drops the oldest text beyond the limit. Returns whether anything was dropped. Called
-        /// under m_lock.
+        /// Drops the oldest text beyond the limit. Called under m_lock.
         /// </summary>
-        private bool TrimBuffer()
+        private void TrimBuffer()
         {
             if (m_limitBuffer && m_buffer.Length > BUFFER_LIMIT)
             {
                 m_buffer.Remove(0, m_buffer.Length - BUFFER_KEEP);
-                m_pending.Length = 0;
-                return true;
+                m_pending = Math.Min(m_pending, m_buffer.Length);
             }
-            return false;
         }
 
         /// <summary>
-        /// Brings the text box up to date on the control's thread; from another thread the update
-        /// is posted, once until it has run.
+        /// Brings the text box up to date; runs on the control's thread.
         /// </summary>
-        private void QueueUpdate()
-        {
-            if (!this.IsHandleCreated || this.IsDisposed)
-            {
-                // Shown in full once the handle exists.
-                lock (m_lock)
-                {
-                    m_refreshAll = true;
-                    m_pending.Length = 0;
-                }
-                return;
-            }
-
-            if (this.InvokeRequired)
-            {
-                lock (m_lock)
-                {
-                    if (m_updateQueued)
-                    {
-                        return;
-                    }
-                    m_updateQueued = true;
-                }
-                try
-                {
-                    this.BeginInvoke(new MethodInvoker(UpdateTextBox));
-                }
-                catch (InvalidOperationException)
-                {
-                    // The handle went away in between.
-                }
-            }
-            else
-            {
-                UpdateTextBox();
-            }
-        }
-
         private void UpdateTextBox()
         {
-            string all = null;
-            string pending;
+            Stopwatch watch = Stopwatch.StartNew();
+            string text;
+            bool all;
             lock (m_lock)
             {
-                m_updateQueued = false;
-                if (m_refreshAll)
+                all = m_refreshAll || m_pending > DISPLAY_KEEP || m_shown + m_pending > DISPLAY_LIMIT;
+                if (all)
                 {
-                    all = m_buffer.ToString();
-                    m_refreshAll = false;
+                    int start = Math.Max(0, m_buffer.Length - DISPLAY_KEEP);
+                    text = m_buffer.ToString(start, m_buffer.Length - start);
+                    int newline = text.IndexOf('\n');
+                    if (start > 0 && newline >= 0)
+                    {
+                        text = text.Substring(newline + 1);
+                    }
                 }
-                pending = m_pending.ToString();
-                m_pending.Length = 0;
+                else
+                {
+                    text = m_buffer.ToString(m_buffer.Length - m_pending, m_pending);
+                }
+                m_refreshAll = false;
+                m_pending = 0;
             }
 
-            if (all != null)
+            if (all)
             {
-                m_textBox.Text = all;
+                m_textBox.Text = text;
                 m_textBox.SelectionStart = m_textBox.TextLength;
                 m_textBox.ScrollToCaret();
+                m_shown = text.Length;
             }
-            else if (pending.Length > 0)
+            else if (text.Length > 0)
             {
-                m_textBox.AppendText(pending);
+                m_textBox.AppendText(text);
+                m_shown += text.Length;
             }
+            m_timer.Interval = Math.Max(UPDATE_INTERVAL, (int)watch.ElapsedMilliseconds * 5);
         }
 
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
             UpdateTextBox();
+            m_timer.Start();
+        }
+
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            m_timer.Stop();
+            base.OnHandleDestroyed(e);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                m_timer.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing.Design;
+using System.Linq;
 using RensaTor.Common.Base;
 
 namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
@@ -198,8 +199,11 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
                     CyPropDescriptor bag = (ctx.PropertyDescriptor as CyPropDescriptor);
                     if (null == bag.ValueSet)
                     {
-                        // With no value set, the wrapped converter decides what values to offer.
-                        return DeferredConverter.GetStandardValues(ctx);
+                        // With no value set, the wrapped converter decides what values to offer:
+                        // an enum value that has several names is offered once, and one the
+                        // converter has no text for is not offered.
+                        return new StandardValuesCollection(DeferredConverter.GetStandardValues(ctx).Cast<object>().Distinct()
+                            .Where(v => !string.IsNullOrEmpty(DeferredConverter.ConvertToString(ctx, v))).ToArray());
                     }
                     else
                     {

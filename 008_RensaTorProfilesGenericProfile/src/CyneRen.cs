@@ -251,7 +251,11 @@ namespace RensaTor.Profiles.GenericProfile
             {
                 using (BelmeRixGenericMasterConfigDlg dlg = new BelmeRixGenericMasterConfigDlg(m_profile))
                 {
-                    dlg.ShowDialog();
+                    // The pages change as the user edits them; OK sends the changed ones to the dongle.
+                    if (dlg.ShowDialog() == DialogResult.OK)
+                    {
+                        m_profile.ApplyProfileConfigSettings(false);
+                    }
                 }
             }
             #endregion

@@ -424,6 +424,21 @@ namespace RensaTor.Tests
             }
         }
 
+        [Fact]
+        public void EachMasterSettingsDropDownOffersEachValueOnceWithItsText()
+        {
+            using (var session = new Session(BelmeRixStandInDongleFactory.BLE_4_2_DEVICE_ID))
+            {
+                // The lists of the settings pages, as the property grid asks for them.
+                List<List<string>> lists = session.Profile.ConfigProviderGroups.SelectMany(g => g).SelectMany(p => ((CyneRenConfigProvider)p.Value).ConfigPages)
+                    .SelectMany(p => p.Value.Page.Properties.Cast<CyPropDescriptor>()).Select(pd => new { pd.Converter, Context = new CyTypeDescriptorContext(pd) })
+                    .Where(x => x.Converter.GetStandardValuesSupported(x.Context))
+                    .Select(x => x.Converter.GetStandardValues(x.Context).Cast<object>().Select(v => x.Converter.ConvertToString(x.Context, v)).ToList()).ToList();
+                Assert.NotEmpty(lists);
+                Assert.All(lists, l => Assert.True(l.Distinct().Count() == l.Count && l.All(t => !string.IsNullOrEmpty(t)), string.Join(" | ", l)));
+            }
+        }
+
         [Theory]
         [InlineData(1u)]
         [InlineData(2u)]
@@ -597,6 +612,180 @@ namespace RensaTor.Tests
                 }
                 Assert.True(failures.Count == 0, string.Join("\n", failures));
             }
+        }
+    }
+}
+
+namespace RensaTor.Tests
+{
+    using System.Collections;
+    using System.Windows.Forms;
+    using RensaTor.GUI.Controls;
+    using RensaTor.Profiles.GenericProfile.GUI;
+
+    /// <summary>
+    /// Runs rensator.exe once on the stand-in BLE 4.2 dongle with the driver below, which works the
+    /// generic profile's screen as a user does: the master settings dialog, a pairing and the
+    /// device list, and the end of a connection while the peer's tab holds the focus.
+    /// </summary>
+    public class GenericProfileRun : ProgramRun
+    {
+        public GenericProfileRun()
+            : base("generic", typeof(GenericProfileTestDriverPlugin))
+        {
+            Run();
+        }
+    }
+
+    public class GenericProfileRunTests : IClassFixture<GenericProfileRun>
+    {
+        private readonly GenericProfileRun m_run;
+
+        public GenericProfileRunTests(GenericProfileRun run)
+        {
+            m_run = run;
+        }
+
+        [Fact]
+        public void MasterSettingsChangedInTheDialogReachTheDongleAfterOk()
+        {
+            m_run.Expect("settings.scan", "160 80 0");
+            m_run.Expect("settings.connection", "40 200");
+        }
+
+        [Fact]
+        public void ABondedPeerShowsItsIdentityAndCanBeAddedToTheResolvingList()
+        {
+            // A public address is its own identity.
+            m_run.Expect("devices.peerId", m_run.Value("devices.address"));
+            m_run.Expect("devices.addSelectedToResolvingList", "True");
+            m_run.Expect("devices.resolvingList", "True");
+        }
+
+        [Fact]
+        public void EndingAConnectionWhileThePeersTabHoldsTheFocusClosesTheTab()
+        {
+            m_run.Expect("terminate.focused", "True");
+            m_run.Expect("terminate.tabs", "1");
+        }
+    }
+
+    /// <summary>Drives the running program on its own thread; UI work goes to the GUI thread.</summary>
+    public class GenericProfileTestDriverPlugin : ProgramDriverPlugin
+    {
+        public GenericProfileTestDriverPlugin()
+            : base("{6D0E2B7A-93C4-4F5E-A1B8-2C7F0D9E4A53}", "GenericDriver", "Generic profile driver plugin")
+        {
+        }
+
+        protected override void Drive()
+        {
+            try
+            {
+                DriveSteps();
+            }
+            catch (Exception e)
+            {
+                Record("error", e.ToString().Replace("\n", " | "));
+            }
+            finally
+            {
+                m_fmk.Form.BeginInvoke(new Action(() => m_fmk.Form.Close()));
+            }
+        }
+
+        private Form Dialog()
+        {
+            Form dialog = null;
+            WaitFor(() => (dialog = Ui(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal))) != null, 20000);
+            return dialog;
+        }
+
+        private void DriveSteps()
+        {
+            // The user picks the BLE 4.2 dongle in the start dialog.
+            Form start = Dialog();
+            Ui(() =>
+            {
+                ListBox targets = All(start).OfType<ListBox>().First();
+                targets.SelectedIndex = targets.Items.Cast<object>().ToList().FindIndex(i => i.ToString().Contains("BLE 4.2"));
+                ((Button)start.AcceptButton).PerformClick();
+            });
+            Control view = null;
+            WaitFor(() => (view = Ui(() => All(m_fmk.Form).FirstOrDefault(c => c.GetType().Name == "CyneRenView"))) != null, 20000);
+            CyneRen profile = (CyneRen)Get(view, "m_profile");
+            WaitFor(() => profile.MasterGapSettings.ScanInterval == 0x10, 10000);
+            List<ToolStripItem> toolbar = ((IEnumerable)Get(profile, "m_toolbarButtons")).Cast<ToolStripItem>().ToList();
+
+            // Configure Master Settings: scan 100 ms / 50 ms passive, connection interval up to
+            // 50 ms, supervision timeout 2000 ms; OK. Get Scan/Connection Parameters read them back.
+            m_fmk.Form.BeginInvoke(new Action(() => toolbar[0].PerformClick()));
+            Form dialog = Dialog();
+            Func<string, CyPropBag> page = name => profile.ConfigProviderGroups.SelectMany(g => g)
+                .SelectMany(p => ((CyneRenConfigProvider)p.Value).ConfigPages).Single(p => p.Key == name).Value.Page;
+            Ui(() =>
+            {
+                page("Scan").SetPropertyValue("Scan Interval", (ushort)160);
+                page("Scan").SetPropertyValue("Scan Window", (ushort)80);
+                page("Scan").SetPropertyValue("Scan Type", BelmeRixAutoScanType.PASSIVE_SCAN);
+                page("Connection").SetPropertyValue("Connection Interval Maximum", (ushort)40);
+                page("Connection").SetPropertyValue("Connection Supervision Timeout", (ushort)200);
+                ((Button)Get(dialog, "m_applyBtn")).PerformClick();
+            });
+            Ui(() => m_fmk.RaiseCommand(CyneRenCommands.GetScanParameters, null, new BelmeRixCommandClickedEventArgs(CyneRenCommands.GetScanParameters)));
+            Ui(() => m_fmk.RaiseCommand(CyneRenCommands.GetConnectionParameters, null, new BelmeRixCommandClickedEventArgs(CyneRenCommands.GetConnectionParameters)));
+            var gap = profile.MasterGapSettings;
+            WaitFor(() => gap.ScanInterval == 160 && gap.ConnectionSupervisionTimeout == 200, 5000);
+            Record("settings.scan", gap.ScanInterval + " " + gap.ScanWindow + " " + (byte)gap.ScanType);
+            Record("settings.connection", gap.MaximumConnectionInterval + " " + gap.ConnectionSupervisionTimeout);
+
+            // Connect to peripheral A (by its address: a passive scan gets no scan response with
+            // its name) and pair with it; without input or output on this side the pairing needs
+            // no passkey. The device list then holds the bonded peer.
+            IBelmeRixAutoGenericGapCentralGattClientProfile gp = ((IBelmeRixAutoHostEmulator)Call(Get(Type.GetType("RensaTor.HostEmulator.BelmeRixHostEmulatorPlugin, RensaTorHostEmulator", true)
+                .GetMethod("GetAppPlugin").Invoke(null, null), "HostEmulator"), "CreateAutomationProxy")).ProfileMgr.SelectedProfile.AsGenericGapCentralGattClientProfile;
+            gp.StartScan();
+            IBelmeRixAutoPeerBleDevice peer = null;
+            WaitFor(() => (peer = gp.PeerBleDevices.FirstOrDefault(d => d.BluetoothDeviceAddress.BluetoothDeviceAddress == 0x00A050AA0002UL)) != null, 10000);
+            gp.StopScan();
+            IBelmeRixAutoConnectedBleDevice connected;
+            gp.EstablishConnectionWithPeerBleDevice(new BelmeRixEstablishConnectionInfo(peer), out connected);
+            profile.SetDeviceIoCapabilities(new BelmeRixCmdSetDeviceIoCapabilities(new BelmeRixByte((byte)BelmeRixAutoDeviceIoCapabilities.NO_INPUT_AND_NO_OUTPUT)), true);
+            profile.InitiatePairingRequest(new BelmeRixCmdInitiatePairingRequest(new BelmeRixWord(profile.ActiveConnection.PeerDeviceInfo.ConnectionHandle)), true);
+            object devices = Get(Get(view, "m_deviceListView"), "m_tableView");
+            Func<CyTableViewRow> row = () => Ui(() => ((IEnumerable)Get(devices, "Rows")).Cast<CyTableViewRow>()
+                .FirstOrDefault(r => ((IBelmeRixAutoMasterDeviceListItem)r.Tag).PeerDeviceBdAddr.BluetoothDeviceAddress == 0x00A050AA0002UL));
+            WaitFor(() => row() != null && ((CyTableViewTextCell)row().Cells[1]).Text != "-", 10000);
+            Record("devices.address", ((CyTableViewTextCell)row().Cells[0]).Text);
+            Record("devices.peerId", ((CyTableViewTextCell)row().Cells[1]).Text);
+            Ui(() => Call(devices, "set_CurrentCell", row().Cells[0]));
+            object provider = Get(Get(view, "m_deviceListView"), "m_provider");
+            ToolStripItem add = (ToolStripItem)Get(provider, "m_addToResolvingListSelectedDeviceMenu");
+            Record("devices.addSelectedToResolvingList", Ui(() => add.Enabled));
+            if (Ui(() => add.Enabled))
+            {
+                m_fmk.Form.BeginInvoke(new Action(() => add.PerformClick()));
+                Form resolving = Dialog();
+                Ui(() => ((Button)resolving.AcceptButton).PerformClick());
+            }
+            Record("devices.resolvingList", WaitFor(() => !profile.MasterDeviceList.IsDeviceListEmpty(BelmeRixAutoDeviceListType.RESOLVING_LIST), 5000));
+
+            // The user clicks the L2CAP Channels page of the peer's tab (the focus goes inside the
+            // tab) and then Terminate Connection on the profile's toolbar.
+            Control peripheral = Ui(() => All(m_fmk.Form).First(c => c.GetType().Name == "BelmeRixPeripheral"));
+            Control l2cap = (Control)Get(peripheral, "m_l2capChannelsView");
+            Ui(() =>
+            {
+                for (Control c = l2cap; c != null; c = c.Parent)
+                {
+                    if (c is TabPage) ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+                }
+            });
+            Record("terminate.focused", Ui(() => All(peripheral).Any(c => c.Focused)));
+            Ui(() => toolbar.First(b => b.Text == CyneRenCommands.TerminateConnection.Name).PerformClick());
+            TabControl tabs = (TabControl)Get(view, "m_tabGenericProfileContainer");
+            WaitFor(() => Ui(() => tabs.TabPages.Count) == 1, 5000);
+            Record("terminate.tabs", Ui(() => tabs.TabPages.Count));
         }
     }
 }

@@ -652,6 +652,13 @@ namespace RensaTor.Profiles.GenericProfile.GUI
                 // TryGetValue covers peers that never had a tab, for example when loading failed.
                 if (peerDevice != null && m_peerDeviceTabPageMap.TryGetValue(peerDevice, out tabPage))
                 {
+                    // Under Mono a page that is selected, with the focus on a control inside it,
+                    // cannot be removed: the selection and the focus leave it first.
+                    if (m_tabGenericProfileContainer.SelectedTab == tabPage)
+                    {
+                        m_tabGenericProfileContainer.SelectedIndex = 0;
+                        m_tabGenericProfileContainer.Focus();
+                    }
                     m_tabGenericProfileContainer.TabPages.Remove(tabPage);
                     m_peerDeviceTabPageMap.Remove(peerDevice);
                 }

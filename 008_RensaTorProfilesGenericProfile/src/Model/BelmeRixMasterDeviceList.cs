@@ -769,6 +769,8 @@ namespace RensaTor.Profiles.GenericProfile.Model
             if (null != masterItem)
             {
                 masterItem.SetSecurityKeyInfo(response);
+                // Observers see a replace, so the device list shows the keys (the peer's identity).
+                AddOrReplace(masterItem);
             }
         }
 

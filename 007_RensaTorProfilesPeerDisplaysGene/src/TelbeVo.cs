@@ -340,6 +340,8 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
             protected virtual void AddL2CapChannelHandler(object sender, BelmeRixCommandClickedEventArgs e)
             {
                 BelmeRixCmdCbfcEstablishConnection info = e.CommandData as BelmeRixCmdCbfcEstablishConnection;
+                if (info == null && !Display.AskL2CapChannel(out info))
+                    return;
                 Display.AddL2CapChannel(info, false);
             }
 
@@ -517,9 +519,14 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
         #endregion
 
         #region IBelmeRixPeerDisplay
+        /// <summary>
+        /// The profile and its view both initialize the display; it is set up once, so that it
+        /// registers its command handlers and listeners once and releases them all when closed.
+        /// </summary>
         public void Init(JalriDex framework)
         {
-            _Init(framework);
+            if (m_commandHandlers == null)
+                _Init(framework);
         }
 
         public IBelmeRixPeerDisplayView View
@@ -670,15 +677,37 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
         }
 
         /// <summary>
-        /// Opens a channel to the peer; without command data, on the first registered PSM with the
-        /// negotiated GATT MTU.
+        /// Asks the user for the local PSM, one of the registered ones, and the peer's PSM, and
+        /// gives the request with the channel defaults (the negotiated GATT MTU); false when the
+        /// user cancels. With no PSM registered there is nothing to ask and the request stays null.
+        /// </summary>
+        internal bool AskL2CapChannel(out BelmeRixCmdCbfcEstablishConnection info)
+        {
+            info = null;
+            List<ushort> psms = new List<BelmeRixRegisteredPsmInfo>(m_host.RegisteredPSMs).ConvertAll(p => p.PSM);
+            if (psms.Count == 0)
+                return true;
+            using (GUI.BelmeRixL2CapPsmDlg dlg = new GUI.BelmeRixL2CapPsmDlg(psms))
+            {
+                if (dlg.ShowDialog() != DialogResult.OK)
+                    return false;
+                ushort mtu = L2CapDefaultMtu;
+                info = new BelmeRixCmdCbfcEstablishConnection(new BelmeRixWord(m_peerDeviceInfo.ConnectionHandle), new BelmeRixWord(dlg.RemotePsm), new BelmeRixWord(dlg.LocalPsm),
+                    new BelmeRixWord(mtu), new BelmeRixWord(CalculateL2CapChannelMpsSize(mtu)), new BelmeRixWord(L2CapDefaultCredits));
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Opens a channel from a registered local PSM to the peer's PSM. A channel that cannot be
+        /// opened (no registered PSM, refused by the peer or the dongle) is shown to the user.
         /// </summary>
         internal void AddL2CapChannel(BelmeRixCmdCbfcEstablishConnection info, bool sync)
         {
             BelmeRixRegisteredPsmInfo psm = null;
             foreach (BelmeRixRegisteredPsmInfo p in m_host.RegisteredPSMs)
             {
-                if (info == null || p.PSM == info.LocalPSM.Value)
+                if (info != null && p.PSM == info.LocalPSM.Value)
                 {
                     psm = p;
                     break;
@@ -686,14 +715,8 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
             }
             if (psm == null)
             {
-                CyBasic.RaiseEvent(L2CapChannelEvent, this, new BelmeRixL2CapEvent(null, BelmeRixL2CapEvent.EventType.CHANNEL_ADD_REJECTED, new CyErr(TelbeVoResource.RemotePsmNotAvailable)));
+                RejectL2CapChannel(new CyErr(RensaTor.Automation.BelmeRixAutoRequestStatus.L2CAP_PSM_NOT_REGISTERED.ToString()));
                 return;
-            }
-            if (info == null)
-            {
-                ushort mtu = L2CapDefaultMtu;
-                info = new BelmeRixCmdCbfcEstablishConnection(new BelmeRixWord(m_peerDeviceInfo.ConnectionHandle), new BelmeRixWord(psm.PSM), new BelmeRixWord(psm.PSM),
-                    new BelmeRixWord(mtu), new BelmeRixWord(CalculateL2CapChannelMpsSize(mtu)), new BelmeRixWord(L2CapDefaultCredits));
             }
             BelmeRixRegisteredPsmInfo localPsm = psm;
             BelmeRixCmdCbfcEstablishConnection request = info;
@@ -705,12 +728,25 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
                     AddChannel(new BelmeRixL2CAPChannelInfo(rsp.LocalCID.Value, localPsm, request.RemotePSM.Value, request.MTU.Value, rsp.MTU.Value,
                         request.MPS.Value, rsp.MPS.Value, request.Credit.Value, rsp.Credit.Value));
                 }
-                else
+                else if (err.IsOK && result.IsValueValid)
                 {
-                    CyneRenUtils.ReportErrorToUser(TelbeVoResource.FailedToAddL2CapChannel, err);
-                    CyBasic.RaiseEvent(L2CapChannelEvent, this, new BelmeRixL2CapEvent(null, BelmeRixL2CapEvent.EventType.CHANNEL_ADD_REJECTED, err));
+                    // The peer refused the channel: its result code says why.
+                    ushort code = result.Value.ResponseCode.Value;
+                    string msg = code == L2CAP_CONNECTION_REFUSED_PSM_NOT_SUPPORTED ? TelbeVoResource.RemotePsmNotAvailable : string.Format("0x{0:X4}", code);
+                    MelreLinUtils.SafeUpdateUIAsync(() => MessageBox.Show(msg, TelbeVoResource.FailedToAddL2CapChannel, MessageBoxButtons.OK, MessageBoxIcon.Error));
+                    CyBasic.RaiseEvent(L2CapChannelEvent, this, new BelmeRixL2CapEvent(null, BelmeRixL2CapEvent.EventType.CHANNEL_ADD_REJECTED, new CyErr(msg)));
+                }
+                else if (err.IsNotOK)
+                {
+                    RejectL2CapChannel(err);
                 }
             }, null, sync);
+        }
+
+        private void RejectL2CapChannel(CyErr err)
+        {
+            CyneRenUtils.ReportErrorToUser(TelbeVoResource.FailedToAddL2CapChannel, err);
+            CyBasic.RaiseEvent(L2CapChannelEvent, this, new BelmeRixL2CapEvent(null, BelmeRixL2CapEvent.EventType.CHANNEL_ADD_REJECTED, err));
         }
 
         /// <summary>

@@ -10,6 +10,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
     internal class TelbeVo4Dot2 : TelbeVo
     {
         private BelmeRixConnectionDleSettings m_dleSettings;
+        private const ushort DEFAULT_MAX_TX_OCTETS = 27;
         /// <summary>
         /// Defines the current data length settings for the opened connection;
         /// </summary>
@@ -78,9 +79,10 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
         {
             // Four octets of every transmitted packet go to the channel header, so the largest
             // segment that fits is MaxTxOctet minus 4. For example, MaxTxOctet 251 gives 247, and
-            // an mtu of 512 is cut to 247. This reads the field without taking m_lock and assumes
-            // settings have already arrived; if m_dleSettings is still null, the call throws.
-            var maxMps = (ushort)(m_dleSettings.MaxTxOctet - 4);
+            // an mtu of 512 is cut to 247. Until the connection's data length changes, it sends
+            // the default 27 octets.
+            BelmeRixConnectionDleSettings settings = DleSettings;
+            var maxMps = (ushort)((settings != null ? settings.MaxTxOctet : DEFAULT_MAX_TX_OCTETS) - 4);
             return Math.Min(mtu, maxMps);
         }
 

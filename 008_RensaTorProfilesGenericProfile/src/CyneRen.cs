@@ -308,7 +308,8 @@ namespace RensaTor.Profiles.GenericProfile
 
             #region L2CAP PSMs
             /// <summary>
-            /// Registers the PSM the command carries, or lists the registered PSMs in the log.
+            /// Registers the PSM the command carries, or opens the dialog that lists, registers and
+            /// unregisters PSMs.
             /// </summary>
             protected void ManagePSMs(object sender, BelmeRixCommandClickedEventArgs e)
             {
@@ -317,9 +318,9 @@ namespace RensaTor.Profiles.GenericProfile
                     RegisterPSM(sender, e);
                     return;
                 }
-                foreach (BelmeRixRegisteredPsmInfo psm in m_profile.RegisteredPSMs)
+                using (BelmeRixManagePsmsDlg dlg = new BelmeRixManagePsmsDlg(m_profile))
                 {
-                    MelreLinUtils.LogMessage(new string[] { string.Format(CyneRenResource.RegisteredPsmDisplayNameFormat, psm.PSM), Environment.NewLine });
+                    dlg.ShowDialog();
                 }
             }
 

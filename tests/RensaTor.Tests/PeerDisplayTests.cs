@@ -87,11 +87,21 @@ namespace RensaTor.Tests
         [Fact]
         public void L2CapChannelCarriesDataCreditsAndFiles()
         {
+            Assert.True((m_run.Value("l2cap.noPsm") ?? "").Contains("PSM not registered"), m_run.Describe());
+            m_run.Expect("l2cap.registered", "PSM = 0x0080|PSM = 0x0082");
+            m_run.Expect("l2cap.afterUnregister", "PSM = 0x0080");
+            m_run.Expect("l2cap.refused", "Failed To Add L2CAP Channel|Remote Psm Not Available");
             m_run.Expect("l2cap.added", "1");
             m_run.Expect("l2cap.echo", "01:02:03");
             m_run.Expect("l2cap.fileEcho", "True");
             m_run.Expect("l2cap.saved", "True");
             m_run.Expect("l2cap.removed", "0");
+        }
+
+        [Fact]
+        public void NotificationsOfASecondPeerReachItsTable()
+        {
+            m_run.Expect("secondPeer.notifications", "True");
         }
 
         [Fact]
@@ -183,10 +193,36 @@ namespace RensaTor.Tests
             CloseMessageBoxes();
             ConnectionDetailsJob(peripheral, controller);
             CsvJob(controller);
-            IBelmeRixAutoL2CapPsm psm;
-            Check(gp.RegisterPsm(new BelmeRixAutoL2CapRegisterPsmInfo(0x0080, 2), out psm), "registerPsm");
             CloseMessageBoxes();
             L2CapJob(peripheral, controller);
+            SecondPeerJob(gp, peripheral);
+        }
+
+        /// <summary>Clicks a button that opens a modal dialog, and gives the dialog.</summary>
+        private Form OpenDialog(Func<ToolStripItem> item, string dialog)
+        {
+            m_fmk.Form.BeginInvoke(new Action(() => item().PerformClick()));
+            Form dlg = null;
+            WaitFor(() => (dlg = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == dialog))) != null, 5000);
+            return dlg;
+        }
+
+        private ToolStripItem ToolbarButton(string text)
+        {
+            return All(m_fmk.Form).OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.Text == text);
+        }
+
+        /// <summary>The text of the message box shown over the main window, which is then closed.</summary>
+        private string TakeMessageBox()
+        {
+            Form box = null;
+            WaitFor(() => (box = Ui(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f != m_fmk.Form && f.Enabled))) != null, 5000);
+            if (box == null) return null;
+            // Mono's message box draws its text itself rather than in a label.
+            string text = Ui(() => box.Text + "|" + (box.GetType().Name == "MessageBoxForm" ? Get(box, "msgbox_text")
+                : string.Join("|", All(box).Where(c => !(c is Button)).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t)))));
+            Ui(() => ((Button)(box.AcceptButton ?? All(box).OfType<Button>().First())).PerformClick());
+            return text;
         }
 
         /// <summary>
@@ -438,7 +474,33 @@ namespace RensaTor.Tests
 
         private void L2CapJob(Control peripheral, object controller)
         {
-            Click(peripheral, "m_tsbAddNewChannel");
+            // No PSM registered yet: adding a channel shows the error.
+            m_fmk.Form.BeginInvoke(new Action(() => ((ToolStripItem)Get(peripheral, "m_tsbAddNewChannel")).PerformClick()));
+            Record("l2cap.noPsm", TakeMessageBox());
+            // The profile's Manage PSMs dialog registers two PSMs and unregisters the second.
+            Form psms = OpenDialog(() => ToolbarButton("Manage PSMs"), "BelmeRixManagePsmsDlg");
+            foreach (int psm in new[] { 0x80, 0x82 })
+            {
+                Ui(() => ((NumericUpDown)Get(psms, "m_psmUpDown")).Value = psm);
+                Ui(() => ((NumericUpDown)Get(psms, "m_watermarkUpDown")).Value = 2);
+                Ui(() => ((Button)Get(psms, "m_registerBtn")).PerformClick());
+            }
+            ListBox list = (ListBox)Get(psms, "m_psmListBox");
+            Record("l2cap.registered", Ui(() => string.Join("|", list.Items.Cast<object>().Select(i => list.GetItemText(i)))));
+            Ui(() => list.SelectedIndex = 1);
+            Ui(() => ((Button)Get(psms, "m_unregisterBtn")).PerformClick());
+            Record("l2cap.afterUnregister", Ui(() => string.Join("|", list.Items.Cast<object>().Select(i => list.GetItemText(i)))));
+            Ui(() => ((Button)psms.CancelButton).PerformClick());
+
+            // Add L2CAP Channel asks for the local and the remote PSM; the peer refuses 0x0090.
+            Func<ToolStripItem> add = () => (ToolStripItem)Get(peripheral, "m_tsbAddNewChannel");
+            Form dlg = OpenDialog(add, "BelmeRixL2CapPsmDlg");
+            Ui(() => ((NumericUpDown)Get(dlg, "m_remotePsmUpDown")).Value = 0x90);
+            Ui(() => ((Button)dlg.AcceptButton).PerformClick());
+            Record("l2cap.refused", TakeMessageBox());
+            dlg = OpenDialog(add, "BelmeRixL2CapPsmDlg");
+            Ui(() => ((NumericUpDown)Get(dlg, "m_remotePsmUpDown")).Value = 0x80);
+            Ui(() => ((Button)dlg.AcceptButton).PerformClick());
             WaitFor(() => ((IEnumerable)Get(controller, "L2CapChannels")).Cast<object>().Count() == 1, 5000);
             List<object> channels = ((IEnumerable)Get(controller, "L2CapChannels")).Cast<object>().ToList();
             Record("l2cap.added", channels.Count);
@@ -470,6 +532,39 @@ namespace RensaTor.Tests
             Click(peripheral, "m_tsbRemoveChannel");
             WaitFor(() => !((IEnumerable)Get(controller, "L2CapChannels")).Cast<object>().Any(), 5000);
             Record("l2cap.removed", ((IEnumerable)Get(controller, "L2CapChannels")).Cast<object>().Count());
+        }
+
+        /// <summary>
+        /// The Terminate Connection button closes A's tab; then peer B's notifications reach B's table.
+        /// </summary>
+        private void SecondPeerJob(IBelmeRixAutoGenericGapCentralGattClientProfile gp, Control first)
+        {
+            // The user goes back to the device list and ends the connection there.
+            Ui(() =>
+            {
+                Control c = first;
+                while (!(c is TabControl)) c = c.Parent;
+                ((TabControl)c).SelectedIndex = 0;
+            });
+            Ui(() => ToolbarButton("Terminate Connection").PerformClick());
+            WaitFor(() => Ui(() => !All(m_fmk.Form).Contains(first)), 10000);
+            Check(gp.StartScan(), "scanB");
+            IBelmeRixAutoPeerBleDevice peer = null;
+            WaitFor(() => (peer = gp.PeerBleDevices.FirstOrDefault(d => d.DeviceName == "Stand-in Peripheral B")) != null, 10000);
+            gp.StopScan();
+            IBelmeRixAutoConnectedBleDevice connected;
+            Check(gp.EstablishConnectionWithPeerBleDevice(new BelmeRixEstablishConnectionInfo(peer), out connected), "connectB");
+            Control peripheral = null;
+            WaitFor(() => (peripheral = Ui(() => All(m_fmk.Form).FirstOrDefault(c => c.GetType().Name == "BelmeRixPeripheral" && c != first))) != null, 10000);
+            object controller = Get(peripheral, "m_controller");
+            Click(peripheral, "m_discoverAllAttributesButton");
+            WaitFor(() => (bool)Get(Get(controller, "Pvt_GattDB"), "IsAllAttributesDiscovered"), 20000);
+            Thread.Sleep(500);
+            m_notifications = 0;
+            EventInfo ev = controller.GetType().GetEvent("AttributeValueChanged");
+            ev.AddEventHandler(controller, Delegate.CreateDelegate(ev.EventHandlerType, this, GetType().GetMethod("OnAttributeValueChanged", BindingFlags.Instance | BindingFlags.NonPublic)));
+            Click(peripheral, "m_enableAllNotifications");
+            Record("secondPeer.notifications", WaitFor(() => m_notifications > 2, 5000));
         }
 
         private void CsvJob(object controller)

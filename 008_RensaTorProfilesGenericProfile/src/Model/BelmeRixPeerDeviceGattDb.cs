@@ -2237,14 +2237,14 @@ namespace RensaTor.Profiles.GenericProfile.Model
         }
 
         /// <summary>
-        /// Cancels every pending request whose Sender equals this instance. The result callback
-        /// ignores the outcome.
+        /// Cancels every pending request sent on behalf of the owner, the notification and
+        /// indication listeners included. The result callback ignores the outcome.
         /// </summary>
         void CancelPendingRequests()
         {
             m_communicator.CancelPendingRequestSync(this, new BelmeRixCancelRequestInfo(delegate(IBelmeRixCommandRequest request)
                 {
-                    if(request.Sender.Equals(this))
+                    if(request.Sender.Equals(m_owner))
                     {
                         return true;
                     }

@@ -90,42 +90,13 @@ namespace RensaTor.Tests
             m_data = File.ReadAllText(Path.Combine(m_install, "data.dir"));
         }
 
-        protected override void Drive()
-        {
-            try
-            {
-                DriveSteps();
-            }
-            catch (Exception e)
-            {
-                while (e.InnerException != null) e = e.InnerException;
-                Record("error", e.ToString().Replace("\n", " | "));
-            }
-            finally
-            {
-                Ui(() =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != m_fmk.Form).ToList()) f.Close();
-                });
-                m_fmk.Form.BeginInvoke(new Action(() => m_fmk.Form.Close()));
-            }
-        }
-
         private Control m_view;
         private BelmeRixStandInDongle m_dongle;
 
-        private void DriveSteps()
+        protected override void Drive()
         {
             // The target the start asks for; the generic profile's view then fills the window.
-            Form dlg = null;
-            WaitFor(() => (dlg = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Select BLE Dongle Target"))) != null, 20000);
-            ListBox targets = Ui(() => All(dlg).OfType<ListBox>().First());
-            WaitFor(() => Ui(() => targets.Items.Count) >= 2, 10000);
-            Ui(() =>
-            {
-                targets.SelectedIndex = targets.Items.Cast<object>().ToList().FindIndex(i => i.ToString().Contains("STANDIN2"));
-                All(dlg).OfType<Button>().First(b => b.Text == "&Connect").PerformClick();
-            });
+            PickTarget("STANDIN2");
 
             // The stand-in dongle behind the selected target, to read the rows its peer holds.
             Type transport = Type.GetType("RensaTor.HardwareMgr.Targets.Dongle.BelmeRixDongleTransportPlugin, RensaTorHardwareMgrTargetsDongle", true);

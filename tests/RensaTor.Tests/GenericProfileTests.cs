@@ -642,55 +642,29 @@ namespace RensaTor.Tests
     {
         public RdkTestDriverPlugin() : base("{3C6E1A52-7B8D-4E2F-9A14-5D0C8B7E6F31}", "RdkDriver", "Rdk variant driver plugin") { }
 
-        private void Check(BelmeRixAutoErr err, string step)
-        {
-            Record(step, err.IsOK ? "OK" : err.Message);
-            if (!err.IsOK) throw new InvalidOperationException(step + ": " + err.Message);
-        }
-
         protected override void Drive()
         {
-            try
-            {
-                Type pluginType = Type.GetType("RensaTor.HostEmulator.BelmeRixHostEmulatorPlugin, RensaTorHostEmulator", true);
-                object plugin = pluginType.GetMethod("GetAppPlugin").Invoke(null, null);
-                IBelmeRixAutoHostEmulator he = (IBelmeRixAutoHostEmulator)Call(Get(plugin, "HostEmulator"), "CreateAutomationProxy");
-                System.Windows.Forms.Form dialog = null;
-                WaitFor(() => (dialog = Ui(() => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Modal))) != null, 20000);
-                Ui(() =>
-                {
-                    var targets = All(dialog).OfType<System.Windows.Forms.ListBox>().First();
-                    targets.SelectedIndex = targets.Items.Cast<object>().ToList().FindIndex(i => i.ToString().Contains("STANDIN3"));
-                    ((System.Windows.Forms.Button)dialog.AcceptButton).PerformClick();
-                });
-                IBelmeRixAutoProfile profile = null;
-                WaitFor(() => (profile = he.ProfileMgr.SelectedProfile) != null, 20000);
-                object selected = RensaTor.ProfileMgr.BelmeRixHostProfileMgrPlugin.GetAppPlugin().HostProfileMgr.SelectedProfile;
-                Record("profile", selected.GetType().Name);
-                Record("communicator", Get(Get(selected, "Communicator"), "m_communicator").GetType().Name);
-                IBelmeRixAutoGenericGapCentralGattClientProfile gp = profile.AsGenericGapCentralGattClientProfile;
-                Check(gp.StartScan(), "scan");
-                IBelmeRixAutoPeerBleDevice peer = null;
-                WaitFor(() => (peer = gp.PeerBleDevices.FirstOrDefault(d => d.DeviceName == "Stand-in Peripheral A")) != null, 10000);
-                gp.StopScan();
-                IBelmeRixAutoConnectedBleDevice connected;
-                Check(gp.EstablishConnectionWithPeerBleDevice(new BelmeRixEstablishConnectionInfo(peer), out connected), "connect");
-                IBelmeRixAutoPeerBleDeviceAttrViewer viewer = connected.Display.AsIBelmeRixAutoConnectedPeerDeviceGenericDisplay.AttributeViewer;
-                IEnumerable<IBelmeRixAutoBlePrimaryService> services;
-                Check(viewer.DiscoverAllAttributes(out services), "discover");
-                IBelmeRixAutoBleCharacteristicValue value = services.SelectMany(sv => sv.Characteristics).Select(c => c.CharacteristicValue)
-                    .First(v => v.UUID.IsUUID16Valid && v.UUID.UUID16 == 0xFFF1);
-                Check(viewer.ReadAttributeValue(value), "read");
-                Record("value", string.Join(":", value.Value.Select(b => b.ToString("X2"))));
-            }
-            catch (Exception e)
-            {
-                Record("error", e.ToString().Replace("\n", " | "));
-            }
-            finally
-            {
-                m_fmk.Form.BeginInvoke(new Action(() => m_fmk.Form.Close()));
-            }
+            IBelmeRixAutoHostEmulator he = HostEmulatorAutomation();
+            PickTarget("STANDIN3");
+            IBelmeRixAutoProfile profile = null;
+            WaitFor(() => (profile = he.ProfileMgr.SelectedProfile) != null, 20000);
+            object selected = RensaTor.ProfileMgr.BelmeRixHostProfileMgrPlugin.GetAppPlugin().HostProfileMgr.SelectedProfile;
+            Record("profile", selected.GetType().Name);
+            Record("communicator", Get(Get(selected, "Communicator"), "m_communicator").GetType().Name);
+            IBelmeRixAutoGenericGapCentralGattClientProfile gp = profile.AsGenericGapCentralGattClientProfile;
+            Check(gp.StartScan(), "scan");
+            IBelmeRixAutoPeerBleDevice peer = null;
+            WaitFor(() => (peer = gp.PeerBleDevices.FirstOrDefault(d => d.DeviceName == "Stand-in Peripheral A")) != null, 10000);
+            gp.StopScan();
+            IBelmeRixAutoConnectedBleDevice connected;
+            Check(gp.EstablishConnectionWithPeerBleDevice(new BelmeRixEstablishConnectionInfo(peer), out connected), "connect");
+            IBelmeRixAutoPeerBleDeviceAttrViewer viewer = connected.Display.AsIBelmeRixAutoConnectedPeerDeviceGenericDisplay.AttributeViewer;
+            IEnumerable<IBelmeRixAutoBlePrimaryService> services;
+            Check(viewer.DiscoverAllAttributes(out services), "discover");
+            IBelmeRixAutoBleCharacteristicValue value = services.SelectMany(sv => sv.Characteristics).Select(c => c.CharacteristicValue)
+                .First(v => v.UUID.IsUUID16Valid && v.UUID.UUID16 == 0xFFF1);
+            Check(viewer.ReadAttributeValue(value), "read");
+            Record("value", string.Join(":", value.Value.Select(b => b.ToString("X2"))));
         }
     }
 }
@@ -757,22 +731,6 @@ namespace RensaTor.Tests
         {
         }
 
-        protected override void Drive()
-        {
-            try
-            {
-                DriveSteps();
-            }
-            catch (Exception e)
-            {
-                Record("error", e.ToString().Replace("\n", " | "));
-            }
-            finally
-            {
-                m_fmk.Form.BeginInvoke(new Action(() => m_fmk.Form.Close()));
-            }
-        }
-
         private Form Dialog()
         {
             Form dialog = null;
@@ -780,16 +738,10 @@ namespace RensaTor.Tests
             return dialog;
         }
 
-        private void DriveSteps()
+        protected override void Drive()
         {
             // The user picks the BLE 4.2 dongle in the start dialog.
-            Form start = Dialog();
-            Ui(() =>
-            {
-                ListBox targets = All(start).OfType<ListBox>().First();
-                targets.SelectedIndex = targets.Items.Cast<object>().ToList().FindIndex(i => i.ToString().Contains("BLE 4.2"));
-                ((Button)start.AcceptButton).PerformClick();
-            });
+            PickTarget("BLE 4.2");
             Control view = null;
             WaitFor(() => (view = Ui(() => All(m_fmk.Form).FirstOrDefault(c => c.GetType().Name == "CyneRenView"))) != null, 20000);
             CyneRen profile = (CyneRen)Get(view, "m_profile");
@@ -821,8 +773,7 @@ namespace RensaTor.Tests
             // Connect to peripheral A (by its address: a passive scan gets no scan response with
             // its name) and pair with it; without input or output on this side the pairing needs
             // no passkey. The device list then holds the bonded peer.
-            IBelmeRixAutoGenericGapCentralGattClientProfile gp = ((IBelmeRixAutoHostEmulator)Call(Get(Type.GetType("RensaTor.HostEmulator.BelmeRixHostEmulatorPlugin, RensaTorHostEmulator", true)
-                .GetMethod("GetAppPlugin").Invoke(null, null), "HostEmulator"), "CreateAutomationProxy")).ProfileMgr.SelectedProfile.AsGenericGapCentralGattClientProfile;
+            IBelmeRixAutoGenericGapCentralGattClientProfile gp = HostEmulatorAutomation().ProfileMgr.SelectedProfile.AsGenericGapCentralGattClientProfile;
             gp.StartScan();
             IBelmeRixAutoPeerBleDevice peer = null;
             WaitFor(() => (peer = gp.PeerBleDevices.FirstOrDefault(d => d.BluetoothDeviceAddress.BluetoothDeviceAddress == 0x00A050AA0002UL)) != null, 10000);

@@ -220,50 +220,24 @@ namespace RensaTor.Tests
         {
         }
 
-        private Form OpenForm(Func<Form, bool> match)
-        {
-            Form found = null;
-            WaitFor(() => (found = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(match))) != null, 20000);
-            return found;
-        }
-
         /// <summary>
         /// Waits for the target selection dialog, records its targets and connects to the one
         /// whose name holds <paramref name="pick"/>.
         /// </summary>
         private bool PickTarget(string pick, string key)
         {
-            Form dlg = OpenForm(f => f.Text == "Select BLE Dongle Target");
-            if (dlg == null) return false;
-            ListBox list = Ui(() => All(dlg).OfType<ListBox>().First());
-            WaitFor(() => Ui(() => list.Items.Count) >= 3, 10000);
-            Record(key, Ui(() => string.Join("|", list.Items.Cast<object>().Select(i => i.ToString()))));
-            Ui(() =>
-            {
-                list.SelectedIndex = list.Items.Cast<object>().ToList().FindIndex(i => i.ToString().Contains(pick));
-                All(dlg).OfType<Button>().First(b => b.Text == "&Connect").PerformClick();
-                return 0;
-            });
+            string[] targets = PickTarget(pick);
+            if (targets == null) return false;
+            Record(key, string.Join("|", targets));
             return true;
         }
 
         protected override void Drive()
         {
-            try
-            {
-                if (File.ReadAllText(Path.Combine(m_install, "run.txt")) == "first")
-                    FirstRun();
-                else
-                    SecondRun();
-            }
-            catch (Exception e)
-            {
-                Record("error", e.ToString().Replace("\n", " | "));
-            }
-            finally
-            {
-                m_fmk.Form.BeginInvoke(new Action(() => m_fmk.Form.Close()));
-            }
+            if (File.ReadAllText(Path.Combine(m_install, "run.txt")) == "first")
+                FirstRun();
+            else
+                SecondRun();
         }
 
         private void FirstRun()

@@ -138,37 +138,11 @@ namespace RensaTor.Tests
 
         protected override void Drive()
         {
-            try
-            {
-                DriveSteps();
-            }
-            catch (Exception e)
-            {
-                Record("error", e.ToString().Replace("\n", " | "));
-            }
-            finally
-            {
-                m_fmk.Form.BeginInvoke(new Action(() => m_fmk.Form.Close()));
-            }
-        }
-
-        private void DriveSteps()
-        {
             // Target and profile: the start dialog asks for the dongle (with no script attached);
             // the user picks the BLE 4.2 dongle and connects. Until the dialog closes its modal
             // loop keeps the main window disabled, and a disabled button does not click.
-            Type pluginType = Type.GetType("RensaTor.HostEmulator.BelmeRixHostEmulatorPlugin, RensaTorHostEmulator", true);
-            object plugin = pluginType.GetMethod("GetAppPlugin").Invoke(null, null);
-            IBelmeRixAutoHostEmulator he = (IBelmeRixAutoHostEmulator)Call(Get(plugin, "HostEmulator"), "CreateAutomationProxy");
-            Form dialog = null;
-            WaitFor(() => (dialog = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal))) != null, 20000);
-            Record("targets", Ui(() => string.Join(" ; ", All(dialog).OfType<ListBox>().First().Items.Cast<object>())));
-            Ui(() =>
-            {
-                ListBox targets = All(dialog).OfType<ListBox>().First();
-                targets.SelectedIndex = targets.Items.Cast<object>().ToList().FindIndex(i => i.ToString().Contains("BLE 4.2"));
-                ((Button)dialog.AcceptButton).PerformClick();
-            });
+            IBelmeRixAutoHostEmulator he = HostEmulatorAutomation();
+            Record("targets", string.Join(" ; ", PickTarget("BLE 4.2")));
             IBelmeRixAutoProfile profile = null;
             Record("selectProfile", WaitFor(() => (profile = he.ProfileMgr.SelectedProfile) != null, 20000));
             IBelmeRixAutoGenericGapCentralGattClientProfile gp = profile.AsGenericGapCentralGattClientProfile;
@@ -239,12 +213,6 @@ namespace RensaTor.Tests
                     Ui(() => ((Button)box.AcceptButton).PerformClick());
                 return box == null;
             }, 20000);
-        }
-
-        private void Check(BelmeRixAutoErr err, string step)
-        {
-            Record(step, err.IsOK ? "OK" : err.Message);
-            if (!err.IsOK) throw new InvalidOperationException(step + ": " + err.Message);
         }
 
         private IEnumerable<IBelmeRixAutoBleAttr> Attributes(object controller)

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using RensaTor.Automation;
 using RensaTor.Common.Base;
 using RensaTor.Framework;
 using Xunit;
@@ -141,7 +142,32 @@ namespace RensaTor.Tests
         {
             m_fmk = framework;
             m_install = CyApp.GetCurrentApp().InstallLocation;
-            framework.Form.Shown += (s, e) => new Thread(Drive) { IsBackground = true }.Start();
+            framework.Form.Shown += (s, e) => new Thread(Run) { IsBackground = true }.Start();
+        }
+
+        /// <summary>
+        /// Drives the program; what throws is recorded as the error, and at the end the dialogs
+        /// still open and the main window are closed.
+        /// </summary>
+        private void Run()
+        {
+            try
+            {
+                Drive();
+            }
+            catch (Exception e)
+            {
+                while (e.InnerException != null) e = e.InnerException;
+                Record("error", e.ToString().Replace("\n", " | "));
+            }
+            finally
+            {
+                Ui(() =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != m_fmk.Form).ToList()) f.Close();
+                });
+                m_fmk.Form.BeginInvoke(new Action(() => m_fmk.Form.Close()));
+            }
         }
 
         public void PostPluginsLoadedInit() { }
@@ -199,6 +225,54 @@ namespace RensaTor.Tests
                 if (m != null) return m.Invoke(o, args);
             }
             throw new MissingMethodException(o.GetType().Name, name);
+        }
+
+        /// <summary>
+        /// Waits up to 20 s for an open form that matches; null where none came.
+        /// </summary>
+        protected Form OpenForm(Func<Form, bool> match)
+        {
+            Form found = null;
+            WaitFor(() => (found = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(match))) != null, 20000);
+            return found;
+        }
+
+        /// <summary>
+        /// Waits for the start dialog that asks for the dongle target to list the three stand-in
+        /// dongles, and connects to the one whose name holds <paramref name="pick"/>. Returns the
+        /// names listed, or null where no dialog came.
+        /// </summary>
+        protected string[] PickTarget(string pick)
+        {
+            Form dlg = OpenForm(f => f.Text == "Select BLE Dongle Target");
+            if (dlg == null) return null;
+            ListBox list = Ui(() => All(dlg).OfType<ListBox>().First());
+            WaitFor(() => Ui(() => list.Items.Count) >= 3, 10000);
+            return Ui(() =>
+            {
+                string[] names = list.Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                list.SelectedIndex = Array.FindIndex(names, n => n.Contains(pick));
+                ((Button)dlg.AcceptButton).PerformClick();
+                return names;
+            });
+        }
+
+        /// <summary>
+        /// The host emulator's automation interface, as a script gets it.
+        /// </summary>
+        protected static IBelmeRixAutoHostEmulator HostEmulatorAutomation()
+        {
+            object plugin = Type.GetType("RensaTor.HostEmulator.BelmeRixHostEmulatorPlugin, RensaTorHostEmulator", true).GetMethod("GetAppPlugin").Invoke(null, null);
+            return (IBelmeRixAutoHostEmulator)Call(Get(plugin, "HostEmulator"), "CreateAutomationProxy");
+        }
+
+        /// <summary>
+        /// Records the outcome of an automation step; a failed step ends the drive.
+        /// </summary>
+        protected void Check(BelmeRixAutoErr err, string step)
+        {
+            Record(step, err.IsOK ? "OK" : err.Message);
+            if (!err.IsOK) throw new InvalidOperationException(step + ": " + err.Message);
         }
 
         protected static IEnumerable<Control> All(Control parent)

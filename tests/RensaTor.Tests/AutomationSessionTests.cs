@@ -53,32 +53,13 @@ namespace RensaTor.Tests
                 "<plugins xmlns=\"http://vendor.example/xsd/cyplugins\">\n" +
                 "  <plugin assembly=\"RensaTor.Tests.dll\" classname=\"" + typeof(AutomationSessionTestPlugin).FullName + "\" />\n" +
                 "</plugins>\n");
-            ProcessStartInfo psi = new ProcessStartInfo("mono");
-            psi.Arguments = string.Format("\"{0}\" \"{1}\"", Path.Combine(m_install, "bin/AutomationExample.exe"), Path.Combine(m_install, "log.txt"));
+            ProcessStartInfo psi = ProgramRun.MonoStart(Path.Combine(m_install, "bin/AutomationExample.exe"), "\"" + Path.Combine(m_install, "log.txt") + "\"");
             // Under Mono the app's domain resolves its assemblies only when the script runs from
             // the folder of rensator.exe (the launcher puts the current folder on its probing path).
             psi.WorkingDirectory = Path.Combine(m_install, "bin");
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            psi.RedirectStandardError = true;
-            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             StringBuilder text = new StringBuilder();
-            bool exited;
-            using (Process p = new Process())
-            {
-                p.StartInfo = psi;
-                p.OutputDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
-                p.ErrorDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
-                p.Start();
-                p.BeginOutputReadLine();
-                p.BeginErrorReadLine();
-                exited = p.WaitForExit(60000);
-                if (!exited)
-                {
-                    p.Kill();
-                }
-                p.WaitForExit();
-            }
+            int exitCode;
+            bool exited = ProgramRun.RunMono(psi, 60000, text, out exitCode);
             output = text.ToString();
             return exited;
         }
@@ -135,30 +116,11 @@ namespace RensaTor.Tests
                 repo = Path.GetDirectoryName(repo.TrimEnd('/'));
             }
             string bin = Path.Combine(repo, "out/bin");
-            ProcessStartInfo psi = new ProcessStartInfo("mono");
-            psi.Arguments = string.Format("\"{0}\" \"{1}\"", Path.Combine(bin, "AutomationExample.exe"), LogFile);
+            ProcessStartInfo psi = ProgramRun.MonoStart(Path.Combine(bin, "AutomationExample.exe"), "\"" + LogFile + "\"");
             psi.WorkingDirectory = bin;
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            psi.RedirectStandardError = true;
-            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             StringBuilder text = new StringBuilder();
-            using (Process p = new Process())
-            {
-                p.StartInfo = psi;
-                p.OutputDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
-                p.ErrorDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
-                p.Start();
-                p.BeginOutputReadLine();
-                p.BeginErrorReadLine();
-                Exited = p.WaitForExit(120000);
-                if (!Exited)
-                {
-                    p.Kill();
-                }
-                p.WaitForExit();
-                Exited = Exited && p.ExitCode == 0;
-            }
+            int exitCode;
+            Exited = ProgramRun.RunMono(psi, 120000, text, out exitCode) && exitCode == 0;
             Output = text.ToString();
         }
 

@@ -74,37 +74,13 @@ namespace RensaTor.Tests
             string result = Path.Combine(m_install, "result.txt");
             File.Delete(result);
 
-            ProcessStartInfo psi = new ProcessStartInfo("mono");
-            psi.Arguments = string.Format("\"{0}\" -.appdatapath \"{1}\" {2}", Path.Combine(m_install, "bin/rensator.exe"), Path.Combine(m_install, "data"), string.Join(" ", args));
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            psi.RedirectStandardError = true;
-            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            ProcessStartInfo psi = ProgramRun.MonoStart(Path.Combine(m_install, "bin/rensator.exe"),
+                string.Format("-.appdatapath \"{0}\" {1}", Path.Combine(m_install, "data"), string.Join(" ", args)));
             // A file opener that a test puts in opener/ is found first.
             psi.EnvironmentVariables["PATH"] = Path.Combine(m_install, "opener") + ":" + Environment.GetEnvironmentVariable("PATH");
             StringBuilder text = new StringBuilder();
-            using (Process p = new Process())
-            {
-                p.StartInfo = psi;
-                p.OutputDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
-                p.ErrorDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
-                p.Start();
-                p.BeginOutputReadLine();
-                p.BeginErrorReadLine();
-                Stopwatch sw = Stopwatch.StartNew();
-                while (!p.WaitForExit(200) && sw.Elapsed < TimeSpan.FromSeconds(90))
-                {
-                    lock (text)
-                    {
-                        if (waitFor != null && text.ToString().Contains(waitFor)) break;
-                    }
-                }
-                if (!p.HasExited)
-                {
-                    p.Kill();
-                }
-                p.WaitForExit();
-            }
+            int exitCode;
+            ProgramRun.RunMono(psi, 90000, text, out exitCode, t => waitFor != null && t.Contains(waitFor));
             output = text.ToString();
             return File.Exists(result) ? File.ReadAllLines(result).ToList() : new List<string>();
         }

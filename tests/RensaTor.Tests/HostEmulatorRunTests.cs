@@ -86,28 +86,10 @@ namespace RensaTor.Tests
         private void Start(string run)
         {
             File.WriteAllText(Path.Combine(Install, "run.txt"), run);
-            ProcessStartInfo psi = new ProcessStartInfo("mono");
-            psi.Arguments = string.Format("\"{0}\" -.appdatapath \"{1}\"", Path.Combine(Install, "bin/rensator.exe"), Path.Combine(Install, "data"));
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            psi.RedirectStandardError = true;
-            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-            using (Process p = new Process())
-            {
-                p.StartInfo = psi;
-                p.OutputDataReceived += (s, e) => { lock (Output) Output.AppendLine(e.Data); };
-                p.ErrorDataReceived += (s, e) => { lock (Output) Output.AppendLine(e.Data); };
-                p.Start();
-                p.BeginOutputReadLine();
-                p.BeginErrorReadLine();
-                bool exited = p.WaitForExit(120000);
-                if (!exited)
-                {
-                    p.Kill();
-                }
-                p.WaitForExit();
-                Lines.Add("exit." + run + "=" + exited);
-            }
+            int exitCode;
+            bool exited = ProgramRun.RunMono(ProgramRun.MonoStart(Path.Combine(Install, "bin/rensator.exe"), string.Format("-.appdatapath \"{0}\"", Path.Combine(Install, "data"))),
+                120000, Output, out exitCode);
+            Lines.Add("exit." + run + "=" + exited);
         }
 
         public string Value(string key)

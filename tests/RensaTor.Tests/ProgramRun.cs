@@ -71,13 +71,35 @@ namespace RensaTor.Tests
                 }
             }
 
-            ProcessStartInfo psi = new ProcessStartInfo("mono");
-            psi.Arguments = string.Format("\"{0}\" -.appdatapath \"{1}\"", Path.Combine(Install, "bin/rensator.exe"), Path.Combine(Install, "data"));
+            StringBuilder text = new StringBuilder();
+            int exitCode;
+            RunMono(MonoStart(Path.Combine(Install, "bin/rensator.exe"), string.Format("-.appdatapath \"{0}\"", Path.Combine(Install, "data"))), 120000, text, out exitCode);
+            Output = text.ToString();
+            string result = Path.Combine(Install, "result.txt");
+            if (File.Exists(result)) Lines.AddRange(File.ReadAllLines(result));
+        }
+
+        /// <summary>
+        /// How mono starts an exe with the given arguments: MONO_IOMAP=all, standard output and
+        /// error read by the test.
+        /// </summary>
+        public static ProcessStartInfo MonoStart(string exe, string arguments)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + arguments);
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = true;
             psi.RedirectStandardError = true;
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-            StringBuilder text = new StringBuilder();
+            return psi;
+        }
+
+        /// <summary>
+        /// Runs the process, its standard output and error going into <paramref name="text"/>; it
+        /// is killed when it runs past <paramref name="ms"/>, or once <paramref name="done"/> holds
+        /// for the text so far. Returns whether it exited by itself, with its exit code.
+        /// </summary>
+        public static bool RunMono(ProcessStartInfo psi, int ms, StringBuilder text, out int exitCode, Func<string, bool> done = null)
+        {
             using (Process p = new Process())
             {
                 p.StartInfo = psi;
@@ -86,15 +108,23 @@ namespace RensaTor.Tests
                 p.Start();
                 p.BeginOutputReadLine();
                 p.BeginErrorReadLine();
-                if (!p.WaitForExit(120000))
+                Stopwatch sw = Stopwatch.StartNew();
+                while (!p.WaitForExit(200) && sw.ElapsedMilliseconds < ms)
+                {
+                    lock (text)
+                    {
+                        if (done != null && done(text.ToString())) break;
+                    }
+                }
+                bool exited = p.HasExited;
+                if (!exited)
                 {
                     p.Kill();
                 }
-                p.WaitForExit(10000);
+                p.WaitForExit();
+                exitCode = exited ? p.ExitCode : -1;
+                return exited;
             }
-            lock (text) Output = text.ToString();
-            string result = Path.Combine(Install, "result.txt");
-            if (File.Exists(result)) Lines.AddRange(File.ReadAllLines(result));
         }
 
         public string Value(string key)

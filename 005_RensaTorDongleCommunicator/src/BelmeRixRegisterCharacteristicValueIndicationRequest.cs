@@ -5,7 +5,7 @@ using RensaTor.Common.Hardware;
 namespace RensaTor.DongleCommunicator
 {
     /// <summary>
-    /// A standing listener that passes every characteristic value indication to the callback; no
+    /// A standing listener that passes every characteristic value indication of its connection to the callback; no
     /// command is sent.
     /// </summary>
     public class BelmeRixRegisterCharacteristicValueIndicationRequest<Ttag> : BelmeRixDongleRequestBase<BelmeRixCmdRegisterCharacteristicValueIndication, Ttag>
@@ -42,9 +42,13 @@ namespace RensaTor.DongleCommunicator
             // packet is not forwarded.
             TryGetTypeFromOpCode(packet.OpCode, out type);
 
-            // Only indications are forwarded; notifications and other events are left for other
-            // handlers.
-            if (type == typeof(BelmeRixEvtCharacteristicValueIndication))
+            // Only the indications of the connection this listener was registered for are forwarded;
+            // other packets are left, not marked as handled, for the next listener.
+            int offset = 0;
+            BelmeRixEvtCharacteristicValueIndication evt;
+            if (type == typeof(BelmeRixEvtCharacteristicValueIndication)
+                && BelmeRixEvtCharacteristicValueIndication.Create(packet.ParamsPayload, ref offset, out evt)
+                && evt.ConnectionHandle.Value == m_requestInfo.ConnectionHandle.Value)
             {
                 var ioResult = new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData);
                 Callback(packet, ioResult);

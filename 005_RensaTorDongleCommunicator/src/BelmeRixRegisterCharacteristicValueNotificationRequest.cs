@@ -5,7 +5,7 @@ using RensaTor.Common.Hardware;
 namespace RensaTor.DongleCommunicator
 {
     /// <summary>
-    /// A standing listener that passes every characteristic value notification to the callback; no
+    /// A standing listener that passes every characteristic value notification of its connection to the callback; no
     /// command is sent.
     /// </summary>
     public class BelmeRixRegisterCharacteristicValueNotificationRequest<Ttag> : BelmeRixDongleRequestBase<BelmeRixCmdRegisterCharacteristicValueNotification, Ttag>
@@ -42,9 +42,13 @@ namespace RensaTor.DongleCommunicator
             // packet is not forwarded.
             TryGetTypeFromOpCode(packet.OpCode, out type);
 
-            // Only notifications are forwarded; the other packets fall through without being
-            // marked as handled.
-            if (type == typeof(BelmeRixEvtCharacteristicValueNotification))
+            // Only the notifications of the connection this listener was registered for are forwarded;
+            // other packets are left, not marked as handled, for the next listener.
+            int offset = 0;
+            BelmeRixEvtCharacteristicValueNotification evt;
+            if (type == typeof(BelmeRixEvtCharacteristicValueNotification)
+                && BelmeRixEvtCharacteristicValueNotification.Create(packet.ParamsPayload, ref offset, out evt)
+                && evt.ConnectionHandle.Value == m_requestInfo.ConnectionHandle.Value)
             {
                 var ioResult = new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData);
                 Callback(packet, ioResult);

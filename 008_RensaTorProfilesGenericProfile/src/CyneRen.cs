@@ -249,6 +249,8 @@ namespace RensaTor.Profiles.GenericProfile
 
             protected void ConfigureMasterSettingsHandler(object sender, BelmeRixCommandClickedEventArgs e)
             {
+                // The pages open on what the profile holds, so edits closed without OK are gone.
+                m_profile.LoadProfileConfigSettings();
                 using (BelmeRixGenericMasterConfigDlg dlg = new BelmeRixGenericMasterConfigDlg(m_profile))
                 {
                     // The pages change as the user edits them; OK sends the changed ones to the dongle.
@@ -693,6 +695,14 @@ namespace RensaTor.Profiles.GenericProfile
             foreach (BelmeRixConfigProviderGroup group in m_configProviderGroups)
             {
                 group.RestoreDefaults(insensitiveConfigPageName);
+            }
+        }
+
+        public void LoadProfileConfigSettings()
+        {
+            foreach (BelmeRixConfigProviderGroup group in m_configProviderGroups)
+            {
+                group.LoadConfigSettings();
             }
         }
 

@@ -707,6 +707,13 @@ namespace RensaTor.Tests
         }
 
         [Fact]
+        public void AMasterSettingClosedWithCloseIsNotSentNorShownAgain()
+        {
+            m_run.Expect("settings.reopenedScanInterval", "160");
+            m_run.Expect("settings.scanAfterClose", "160");
+        }
+
+        [Fact]
         public void ABondedPeerShowsItsIdentityAndCanBeAddedToTheResolvingList()
         {
             // A public address is its own identity.
@@ -769,6 +776,26 @@ namespace RensaTor.Tests
             WaitFor(() => gap.ScanInterval == 160 && gap.ConnectionSupervisionTimeout == 200, 5000);
             Record("settings.scan", gap.ScanInterval + " " + gap.ScanWindow + " " + (byte)gap.ScanType);
             Record("settings.connection", gap.MaximumConnectionInterval + " " + gap.ConnectionSupervisionTimeout);
+
+            // Scan interval 300 ms, then Close: nothing is sent, and the dialog opens again on what
+            // the profile holds, so an OK with nothing changed sends no 300 ms either.
+            m_fmk.Form.BeginInvoke(new Action(() => toolbar[0].PerformClick()));
+            dialog = Dialog();
+            Ui(() =>
+            {
+                page("Scan").SetPropertyValue("Scan Interval", (ushort)480);
+                ((Button)Get(dialog, "m_closeBtn")).PerformClick();
+            });
+            WaitFor(() => Ui(() => !Application.OpenForms.Cast<Form>().Any(f => f.Modal)), 5000);
+            m_fmk.Form.BeginInvoke(new Action(() => toolbar[0].PerformClick()));
+            dialog = Dialog();
+            object shown = null;
+            Ui(() => page("Scan").GetPropertyObject("Scan Interval", out shown));
+            Record("settings.reopenedScanInterval", shown);
+            Ui(() => ((Button)Get(dialog, "m_applyBtn")).PerformClick());
+            Ui(() => m_fmk.RaiseCommand(CyneRenCommands.GetScanParameters, null, new BelmeRixCommandClickedEventArgs(CyneRenCommands.GetScanParameters)));
+            WaitFor(() => gap.ScanInterval != 160, 2000);
+            Record("settings.scanAfterClose", gap.ScanInterval);
 
             // Connect to peripheral A (by its address: a passive scan gets no scan response with
             // its name) and pair with it; without input or output on this side the pairing needs

@@ -105,6 +105,14 @@ namespace RensaTor.Tests
         }
 
         [Fact]
+        public void TwoConnectedPeersEachGetOnlyTheirOwnNotifications()
+        {
+            m_run.Expect("twoPeers.aHasFff1", "True");
+            m_run.Expect("twoPeers.aHasHeartRate", "False");
+            m_run.Expect("twoPeers.bNotified", m_run.Value("twoPeers.bHeartRate"));
+        }
+
+        [Fact]
         public void AttributeTableExportsToCsv()
         {
             m_run.Expect("csv.header", "Handle,UUID,UUID Description,Value");
@@ -169,7 +177,7 @@ namespace RensaTor.Tests
             CsvJob(controller);
             CloseMessageBoxes();
             L2CapJob(peripheral, controller);
-            SecondPeerJob(gp, peripheral);
+            TwoPeersJob(gp, SecondPeerJob(gp, peripheral));
         }
 
         /// <summary>Clicks a button that opens a modal dialog, and gives the dialog.</summary>
@@ -505,7 +513,7 @@ namespace RensaTor.Tests
         /// <summary>
         /// The Terminate Connection button closes A's tab; then peer B's notifications reach B's table.
         /// </summary>
-        private void SecondPeerJob(IBelmeRixAutoGenericGapCentralGattClientProfile gp, Control first)
+        private Control SecondPeerJob(IBelmeRixAutoGenericGapCentralGattClientProfile gp, Control first)
         {
             // The user goes back to the device list and ends the connection there.
             Ui(() =>
@@ -533,6 +541,57 @@ namespace RensaTor.Tests
             ev.AddEventHandler(controller, Delegate.CreateDelegate(ev.EventHandlerType, this, GetType().GetMethod("OnAttributeValueChanged", BindingFlags.Instance | BindingFlags.NonPublic)));
             Click(peripheral, "m_enableAllNotifications");
             Record("secondPeer.notifications", WaitFor(() => m_notifications > 2, 5000));
+            return peripheral;
+        }
+
+        private readonly Dictionary<object, HashSet<ushort>> m_notified = new Dictionary<object, HashSet<ushort>>();
+
+        private void OnPeerValueChanged(object sender, EventArgs e)
+        {
+            lock (m_notified)
+                foreach (object ca in (IEnumerable)Get(e, "ModifiedAttributes"))
+                {
+                    object type = Get(ca, "ChangeType");
+                    if (Convert.ToInt32(type) == Convert.ToInt32(Enum.Parse(type.GetType(), "NOTIFICATION")))
+                        m_notified[sender].Add(((IBelmeRixAutoBleAttr)Get(ca, "Attribute")).Handle);
+                }
+        }
+
+        /// <summary>
+        /// B stays connected with its notifications on, and A connects again: each peer's
+        /// notifications reach its own table and not the other's.
+        /// </summary>
+        private void TwoPeersJob(IBelmeRixAutoGenericGapCentralGattClientProfile gp, Control second)
+        {
+            Check(gp.StartScan(), "scanA");
+            IBelmeRixAutoPeerBleDevice peer = null;
+            WaitFor(() => (peer = gp.PeerBleDevices.FirstOrDefault(d => d.DeviceName == "Stand-in Peripheral A")) != null, 10000);
+            gp.StopScan();
+            IBelmeRixAutoConnectedBleDevice connected;
+            Check(gp.EstablishConnectionWithPeerBleDevice(new BelmeRixEstablishConnectionInfo(peer), out connected), "connectA");
+            Control peripheral = null;
+            WaitFor(() => (peripheral = Ui(() => All(m_fmk.Form).FirstOrDefault(c => c.GetType().Name == "BelmeRixPeripheral" && c != second))) != null, 10000);
+            object controller = Get(peripheral, "m_controller"), controllerB = Get(second, "m_controller");
+            Click(peripheral, "m_discoverAllAttributesButton");
+            WaitFor(() => (bool)Get(Get(controller, "Pvt_GattDB"), "IsAllAttributesDiscovered"), 20000);
+            Thread.Sleep(500);
+            EventInfo ev = controller.GetType().GetEvent("AttributeValueChanged");
+            foreach (object c in new[] { controller, controllerB })
+            {
+                m_notified[c] = new HashSet<ushort>();
+                ev.AddEventHandler(c, Delegate.CreateDelegate(ev.EventHandlerType, this, GetType().GetMethod("OnPeerValueChanged", BindingFlags.Instance | BindingFlags.NonPublic)));
+            }
+            Click(peripheral, "m_enableAllNotifications");
+            ushort fff1 = ValueOf(controller, 0xFFF1).Handle, heartRate = ValueOf(controllerB, 0x2A37).Handle;
+            WaitFor(() => { lock (m_notified) return m_notified[controller].Contains(fff1) && m_notified[controllerB].Contains(heartRate); }, 5000);
+            Thread.Sleep(1000);
+            lock (m_notified)
+            {
+                Record("twoPeers.aHasFff1", m_notified[controller].Contains(fff1));
+                Record("twoPeers.aHasHeartRate", m_notified[controller].Contains(heartRate));
+                Record("twoPeers.bNotified", string.Join("|", m_notified[controllerB].OrderBy(h => h)));
+                Record("twoPeers.bHeartRate", heartRate);
+            }
         }
 
         private void CsvJob(object controller)

@@ -228,7 +228,9 @@ namespace RensaTor.Tests
             Stopwatch sw = Stopwatch.StartNew();
             while (sw.ElapsedMilliseconds < ms)
             {
-                if (condition()) return true;
+                // An automation list read while the dongle's thread changes it comes back null
+                // (the API's answer to a failed call); the next poll reads it again.
+                try { if (condition()) return true; } catch (ArgumentNullException) { }
                 Thread.Sleep(50);
             }
             return condition();

@@ -752,7 +752,9 @@ namespace RensaTor.Tests
             Control view = null;
             WaitFor(() => (view = Ui(() => All(m_fmk.Form).FirstOrDefault(c => c.GetType().Name == "CyneRenView"))) != null, 20000);
             CyneRen profile = (CyneRen)Get(view, "m_profile");
-            WaitFor(() => profile.MasterGapSettings.ScanInterval == 0x10, 10000);
+            // The dialog opens on what the profile holds: the user opens it once the settings the
+            // profile sent at start are read back (an encryption key size of 0 is not read yet).
+            WaitFor(() => profile.MasterGapSettings.ScanInterval == 0x10 && profile.MasterGapSettings.EncryptionKeySize != 0, 10000);
             List<ToolStripItem> toolbar = ((IEnumerable)Get(profile, "m_toolbarButtons")).Cast<ToolStripItem>().ToList();
 
             // Configure Master Settings: scan 100 ms / 50 ms passive, connection interval up to

@@ -524,23 +524,31 @@ namespace RensaTor.Tests
             });
             Ui(() => ToolbarButton("Terminate Connection").PerformClick());
             WaitFor(() => Ui(() => !All(m_fmk.Form).Contains(first)), 10000);
-            Check(gp.StartScan(), "scanB");
-            IBelmeRixAutoPeerBleDevice peer = null;
-            WaitFor(() => (peer = gp.PeerBleDevices.FirstOrDefault(d => d.DeviceName == "Stand-in Peripheral B")) != null, 10000);
-            gp.StopScan();
-            IBelmeRixAutoConnectedBleDevice connected;
-            Check(gp.EstablishConnectionWithPeerBleDevice(new BelmeRixEstablishConnectionInfo(peer), out connected), "connectB");
-            Control peripheral = null;
-            WaitFor(() => (peripheral = Ui(() => All(m_fmk.Form).FirstOrDefault(c => c.GetType().Name == "BelmeRixPeripheral" && c != first))) != null, 10000);
+            Control peripheral = ConnectAndDiscover(gp, "B", first);
             object controller = Get(peripheral, "m_controller");
-            Click(peripheral, "m_discoverAllAttributesButton");
-            WaitFor(() => (bool)Get(Get(controller, "Pvt_GattDB"), "IsAllAttributesDiscovered"), 20000);
-            Thread.Sleep(500);
             m_notifications = 0;
             EventInfo ev = controller.GetType().GetEvent("AttributeValueChanged");
             ev.AddEventHandler(controller, Delegate.CreateDelegate(ev.EventHandlerType, this, GetType().GetMethod("OnAttributeValueChanged", BindingFlags.Instance | BindingFlags.NonPublic)));
             Click(peripheral, "m_enableAllNotifications");
             Record("secondPeer.notifications", WaitFor(() => m_notifications > 2, 5000));
+            return peripheral;
+        }
+
+        /// <summary>Scans for stand-in peripheral A or B, connects, and discovers its attributes in its new tab.</summary>
+        private Control ConnectAndDiscover(IBelmeRixAutoGenericGapCentralGattClientProfile gp, string name, Control other)
+        {
+            Check(gp.StartScan(), "scan" + name);
+            IBelmeRixAutoPeerBleDevice peer = null;
+            WaitFor(() => (peer = gp.PeerBleDevices.FirstOrDefault(d => d.DeviceName == "Stand-in Peripheral " + name)) != null, 10000);
+            gp.StopScan();
+            IBelmeRixAutoConnectedBleDevice connected;
+            Check(gp.EstablishConnectionWithPeerBleDevice(new BelmeRixEstablishConnectionInfo(peer), out connected), "connect" + name);
+            Control peripheral = null;
+            WaitFor(() => (peripheral = Ui(() => All(m_fmk.Form).FirstOrDefault(c => c.GetType().Name == "BelmeRixPeripheral" && c != other))) != null, 10000);
+            object controller = Get(peripheral, "m_controller");
+            Click(peripheral, "m_discoverAllAttributesButton");
+            WaitFor(() => (bool)Get(Get(controller, "Pvt_GattDB"), "IsAllAttributesDiscovered"), 20000);
+            Thread.Sleep(500);
             return peripheral;
         }
 
@@ -563,18 +571,8 @@ namespace RensaTor.Tests
         /// </summary>
         private void TwoPeersJob(IBelmeRixAutoGenericGapCentralGattClientProfile gp, Control second)
         {
-            Check(gp.StartScan(), "scanA");
-            IBelmeRixAutoPeerBleDevice peer = null;
-            WaitFor(() => (peer = gp.PeerBleDevices.FirstOrDefault(d => d.DeviceName == "Stand-in Peripheral A")) != null, 10000);
-            gp.StopScan();
-            IBelmeRixAutoConnectedBleDevice connected;
-            Check(gp.EstablishConnectionWithPeerBleDevice(new BelmeRixEstablishConnectionInfo(peer), out connected), "connectA");
-            Control peripheral = null;
-            WaitFor(() => (peripheral = Ui(() => All(m_fmk.Form).FirstOrDefault(c => c.GetType().Name == "BelmeRixPeripheral" && c != second))) != null, 10000);
+            Control peripheral = ConnectAndDiscover(gp, "A", second);
             object controller = Get(peripheral, "m_controller"), controllerB = Get(second, "m_controller");
-            Click(peripheral, "m_discoverAllAttributesButton");
-            WaitFor(() => (bool)Get(Get(controller, "Pvt_GattDB"), "IsAllAttributesDiscovered"), 20000);
-            Thread.Sleep(500);
             EventInfo ev = controller.GetType().GetEvent("AttributeValueChanged");
             foreach (object c in new[] { controller, controllerB })
             {

@@ -759,8 +759,12 @@ namespace RensaTor.Tests
 
             // Configure Master Settings: scan 100 ms / 50 ms passive, connection interval up to
             // 50 ms, supervision timeout 2000 ms; OK. Get Scan/Connection Parameters read them back.
-            m_fmk.Form.BeginInvoke(new Action(() => toolbar[0].PerformClick()));
-            Form dialog = Dialog();
+            Func<Form> openSettings = () =>
+            {
+                m_fmk.Form.BeginInvoke(new Action(() => toolbar[0].PerformClick()));
+                return Dialog();
+            };
+            Form dialog = openSettings();
             Func<string, CyPropBag> page = name => profile.ConfigProviderGroups.SelectMany(g => g)
                 .SelectMany(p => ((CyneRenConfigProvider)p.Value).ConfigPages).Single(p => p.Key == name).Value.Page;
             Ui(() =>
@@ -781,16 +785,14 @@ namespace RensaTor.Tests
 
             // Scan interval 300 ms, then Close: nothing is sent, and the dialog opens again on what
             // the profile holds, so an OK with nothing changed sends no 300 ms either.
-            m_fmk.Form.BeginInvoke(new Action(() => toolbar[0].PerformClick()));
-            dialog = Dialog();
+            dialog = openSettings();
             Ui(() =>
             {
                 page("Scan").SetPropertyValue("Scan Interval", (ushort)480);
                 ((Button)Get(dialog, "m_closeBtn")).PerformClick();
             });
             WaitFor(() => Ui(() => !Application.OpenForms.Cast<Form>().Any(f => f.Modal)), 5000);
-            m_fmk.Form.BeginInvoke(new Action(() => toolbar[0].PerformClick()));
-            dialog = Dialog();
+            dialog = openSettings();
             object shown = null;
             Ui(() => page("Scan").GetPropertyObject("Scan Interval", out shown));
             Record("settings.reopenedScanInterval", shown);

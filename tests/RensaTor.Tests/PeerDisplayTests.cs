@@ -344,13 +344,22 @@ namespace RensaTor.Tests
 
         private int m_notifications;
 
+        /// <summary>The handles each tracked peer's table was notified of (TwoPeersJob).</summary>
+        private readonly Dictionary<object, HashSet<ushort>> m_notified = new Dictionary<object, HashSet<ushort>>();
+
         private void OnAttributeValueChanged(object sender, EventArgs e)
         {
             foreach (object ca in (IEnumerable)Get(e, "ModifiedAttributes"))
             {
                 object type = Get(ca, "ChangeType");
                 if (Convert.ToInt32(type) == Convert.ToInt32(Enum.Parse(type.GetType(), "NOTIFICATION")))
+                {
                     Interlocked.Increment(ref m_notifications);
+                    HashSet<ushort> handles;
+                    lock (m_notified)
+                        if (m_notified.TryGetValue(sender, out handles))
+                            handles.Add(((IBelmeRixAutoBleAttr)Get(ca, "Attribute")).Handle);
+                }
             }
         }
 
@@ -552,19 +561,6 @@ namespace RensaTor.Tests
             return peripheral;
         }
 
-        private readonly Dictionary<object, HashSet<ushort>> m_notified = new Dictionary<object, HashSet<ushort>>();
-
-        private void OnPeerValueChanged(object sender, EventArgs e)
-        {
-            lock (m_notified)
-                foreach (object ca in (IEnumerable)Get(e, "ModifiedAttributes"))
-                {
-                    object type = Get(ca, "ChangeType");
-                    if (Convert.ToInt32(type) == Convert.ToInt32(Enum.Parse(type.GetType(), "NOTIFICATION")))
-                        m_notified[sender].Add(((IBelmeRixAutoBleAttr)Get(ca, "Attribute")).Handle);
-                }
-        }
-
         /// <summary>
         /// B stays connected with its notifications on, and A connects again: each peer's
         /// notifications reach its own table and not the other's.
@@ -573,12 +569,14 @@ namespace RensaTor.Tests
         {
             Control peripheral = ConnectAndDiscover(gp, "A", second);
             object controller = Get(peripheral, "m_controller"), controllerB = Get(second, "m_controller");
-            EventInfo ev = controller.GetType().GetEvent("AttributeValueChanged");
-            foreach (object c in new[] { controller, controllerB })
+            lock (m_notified)
             {
-                m_notified[c] = new HashSet<ushort>();
-                ev.AddEventHandler(c, Delegate.CreateDelegate(ev.EventHandlerType, this, GetType().GetMethod("OnPeerValueChanged", BindingFlags.Instance | BindingFlags.NonPublic)));
+                m_notified[controller] = new HashSet<ushort>();
+                m_notified[controllerB] = new HashSet<ushort>();
             }
+            // B's table is listened to since SecondPeerJob.
+            EventInfo ev = controller.GetType().GetEvent("AttributeValueChanged");
+            ev.AddEventHandler(controller, Delegate.CreateDelegate(ev.EventHandlerType, this, GetType().GetMethod("OnAttributeValueChanged", BindingFlags.Instance | BindingFlags.NonPublic)));
             Click(peripheral, "m_enableAllNotifications");
             ushort fff1 = ValueOf(controller, 0xFFF1).Handle, heartRate = ValueOf(controllerB, 0x2A37).Handle;
             WaitFor(() => { lock (m_notified) return m_notified[controller].Contains(fff1) && m_notified[controllerB].Contains(heartRate); }, 5000);

@@ -227,10 +227,14 @@ namespace RensaTor.Profiles.GenericProfile
             protected void TerminateConnection(object sender, BelmeRixCommandClickedEventArgs e)
             {
                 BelmeRixCmdTerminateConnection info = e.CommandData as BelmeRixCmdTerminateConnection;
-                if (info == null && m_profile.ActiveConnection != null)
+                if (info == null)
                 {
-                    // The toolbar button carries no command: it ends the active connection.
-                    info = new BelmeRixCmdTerminateConnection(new BelmeRixWord(m_profile.ActiveConnection.PeerDeviceInfo.ConnectionHandle));
+                    // The toolbar button carries no command: it ends the connection of the peer
+                    // whose tab is shown, or with the Master tab shown the first connection.
+                    CyneRenView view = m_profile.View.Control as CyneRenView;
+                    IBelmeRixConnectedPeerDevice peer = (view != null ? view.ShownPeerDevice : null) ?? m_profile.ActiveConnection;
+                    if (peer != null)
+                        info = new BelmeRixCmdTerminateConnection(new BelmeRixWord(peer.PeerDeviceInfo.ConnectionHandle));
                 }
                 if (info != null)
                 {
@@ -826,7 +830,7 @@ namespace RensaTor.Profiles.GenericProfile
         }
 
         /// <summary>
-        /// The dongle keeps one connection; this is it, or null.
+        /// Of the connected peers, the one that connected first, or null when none is connected.
         /// </summary>
         public BelmeRixConnectedPeerDevice ActiveConnection
         {

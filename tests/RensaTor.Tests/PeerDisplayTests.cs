@@ -110,6 +110,8 @@ namespace RensaTor.Tests
             m_run.Expect("twoPeers.aHasFff1", "True");
             m_run.Expect("twoPeers.aHasHeartRate", "False");
             m_run.Expect("twoPeers.bNotified", m_run.Value("twoPeers.bHeartRate"));
+            m_run.Expect("twoPeers.terminateEndsShown", "True");
+            m_run.Expect("twoPeers.bStillNotifies", "True");
         }
 
         [Fact]
@@ -563,7 +565,8 @@ namespace RensaTor.Tests
 
         /// <summary>
         /// B stays connected with its notifications on, and A connects again: each peer's
-        /// notifications reach its own table and not the other's.
+        /// notifications reach its own table and not the other's. Then Terminate Connection on A's
+        /// tab ends A alone.
         /// </summary>
         private void TwoPeersJob(IBelmeRixAutoGenericGapCentralGattClientProfile gp, Control second)
         {
@@ -587,7 +590,14 @@ namespace RensaTor.Tests
                 Record("twoPeers.aHasHeartRate", m_notified[controller].Contains(heartRate));
                 Record("twoPeers.bNotified", string.Join("|", m_notified[controllerB].OrderBy(h => h)));
                 Record("twoPeers.bHeartRate", heartRate);
+                m_notified[controllerB].Clear();
             }
+
+            // A's tab is shown: the toolbar's Terminate Connection ends A, and B stays connected.
+            Ui(() => ToolbarButton("Terminate Connection").PerformClick());
+            WaitFor(() => Ui(() => !All(m_fmk.Form).Contains(peripheral) || !All(m_fmk.Form).Contains(second)), 10000);
+            Record("twoPeers.terminateEndsShown", Ui(() => !All(m_fmk.Form).Contains(peripheral) && All(m_fmk.Form).Contains(second)));
+            Record("twoPeers.bStillNotifies", WaitFor(() => { lock (m_notified) return m_notified[controllerB].Contains(heartRate); }, 5000));
         }
 
         private void CsvJob(object controller)

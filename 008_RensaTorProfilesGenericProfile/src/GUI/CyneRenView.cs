@@ -717,6 +717,22 @@ namespace RensaTor.Profiles.GenericProfile.GUI
             get { return this; }
         }
 
+        /// <summary>
+        /// The connected peer whose tab is shown, or null while the Master tab is shown.
+        /// </summary>
+        internal IBelmeRixConnectedPeerDevice ShownPeerDevice
+        {
+            get
+            {
+                foreach (KeyValuePair<IBelmeRixConnectedPeerDevice, TabPage> entry in m_peerDeviceTabPageMap)
+                {
+                    if (entry.Value == m_tabGenericProfileContainer.SelectedTab)
+                        return entry.Key;
+                }
+                return null;
+            }
+        }
+
         string IBelmeRixView.Name
         {
             get { return this.Name; }

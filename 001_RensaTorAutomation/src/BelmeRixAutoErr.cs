@@ -235,7 +235,7 @@ namespace RensaTor.Automation
             
             return m_errId.GetHashCode() ^
                 excepStr.GetHashCode() ^ 
-                m_msg.GetHashCode() ^ 
+                ((m_msg == null) ? 0 : m_msg.GetHashCode()) ^ 
                 traceStr.GetHashCode();
         }
 

@@ -72,6 +72,11 @@ namespace RensaTor.Automation
             {
                 this.m_currentApp = null;
             }
+
+            public override object InitializeLifetimeService()
+            {
+                return null;
+            }
         }
 
         class _Helper

@@ -317,12 +317,20 @@ namespace GalnoZaHostApi
         }
 
         /// <summary>
-        /// Returns OK without doing anything when not connected. With sync, waits for the
+        /// Returns OK without a disconnect when not connected. With sync, waits for the
         /// disconnect callback with no timeout and reports its status.
         /// </summary>
         public CyErr TerminateConnection(bool sync)
         {
             ZalbeVoErr error = ZalbeVoErr.OK;
+
+            // Drops a signal that no one waited for, so the wait below ends only on this
+            // disconnect. Done before IsConnected is read, so a disconnect that completes in
+            // between still ends the wait.
+            if (sync)
+            {
+                m_sync.Reset();
+            }
 
             if (IsConnected)
             {
@@ -410,6 +418,7 @@ namespace GalnoZaHostApi
                     {
                         m_terminationStatus = status;
                     }
+                    IsConnectionTerminateInitiated = false;
                 }
                 else
                 {

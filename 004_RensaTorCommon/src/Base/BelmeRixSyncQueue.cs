@@ -70,9 +70,8 @@ namespace RensaTor.Common.Base
                     else
                     {
                         CheckDisposed();
-                        // A single timed wait, not a loop: if the pulse that wakes it went to
-                        // another waiter or space was taken first, this returns false before the
-                        // full timeout is used.
+                        // A single timed wait, not a loop: if another waiter takes the freed
+                        // space first, this returns false before the full timeout is used.
                         Monitor.Wait(m_lock, milliSecondsTimeout);
 
                         if (m_queue.Count >= m_upperBound)
@@ -83,9 +82,9 @@ namespace RensaTor.Common.Base
                 }
 
                 m_queue.Enqueue(item);
-                // Pulse wakes only one waiter, and producers and consumers share the same lock, so
-                // this may wake another blocked producer rather than a consumer.
-                Monitor.Pulse(m_lock);
+                // PulseAll wakes every waiter, since producers and consumers share the same lock and
+                // a single pulse could wake another blocked producer rather than a consumer.
+                Monitor.PulseAll(m_lock);
 
                 return true;
             }
@@ -159,7 +158,7 @@ namespace RensaTor.Common.Base
                     item = m_queue.Dequeue();
 
                     // Wake up any blocked enqueue
-                    Monitor.Pulse(m_lock);
+                    Monitor.PulseAll(m_lock);
                 }
 
                 return found;

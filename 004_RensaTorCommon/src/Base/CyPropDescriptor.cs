@@ -831,7 +831,7 @@ namespace RensaTor.Common.Base
 
             // Compares the values returned by GetValue. Those may be clones, so the value types
             // need a value-based Equals for this to succeed.
-            if (!GetValue(this).Equals(other.GetValue(other)))
+            if (!object.Equals(GetValue(this), other.GetValue(other)))
             {
                 return false;
             }

@@ -117,7 +117,21 @@ namespace RensaTor.Common.Base
             // Mapping runs on its own thread with invariant culture, and this method returns
             // without waiting for it to finish.
             System.Threading.Thread t = CyBasic.CreateThreadWithInvariantCulture(
-                new System.Threading.ParameterizedThreadStart(instance.PvtDoInit));
+                new System.Threading.ParameterizedThreadStart(delegate(Object o)
+                {
+                    try
+                    {
+                        instance.PvtDoInit(o);
+                    }
+                    catch (Exception e)
+                    {
+                        CyApp app = CyApp.GetCurrentApp();
+                        if (app != null && app.MessageManager != null)
+                        {
+                            NorleNo.Common.Base.bse.UnableToAddTypeToMapper(app.MessageManager, e.Message);
+                        }
+                    }
+                }));
 
             t.Start(initData);
         }

@@ -416,8 +416,8 @@ public class CyPathUtil : IEnumerable<KeyValuePair<string, string>>
             if (expand.StartsWith("${"))
             {
                 expandBrace = expand;
-                expandMod = expand.Remove(0, 1);
-                expandMod = expand.Remove(expandMod.Length - 1);
+                expandMod = expand.Remove(1, 1);
+                expandMod = expandMod.Remove(expandMod.Length - 1);
             }
             else
             {

@@ -178,10 +178,11 @@ namespace RensaTor.Common.Compatibility.Net20
                 throw new ArgumentException("Action must be Move", "action");
             }
 
-            // Moved items are reported only through OldItems, and NewItems stays the empty list.
+            // Moved items are reported through both OldItems and NewItems.
             // Readers take the items from OldItems and the target position from NewStartingIndex.
             OldItems = changedItems;
             OldStartingIndex = oldIndex;
+            NewItems = changedItems;
             NewStartingIndex = index;
 
             Action = action;

@@ -98,7 +98,7 @@ namespace NorleNo.Common.Base
                 {
                     useOwner = true;
                 }
-                BaseGui.CyMessageBox m = new BaseGui.CyMessageBox( msg.MsgIdDisplayString, msg.MsgSummary, msgDesc, msg.MsgType, msg.MsgResult, useOwner );
+                BaseGui.CyMessageBox m = new BaseGui.CyMessageBox( msg.MsgIdDisplayString, msgSummary, msgDesc, msg.MsgType, msg.MsgResult, useOwner );
                 result = m.ShowDialog();
             }
             else

@@ -310,6 +310,8 @@ namespace RensaTor.Common
                         }
                     }
                 }
+
+                m_isKitsLoaded = true;
             }
             catch (Exception e)
             {

@@ -413,6 +413,8 @@ namespace RensaTor.DongleCommunicator.API
         /// </summary>
         private CyErr SetSecurityParameters(CyPairSettings settings)
         {
+            bool completed = false;
+            CyErr deviceErr = default(CyErr);
             CyErr err = BelmeRixApiUtils.SafeCall(delegate()
                                                     {
                                                         Communicator.SetLocalDeviceSecurity<object>(this,
@@ -427,7 +429,8 @@ namespace RensaTor.DongleCommunicator.API
                                                                                             {
                                                                                                 if(result.IsRequestCompleted)
                                                                                                 {
-                                                                                                    err = _err;
+                                                                                                    deviceErr = _err;
+                                                                                                    completed = true;
                                                                                                 }
                                                                                             },
                                                                                             null,
@@ -435,6 +438,11 @@ namespace RensaTor.DongleCommunicator.API
                                                         );
                                                     }
                                              );
+
+            if (err.IsOK && completed)
+            {
+                err = deviceErr;
+            }
 
             return err;
         }
@@ -446,13 +454,15 @@ namespace RensaTor.DongleCommunicator.API
                                                                        (result, _err) =>
                                                                        {
                                                                            // The null check happens here, but the callback is
-                                                                           // read again on the worker thread. If it is cleared
-                                                                           // in between, the worker throws there.
+                                                                           // read again on the worker thread and checked there,
+                                                                           // since it may be cleared in between.
                                                                            if (_err.IsOK && result.IsValueValid && DeviceCallback != null)
                                                                            {
                                                                                ThreadPool.QueueUserWorkItem((o) =>
                                                                                                             {
-                                                                                                                DeviceCallback.OnPairRequestReceived(
+                                                                                                                BelmeRixDeviceCallback cb = DeviceCallback;
+                                                                                                                if (cb != null)
+                                                                                                                cb.OnPairRequestReceived(
                                                                                                                 new CyPairSettings(MelreLinBaseUtils.ConvertValueToEnum<CySecurityLevel, byte>(result.Value.SecurityLevel.Value),
                                                                                                                                     IsBondingEnabled(result.Value.Bonding.Value),
                                                                                                                                     result.Value.EncryptionKeySize.Value,

@@ -20,8 +20,7 @@ namespace RensaTor.DongleCommunicator.API
         /// <summary>
         /// Guarded by m_lock because the property is written from the caller's thread and read from
         /// dongle response callbacks running on another thread. Each read takes the lock
-        /// separately, so two reads in one handler can see different callbacks if the host
-        /// re-registers in between.
+        /// separately, so each handler reads it once into a local and uses that copy.
         /// </summary>
         private CyDeviceAddressMgrCallback Callback
         {
@@ -92,7 +91,8 @@ namespace RensaTor.DongleCommunicator.API
                                                            // Intermediate invocations are ignored. If no
                                                            // callback is registered when the request completes,
                                                            // the result is discarded.
-                                                           if (result.IsRequestCompleted && (Callback != null))
+                                                           CyDeviceAddressMgrCallback callback = Callback;
+                                                           if (result.IsRequestCompleted && (callback != null))
                                                            {
                                                                CyStatus status = BelmeRixApiUtils.GetStatus(_err);
 
@@ -101,7 +101,7 @@ namespace RensaTor.DongleCommunicator.API
                                                                // argument.
                                                                if (_err.IsNotOK)
                                                                {
-                                                                   Callback.OnGetBdAddress(null, status);
+                                                                   callback.OnGetBdAddress(null, status);
                                                                    return;
                                                                }
 
@@ -109,7 +109,7 @@ namespace RensaTor.DongleCommunicator.API
                                                                // preceded by a valid value; if no valid value ever
                                                                // arrived, response is still null here.
                                                                BelmeRixBdAddress address = BelmeRixBdAddress.Create(response.LocalBDAddr);
-                                                               Callback.OnGetBdAddress(address, status);
+                                                               callback.OnGetBdAddress(address, status);
                                                            }
                                                        }), null, false);
             }));
@@ -142,20 +142,21 @@ namespace RensaTor.DongleCommunicator.API
                                                             generatedAddress = BelmeRixBdAddress.Create(result.Value.GeneratedBdAddr);
                                                         }
 
-                                                        if (result.IsRequestCompleted && (Callback != null))
+                                                        CyDeviceAddressMgrCallback callback = Callback;
+                                                        if (result.IsRequestCompleted && (callback != null))
                                                         {
                                                             CyStatus status = BelmeRixApiUtils.GetStatus(_err);
 
                                                             if (_err.IsNotOK)
                                                             {
-                                                                Callback.OnBdAddressGenerated(null, status);
+                                                                callback.OnBdAddressGenerated(null, status);
                                                                 return;
                                                             }
 
                                                             // Reports info.AddressType as it was when the
                                                             // request was issued, captured by the closure rather
                                                             // than read from the response.
-                                                            Callback.OnBdAddressGenerated(new CyGenerateBdAddressResult(generatedAddress, info.AddressType), status);
+                                                            callback.OnBdAddressGenerated(new CyGenerateBdAddressResult(generatedAddress, info.AddressType), status);
                                                         }
                                                     }), null, false
                                                     );
@@ -187,10 +188,11 @@ namespace RensaTor.DongleCommunicator.API
                                                            // A set operation returns no payload, so only the
                                                            // completion status is forwarded and success and
                                                            // failure use the same callback.
-                                                           if (result.IsRequestCompleted && (Callback != null))
+                                                           CyDeviceAddressMgrCallback callback = Callback;
+                                                           if (result.IsRequestCompleted && (callback != null))
                                                            {
                                                                CyStatus status = BelmeRixApiUtils.GetStatus(_err);
-                                                               Callback.OnSetBdAddress(status);
+                                                               callback.OnSetBdAddress(status);
                                                            }
                                                        }), null, false);
             }));
@@ -216,10 +218,11 @@ namespace RensaTor.DongleCommunicator.API
                                                         cmd,
                                                         new BelmeRixCommandRequestCallback<object, object>(delegate(BelmeRixCommandIoResult<object, object> result, CyErr _err)
                                                         {
-                                                            if (result.IsRequestCompleted && (Callback != null))
+                                                            CyDeviceAddressMgrCallback callback = Callback;
+                                                            if (result.IsRequestCompleted && (callback != null))
                                                             {
                                                                 CyStatus status = BelmeRixApiUtils.GetStatus(_err);
-                                                                Callback.OnSetIdAddress(status);
+                                                                callback.OnSetIdAddress(status);
                                                             }
                                                         }), null, false);
             }));
@@ -255,16 +258,17 @@ namespace RensaTor.DongleCommunicator.API
                                                                       peerAddr = new CyResolvableAddressResult(peerIdAddr, BelmeRixBdAddress.Create(result.Value.ResolvableAddr));
                                                                   }
 
-                                                                  if (result.IsRequestCompleted && (Callback != null))
+                                                                  CyDeviceAddressMgrCallback callback = Callback;
+                                                                  if (result.IsRequestCompleted && (callback != null))
                                                                   {
                                                                       CyStatus status = BelmeRixApiUtils.GetStatus(_err);
                                                                       if (_err.IsNotOK)
                                                                       {
-                                                                          Callback.OnGetPeerResolvableAddress(null, status);
+                                                                          callback.OnGetPeerResolvableAddress(null, status);
                                                                           return;
                                                                       }
 
-                                                                      Callback.OnGetPeerResolvableAddress(peerAddr, status);
+                                                                      callback.OnGetPeerResolvableAddress(peerAddr, status);
                                                                   }
                                                               }), null, false);
             }));
@@ -296,16 +300,17 @@ namespace RensaTor.DongleCommunicator.API
                                                                        localAddr = new CyResolvableAddressResult(peerIdAddr, BelmeRixBdAddress.Create(result.Value.ResolvableAddr));
                                                                    }
 
-                                                                   if (result.IsRequestCompleted && (Callback != null))
+                                                                   CyDeviceAddressMgrCallback callback = Callback;
+                                                                   if (result.IsRequestCompleted && (callback != null))
                                                                    {
                                                                        CyStatus status = BelmeRixApiUtils.GetStatus(_err);
                                                                        if (_err.IsNotOK)
                                                                        {
-                                                                           Callback.OnGetLocalResolvableAddress(null, status);
+                                                                           callback.OnGetLocalResolvableAddress(null, status);
                                                                            return;
                                                                        }
 
-                                                                       Callback.OnGetLocalResolvableAddress(localAddr, status);
+                                                                       callback.OnGetLocalResolvableAddress(localAddr, status);
                                                                    }
                                                                }), null, false);
             }));

@@ -363,8 +363,8 @@ namespace RensaTor.DongleCommunicator.API
         /// <returns>CyErr.OK on success, else the appropriate error condition</returns>
         private CyErr GetIncludedServiceUUID128Helper(CyGattIncludedService includedService)
         {
-            CyErr err;
-            err = BelmeRixApiUtils.SafeCall(delegate
+            CyErr err = CyErr.OK;
+            CyErr callErr = BelmeRixApiUtils.SafeCall(delegate
             {
                 // Reads the value at the included service's start handle, which holds the service
                 // declaration whose value is the service UUID.
@@ -391,6 +391,10 @@ namespace RensaTor.DongleCommunicator.API
                     }
                 }, null, true);
             });
+            if (err.IsOK)
+            {
+                err = callErr;
+            }
             return err;
         }
 

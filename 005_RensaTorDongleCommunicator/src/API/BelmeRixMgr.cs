@@ -364,9 +364,9 @@ namespace RensaTor.DongleCommunicator.API
                         if (result.IsRequestCompleted)
                         {
                             // The response is assigned only when the error is OK and the value is
-                            // valid, so on a completed request that failed it stays null when
-                            // ConnectionHandle is read here.
-                            HandleDisconnect(response.ConnectionHandle.Value, _err);
+                            // valid, so on a completed request that failed it stays null and the
+                            // device's own handle is used instead.
+                            HandleDisconnect((response != null) ? response.ConnectionHandle.Value : device.Handle, _err);
                         }
                     }, null, false
                 );

@@ -106,21 +106,22 @@ namespace RensaTor.DongleCommunicator.API
 			                                   		// Notifications are raised only once the request has
 			                                   		// completed. With no callback registered, the result
 			                                   		// is discarded.
-			                                   		if (result.IsRequestCompleted && Callback != null)
+			                                   		CySecurityMgrCallback callback = Callback;
+			                                   		if (result.IsRequestCompleted && callback != null)
 			                                   		{
 			                                   			CyStatus status = BelmeRixApiUtils.GetStatus(_err);
 			                                   			// On failure the callback still fires, with null
 			                                   			// keys and the status mapped from the error.
 			                                   			if (_err.IsNotOK)
 			                                   			{
-			                                   				Callback.OnGetAuthenticationKeys(null, status);
+			                                   				callback.OnGetAuthenticationKeys(null, status);
 			                                   			}
 			                                   			else
 			                                   			{
 			                                   				// The key flag byte from the dongle is mapped to
 			                                   				// CyAuthenticationKeyFlags. The key buffers are
 			                                   				// passed on as returned.
-			                                   				Callback.OnGetAuthenticationKeys(
+			                                   				callback.OnGetAuthenticationKeys(
 			                                   					new CyAuthenticationKeys(
 			                                   						MelreLinBaseUtils.ConvertValueToEnum
 			                                   							<CyAuthenticationKeyFlags, byte>(response.KeyFlags.Value),
@@ -155,18 +156,19 @@ namespace RensaTor.DongleCommunicator.API
 			                                   	{
 			                                   		BelmeRixEvtGetPeerDeviceSecurityKeysRsp response = null;
 			                                   		if (_err.IsOK && result.IsValueValid) response = result.Value;
-			                                   		if (result.IsRequestCompleted && Callback != null)
+			                                   		CySecurityMgrCallback callback = Callback;
+			                                   		if (result.IsRequestCompleted && callback != null)
 			                                   		{
 			                                   			CyStatus status = BelmeRixApiUtils.GetStatus(_err);
 			                                   			if (_err.IsNotOK)
 			                                   			{
-			                                   				Callback.OnGetPeerDeviceAuthenticationKeys(null, status);
+			                                   				callback.OnGetPeerDeviceAuthenticationKeys(null, status);
 			                                   			}
 			                                   			else
 			                                   			{
 			                                   				// The device handle reported back is taken from the
 			                                   				// dongle's response, not from info.
-			                                   				Callback.OnGetPeerDeviceAuthenticationKeys(
+			                                   				callback.OnGetPeerDeviceAuthenticationKeys(
 			                                   					new CyGetPeerDeviceAuthenticationKeyResult(
 			                                   						response.DeviceHandle.Value,
 			                                   						new CyAuthenticationKeys(
@@ -203,18 +205,19 @@ namespace RensaTor.DongleCommunicator.API
 			                                   	{
 			                                   		BelmeRixEvtGenerateSecuredConnectionOobDataRsp response = null;
 			                                   		if (_err.IsOK && result.IsValueValid) response = result.Value;
-			                                   		if (result.IsRequestCompleted && Callback != null)
+			                                   		CySecurityMgrCallback callback = Callback;
+			                                   		if (result.IsRequestCompleted && callback != null)
 			                                   		{
 			                                   			CyStatus status = BelmeRixApiUtils.GetStatus(_err);
 			                                   			if (_err.IsNotOK)
 			                                   			{
-			                                   				Callback.OnGenerateSecureConnectionOobData(null, status);
+			                                   				callback.OnGenerateSecureConnectionOobData(null, status);
 			                                   			}
 			                                   			else
 			                                   			{
 			                                   				// The result pairs the OOB key with the OOB data, in
 			                                   				// the order the response holds them.
-			                                   				Callback.OnGenerateSecureConnectionOobData(
+			                                   				callback.OnGenerateSecureConnectionOobData(
 			                                   					new CySecureConnectionOobDataResult(
 			                                   						response.OobKey.Data, response.OobData.Data), status);
 			                                   			}
@@ -242,12 +245,13 @@ namespace RensaTor.DongleCommunicator.API
 			                                   	{
 			                                   		BelmeRixEvtGenerateKeysRsp response = null;
 			                                   		if (_err.IsOK && result.IsValueValid) response = result.Value;
-			                                   		if (result.IsRequestCompleted && Callback != null)
+			                                   		CySecurityMgrCallback callback = Callback;
+			                                   		if (result.IsRequestCompleted && callback != null)
 			                                   		{
 			                                   			CyStatus status = BelmeRixApiUtils.GetStatus(_err);
 			                                   			if (_err.IsNotOK)
 			                                   			{
-			                                   				Callback.OnGenerateAuthenticationKeys(null, status);
+			                                   				callback.OnGenerateAuthenticationKeys(null, status);
 			                                   			}
 			                                   			else
 			                                   			{
@@ -255,7 +259,7 @@ namespace RensaTor.DongleCommunicator.API
 			                                   				// argument, not from the response.
 			                                   				// GetAuthenticationKeys instead reads them back from
 			                                   				// the dongle.
-			                                   				Callback.OnGenerateAuthenticationKeys(
+			                                   				callback.OnGenerateAuthenticationKeys(
 			                                   					new CyAuthenticationKeys(distributeKeys, response.Ltk.Data,
 			                                   					                         response.MId.Data, response.Irk.Data,
 			                                   					                         response.Csrk.Data), status);
@@ -293,10 +297,11 @@ namespace RensaTor.DongleCommunicator.API
 			                                   		// This command returns no payload, so the callback
 			                                   		// receives only the status, on success and on
 			                                   		// failure alike.
-			                                   		if (result.IsRequestCompleted && Callback != null)
+			                                   		CySecurityMgrCallback callback = Callback;
+			                                   		if (result.IsRequestCompleted && callback != null)
 			                                   		{
 			                                   			CyStatus status = BelmeRixApiUtils.GetStatus(_err);
-			                                   			Callback.OnSetAuthenticationKeys(status);
+			                                   			callback.OnSetAuthenticationKeys(status);
 			                                   		}
 			                                   	}, null, false));
 
@@ -329,7 +334,8 @@ namespace RensaTor.DongleCommunicator.API
 			                                                                              		response = null;
 			                                                                              	if (_err.IsOK && result.IsValueValid)
 			                                                                              		response = result.Value;
-			                                                                              	if (result.IsRequestCompleted && Callback != null)
+			                                                                              	CySecurityMgrCallback callback = Callback;
+			                                                                              	if (result.IsRequestCompleted && callback != null)
 			                                                                              	{
 			                                                                              		CyStatus status =
 			                                                                              			BelmeRixApiUtils.GetStatus(_err);
@@ -338,7 +344,7 @@ namespace RensaTor.DongleCommunicator.API
 			                                                                              		// always get a result value.
 			                                                                              		if (_err.IsNotOK)
 			                                                                              		{
-			                                                                              			Callback.
+			                                                                              			callback.
 			                                                                              				OnResolvePeerDeviceAddress(
 			                                                                              				CyResolveAddressResult.
 			                                                                              					NOT_RESOLVED, status);
@@ -347,7 +353,7 @@ namespace RensaTor.DongleCommunicator.API
 			                                                                              		{
 			                                                                              			// The dongle's status byte is mapped onto
 			                                                                              			// CyResolveAddressResult.
-			                                                                              			Callback.
+			                                                                              			callback.
 			                                                                              				OnResolvePeerDeviceAddress(
 			                                                                              				MelreLinBaseUtils.
 			                                                                              					ConvertValueToEnum
@@ -378,11 +384,12 @@ namespace RensaTor.DongleCommunicator.API
 			                                                                     {
 			                                                                     	// Fires only on completion, with the status as the
 			                                                                     	// sole argument.
-			                                                                     	if (result.IsRequestCompleted && Callback != null)
+			                                                                     	CySecurityMgrCallback callback = Callback;
+			                                                                     	if (result.IsRequestCompleted && callback != null)
 			                                                                     	{
 			                                                                     		CyStatus status =
 			                                                                     			BelmeRixApiUtils.GetStatus(_err);
-			                                                                     		Callback.OnGenerateLocalECDHKey(status);
+			                                                                     		callback.OnGenerateLocalECDHKey(status);
 			                                                                     	}
 			                                                                     }, null, false));
 

@@ -109,9 +109,6 @@ namespace RensaTor.DongleCommunicator
                             list.Add(request);
                         }
 
-                        // After the per channel removal the whole response map is emptied too, so
-                        // responses queued for any channel lose their routing.
-                        m_mapResponseData.Clear();
                         m_currentNormalRequest = null;
                         m_currentSecondaryRequest = null;
                         // With the current requests dropped, all masks are lifted so new requests
@@ -329,6 +326,12 @@ namespace RensaTor.DongleCommunicator
                 else if (eventArgs.TimedoutRequest.Equals(m_currentSecondaryRequest))
                 {
                     m_currentSecondaryRequest = null;
+                    if (m_pendingNormalRequestClearMask)
+                    {
+                        m_pendingNormalRequestClearMask = false;
+                        m_currentNormalRequest = null;
+                        m_requestQueue.ClearMask(BelmeRixCommandType.Normal);
+                    }
                 }
                
                 

@@ -80,10 +80,16 @@ namespace RensaTor.DongleCommunicator
                             return result;
                         }
 
-                        // On a mismatch the outer loop starts over from the next byte. That byte
-                        // itself is not rechecked as a first header byte.
+                        // On a mismatch a byte equal to the first header byte restarts the match
+                        // from that byte; otherwise the outer loop starts over from the next byte.
                         if (bytesRead[0] != BelmeRixDongleResponsePacket.DEFAULT_HEADER[startIndex])
                         {
+                            if (bytesRead[0] == BelmeRixDongleResponsePacket.DEFAULT_HEADER[0])
+                            {
+                                startIndex = 0;
+                                continue;
+                            }
+
                             // Need to abandon all this and start from the top..
                             break;
                         }

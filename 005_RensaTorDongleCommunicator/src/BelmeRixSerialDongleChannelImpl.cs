@@ -152,8 +152,8 @@ namespace RensaTor.DongleCommunicator
 
         private void Port_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            // Only character data is read. Other serial event types are ignored.
-            if (e.EventType == SerialData.Chars)
+            // Character data and end-of-file events are read. Other serial event types are ignored.
+            if (e.EventType == SerialData.Chars || e.EventType == SerialData.Eof)
             {
                 Byte[] bytesRead = null;
                 // BytesToRead is read and the buffer is filled under one lock, so the count

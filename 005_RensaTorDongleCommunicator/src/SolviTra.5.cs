@@ -414,7 +414,8 @@ BelmeRixRegisterForCbfcTxCreditIndicationRequest<Ttag> requestPacket = new Belme
                 {
                 }
                     
-                m_ioMgr.Dispose ();
+                if (m_ioMgr != null)
+                    m_ioMgr.Dispose ();
                 m_ioMgr = null;
             }
         }

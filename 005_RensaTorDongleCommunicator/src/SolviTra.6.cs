@@ -509,8 +509,12 @@ namespace RensaTor.DongleCommunicator
                                 isSuccessParse = BelmeRixScanProgressResultRsp.TryCreate(directAdvScanProgreessResult, ref dongleResponse);
                             }
                         }
+                        else
+                        {
+                            isSuccessParse = false;
+                        }
                         // The success flag given here is the result of the last step that ran: the
-                        // opcode lookup, the event parse or the conversion.
+                        // event parse or the conversion, or false for any other event type.
                         ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
                     }
                 }
@@ -566,6 +570,10 @@ namespace RensaTor.DongleCommunicator
                                 isSuccessParse = BelmeRixConnectionCompleteRsp.TryCreateConnectionCompleteRsp(establishConnectionRsp, ref dongleResponse);
                             }
                         }
+                        else
+                        {
+                            isSuccessParse = false;
+                        }
                         ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
                     }
                 }
@@ -578,14 +586,18 @@ namespace RensaTor.DongleCommunicator
         }
 
         /// <summary>
-        /// Unlike the other handlers here, this one runs the opcode lookup directly on
-        /// result1.Packet without first testing IsValueValid, and it has no branch that calls
-        /// Callback.
+        /// Like the other handlers here, this one tests IsValueValid before the opcode lookup on
+        /// result1.Packet, and calls Callback when no reply value is present.
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdConnectionTerminatedNtf, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtConnectionTerminatedNotification, Ttag> callback)
         {
             var result = RequestBackGround(request, (result1, err) =>
             {
+                if (!result1.IsValueValid)
+                {
+                    Callback(callback, result1, err);
+                    return;
+                }
                 Type opCodeResponseType;
                 var isSuccessParse = RequestInfoMapper.TryGetTypeFromOpCode(result1.Packet.OpCode, out opCodeResponseType);
                 if (isSuccessParse)

@@ -498,7 +498,12 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
                 {
                     highlightRows = delegate()
                     {
-                        foreach (ushort attributeHandle in m_highlightAttributes)
+                        ushort[] attributeHandles;
+                        lock (m_lock)
+                        {
+                            attributeHandles = m_highlightAttributes.ToArray();
+                        }
+                        foreach (ushort attributeHandle in attributeHandles)
                         {
                             HighlightAttributeRowHelper(attributeHandle);
                         }

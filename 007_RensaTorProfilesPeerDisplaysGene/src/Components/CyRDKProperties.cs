@@ -269,9 +269,9 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.Components
             m_controller.Pvt_GattDB.UpdateServiceNotifications(new BelmeRixUpdateServiceNotificationInfo(new BelmeRixWord(m_controller.PeerDeviceInfo.ConnectionHandle), m_service, enable), true);
             // Validate by reading out the CCCD
             byte[] cccdExpectedValue = MelreLinUtils.GetClientCharacteristicDescValue(
-                BelmeRixAutoBleAttrProperty.BELMERIX_GATT_DB_ATTR_CHAR_VAL_PROPERTY_NOTIFY, true);
+                BelmeRixAutoBleAttrProperty.BELMERIX_GATT_DB_ATTR_CHAR_VAL_PROPERTY_NOTIFY, enable);
             // The descriptors in the service's handle range are compared against the CCCD value
-            // expected for notifications on.
+            // expected for the requested notification state.
             bool cccdIsValid = false;
             foreach (IBelmeRixAutoBleCharacteristicDescriptor desc in
                 m_controller.Pvt_GattDB.GetAttributesByType<IBelmeRixAutoBleCharacteristicDescriptor>(m_service.Handle,
@@ -297,8 +297,8 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.Components
                     }
                 }
             }
-            // If the notification updated wasn't enabled, then flag an error
-            if (!enable)
+            // If the notification update wasn't applied, then flag an error
+            if (!cccdIsValid)
             {
                 err = new CyErr(TelbeVoResource.RdkFailedToUpdateReportNotification);
             }

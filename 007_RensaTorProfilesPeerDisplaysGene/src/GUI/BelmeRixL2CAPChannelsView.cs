@@ -472,9 +472,10 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
                 case BelmeRixL2CapEvent.EventType.CHANNEL_CONNECTED:
                     AddNewChannel(e.Channel);
                     // UpdateUI runs while AddNewChannel's row creation is still queued, and it
-                    // refreshes the panel for the new channel even when another channel is
+                    // refreshes the panel for the new channel only when no other channel is
                     // selected.
-                    UpdateUI(e.Channel);
+                    if (SelectedL2CapChannel == null || IsSelectedChannel(e.Channel))
+                        UpdateUI(e.Channel);
                     break;
                 case BelmeRixL2CapEvent.EventType.CHANNEL_DISCONNECTED:
                     RemoveChannel(e.Channel);

@@ -89,6 +89,7 @@ namespace RensaTor.Profiles.GenericProfile
                 return retval;
             }
 
+            retval = 0;
             for (Int32 i = 0; i < Count; i++)
             {
                 retval = this[i].CompareTo(that[i]);
@@ -98,8 +99,8 @@ namespace RensaTor.Profiles.GenericProfile
                 }
             }
 
-            // Two empty lists compare as -1 and not 0, because the loop never runs and the
-            // starting value is returned.
+            // Two empty lists compare as 0, because the loop never runs and the value set
+            // before it is returned.
             return retval;
         }
 #endregion

@@ -290,10 +290,10 @@ namespace RensaTor.Profiles.GenericProfile
             foreach ( KeyValuePair<string, BelmeRixCommandsProvider> kvp in other.m_commandProviders )
             {
                 // The clone is registered under its own InsensitiveName and not the source key.
-                // AddCommandProvider throws if GetEmptyClone or the constructor already added a
-                // provider with that name.
+                // Indexer assignment replaces any provider that GetEmptyClone or the constructor
+                // already added with that name.
                 BelmeRixCommandsProvider clone = kvp.Value.Clone();
-                AddCommandProvider(clone.InsensitiveName, clone);
+                m_commandProviders[clone.InsensitiveName] = clone;
             }
         }
 
@@ -341,7 +341,7 @@ namespace RensaTor.Profiles.GenericProfile
             // is null and GetNewCommandProviders runs with a null tag.
             BelmeRixCommandsProviderGroup retVal = this.GetEmptyClone();
             // CopyFrom runs on top of whatever GetEmptyClone already added, so any provider name
-            // that appears twice reaches Add again.
+            // that appears twice is replaced.
             retVal.CopyFrom(this);
             return retVal;
         }
@@ -365,9 +365,8 @@ namespace RensaTor.Profiles.GenericProfile
                 foreach (KeyValuePair<string, BelmeRixCommandsProvider> commandsProvider in m_commandProviders)
                 {
                     // The constructor has already run InitCommandsProviderGroup, so a provider
-                    // with a key it already created makes Add throw. That exception is caught, and
-                    // the partly filled group is returned.
-                    this1.AddCommandProvider(commandsProvider.Key, commandsProvider.Value.Clone());
+                    // with a key it already created is replaced.
+                    this1.m_commandProviders[commandsProvider.Key] = commandsProvider.Value.Clone();
                 }
             }
             catch (Exception)

@@ -72,6 +72,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
                 ret = (this.Count < other.Count) ? -1 : 1;
             else
             {
+                ret = 0;
                 for (int l = 0; l < this.Count; ++l)
                 {
                     ret = this[l].CompareTo(other[l]);

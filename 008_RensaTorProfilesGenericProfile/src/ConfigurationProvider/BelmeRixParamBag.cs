@@ -24,6 +24,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
         public BelmeRixParamBag(BelmeRixParamBag orig)
             : base(orig)
         {
+            m_localizedName = orig.m_localizedName;
         }
         
         public BelmeRixParamBag(string insensitiveName, string localizedName)

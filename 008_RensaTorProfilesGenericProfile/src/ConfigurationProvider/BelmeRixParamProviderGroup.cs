@@ -230,8 +230,8 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
         }
 
         /// <summary>
-        /// Pages are replaced by clones under the same key. Providers are added under their
-        /// InsensitiveName, so they clash with any provider already present under that name,
+        /// Pages are replaced by clones under the same key. Providers are stored under their
+        /// InsensitiveName, replacing any provider already present under that name,
         /// including those created by the constructor or by GetEmptyClone.
         /// </summary>
         protected void CopyFrom(BelmeRixParamProviderGroup other)
@@ -244,7 +244,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
             foreach (KeyValuePair<string, BelmeRixParamProvider> provKVP in other.m_paramProviders)
             {
                 BelmeRixParamProvider provCpy = provKVP.Value.Clone();
-                AddParamProvider(provCpy.InsensitiveName, provCpy);
+                m_paramProviders[provCpy.InsensitiveName] = provCpy;
             }
         }
 
@@ -307,7 +307,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
 
                 foreach (var cKvp in m_paramProviders)
                 {
-                    cpy.AddParamProvider(cKvp.Key, cKvp.Value.Clone());
+                    cpy.m_paramProviders[cKvp.Key] = cKvp.Value.Clone();
                 }
             }
             catch (Exception) { }

@@ -94,11 +94,15 @@ namespace RensaTor.Profiles.GenericProfile.GUI
             {
                 string byteStr = bytes[i].Trim();
                 byte b;
-                // Parsing stops at the first group that is not hex and keeps the bytes before it.
-                // If the first group already fails, nothing is kept and the message below is
-                // shown.
+                // Parsing stops at the first group that is not hex. A blank group (the unfilled end
+                // of a short input) keeps the bytes before it; a group holding a non-hex character
+                // discards them, so nothing is kept and the message below is shown.
                 if (!byte.TryParse(byteStr, NumberStyles.HexNumber, null, out b))
                 {
+                    if (byteStr.Length > 0)
+                    {
+                        parsedBytes.Clear();
+                    }
                     break;
                 }
                 else

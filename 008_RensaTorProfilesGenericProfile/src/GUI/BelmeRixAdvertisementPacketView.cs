@@ -145,6 +145,10 @@ namespace RensaTor.Profiles.GenericProfile.GUI
             {
                 m_belmeRixRawDataDisplay.DisplayRawData(device.AdvertisementData.RawAdvertisementData.Data);
             }
+            else
+            {
+                m_belmeRixRawDataDisplay.Clear();
+            }
         }
 
         #endregion Private methods

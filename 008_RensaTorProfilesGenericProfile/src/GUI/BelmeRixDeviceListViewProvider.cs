@@ -217,6 +217,13 @@ namespace RensaTor.Profiles.GenericProfile.GUI
 
         public void Dispose()
         {
+            m_controller.ConnectionInitiated -= m_controller_ConnectionInitiated;
+            m_controller.ConnectionCancelled -= m_controller_ConnectionCancelled;
+            m_controller.ConnectionEstablished -= m_controller_ConnectionEstablished;
+            m_controller.ConnectionRequestRejected -= m_controller_ConnectionRequestRejected;
+            m_controller.BootloaderStatusChanged -= m_controller_BootloaderStatusChanged;
+            m_controller.ScanStatusChanged -= m_controller_ScanStatusChanged;
+            m_controller.MasterWhitelistChanged -= m_controller_MasterWhitelistChanged;
         }
     }
 }

@@ -207,6 +207,8 @@ namespace RensaTor.Profiles.GenericProfile.GUI
                     }
                 }
             }
+
+            this.TableViewResmueBoundsUpdate();
         }
 
         /// <summary>
@@ -233,6 +235,8 @@ namespace RensaTor.Profiles.GenericProfile.GUI
                     }
                 }
             }
+
+            this.TableViewResmueBoundsUpdate();
         }
         #endregion
 

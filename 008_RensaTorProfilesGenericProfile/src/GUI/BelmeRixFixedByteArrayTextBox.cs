@@ -87,6 +87,20 @@ namespace RensaTor.Profiles.GenericProfile.GUI
 
             base.OnKeyDown(e);
         }
+
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            // A top-row key gives a digit or a symbol depending on Shift and the keyboard layout,
+            // so the typed character is checked here: only hex digits and control characters
+            // reach the mask. Base is skipped for the others, so the mask never places them.
+            if (!char.IsControl(e.KeyChar) && !Uri.IsHexDigit(e.KeyChar))
+            {
+                e.Handled = true;
+                return;
+            }
+
+            base.OnKeyPress(e);
+        }
         #endregion
         /// <summary>
         /// Builds one "&amp;&amp;" pair per byte. For Length 3 this gives

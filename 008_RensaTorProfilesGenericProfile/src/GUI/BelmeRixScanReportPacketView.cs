@@ -112,6 +112,10 @@ namespace RensaTor.Profiles.GenericProfile.GUI
             {
                 this.m_belmeRixRawDataDisplay.DisplayRawData(device.ScanResponseData.RawAdvertisementData.Data);
             }
+            else
+            {
+                this.m_belmeRixRawDataDisplay.Clear();
+            }
         }
 
         internal void UpdateView(IBelmeRixDiscoveredDevice device)

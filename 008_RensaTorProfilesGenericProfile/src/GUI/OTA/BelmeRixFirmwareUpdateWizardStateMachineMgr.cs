@@ -448,6 +448,10 @@ namespace RensaTor.Profiles.GenericProfile.GUI.OTA
                 {
                     setCurrentState = true;
                 }
+                if (!setCurrentState)
+                {
+                    return;
+                }
                 if (pageChanged)
                 {
                     // LoadPage runs before UpdatePage, so the page is shown before it gets the

@@ -100,13 +100,13 @@ namespace RensaTor.Profiles.GenericProfile.GUI.OTA
         /// </summary>
         private void InitView()
         {
-            UpdatePage(Triggers.NEXT_BUTTON_CLICKED);
-
             // Stored paths seed one field per update type, so each type reopens with the file last
             // chosen for it.
             m_lastCombinedFwImagePath = StateMachineMgr.OtaUpdateSettings.CombinedFwImagePath;
             m_lastAppFwImagePath = StateMachineMgr.OtaUpdateSettings.AppFwImagePath;
             m_lastStackFwImagePath = StateMachineMgr.OtaUpdateSettings.StackFwImagePath;
+
+            UpdatePage(Triggers.NEXT_BUTTON_CLICKED);
 
             UpdatePathTextBoxes();
         }
@@ -372,6 +372,13 @@ namespace RensaTor.Profiles.GenericProfile.GUI.OTA
             if (controlEnabled && !control.MaskCompleted)
             {
                 SetSecurityKeyFieldError(control, "Enter the complete security key");
+            }
+            else if (controlEnabled && !Array.TrueForAll(control.Text.Replace(" ", string.Empty).ToCharArray(), Uri.IsHexDigit))
+            {
+                // A top-row key gives a symbol with Shift (or without it on some keyboard layouts)
+                // and the '&' mask takes it, so a key that is not all hex digits keeps Next
+                // disabled; GetSecurityKeyFromUI could not parse it.
+                SetSecurityKeyFieldError(control, "Enter the security key as hex digits");
             }
             else
             {

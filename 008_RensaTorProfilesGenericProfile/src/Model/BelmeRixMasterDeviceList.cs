@@ -330,9 +330,9 @@ namespace RensaTor.Profiles.GenericProfile.Model
                    
                    if (result.IsRequestCompleted)
                    {
-                       // The device is found only by the identity stored in its security keys. If
-                       // no item carries that identity, nothing changes, and the prune removes
-                       // nothing on its behalf.
+                       // The device is found by the identity stored in its security keys, or else
+                       // by its peer address. If neither matches, nothing changes, and the prune
+                       // removes nothing on its behalf.
                        RemoveDeviceFromResolvingListHelper(info.PeerIdAddr);
 
                        // Now that we have updated the list than try to prune all the items in the
@@ -617,10 +617,10 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// <param name="peerIdAddr">Address of the Peer Device to be removed from host stored resolving list.</param>
         private void RemoveDeviceFromResolvingListHelper(BelmeRixBdAddr peerIdAddr)
         {
-            // Lookup is by identity only, so a device whose security keys lack a matching identity
-            // is not affected.
+            // Lookup is by identity first, then by peer address when no security keys carry a
+            // matching identity.
             IBelmeRixAutoMasterDeviceListItem deviceListItem = GetDeviceFromIdAddr(peerIdAddr);
-            if (null != deviceListItem)
+            if ((null != deviceListItem) || TryGetDeviceListItem(peerIdAddr, out deviceListItem))
             {
                 RemoveDeviceFromList(deviceListItem.PeerDeviceBdAddr, BelmeRixAutoDeviceListType.ResolvingList);
             }

@@ -217,6 +217,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                 if (!ltk)
                 {
                     m_peerSecurityKeyInfo.ResetIdentityInformation();
+                    IsPeerSecurityKeysValid = false;
                 }
             }
         }

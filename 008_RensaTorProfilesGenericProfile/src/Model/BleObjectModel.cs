@@ -263,21 +263,21 @@ namespace RensaTor.Profiles.GenericProfile.Model
                 retVal = BelmeRixByte.Create(Value, ref valueIndex, out propValRaw);
                 if (!retVal)
                 {
-                    // On a failed read the OK status is returned first, and the finally block then
-                    // changes it to an error and clears the value attribute.
-                    return errStat;
+                    // On a failed read an error status is returned, and the finally block then
+                    // clears the value attribute.
+                    return new CyErr(@"Incomplete and incorrect value");
                 }
 
                 retVal = MelreLinBaseUtils.TryConvertValueToEnum<BelmeRixAutoBleAttrProperty, byte>(propValRaw.Value, out property);
                 if (!retVal)
                 {
-                    return errStat;
+                    return new CyErr(@"Incomplete and incorrect value");
                 }
 
                 retVal = BelmeRixWord.Create(Value, ref valueIndex, out valueHandle);
                 if (!retVal)
                 {
-                    return errStat;
+                    return new CyErr(@"Incomplete and incorrect value");
                 }
 
                 List<byte> uuidBytes = new List<byte>();
@@ -289,7 +289,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                 if (valueUUID == null)
                 {
                     retVal = false;
-                    return errStat;
+                    return new CyErr(@"Incomplete and incorrect value");
                 }
                 // The value attribute is created only after every field has parsed. Any failure
                 // leaves it null, never partly built.
@@ -309,8 +309,8 @@ namespace RensaTor.Profiles.GenericProfile.Model
                 if (!retVal)
                 {
                     m_characteristicValue = null;
-                    // Exceptions already carry their own error. Only the silent failures above get
-                    // the generic message.
+                    // Exceptions already carry their own error, and the early returns above return
+                    // the generic message themselves.
                     if (errStat.IsOK)
                     {
                         errStat = new CyErr(@"Incomplete and incorrect value");

@@ -204,12 +204,15 @@ namespace RensaTor.GUI.Controls
                 {
                     if (subMenu != null)
                     {
-                        subMenu.Click += new EventHandler(this.MenuItemClicked);
+                        if (subMenu.DropDownItems.Count < 1)
+                        {
+                            subMenu.Click += new EventHandler(this.MenuItemClicked);
+                        }
 
                         if (subMenu.DropDownItems.Count > 0)
                         {
                             // Recursion reaches any depth. A submenu that has children gets the
-                            // handler on itself as well as on its descendants.
+                            // handler only on its descendants.
                             RegisterClickEventHandler(subMenu);
                         }
                     }
@@ -240,7 +243,10 @@ namespace RensaTor.GUI.Controls
                 {
                     if (subMenu != null)
                     {
-                        subMenu.Click -= new EventHandler(this.MenuItemClicked);
+                        if (subMenu.DropDownItems.Count < 1)
+                        {
+                            subMenu.Click -= new EventHandler(this.MenuItemClicked);
+                        }
 
                         if (subMenu.DropDownItems.Count > 0)
                         {

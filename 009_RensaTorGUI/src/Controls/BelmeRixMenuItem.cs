@@ -59,9 +59,9 @@ namespace RensaTor.GUI.Controls
         {
             get
             {
-                // The loop variable is typed ToolStripMenuItem, so a drop-down entry of another
-                // type, such as a separator, throws InvalidCastException during enumeration.
-                foreach (ToolStripMenuItem item in DropDownItems)
+                // The loop variable is typed ToolStripItem, so a drop-down entry of another
+                // type, such as a separator, is skipped during enumeration.
+                foreach (ToolStripItem item in DropDownItems)
                 {
                     BelmeRixMenuItem subMenu = item as BelmeRixMenuItem;
                     if (subMenu != null)

@@ -59,9 +59,9 @@ namespace RensaTor.GUI.Controls
         {
             get
             {
-                // The loop variable is typed ToolStripMenuItem, so any other item type in Items
-                // throws InvalidCastException while enumerating.
-                foreach (ToolStripMenuItem item in Items)
+                // The loop variable is typed ToolStripItem, so any other item type in Items
+                // is skipped while enumerating.
+                foreach (ToolStripItem item in Items)
                 {
                     if (item is BelmeRixMenuItem)
                     {

@@ -78,6 +78,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
         private bool m_disposed;
 
         private Object m_lock = new Object();
+        private readonly Object m_updateLock = new Object();
 
         private CyDictionary<string, IBelmeRixDongleChannel> m_channels;
 
@@ -177,6 +178,8 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             bool removeChannel = false;
             CyDictionary<string, IBelmeRixDongleChannel> newChannels = new CyDictionary<string, IBelmeRixDongleChannel>();
 
+            lock (m_updateLock)
+            {
             // Collect all supported devices
             lock (m_lock)
             {
@@ -271,6 +274,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             }
 
             m_channels = newChannels;
+            }
 
             if (updated)
             {

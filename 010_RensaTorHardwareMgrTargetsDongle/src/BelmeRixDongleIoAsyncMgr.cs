@@ -177,10 +177,15 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                                 m_requestQueue.ClearMask( BelmeRixCommandType.RequestPendingResp );
                                 m_currentNormalRequest = null;
                             }
-                            // Selected requests stay in m_waitForResponseQueue. They are only
-                            // disposed here, and nothing in this method removes them.
+                            // Selected requests are removed from m_waitForResponseQueue after
+                            // this loop, and disposed once the lock is released.
                             postCompleteActions.Add( request );
                         }
+                    }
+
+                    foreach (IBelmeRixCommandRequest cancelledRequest in postCompleteActions)
+                    {
+                        m_waitForResponseQueue[channel].Remove(cancelledRequest);
                     }
 
                     // 2- IMPORTANT - RESET FLAGS.

@@ -793,6 +793,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                 if (ioResult != null)
                 {
                     Callback(ioResult);
+                    result = true;
                 }
 
             }
@@ -800,8 +801,8 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             {
                 result = false;
             }
-            // This method always returns false, so misc notifications are never marked handled by
-            // ResponseReceived, even after a callback.
+            // This method returns true only after a callback, so ResponseReceived marks the misc
+            // notification handled once a request has taken it.
             return result;
         }
         #endregion

@@ -322,6 +322,12 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                 catch (Exception)
                 {
                     // Any exception while probing or creating the target makes Build return null.
+                    if (channel != null)
+                    {
+                        RensaTor.Common.Compatibility.Net20.Action disposeAction = channel.Dispose;
+                        MelreLinUtils.ExceptionSafeCall(disposeAction);
+                    }
+
                     channel = null;
                 }
 
@@ -359,11 +365,23 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                     // The builder passes itself as the session client. All identity queries must
                     // run between StartSession and StopSession.
                     DongleCommunicator.StartSession(this, channel);
-                    targetInfo = GetTargetInfoHelper();
-                    DongleCommunicator.StopSession();
-                    // The probe leaves the channel unacquired whatever this returns, so the caller
-                    // must acquire it again before use.
-                    err = channel.UnAcquireChannel();
+                    try
+                    {
+                        targetInfo = GetTargetInfoHelper();
+                    }
+                    finally
+                    {
+                        try
+                        {
+                            DongleCommunicator.StopSession();
+                        }
+                        finally
+                        {
+                            // The probe leaves the channel unacquired whatever this returns, so the caller
+                            // must acquire it again before use.
+                            err = channel.UnAcquireChannel();
+                        }
+                    }
                 }
 
                 return targetInfo;
@@ -408,20 +426,20 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                 }
 
                 BelmeRixVersionInfo fwVersion;
-                if(TryGetFirmwareVersion(out fwVersion) == false)
+                if(TryGetFirmwareVersion(out fwVersion) == false || fwVersion == null)
                 {
                     return false;
                 }
 
                 BelmeRixVersionInfo hwVersion;
-                if(TryGetHardwarewVersion(out hwVersion) == false)
+                if(TryGetHardwarewVersion(out hwVersion) == false || hwVersion == null)
                 {
                     return false;
                 }
 
                 BelmeRixVersionInfo minimumToolVersion, recommendedToolVersion;
 
-                if(TryGetSupportedToolVersion(out minimumToolVersion, out recommendedToolVersion) == false)
+                if(TryGetSupportedToolVersion(out minimumToolVersion, out recommendedToolVersion) == false || minimumToolVersion == null || recommendedToolVersion == null)
                 {
                     return false;
                 }

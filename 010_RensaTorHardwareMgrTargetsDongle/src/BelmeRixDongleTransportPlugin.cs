@@ -211,19 +211,18 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                         }
                     }
 
-                    // Dictionary.Add throws ArgumentException if any of these flags appears twice
-                    // on the command line.
-                    cmdLineArgs.Add("-.setCmdLogLevel", argValue);
+                    // If any of these flags appears twice on the command line, the last one wins.
+                    cmdLineArgs["-.setCmdLogLevel"] = argValue;
                 }
                 else if (args[i].Equals(DISABLE_DONGLE_FILTER_CMD_LINE_ARG))
                 {
                     // Since any case that is not explicitly handled will use the default value if applicable,
                     // it is fine to just add it to the collection argument.
-                    cmdLineArgs.Add(DISABLE_DONGLE_FILTER_CMD_LINE_ARG, String.Empty);
+                    cmdLineArgs[DISABLE_DONGLE_FILTER_CMD_LINE_ARG] = String.Empty;
                 }
                 else if (args[i].Equals(DISABLE_HOST_REQUEST_TIMEOUT_CMD_LINE_ARG))
                 {
-                    cmdLineArgs.Add(DISABLE_HOST_REQUEST_TIMEOUT_CMD_LINE_ARG, String.Empty);
+                    cmdLineArgs[DISABLE_HOST_REQUEST_TIMEOUT_CMD_LINE_ARG] = String.Empty;
                 }
             }
 

@@ -492,13 +492,13 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             BelmeRixDongleResponsePacket rsp = response.Value as BelmeRixDongleResponsePacket;
 
             Type type = null;
-            // matched starts as "opcode known" and, when the branch below does not run, it still
-            // triggers ResponseHandled for any mapped packet.
-            bool matched = TryGetTypeFromOpCode(rsp.OpCode, out type);
+            // matched starts as "status consumed" and is set below only for packets this
+            // request actually handles.
+            TryGetTypeFromOpCode(rsp.OpCode, out type);
 
-            // The type lookup runs before the status check, so matched may already be true even
-            // when a status packet is consumed.
+            // The type lookup runs before the status check; matched follows the status result.
             bool statusMatched = TryNotifyStatus(rsp); //to handle control procedure timeout
+            bool matched = statusMatched;
 
             if (!statusMatched && IsRequestOpCodeMatch(rsp))
             {

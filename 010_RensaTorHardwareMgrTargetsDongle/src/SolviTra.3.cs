@@ -71,8 +71,8 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
         }
 
         /// <summary>
-        /// Requests the dongle's L2CAP limits. The limits response is not parsed in this callback,
-        /// so the result carries only err, tag data and request state.
+        /// Requests the dongle's L2CAP limits. A valid limits response is parsed in this callback
+        /// and passed to cb; otherwise the result carries only err, tag data and request state.
         /// </summary>
         public void L2CapCbfcGetL2CapLimits<Ttag>(object sender, BelmeRixCmdCbfcGetL2CapLimits info, BelmeRixCommandRequestCallback<BelmeRixEvtCbfcGetL2CapLimitsRsp, Ttag> cb, Ttag tagData, bool sync)
         {
@@ -83,7 +83,25 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                     (IBelmeRixTransportChannel)Channel,
                     (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
                     {
-                        cb(new BelmeRixCommandIoResult<BelmeRixEvtCbfcGetL2CapLimitsRsp, Ttag>(err, result.TagData, result.RequestState), err);
+                        if (result.IsValueValid)
+                        {
+                            int offset = 0;
+                            BelmeRixEvtCbfcGetL2CapLimitsRsp rsp;
+                            bool status = BelmeRixEvtCbfcGetL2CapLimitsRsp.Create(result.Value.Value.ParamsPayload, ref offset, out rsp);
+
+                            if (status)
+                            {
+                                cb(new BelmeRixCommandIoResult<BelmeRixEvtCbfcGetL2CapLimitsRsp, Ttag>(rsp, result.TagData, result.RequestState), err);
+                            }
+                            else
+                            {
+                                BelmeRixDongleTransportChannel.ReportInvalidResponseFormatError<BelmeRixEvtCbfcGetL2CapLimitsRsp, Ttag>(cb, result);
+                            }
+                        }
+                        else
+                        {
+                            cb(new BelmeRixCommandIoResult<BelmeRixEvtCbfcGetL2CapLimitsRsp, Ttag>(err, result.TagData, result.RequestState), err);
+                        }
                     },
                     tagData,
                     sync

@@ -252,9 +252,8 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             RensaTor.Common.Hardware.BelmeRixAuthenticateReq request)
         {
             // The reply is awaited on the generic API-result opcode, but a valid reply is routed
-            // by its own opcode to the passkey entry or passkey display callback. cb is only
-            // reached on an invalid reply, so a successful authentication gives no completion
-            // through cb.
+            // by its own opcode to the passkey entry or passkey display callback. Any other reply
+            // completes the command through cb.
             Request(RensaTor.Common.Hardware.BelmeRixOpCode.Authenticate, RensaTor.Common.Hardware.BelmeRixApiResult.OpCode,
                 (BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err) =>
                 {
@@ -266,8 +265,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                         BelmeRixDongleResponsePacket packet = result.Value.Value as BelmeRixDongleResponsePacket;
                         Type eventType;
                         // When the mapper does not know the opcode, or maps it to any type other
-                        // than the two passkey requests, no callback at all is invoked for this
-                        // reply.
+                        // than the two passkey requests, the reply is reported through cb.
                         bool resultConvert = mapper.TryGetTypeFromOpCode(packet.OpCode, out eventType);
                         if (resultConvert)
                         {
@@ -302,6 +300,14 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                                     BelmeRixDongleTransportChannel.ReportInvalidResponseFormatError(passkeyDisplayCb, result);
                                 }
                             }
+                            else
+                            {
+                                cb(new BelmeRixCommandIoResult<object, Ttag>(err, result.TagData, result.RequestState), err);
+                            }
+                        }
+                        else
+                        {
+                            cb(new BelmeRixCommandIoResult<object, Ttag>(err, result.TagData, result.RequestState), err);
                         }
                     }
                     else

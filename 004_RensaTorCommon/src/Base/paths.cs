@@ -422,7 +422,7 @@ public class CyPathUtil : IEnumerable<KeyValuePair<string, string>>
             else
             {
                 expandMod = expand;
-                expandBrace = expand.Remove(0, 0);
+                expandBrace = expand.Remove(0, 1);
                 expandBrace = "${" + expandBrace + "}";
             }
 

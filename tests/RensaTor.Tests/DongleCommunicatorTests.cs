@@ -336,6 +336,18 @@ namespace RensaTor.Tests
             }
         }
 
+        private class DeviceCallback : BelmeRixDeviceCallback
+        {
+            public CyStatus PairingStatus;
+            public readonly ManualResetEvent Paired = new ManualResetEvent(false);
+
+            public override void OnPairingCompleted(CyStatus status)
+            {
+                PairingStatus = status;
+                Paired.Set();
+            }
+        }
+
         [Fact]
         public void ApiRunsASessionOnTheStandInDongle()
         {
@@ -372,6 +384,13 @@ namespace RensaTor.Tests
                 {
                     device = mgrCallback.Connected.Single().Device;
                 }
+
+                // Pairing with a key size the dongle refuses ends with the dongle's error.
+                var deviceCallback = new DeviceCallback();
+                Assert.True(device.RegisterCallback(deviceCallback).IsOK);
+                Assert.True(device.Pair(new CyPairSettings(CySecurityLevel.UNAUTHENTICATED_PAIRING_WITH_ENCRYPTION, false, 6, CyPairingProperties.NONE)).IsOK);
+                Assert.True(deviceCallback.Paired.WaitOne(WAIT_MS));
+                Assert.Equal(CyStatus.BLE_ERROR_INVALID_PARAMETER, deviceCallback.PairingStatus);
 
                 // Discover every service with its characteristics and descriptors.
                 ICyGattClient gatt = device.GattClient;

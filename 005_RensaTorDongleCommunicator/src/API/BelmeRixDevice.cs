@@ -565,9 +565,10 @@ namespace RensaTor.DongleCommunicator.API
 
         private void HandlePasskeyDisplayRequest(BelmeRixPairingProcedureRequest request)
         {
-            if (DeviceCallback != null)
+            BelmeRixDeviceCallback cb = DeviceCallback;
+            if (cb != null)
             {
-                DeviceCallback.OnPasskeyDisplayRequest(new CyPasskeyDisplayInfo(request.PassKey));
+                cb.OnPasskeyDisplayRequest(new CyPasskeyDisplayInfo(request.PassKey));
             }
         }
 
@@ -579,9 +580,10 @@ namespace RensaTor.DongleCommunicator.API
             // is then accepted and not dropped.
             WaitingForResponse = true;
 
-            if (DeviceCallback != null)
+            BelmeRixDeviceCallback cb = DeviceCallback;
+            if (cb != null)
             {
-                DeviceCallback.OnPasskeyEntryRequest(response);
+                cb.OnPasskeyEntryRequest(response);
             }
         }
 
@@ -591,9 +593,10 @@ namespace RensaTor.DongleCommunicator.API
 
             WaitingForResponse = true;
 
-            if (DeviceCallback != null)
+            BelmeRixDeviceCallback cb = DeviceCallback;
+            if (cb != null)
             {
-                DeviceCallback.OnNumericComparisonRequest(response);
+                cb.OnNumericComparisonRequest(response);
             }
         }
 
@@ -621,10 +624,11 @@ namespace RensaTor.DongleCommunicator.API
         {
             WaitingForResponse = false;
 
-            if(DeviceCallback != null)
+            BelmeRixDeviceCallback cb = DeviceCallback;
+            if(cb != null)
             {
                 CyStatus status = BelmeRixApiUtils.GetStatus(err);
-                DeviceCallback.OnPairingCompleted(status);
+                cb.OnPairingCompleted(status);
             }
         }
         #region Event Handlers

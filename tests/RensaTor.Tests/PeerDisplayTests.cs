@@ -95,6 +95,7 @@ namespace RensaTor.Tests
             m_run.Expect("l2cap.echo", "01:02:03");
             m_run.Expect("l2cap.fileEcho", "True");
             m_run.Expect("l2cap.saved", "True");
+            m_run.Expect("l2cap.firstAutoCredit", "True|5");
             m_run.Expect("l2cap.removed", "0");
         }
 
@@ -516,6 +517,18 @@ namespace RensaTor.Tests
             Ui(() => m_fmk.RaiseCommand(fileOp, view, new BelmeRixCommandClickedEventArgs(fileOp, Activator.CreateInstance(ioType, cid, saved, Enum.Parse(kind, "SAVE_TO_FILE")))));
             Record("l2cap.saved", File.Exists(saved) && Hex(File.ReadAllBytes(saved)) == "10:20:30:40");
 
+            // The first channel's auto credits stay as set when a second channel connects.
+            Ui(() => ((CheckBox)Get(view, "m_autoCreditChkBox")).Checked = true);
+            Ui(() => ((NumericUpDown)Get(view, "m_autoCreditNumBox")).Value = 5);
+            dlg = OpenDialog(add, "BelmeRixL2CapPsmDlg");
+            Ui(() => ((NumericUpDown)Get(dlg, "m_remotePsmUpDown")).Value = 0x80);
+            Ui(() => ((Button)dlg.AcceptButton).PerformClick());
+            WaitFor(() => Ui(() => ((IEnumerable)Get(Get(view, "m_tableView"), "Rows")).Cast<object>().Count()) == 2, 5000);
+            Record("l2cap.firstAutoCredit", Ui(() => Get(channel, "AutoSendCreditsWhenLow") + "|" + Get(channel, "AutoSendCreditValue")));
+
+            Click(peripheral, "m_tsbRemoveChannel");
+            WaitFor(() => ((IEnumerable)Get(controller, "L2CapChannels")).Cast<object>().Count() == 1, 5000);
+            Ui(() => Call(view, "set_SelectedL2CapChannel", ((IEnumerable)Get(controller, "L2CapChannels")).Cast<object>().Single()));
             Click(peripheral, "m_tsbRemoveChannel");
             WaitFor(() => !((IEnumerable)Get(controller, "L2CapChannels")).Cast<object>().Any(), 5000);
             Record("l2cap.removed", ((IEnumerable)Get(controller, "L2CapChannels")).Cast<object>().Count());

@@ -22,7 +22,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
         /// <summary>
         /// Copy constructor required.
         /// </summary>
-        public BelmeRixCommandParamBag(BelmeRixCommandParamBag orig) : base(orig) { }
+        public BelmeRixCommandParamBag(BelmeRixCommandParamBag orig) : base(orig) { m_localizedName = orig.m_localizedName; }
 
         /// <summary>
         /// Internal constructor for creating my own bags

@@ -400,6 +400,23 @@ namespace RensaTor.Tests
             }
         }
 
+        [Fact]
+        public void ADeviceRemovedFromTheResolvingListAfterARefreshLeavesTheHostView()
+        {
+            using (var session = new Session(BelmeRixStandInDongleFactory.BLE_4_2_DEVICE_ID))
+            {
+                var profile = (CyneRen4Dot2)session.Profile;
+                BelmeRixBdAddr a = session.PeripheralA.Address;
+                profile.AddDeviceToResolvingList(new BelmeRixCmdAddDeviceToResolvingList(new BelmeRixData<byte>(new byte[16]),
+                    new BelmeRixData<byte>(new byte[16]), a), false);
+                Assert.True(Wait(() => !profile.MasterDeviceList.IsDeviceListEmpty(BelmeRixAutoDeviceListType.RESOLVING_LIST)));
+
+                profile.MasterDeviceList.RefreshResolvingList(false);
+                profile.RemoveDeviceFromResolvingList(new BelmeRixCmdRemoveDeviceFromResolvingList(a), false);
+                Assert.True(Wait(() => profile.MasterDeviceList.IsDeviceListEmpty(BelmeRixAutoDeviceListType.RESOLVING_LIST)));
+            }
+        }
+
         [Theory]
         [InlineData(1u)]
         [InlineData(2u)]

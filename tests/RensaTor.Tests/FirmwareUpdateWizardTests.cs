@@ -58,6 +58,12 @@ namespace RensaTor.Tests
         }
 
         [Fact]
+        public void ASecurityKeyWithASymbolKeepsNextDisabled()
+        {
+            m_run.Expect("key.next", "False True");
+        }
+
+        [Fact]
         public void StopAbortsTheUpdateInProgress()
         {
             m_run.Expect("abort.report", "Update Stack and Application Firmware: Fail: Bootloader Aborted [Firmware update failed.]");
@@ -161,6 +167,56 @@ namespace RensaTor.Tests
             Record("stack.progress", m_progress);
             Record("stack.peerHoldsRows", Holds(a, cyacd) && Holds(a, cyacd2));
             Record("stack.buttonAfter", Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Text.Replace("&", "").Trim()));
+
+            // A security key typed with a symbol in it (Shift and a top-row digit), then one of hex digits.
+            Record("key.next", NextWithKeys("Stand-in Peripheral A", cyacd, "12!456789ABC", "123456789ABC"));
+        }
+
+        /// <summary>
+        /// Opens the wizard as RunWizard does, picks the combined image and the file, and types each
+        /// security key into its field, character by character as key presses bring them, then
+        /// leaves the field; returns whether Next was enabled after each key, and cancels.
+        /// </summary>
+        private string NextWithKeys(string peerName, string file, params string[] keys)
+        {
+            Ui(() =>
+            {
+                object table = Get(Get(m_view, "m_discoveredDevicesView"), "m_tableView");
+                object row = ((IEnumerable)Get(table, "Rows")).Cast<object>()
+                    .First(r => Get(r, "Tag") != null && Get(Get(r, "Tag"), "DeviceBdAddr").Equals(m_dongle.Peripherals.First(p => p.Name == peerName).Address));
+                table.GetType().GetProperty("CurrentCell").SetValue(table, ((IList)Get(row, "Cells"))[0], null);
+            });
+            WaitFor(() => Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Enabled), 5000);
+            m_fmk.Form.BeginInvoke(new Action(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).PerformClick()));
+            Form wizard = null;
+            WaitFor(() => (wizard = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "BelmeRixFirmwareUpdateWizard" && f != m_wizard && f.Visible))) != null, 10000);
+            m_wizard = wizard;
+            List<string> next = new List<string>();
+            Ui(() =>
+            {
+                ((RadioButton)All(wizard).First(c => c.Name == "m_appStackCombinedRadioBtn")).Checked = true;
+                ((Button)Get(wizard, "m_nextButton")).PerformClick();
+                Control page = All(wizard).First(c => c.GetType().Name == "BelmeRixSelectFirmwareImagePage");
+                TextBox path = (TextBox)Get(page, "m_fwFile1PathTxtBox");
+                path.Text = file;
+                Call(page, "FilePathValidating", path, new CancelEventArgs());
+                ((CheckBox)Get(page, "m_securityKeyFieldChkBox")).Checked = true;
+                MaskedTextBox box = (MaskedTextBox)Get(page, "m_securityKeyFieldTxtBox");
+                foreach (string key in keys)
+                {
+                    box.Text = string.Empty;
+                    box.SelectionStart = 0;
+                    foreach (char c in key)
+                    {
+                        Call(box, "WndProc", Message.Create(box.Handle, 0x0102 /* WM_CHAR */, (IntPtr)c, IntPtr.Zero));
+                    }
+                    Call(page, "m_securityKeyFieldTxtBox_Validating", box, new CancelEventArgs());
+                    next.Add(((Button)Get(wizard, "m_nextButton")).Enabled.ToString());
+                }
+                ((Button)Get(wizard, "m_cancelButton")).PerformClick();
+            });
+            WaitFor(() => AnswerDialogs() && Ui(() => wizard.IsDisposed || !wizard.Visible), 5000);
+            return string.Join(" ", next);
         }
 
         private Form m_wizard;

@@ -151,6 +151,7 @@ namespace RensaTor.DongleCommunicator
                             }
 
                             list.Add(r);
+                            m_waitForResponseQueue[channel].Remove(r);
                         }
                     }
 

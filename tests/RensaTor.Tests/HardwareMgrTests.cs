@@ -200,9 +200,11 @@ namespace RensaTor.Tests
             Process none = Start("log", null, "-.setCmdLogLevel", "0");
             Process outOfRange = Start("log", null, "-.setCmdLogLevel", "7");
             Process all = Start("log", null, "-.setCmdLogLevel", "3");
+            Process repeated = Start("log", null, "-.setCmdLogLevel", "0", "-.setCmdLogLevel", "3");
             string noneLog = Output(none);
             string typicalLog = Output(outOfRange);
             string allLog = Output(all);
+            string repeatedLog = Output(repeated);
 
             // Command log entries carry a time stamp; at level 3 the raw frames follow them, the
             // requests starting with their header bytes 43 59.
@@ -211,6 +213,8 @@ namespace RensaTor.Tests
             Assert.True(entry.IsMatch(typicalLog));
             Assert.DoesNotContain("43 59 ", typicalLog);
             Assert.Contains("43 59 ", allLog);
+            // A flag given twice is no error; the last level counts.
+            Assert.Contains("43 59 ", repeatedLog);
         }
 
         [Fact]

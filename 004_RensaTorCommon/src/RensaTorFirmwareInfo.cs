@@ -1,7 +1,7 @@
 namespace RensaTor.Common
 {
 /// <summary>
-/// The device id members of the firmware record; the others are in RensaTorFirmwareInfo.2.cs.
+/// The device id members of the firmware record; the others are in RensaTorFirmwareInfo.VersionsAndPath.cs.
 /// </summary>
 public partial class RensaTorFirmwareInfo
 {

@@ -259,12 +259,12 @@ namespace RensaTor.Bootloader
 
             try
             {
-                int wrOpReqdCharValueAttHandle = 0;
+                int writeProcedureType = 0;
                 switch (m_bootloaderServiceType)
                 {
                     case BootloaderServiceType.CUSTOM_BOOTLOADER_SERVICE:
-                        // The custom service always uses handle 1, whatever the data length.
-                        wrOpReqdCharValueAttHandle = 1;
+                        // The custom service always writes without response, at any data length.
+                        writeProcedureType = 1;
                         break;
                     case BootloaderServiceType.NATIVE_BOOTLOADER_SERVICE:
                         if (SupportsFastBootloading)
@@ -274,10 +274,10 @@ namespace RensaTor.Bootloader
                         }
                         else
                         {
-                            // Handle 2 is used when the data fits in the negotiated MTU minus 3,
-                            // otherwise handle 3. With an MTU of 23 the limit is 20 bytes, so 20
-                            // bytes go to handle 2 and 21 bytes to handle 3.
-                            wrOpReqdCharValueAttHandle = GetMaxTransferSizeForNegotiatedMtu() >= data.Length ? 2 : 3;
+                            // A plain write is used when the data fits in the negotiated MTU minus 3,
+                            // otherwise a long write. With an MTU of 23 the limit is 20 bytes, so
+                            // 20 bytes go in a plain write and 21 bytes in a long write.
+                            writeProcedureType = GetMaxTransferSizeForNegotiatedMtu() >= data.Length ? 2 : 3;
                         }
                         break;
                     case BootloaderServiceType.NONE:
@@ -288,10 +288,10 @@ namespace RensaTor.Bootloader
 
                 // Zero means no write was chosen, and the service-not-found error set above is
                 // returned unchanged.
-                if (wrOpReqdCharValueAttHandle != 0)
+                if (writeProcedureType != 0)
                 {
                     // Perform write operation
-                    errResult = m_otaBootloaderServer.WriteBootloaderCharacteristic(new CyWriteBootloaderCharacteristicInfo(wrOpReqdCharValueAttHandle, data));
+                    errResult = m_otaBootloaderServer.WriteBootloaderCharacteristic(new CyWriteBootloaderCharacteristicInfo(writeProcedureType, data));
                 }
 
             }
@@ -551,7 +551,7 @@ namespace RensaTor.Bootloader
                 case BootloaderServiceType.CUSTOM_BOOTLOADER_SERVICE:
                     // The custom service needs a negotiated MTU of at least
                     // REQUIRED_MAX_TRANSFER_SIZE (144). The native service always passes, because
-                    // longer data is written through handle 3 or in chunks.
+                    // longer data is written with a long write or in chunks.
                     result = m_otaBootloaderServer.NegotiatedGattMtuSize >= REQUIRED_MAX_TRANSFER_SIZE;
                     break;
                 case BootloaderServiceType.NATIVE_BOOTLOADER_SERVICE:
@@ -666,7 +666,7 @@ namespace RensaTor.Bootloader
             // Write all the transfer packets to the DUT
             foreach (byte[] packetData in fastBootloadingPacket)
             {
-                // Each chunk is written with handle 1. The first failure stops the loop, and
+                // Each chunk is written without response. The first failure stops the loop, and
                 // because the chunks are produced lazily, the remaining ones are never built or
                 // sent.
                 errResult = m_otaBootloaderServer.WriteBootloaderCharacteristic(new CyWriteBootloaderCharacteristicInfo(1, packetData));

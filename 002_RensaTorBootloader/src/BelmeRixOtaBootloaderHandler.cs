@@ -259,12 +259,12 @@ namespace RensaTor.Bootloader
 
             try
             {
-                int writeProcedureType = 0;
+                int writeProcedureType = CyWriteBootloaderCharacteristicInfo.UNKNWON_WRITE_PROCEDURE;
                 switch (m_bootloaderServiceType)
                 {
                     case BootloaderServiceType.CUSTOM_BOOTLOADER_SERVICE:
                         // The custom service always writes without response, at any data length.
-                        writeProcedureType = 1;
+                        writeProcedureType = CyWriteBootloaderCharacteristicInfo.WRITE_CHARACTERISTIC_WITHOUT_RESPONSE;
                         break;
                     case BootloaderServiceType.NATIVE_BOOTLOADER_SERVICE:
                         if (SupportsFastBootloading)
@@ -277,7 +277,7 @@ namespace RensaTor.Bootloader
                             // A plain write is used when the data fits in the negotiated MTU minus 3,
                             // otherwise a long write. With an MTU of 23 the limit is 20 bytes, so
                             // 20 bytes go in a plain write and 21 bytes in a long write.
-                            writeProcedureType = GetMaxTransferSizeForNegotiatedMtu() >= data.Length ? 2 : 3;
+                            writeProcedureType = GetMaxTransferSizeForNegotiatedMtu() >= data.Length ? CyWriteBootloaderCharacteristicInfo.WRITE_CHARACTERISTIC : CyWriteBootloaderCharacteristicInfo.WRITE_LONG_CHARACTERISTIC;
                         }
                         break;
                     case BootloaderServiceType.NONE:
@@ -286,9 +286,9 @@ namespace RensaTor.Bootloader
                         break;
                 }
 
-                // Zero means no write was chosen, and the service-not-found error set above is
-                // returned unchanged.
-                if (writeProcedureType != 0)
+                // The unknown procedure means no write was chosen, and the service-not-found error
+                // set above is returned unchanged.
+                if (writeProcedureType != CyWriteBootloaderCharacteristicInfo.UNKNWON_WRITE_PROCEDURE)
                 {
                     // Perform write operation
                     errResult = m_otaBootloaderServer.WriteBootloaderCharacteristic(new CyWriteBootloaderCharacteristicInfo(writeProcedureType, data));
@@ -669,7 +669,7 @@ namespace RensaTor.Bootloader
                 // Each chunk is written without response. The first failure stops the loop, and
                 // because the chunks are produced lazily, the remaining ones are never built or
                 // sent.
-                errResult = m_otaBootloaderServer.WriteBootloaderCharacteristic(new CyWriteBootloaderCharacteristicInfo(1, packetData));
+                errResult = m_otaBootloaderServer.WriteBootloaderCharacteristic(new CyWriteBootloaderCharacteristicInfo(CyWriteBootloaderCharacteristicInfo.WRITE_CHARACTERISTIC_WITHOUT_RESPONSE, packetData));
                 if (errResult.IsNotOK)
                 {
                     break;

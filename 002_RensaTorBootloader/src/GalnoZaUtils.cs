@@ -238,8 +238,7 @@ namespace RensaTor.Bootloader
         {
             // Every case assigns a message, so this initial value is never returned.
             String errorMessage = String.Empty;
-            int command = (errorCode);
-            switch (command)
+            switch (errorCode)
             {
                 // These numbers must stay equal to the ERR_* constants in
                 // BelmeRixBootTransportWrapper, because those callbacks return these values to the

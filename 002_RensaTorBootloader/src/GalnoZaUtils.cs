@@ -202,20 +202,20 @@ namespace RensaTor.Bootloader
                 default:
                     // The communications flag is tested before the bootloader flag, so a code with
                     // both 0x2000 and 0x4000 set is reported as a communications error.
-                    if ((error & 0x2000) == 0x2000)
+                    if ((error & (int)ReturnCodes.CYRET_ERR_COMM_MASK) == (int)ReturnCodes.CYRET_ERR_COMM_MASK)
                     {
                         // XOR clears the flag bit, which is known to be set, and leaves the
                         // transport's own code. For example, 0x2003 becomes 3, a read error. Any
                         // other high bits stay, and those codes fall to "unknown".
-                        String commError = GetCommErrorMessage(error ^ 0x2000);
+                        String commError = GetCommErrorMessage(error ^ (int)ReturnCodes.CYRET_ERR_COMM_MASK);
                         errorMessage = String.Format(GalnoZaResources.CYRET_ERR_COMM_MASK, commError);
                     }
-                    else if ((error & 0x4000) == 0x4000)
+                    else if ((error & (int)ReturnCodes.CYRET_ERR_BTLDR_MASK) == (int)ReturnCodes.CYRET_ERR_BTLDR_MASK)
                     {
                         // Same step for status codes reported by the device: 0x4002 becomes 2, a
                         // verify error. A code of 0x4000 alone becomes 0, which is reported as
                         // "Bootloader" followed by the success text.
-                        String statusError = GetStatusErrorMessage(error ^ 0x4000);
+                        String statusError = GetStatusErrorMessage(error ^ (int)ReturnCodes.CYRET_ERR_BTLDR_MASK);
                         errorMessage = String.Format(GalnoZaResources.CYRET_ERR_BTLDR_MASK, statusError);
                     }
                     else

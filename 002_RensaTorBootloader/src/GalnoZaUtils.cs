@@ -240,22 +240,21 @@ namespace RensaTor.Bootloader
             String errorMessage = String.Empty;
             switch (errorCode)
             {
-                // These numbers must stay equal to the ERR_* constants in
-                // BelmeRixBootTransportWrapper, because those callbacks return these values to the
+                // These are the codes that BelmeRixBootTransportWrapper's callbacks return to the
                 // native library.
-                case 0:
+                case BelmeRixBootTransportWrapper.ERR_SUCCESS:
                     errorMessage = GalnoZaResources.CYRET_SUCCESS;
                     break;
-                case 1:
+                case BelmeRixBootTransportWrapper.ERR_OPEN:
                     errorMessage = GalnoZaResources.COMM_ERR_OPEN;
                     break;
-                case 2:
+                case BelmeRixBootTransportWrapper.ERR_CLOSE:
                     errorMessage = GalnoZaResources.COMM_ERR_CLOSE;
                     break;
-                case 3:
+                case BelmeRixBootTransportWrapper.ERR_READ:
                     errorMessage = GalnoZaResources.COMM_ERR_READ;
                     break;
-                case 4:
+                case BelmeRixBootTransportWrapper.ERR_WRITE:
                     errorMessage = GalnoZaResources.COMM_ERR_WRITE;
                     break;
                 default:

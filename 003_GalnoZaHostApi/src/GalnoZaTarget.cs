@@ -350,7 +350,7 @@ namespace GalnoZaHostApi
 			// the characteristic do not affect the result. Calling this before
 			// DiscoverBootloaderCharacteristicAndDescriptors has succeeded dereferences a null
 			// characteristic.
-			return (byte)CyGattCharacteristicProperty.WRITE_WITHOUT_RESPONSE == (byte)((byte)m_bootloaderCharacteristic.Properties & (byte)CyGattCharacteristicProperty.WRITE_WITHOUT_RESPONSE);
+			return CyGattCharacteristicProperty.WRITE_WITHOUT_RESPONSE == (m_bootloaderCharacteristic.Properties & CyGattCharacteristicProperty.WRITE_WITHOUT_RESPONSE);
 		}
 
 		/// <summary>

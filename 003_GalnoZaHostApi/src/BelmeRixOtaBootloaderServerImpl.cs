@@ -3,7 +3,7 @@ using System.Threading;
 using RensaTor.Bootloader;
 using RensaTor.Common.Base;
 using RensaTor.DongleCommunicator.API;
-using BelmeRixTargetDevice = RensaTor.Common.Datatypes.BelmeRixBdAddr;
+using BelmeRixBdAddr = RensaTor.Common.Datatypes.BelmeRixBdAddr;
 
 namespace GalnoZaHostApi
 {
@@ -203,7 +203,7 @@ namespace GalnoZaHostApi
         /// Blocks until OnConnected fires, with no timeout. Returns OK unless Connect is rejected,
         /// the connect status is not OK, or an exception is thrown.
         /// </summary>
-        public CyErr EstablishConnection(BelmeRixTargetDevice peerDeviceAddress)
+        public CyErr EstablishConnection(BelmeRixBdAddr peerDeviceAddress)
         {
             CyErr result = CyErr.OK;
             ZalbeVoErr apiError = ZalbeVoErr.OK;

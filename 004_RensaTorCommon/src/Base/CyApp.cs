@@ -463,8 +463,7 @@ namespace RensaTor.Common.Base
         {
             get 
             {  
-                CyApp r = GetCurrentApp();
-                return r.m_appDataPath;
+                return GetCurrentApp().m_appDataPath;
             }
         }
 
@@ -523,8 +522,7 @@ namespace RensaTor.Common.Base
         {
             get
             {
-                CyApp r = GetCurrentApp();
-                return r.PreferencesPath;
+                return GetCurrentApp().PreferencesPath;
             }
         }
 

@@ -499,8 +499,7 @@ namespace RensaTor.Common.Base
 			catch( Exception exc )
 			{
 				// Write failures are reported with the read-error message text.
-				CyErr err = CyIo.ConvertException( exc, Resource1.IoReadError, file );
-				return err;
+				return CyIo.ConvertException( exc, Resource1.IoReadError, file );
 			}
 			return CyErr.Ok;
 		}

@@ -109,8 +109,7 @@ namespace RensaTor.Common.Base
             // order moves the more varied high bytes into the low positions before the modulo, so
             // 0x12345678 becomes 0x78563412.
             reversed = CyBasic.ReverseBytes(reversed);
-            int ret = (int)(reversed >> 1) % max;
-            return ret;
+            return (int)(reversed >> 1) % max;
         }
 
         /// <summary>
@@ -126,8 +125,7 @@ namespace RensaTor.Common.Base
             // For example, min 5 and max 10 give range 5, so the results fall in 5..9.
             int range = max - min;
             reversed = CyBasic.ReverseBytes(reversed);
-            int val = ((int)(reversed >> 1) % range) + min;
-            return val;
+            return ((int)(reversed >> 1) % range) + min;
         }
 
         /// <summary>
@@ -162,8 +160,7 @@ namespace RensaTor.Common.Base
         {
             // Dividing by 2^32 keeps the result below 1. The largest state, 4294967295, gives
             // 4294967295/4294967296.
-            double result = this.NextUnsigned() / ((double)uint.MaxValue + 1);
-            return result;
+            return this.NextUnsigned() / ((double)uint.MaxValue + 1);
         }
 
         /// <summary>

@@ -76,8 +76,7 @@ namespace RensaTor.Common.Base
 
             // Enum.ToString gives the member name, or a comma-separated list for flags, which
             // Enum.Parse turns back into the value.
-            string retval = obj.ToString();
-            return retval;
+            return obj.ToString();
         }
 
         Object ICyEnumArchiver.DeSerialize(string str, ushort version)
@@ -87,8 +86,7 @@ namespace RensaTor.Common.Base
                 throw new CySerializationException("Expecting version 0");
             }
             // Parsing is case-sensitive and throws on an unknown name.
-            Object retval = Enum.Parse(m_type, str);
-            return retval;		
+            return Enum.Parse(m_type, str);
         }
 
         #endregion

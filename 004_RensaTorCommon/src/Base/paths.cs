@@ -1532,8 +1532,7 @@ public class CyProfTimer
 
         // Seconds are right-aligned in 14 columns with seven decimals, for example "
         // 1.5000000".
-        string str = string.Format("{0,14:F7}{1}", totalTimeSec, suffix);
-        return str;
+        return string.Format("{0,14:F7}{1}", totalTimeSec, suffix);
     }
 
     private string m_label;

@@ -839,18 +839,18 @@ namespace RensaTor.Common
         public static byte[] GetClientCharacteristicDescValue(BelmeRixAutoBleAttrProperty property, bool enable)
         {
             // Disabling always yields {0x00, 0x00}, whatever properties the characteristic has.
-            ushort value = (ushort)0;
+            ushort value = 0;
             if (enable)
             {
                 if ((property & BelmeRixAutoBleAttrProperty.BELMERIX_ATTR_PROPERTY_INDICATE) == BelmeRixAutoBleAttrProperty.BELMERIX_ATTR_PROPERTY_INDICATE)
                 {
                     // When both are supported, indicate and notify are set together; for example,
                     // a property with both gives 0x0003, sent as {0x03, 0x00}.
-                    value |= (ushort)0x0002;
+                    value |= 0x0002;
                 }
                 if ((property & BelmeRixAutoBleAttrProperty.BELMERIX_ATTR_PROPERTY_NOTIFY) == BelmeRixAutoBleAttrProperty.BELMERIX_ATTR_PROPERTY_NOTIFY)
                 {
-                    value |= (ushort)0x0001;
+                    value |= 0x0001;
                 }
             }
 

@@ -81,7 +81,7 @@ namespace RensaTor.Common.Base
 
         Object ICyEnumArchiver.DeSerialize(string str, ushort version)
         {
-            if(version != (ushort)0 )
+            if(version != 0 )
             {
                 throw new CySerializationException("Expecting version 0");
             }

@@ -1417,7 +1417,7 @@ public class CyProfTimer
                 // The Stopwatch tick delta is scaled to 100 ns TimeSpan ticks with
                 // m_highResFactor, so slices stay correct whatever the counter frequency is.
                 long change = curTicks - m_highResPriorTime;
-                long changeInTicks = (long)(change * (double)m_highResFactor);
+                long changeInTicks = (long)(change * m_highResFactor);
 
                 m_slice = System.TimeSpan.FromTicks(changeInTicks);
                 m_total += m_slice;

@@ -208,7 +208,6 @@ namespace RensaTor.Common.Base
         {
             get
             {
-                // Bug 2289 - cyapp.cs
                 // for unit testing only: specifies what AssemblyInformationalVersion to give out
                 CyApp app = GetCurrentApp();
                 if(app.m_unitTestVersion != null)
@@ -244,7 +243,7 @@ namespace RensaTor.Common.Base
             get { return Application.ProductName; }
         }
 
-        private string m_cachedAppVersionText = null;  // bug 2184
+        private string m_cachedAppVersionText = null;
         /// <summary>
         /// The value is computed once per instance. A registry change after the first read is not
         /// seen until a new instance is created.
@@ -305,7 +304,7 @@ namespace RensaTor.Common.Base
             return Resource1.NoVersionInfoFound;
         }
 
-        private string m_cachedAppMarketingProductNameWithVersion = null;   // bug 2184
+        private string m_cachedAppMarketingProductNameWithVersion = null;
         public string AppMarketingProductNameWithVersion
         {
             get
@@ -821,7 +820,7 @@ namespace RensaTor.Common.Base
                                              Assembly.GetExecutingAssembly().GetName().Version.Major.ToString() + "." + Assembly.GetExecutingAssembly().GetName().Version.Minor.ToString())));
         }
 
-        // Make sure we preserve explicit settings from multiple CyApps, bug 2388
+        // Make sure we preserve explicit settings from multiple CyApps
         const string CYAPP_FEATURE_CFG = "RENSATOR_FEATURE_CFG";
         /// <summary>
         /// Flags are only ever added. Each call rewrites the environment variable so that a later
@@ -990,7 +989,7 @@ namespace RensaTor.Common.Base
                 Application.Exit();
             }
             // This seems odd since sometimes we shouldn't do Environment.Exit?
-            // Bug 2263: need a flag to keep the presentation layer alive while it's restarting RensaTor
+            // Need a flag to keep the presentation layer alive while it's restarting RensaTor
             Environment.Exit(retCode);
         }
         #endregion
@@ -1227,7 +1226,7 @@ namespace RensaTor.Common.Base
         private bool m_exitEventRaised;
         private Version m_version;
         private CultureInfo m_currentCulture = null;      // For tracking and restoring thread's culture. Use Invariant for our app
-        private Version m_unitTestVersion = null;         // Unit test.  If set, it overrides what AssemblyInformationalVersionClass returns; Bug 2289 - cyapp.cs
+        private Version m_unitTestVersion = null;         // Unit test.  If set, it overrides what AssemblyInformationalVersionClass returns
     };
 
 }

@@ -9,7 +9,7 @@ namespace RensaTor.DongleCommunicator
 {
     public partial class SolviTra : ISolviTra, IBelmeRixDongleRequestManager, IBelmeRixDongleResponseManager, IDisposable
     {
-        private sealed partial class hn<Ttag>
+        private sealed partial class ExchangeGattMtuSizeResponseHandler<Ttag>
         {
             public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
@@ -42,7 +42,7 @@ namespace RensaTor.DongleCommunicator
         /// Handles commands whose reply is delivered to the requester as plain object with no typed
         /// record, so the payload is never parsed; the result and error are forwarded unchanged.
         /// </summary>
-        private sealed class EmptyResponseHandlerA<Ttag>
+        private sealed class GattStopResponseHandler<Ttag>
         {
             /// <summary>
             /// Owner and RequestCallback must both be set before OnResponse runs, because
@@ -63,7 +63,7 @@ namespace RensaTor.DongleCommunicator
         /// Same forwarding as the other empty-reply handlers, kept as a separate type for a
         /// different command.
         /// </summary>
-        private sealed class EmptyResponseHandlerB<Ttag>
+        private sealed class L2CapRegisterPSMResponseHandler<Ttag>
         {
             public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> RequestCallback;
@@ -74,7 +74,7 @@ namespace RensaTor.DongleCommunicator
             }
         }
 
-        private sealed class EmptyResponseHandlerC<Ttag>
+        private sealed class L2CapUnregisterPSMResponseHandler<Ttag>
         {
             public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> RequestCallback;
@@ -121,7 +121,7 @@ namespace RensaTor.DongleCommunicator
         /// Another reply that carries nothing the requester needs beyond success or failure,
         /// delivered as object.
         /// </summary>
-        private sealed class EmptyResponseHandlerD<Ttag>
+        private sealed class L2CapCbfcSendConnectionResponseResponseHandler<Ttag>
         {
             public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> RequestCallback;
@@ -132,7 +132,7 @@ namespace RensaTor.DongleCommunicator
             }
         }
 
-        private sealed class EmptyResponseHandlerE<Ttag>
+        private sealed class L2CapCbfcSendFlowControlCreditResponseHandler<Ttag>
         {
             public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> RequestCallback;
@@ -192,7 +192,7 @@ namespace RensaTor.DongleCommunicator
         /// <summary>
         /// Forwards an empty reply; there is no parse step that could fail.
         /// </summary>
-        private sealed class EmptyResponseHandlerF<Ttag>
+        private sealed class HostTimedoutNotificationResponseHandler<Ttag>
         {
             public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> RequestCallback;

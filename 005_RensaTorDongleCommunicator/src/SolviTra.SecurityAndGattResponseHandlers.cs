@@ -7,7 +7,7 @@ namespace RensaTor.DongleCommunicator
 {
     public partial class SolviTra : ISolviTra, IBelmeRixDongleRequestManager, IBelmeRixDongleResponseManager, IDisposable
     {
-        private sealed partial class gm<Ttag>
+        private sealed partial class GetLocalResolvableAddressResponseHandler<Ttag>
         {
             /// <summary>
             /// Decodes the reply to the resolvable-address lookup into BelmeRixEvtGetResolvableAddrRsp
@@ -45,7 +45,7 @@ namespace RensaTor.DongleCommunicator
         /// Adapter for a command whose reply carries no typed data. The raw result and error go to
         /// cb unchanged, with object as the result type.
         /// </summary>
-        private sealed class gn<Ttag>
+        private sealed class SetResolvableAddressTimeoutResponseHandler<Ttag>
         {
             public SolviTra aaj;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
@@ -60,10 +60,11 @@ namespace RensaTor.DongleCommunicator
             }
         }
         /// <summary>
-        /// Same pass-through adapter as gn, for another acknowledgement-only command. It keeps its
-        /// own closure fields, so each request holds its own communicator and callback.
+        /// Same pass-through adapter as SetResolvableAddressTimeoutResponseHandler, for another
+        /// acknowledgement-only command. It keeps its own closure fields, so each request holds its
+        /// own communicator and callback.
         /// </summary>
-        private sealed class go<Ttag>
+        private sealed class AddressResolutionControlResponseHandler<Ttag>
         {
             public SolviTra aal;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
@@ -74,9 +75,10 @@ namespace RensaTor.DongleCommunicator
             }
         }
         /// <summary>
-        /// Pass-through adapter for an acknowledgement-only command. It does the same as gn.
+        /// Pass-through adapter for an acknowledgement-only command. It does the same as
+        /// SetResolvableAddressTimeoutResponseHandler.
         /// </summary>
-        private sealed class gp<Ttag>
+        private sealed class SetIdentityAddressResponseHandler<Ttag>
         {
             public SolviTra aan;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
@@ -87,9 +89,10 @@ namespace RensaTor.DongleCommunicator
             }
         }
         /// <summary>
-        /// Pass-through adapter for an acknowledgement-only command. It does the same as gn.
+        /// Pass-through adapter for an acknowledgement-only command. It does the same as
+        /// SetResolvableAddressTimeoutResponseHandler.
         /// </summary>
-        private sealed class gq<Ttag>
+        private sealed class GenerateLocalP256KeyResponseHandler<Ttag>
         {
             public SolviTra aap;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
@@ -100,9 +103,10 @@ namespace RensaTor.DongleCommunicator
             }
         }
         /// <summary>
-        /// Pass-through adapter for an acknowledgement-only command. It does the same as gn.
+        /// Pass-through adapter for an acknowledgement-only command. It does the same as
+        /// SetResolvableAddressTimeoutResponseHandler.
         /// </summary>
-        private sealed class gr<Ttag>
+        private sealed class SendSecureConnectionKeyPressResponseHandler<Ttag>
         {
             public SolviTra aar;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
@@ -116,7 +120,7 @@ namespace RensaTor.DongleCommunicator
         /// Decodes the reply carrying generated secure-connection out-of-band data into
         /// BelmeRixEvtGenerateSecuredConnectionOobDataRsp.
         /// </summary>
-        private sealed class gs<Ttag>
+        private sealed class GenerateSecureConnectionOobDataResponseHandler<Ttag>
         {
             public SolviTra aat;
             public BelmeRixCommandRequestCallback<BelmeRixEvtGenerateSecuredConnectionOobDataRsp, Ttag> cb;
@@ -143,7 +147,7 @@ namespace RensaTor.DongleCommunicator
         /// Decodes one progress reply of discovering all primary services. Each reply is decoded on
         /// its own, so no state is kept between calls.
         /// </summary>
-        private sealed class gt<Ttag>
+        private sealed class DiscoverAllPrimaryServicesResponseHandler<Ttag>
         {
             public SolviTra aav;
             public BelmeRixCommandRequestCallback<BelmeRixEvtDiscoverAllPrimaryServicesResultProgress, Ttag> cb;
@@ -169,7 +173,7 @@ namespace RensaTor.DongleCommunicator
         /// <summary>
         /// Decodes a progress reply of primary-service discovery filtered by UUID.
         /// </summary>
-        private sealed class gu<Ttag>
+        private sealed class DiscoverPrimaryServicesByUUIDResponseHandler<Ttag>
         {
             public SolviTra aax;
             public BelmeRixCommandRequestCallback<BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgress, Ttag> cb;
@@ -193,7 +197,7 @@ namespace RensaTor.DongleCommunicator
         /// <summary>
         /// Decodes a progress reply of included-service discovery.
         /// </summary>
-        private sealed class gv<Ttag>
+        private sealed class FindIncludedServicesResponseHandler<Ttag>
         {
             public SolviTra aaz;
             public BelmeRixCommandRequestCallback<BelmeRixEvtFindIncludedServicesResultProgress, Ttag> cb;
@@ -217,7 +221,7 @@ namespace RensaTor.DongleCommunicator
         /// <summary>
         /// Decodes a progress reply of discovering all characteristics.
         /// </summary>
-        private sealed class gw<Ttag>
+        private sealed class DiscoverAllCharacteristicsResponseHandler<Ttag>
         {
             public SolviTra abb;
             public BelmeRixCommandRequestCallback<BelmeRixEvtDiscoverAllCharacteristicsResultProgress, Ttag> cb;
@@ -241,7 +245,7 @@ namespace RensaTor.DongleCommunicator
         /// <summary>
         /// Decodes a progress reply of characteristic discovery filtered by UUID.
         /// </summary>
-        private sealed class gx<Ttag>
+        private sealed class DiscoverCharacteristicsByUUIDResponseHandler<Ttag>
         {
             public SolviTra abd;
             public BelmeRixCommandRequestCallback<BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress, Ttag> cb;
@@ -265,7 +269,7 @@ namespace RensaTor.DongleCommunicator
         /// <summary>
         /// Decodes a progress reply of characteristic-descriptor discovery.
         /// </summary>
-        private sealed class gy<Ttag>
+        private sealed class DiscoverAllCharacteristicDescriptorsResponseHandler<Ttag>
         {
             public SolviTra abf;
             public BelmeRixCommandRequestCallback<BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress, Ttag> cb;
@@ -290,7 +294,7 @@ namespace RensaTor.DongleCommunicator
         /// Decodes the reply to a characteristic value read into
         /// BelmeRixEvtReadCharacteristicValueRsp.
         /// </summary>
-        private sealed class gz<Ttag>
+        private sealed class ReadCharacteristicValueResponseHandler<Ttag>
         {
             public SolviTra abh;
             public BelmeRixCommandRequestCallback<BelmeRixEvtReadCharacteristicValueRsp, Ttag> cb;
@@ -317,7 +321,7 @@ namespace RensaTor.DongleCommunicator
         /// <summary>
         /// Decodes the reply to a read by characteristic UUID.
         /// </summary>
-        private sealed class ha<Ttag>
+        private sealed class ReadUsingCharacteristicUUIDResponseHandler<Ttag>
         {
             public SolviTra abj;
             public BelmeRixCommandRequestCallback<BelmeRixEvtReadUsingCharacteristicUUIDRsp, Ttag> cb;
@@ -341,7 +345,7 @@ namespace RensaTor.DongleCommunicator
         /// <summary>
         /// Decodes the reply to a long characteristic value read.
         /// </summary>
-        private sealed class hb<Ttag>
+        private sealed class ReadLongCharacteristicValueResponseHandler<Ttag>
         {
             public SolviTra abl;
             public BelmeRixCommandRequestCallback<BelmeRixEvtReadLongCharacteristicValueRsp, Ttag> cb;
@@ -365,7 +369,7 @@ namespace RensaTor.DongleCommunicator
         /// <summary>
         /// Decodes the reply to a read of several characteristic values at once.
         /// </summary>
-        private sealed class hc<Ttag>
+        private sealed class ReadMultipleCharacteristicValuesResponseHandler<Ttag>
         {
             public SolviTra abn;
             public BelmeRixCommandRequestCallback<BelmeRixEvtReadMultipleCharacteristicsValueRsp, Ttag> cb;
@@ -387,9 +391,10 @@ namespace RensaTor.DongleCommunicator
             }
         }
         /// <summary>
-        /// Pass-through adapter for an acknowledgement-only command. It does the same as gn.
+        /// Pass-through adapter for an acknowledgement-only command. It does the same as
+        /// SetResolvableAddressTimeoutResponseHandler.
         /// </summary>
-        private sealed class hd<Ttag>
+        private sealed class WriteCharacteristicValueWithoutResponseResponseHandler<Ttag>
         {
             public SolviTra abp;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
@@ -400,9 +405,10 @@ namespace RensaTor.DongleCommunicator
             }
         }
         /// <summary>
-        /// Pass-through adapter for an acknowledgement-only command. It does the same as gn.
+        /// Pass-through adapter for an acknowledgement-only command. It does the same as
+        /// SetResolvableAddressTimeoutResponseHandler.
         /// </summary>
-        private sealed class he<Ttag>
+        private sealed class SignedCharacteristicValueWriteWithoutResponseResponseHandler<Ttag>
         {
             public SolviTra abr;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
@@ -413,9 +419,10 @@ namespace RensaTor.DongleCommunicator
             }
         }
         /// <summary>
-        /// Pass-through adapter for an acknowledgement-only command. It does the same as gn.
+        /// Pass-through adapter for an acknowledgement-only command. It does the same as
+        /// SetResolvableAddressTimeoutResponseHandler.
         /// </summary>
-        private sealed class hf<Ttag>
+        private sealed class WriteCharacteristicValueResponseHandler<Ttag>
         {
             public SolviTra abt;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
@@ -426,9 +433,10 @@ namespace RensaTor.DongleCommunicator
             }
         }
         /// <summary>
-        /// Pass-through adapter for an acknowledgement-only command. It does the same as gn.
+        /// Pass-through adapter for an acknowledgement-only command. It does the same as
+        /// SetResolvableAddressTimeoutResponseHandler.
         /// </summary>
-        private sealed class hg<Ttag>
+        private sealed class WriteLongCharacteristicValueResponseHandler<Ttag>
         {
             public SolviTra abv;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
@@ -439,9 +447,10 @@ namespace RensaTor.DongleCommunicator
             }
         }
         /// <summary>
-        /// Pass-through adapter for an acknowledgement-only command. It does the same as gn.
+        /// Pass-through adapter for an acknowledgement-only command. It does the same as
+        /// SetResolvableAddressTimeoutResponseHandler.
         /// </summary>
-        private sealed class hh<Ttag>
+        private sealed class ReliableCharacteristicValueWritesResponseHandler<Ttag>
         {
             public SolviTra abx;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
@@ -452,9 +461,10 @@ namespace RensaTor.DongleCommunicator
             }
         }
         /// <summary>
-        /// Pass-through adapter for an acknowledgement-only command. It does the same as gn.
+        /// Pass-through adapter for an acknowledgement-only command. It does the same as
+        /// SetResolvableAddressTimeoutResponseHandler.
         /// </summary>
-        private sealed class hi<Ttag>
+        private sealed class ExecuteWriteResponseHandler<Ttag>
         {
             public SolviTra abz;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
@@ -467,7 +477,7 @@ namespace RensaTor.DongleCommunicator
         /// <summary>
         /// Decodes the reply to a characteristic descriptor read.
         /// </summary>
-        private sealed class hj<Ttag>
+        private sealed class ReadCharacteristicDescriptorResponseHandler<Ttag>
         {
             public SolviTra acb;
             public BelmeRixCommandRequestCallback<BelmeRixEvtReadCharacteristicDescriptorRsp, Ttag> cb;
@@ -493,7 +503,7 @@ namespace RensaTor.DongleCommunicator
         /// <summary>
         /// Decodes the reply to a long characteristic descriptor read.
         /// </summary>
-        private sealed class hk<Ttag>
+        private sealed class ReadLongCharacteristicDescriptorResponseHandler<Ttag>
         {
             public SolviTra acd;
             public BelmeRixCommandRequestCallback<BelmeRixEvtReadLongCharacteristicDescriptorRsp, Ttag> cb;
@@ -515,9 +525,10 @@ namespace RensaTor.DongleCommunicator
             }
         }
         /// <summary>
-        /// Pass-through adapter for an acknowledgement-only command. It does the same as gn.
+        /// Pass-through adapter for an acknowledgement-only command. It does the same as
+        /// SetResolvableAddressTimeoutResponseHandler.
         /// </summary>
-        private sealed class hl<Ttag>
+        private sealed class WriteCharacteristicDescriptorResponseHandler<Ttag>
         {
             public SolviTra acf;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
@@ -528,9 +539,10 @@ namespace RensaTor.DongleCommunicator
             }
         }
         /// <summary>
-        /// Pass-through adapter for an acknowledgement-only command. It does the same as gn.
+        /// Pass-through adapter for an acknowledgement-only command. It does the same as
+        /// SetResolvableAddressTimeoutResponseHandler.
         /// </summary>
-        private sealed class hm<Ttag>
+        private sealed class WriteLongCharacteristicDescriptorResponseHandler<Ttag>
         {
             public SolviTra ach;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
@@ -540,7 +552,7 @@ namespace RensaTor.DongleCommunicator
                 ach.Callback<object, Ttag>(cb, result, err);
             }
         }
-        private sealed partial class hn<Ttag>
+        private sealed partial class ExchangeGattMtuSizeResponseHandler<Ttag>
         {
             /// <summary>
             /// The communicator that will route the typed MTU exchange reply to cb. Both fields

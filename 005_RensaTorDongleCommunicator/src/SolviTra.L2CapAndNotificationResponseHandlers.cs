@@ -26,7 +26,7 @@ namespace RensaTor.DongleCommunicator
                     // The parsed flag is passed on rather than acted on here, so a payload that
                     // failed to parse still reaches the requester together with whatever data
                     // holds, which may be the default record.
-                    acj.ResponseDataCallback<BelmeRixEvtExchangeGattMtuSizeRsp, Ttag>(cb, data, result, err, parsed);
+                    Owner.ResponseDataCallback<BelmeRixEvtExchangeGattMtuSizeRsp, Ttag>(cb, data, result, err, parsed);
                     // Returning here keeps the requester from being called a second time by the
                     // invalid-value branch below.
                     return;
@@ -34,7 +34,7 @@ namespace RensaTor.DongleCommunicator
                 // When the result carries no usable value, nothing is parsed and only the result
                 // and error are forwarded, so the requester gets the failure without a typed
                 // record.
-                acj.Callback<BelmeRixEvtExchangeGattMtuSizeRsp, Ttag>(cb, result, err);
+                Owner.Callback<BelmeRixEvtExchangeGattMtuSizeRsp, Ttag>(cb, result, err);
             }
         }
 

@@ -11,14 +11,14 @@ namespace RensaTor.DongleCommunicator
         {
             /// <summary>
             /// Decodes the reply to the resolvable-address lookup into BelmeRixEvtGetResolvableAddrRsp
-            /// and hands it to cb through the aah instance.
+            /// and hands it to cb through the Owner instance.
             /// </summary>
-            public void aai(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
                 int index;
                 // The struct starts as default so it is definitely assigned before it is passed by
                 // ref to Create.
-                BelmeRixEvtGetResolvableAddrRsp event_1 = default(BelmeRixEvtGetResolvableAddrRsp);
+                BelmeRixEvtGetResolvableAddrRsp response = default(BelmeRixEvtGetResolvableAddrRsp);
                 
                 // Value is only read after IsValueValid is true. When there is no reply, the typed
                 // callback still fires, through the plain Callback with the error, so the caller
@@ -30,15 +30,15 @@ namespace RensaTor.DongleCommunicator
                     // here and not carried over from an earlier parse. Its bool result is not
                     // checked here; it goes on to ResponseDataCallback, which decides how to
                     // report a payload that did not decode.
-                    bool payloadIsValid = BelmeRixEvtGetResolvableAddrRsp.Create(result.Value.Value.ParamsPayload, ref index, ref event_1);
-                    // event_1 is passed even when payloadIsValid is false. In that case it holds
+                    bool payloadIsValid = BelmeRixEvtGetResolvableAddrRsp.Create(result.Value.Value.ParamsPayload, ref index, ref response);
+                    // response is passed even when payloadIsValid is false. In that case it holds
                     // whatever Create managed to fill in on top of the default value, so the
                     // receiver must look at the flag before using the fields.
-                    aah.ResponseDataCallback<BelmeRixEvtGetResolvableAddrRsp, Ttag>(cb, event_1, result, err, payloadIsValid);
+                    Owner.ResponseDataCallback<BelmeRixEvtGetResolvableAddrRsp, Ttag>(cb, response, result, err, payloadIsValid);
                     return;
                 }
                 // no result
-                aah.Callback<BelmeRixEvtGetResolvableAddrRsp, Ttag>(cb, result, err);
+                Owner.Callback<BelmeRixEvtGetResolvableAddrRsp, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -47,16 +47,16 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class SetResolvableAddressTimeoutResponseHandler<Ttag>
         {
-            public SolviTra aaj;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
 
             /// <summary>
             /// No payload is parsed here. A valid reply and a failed one take the same path, and
             /// Callback is left to tell them apart.
             /// </summary>
-            public void aak(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
-                aaj.Callback<object, Ttag>(cb, result, err);
+                Owner.Callback<object, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -66,12 +66,12 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class AddressResolutionControlResponseHandler<Ttag>
         {
-            public SolviTra aal;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
 
-            public void aam(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
-                aal.Callback<object, Ttag>(cb, result, err);
+                Owner.Callback<object, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -80,12 +80,12 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class SetIdentityAddressResponseHandler<Ttag>
         {
-            public SolviTra aan;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
 
-            public void aao(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
-                aan.Callback<object, Ttag>(cb, result, err);
+                Owner.Callback<object, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -94,12 +94,12 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class GenerateLocalP256KeyResponseHandler<Ttag>
         {
-            public SolviTra aap;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
 
-            public void aaq(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
-                aap.Callback<object, Ttag>(cb, result, err);
+                Owner.Callback<object, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -108,12 +108,12 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class SendSecureConnectionKeyPressResponseHandler<Ttag>
         {
-            public SolviTra aar;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
 
-            public void aas(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
-                aar.Callback<object, Ttag>(cb, result, err);
+                Owner.Callback<object, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -122,25 +122,25 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class GenerateSecureConnectionOobDataResponseHandler<Ttag>
         {
-            public SolviTra aat;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<BelmeRixEvtGenerateSecuredConnectionOobDataRsp, Ttag> cb;
 
-            public void aau(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
                 int index;
-                BelmeRixEvtGenerateSecuredConnectionOobDataRsp event_2 = default(BelmeRixEvtGenerateSecuredConnectionOobDataRsp);
+                BelmeRixEvtGenerateSecuredConnectionOobDataRsp response = default(BelmeRixEvtGenerateSecuredConnectionOobDataRsp);
                 
                 if (result.IsValueValid)
                 { // result is valid
                     index = 0;
                     // Parsing starts at offset 0. The validity flag is forwarded rather than acted
-                    // on, which is the same rule as in aai.
-                    bool payloadIsValid = BelmeRixEvtGenerateSecuredConnectionOobDataRsp.Create(result.Value.Value.ParamsPayload, ref index, ref event_2);
-                    aat.ResponseDataCallback<BelmeRixEvtGenerateSecuredConnectionOobDataRsp, Ttag>(cb, event_2, result, err, payloadIsValid);
+                    // on, which is the same rule as in GetLocalResolvableAddressResponseHandler.
+                    bool payloadIsValid = BelmeRixEvtGenerateSecuredConnectionOobDataRsp.Create(result.Value.Value.ParamsPayload, ref index, ref response);
+                    Owner.ResponseDataCallback<BelmeRixEvtGenerateSecuredConnectionOobDataRsp, Ttag>(cb, response, result, err, payloadIsValid);
                     return;
                 }
                 // no result
-                aat.Callback<BelmeRixEvtGenerateSecuredConnectionOobDataRsp, Ttag>(cb, result, err);
+                Owner.Callback<BelmeRixEvtGenerateSecuredConnectionOobDataRsp, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -149,25 +149,25 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class DiscoverAllPrimaryServicesResponseHandler<Ttag>
         {
-            public SolviTra aav;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<BelmeRixEvtDiscoverAllPrimaryServicesResultProgress, Ttag> cb;
 
-            public void aaw(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
                 int index;
-                BelmeRixEvtDiscoverAllPrimaryServicesResultProgress event_3 = default(BelmeRixEvtDiscoverAllPrimaryServicesResultProgress);
+                BelmeRixEvtDiscoverAllPrimaryServicesResultProgress response = default(BelmeRixEvtDiscoverAllPrimaryServicesResultProgress);
                 
                 if (result.IsValueValid)
                 { // result is valid
                     index = 0;
                     // The decode starts again from offset 0 for every progress reply, since each
                     // reply is a separate payload.
-                    bool payloadIsValid = BelmeRixEvtDiscoverAllPrimaryServicesResultProgress.Create(result.Value.Value.ParamsPayload, ref index, ref event_3);
-                    aav.ResponseDataCallback<BelmeRixEvtDiscoverAllPrimaryServicesResultProgress, Ttag>(cb, event_3, result, err, payloadIsValid);
+                    bool payloadIsValid = BelmeRixEvtDiscoverAllPrimaryServicesResultProgress.Create(result.Value.Value.ParamsPayload, ref index, ref response);
+                    Owner.ResponseDataCallback<BelmeRixEvtDiscoverAllPrimaryServicesResultProgress, Ttag>(cb, response, result, err, payloadIsValid);
                     return;
                 }
                 // no result
-                aav.Callback<BelmeRixEvtDiscoverAllPrimaryServicesResultProgress, Ttag>(cb, result, err);
+                Owner.Callback<BelmeRixEvtDiscoverAllPrimaryServicesResultProgress, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -175,23 +175,23 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class DiscoverPrimaryServicesByUUIDResponseHandler<Ttag>
         {
-            public SolviTra aax;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgress, Ttag> cb;
 
-            public void aay(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
                 int index;
-                BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgress event_4 = default(BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgress);
+                BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgress response = default(BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgress);
                 
                 if (result.IsValueValid)
                 { // result is valid
                     index = 0;
-                    bool payloadIsValid = BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgress.Create(result.Value.Value.ParamsPayload, ref index, ref event_4);
-                    aax.ResponseDataCallback<BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgress, Ttag>(cb, event_4, result, err, payloadIsValid);
+                    bool payloadIsValid = BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgress.Create(result.Value.Value.ParamsPayload, ref index, ref response);
+                    Owner.ResponseDataCallback<BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgress, Ttag>(cb, response, result, err, payloadIsValid);
                     return;
                 }
                 // no result
-                aax.Callback<BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgress, Ttag>(cb, result, err);
+                Owner.Callback<BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgress, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -199,23 +199,23 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class FindIncludedServicesResponseHandler<Ttag>
         {
-            public SolviTra aaz;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<BelmeRixEvtFindIncludedServicesResultProgress, Ttag> cb;
 
-            public void aba(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
                 int index;
-                BelmeRixEvtFindIncludedServicesResultProgress event_5 = default(BelmeRixEvtFindIncludedServicesResultProgress);
+                BelmeRixEvtFindIncludedServicesResultProgress response = default(BelmeRixEvtFindIncludedServicesResultProgress);
                 
                 if (result.IsValueValid)
                 { // result is valid
                     index = 0;
-                    bool payloadIsValid = BelmeRixEvtFindIncludedServicesResultProgress.Create(result.Value.Value.ParamsPayload, ref index, ref event_5);
-                    aaz.ResponseDataCallback<BelmeRixEvtFindIncludedServicesResultProgress, Ttag>(cb, event_5, result, err, payloadIsValid);
+                    bool payloadIsValid = BelmeRixEvtFindIncludedServicesResultProgress.Create(result.Value.Value.ParamsPayload, ref index, ref response);
+                    Owner.ResponseDataCallback<BelmeRixEvtFindIncludedServicesResultProgress, Ttag>(cb, response, result, err, payloadIsValid);
                     return;
                 }
                 // no result
-                aaz.Callback<BelmeRixEvtFindIncludedServicesResultProgress, Ttag>(cb, result, err);
+                Owner.Callback<BelmeRixEvtFindIncludedServicesResultProgress, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -223,23 +223,23 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class DiscoverAllCharacteristicsResponseHandler<Ttag>
         {
-            public SolviTra abb;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<BelmeRixEvtDiscoverAllCharacteristicsResultProgress, Ttag> cb;
 
-            public void abc(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
                 int index;
-                BelmeRixEvtDiscoverAllCharacteristicsResultProgress event_6 = default(BelmeRixEvtDiscoverAllCharacteristicsResultProgress);
+                BelmeRixEvtDiscoverAllCharacteristicsResultProgress response = default(BelmeRixEvtDiscoverAllCharacteristicsResultProgress);
                 
                 if (result.IsValueValid)
                 { // result is valid
                     index = 0;
-                    bool payloadIsValid = BelmeRixEvtDiscoverAllCharacteristicsResultProgress.Create(result.Value.Value.ParamsPayload, ref index, ref event_6);
-                    abb.ResponseDataCallback<BelmeRixEvtDiscoverAllCharacteristicsResultProgress, Ttag>(cb, event_6, result, err, payloadIsValid);
+                    bool payloadIsValid = BelmeRixEvtDiscoverAllCharacteristicsResultProgress.Create(result.Value.Value.ParamsPayload, ref index, ref response);
+                    Owner.ResponseDataCallback<BelmeRixEvtDiscoverAllCharacteristicsResultProgress, Ttag>(cb, response, result, err, payloadIsValid);
                     return;
                 }
                 // no result
-                abb.Callback<BelmeRixEvtDiscoverAllCharacteristicsResultProgress, Ttag>(cb, result, err);
+                Owner.Callback<BelmeRixEvtDiscoverAllCharacteristicsResultProgress, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -247,23 +247,23 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class DiscoverCharacteristicsByUUIDResponseHandler<Ttag>
         {
-            public SolviTra abd;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress, Ttag> cb;
 
-            public void abe(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
                 int index;
-                BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress event_7 = default(BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress);
+                BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress response = default(BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress);
                 
                 if (result.IsValueValid)
                 { // result is valid
                     index = 0;
-                    bool payloadIsValid = BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress.Create(result.Value.Value.ParamsPayload, ref index, ref event_7);
-                    abd.ResponseDataCallback<BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress, Ttag>(cb, event_7, result, err, payloadIsValid);
+                    bool payloadIsValid = BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress.Create(result.Value.Value.ParamsPayload, ref index, ref response);
+                    Owner.ResponseDataCallback<BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress, Ttag>(cb, response, result, err, payloadIsValid);
                     return;
                 }
                 // no result
-                abd.Callback<BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress, Ttag>(cb, result, err);
+                Owner.Callback<BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -271,23 +271,23 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class DiscoverAllCharacteristicDescriptorsResponseHandler<Ttag>
         {
-            public SolviTra abf;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress, Ttag> cb;
 
-            public void abg(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
                 int index;
-                BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress event_8 = default(BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress);
+                BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress response = default(BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress);
                 
                 if (result.IsValueValid)
                 { // result is valid
                     index = 0;
-                    bool payloadIsValid = BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress.Create(result.Value.Value.ParamsPayload, ref index, ref event_8);
-                    abf.ResponseDataCallback<BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress, Ttag>(cb, event_8, result, err, payloadIsValid);
+                    bool payloadIsValid = BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress.Create(result.Value.Value.ParamsPayload, ref index, ref response);
+                    Owner.ResponseDataCallback<BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress, Ttag>(cb, response, result, err, payloadIsValid);
                     return;
                 }
                 // no result
-                abf.Callback<BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress, Ttag>(cb, result, err);
+                Owner.Callback<BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -296,13 +296,13 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class ReadCharacteristicValueResponseHandler<Ttag>
         {
-            public SolviTra abh;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<BelmeRixEvtReadCharacteristicValueRsp, Ttag> cb;
 
-            public void abi(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
                 int index;
-                BelmeRixEvtReadCharacteristicValueRsp event_9 = default(BelmeRixEvtReadCharacteristicValueRsp);
+                BelmeRixEvtReadCharacteristicValueRsp response = default(BelmeRixEvtReadCharacteristicValueRsp);
                 
                 if (result.IsValueValid)
                 { // result is valid
@@ -310,12 +310,12 @@ namespace RensaTor.DongleCommunicator
                     // The value bytes come only from ParamsPayload. If that payload is shorter
                     // than Create expects, the result is a false flag passed to
                     // ResponseDataCallback, not an early return here.
-                    bool payloadIsValid = BelmeRixEvtReadCharacteristicValueRsp.Create(result.Value.Value.ParamsPayload, ref index, ref event_9);
-                    abh.ResponseDataCallback<BelmeRixEvtReadCharacteristicValueRsp, Ttag>(cb, event_9, result, err, payloadIsValid);
+                    bool payloadIsValid = BelmeRixEvtReadCharacteristicValueRsp.Create(result.Value.Value.ParamsPayload, ref index, ref response);
+                    Owner.ResponseDataCallback<BelmeRixEvtReadCharacteristicValueRsp, Ttag>(cb, response, result, err, payloadIsValid);
                     return;
                 }
                 // no result
-                abh.Callback<BelmeRixEvtReadCharacteristicValueRsp, Ttag>(cb, result, err);
+                Owner.Callback<BelmeRixEvtReadCharacteristicValueRsp, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -323,23 +323,23 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class ReadUsingCharacteristicUUIDResponseHandler<Ttag>
         {
-            public SolviTra abj;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<BelmeRixEvtReadUsingCharacteristicUUIDRsp, Ttag> cb;
 
-            public void abk(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
                 int index;
-                BelmeRixEvtReadUsingCharacteristicUUIDRsp event_10 = default(BelmeRixEvtReadUsingCharacteristicUUIDRsp);
+                BelmeRixEvtReadUsingCharacteristicUUIDRsp response = default(BelmeRixEvtReadUsingCharacteristicUUIDRsp);
                 
                 if (result.IsValueValid)
                 { // result is valid
                     index = 0;
-                    bool payloadIsValid = BelmeRixEvtReadUsingCharacteristicUUIDRsp.Create(result.Value.Value.ParamsPayload, ref index, ref event_10);
-                    abj.ResponseDataCallback<BelmeRixEvtReadUsingCharacteristicUUIDRsp, Ttag>(cb, event_10, result, err, payloadIsValid);
+                    bool payloadIsValid = BelmeRixEvtReadUsingCharacteristicUUIDRsp.Create(result.Value.Value.ParamsPayload, ref index, ref response);
+                    Owner.ResponseDataCallback<BelmeRixEvtReadUsingCharacteristicUUIDRsp, Ttag>(cb, response, result, err, payloadIsValid);
                     return;
                 }
                 // no result
-                abj.Callback<BelmeRixEvtReadUsingCharacteristicUUIDRsp, Ttag>(cb, result, err);
+                Owner.Callback<BelmeRixEvtReadUsingCharacteristicUUIDRsp, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -347,23 +347,23 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class ReadLongCharacteristicValueResponseHandler<Ttag>
         {
-            public SolviTra abl;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<BelmeRixEvtReadLongCharacteristicValueRsp, Ttag> cb;
 
-            public void abm(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
                 int index;
-                BelmeRixEvtReadLongCharacteristicValueRsp event_11 = default(BelmeRixEvtReadLongCharacteristicValueRsp);
+                BelmeRixEvtReadLongCharacteristicValueRsp response = default(BelmeRixEvtReadLongCharacteristicValueRsp);
                 
                 if (result.IsValueValid)
                 { // result is valid
                     index = 0;
-                    bool payloadIsValid = BelmeRixEvtReadLongCharacteristicValueRsp.Create(result.Value.Value.ParamsPayload, ref index, ref event_11);
-                    abl.ResponseDataCallback<BelmeRixEvtReadLongCharacteristicValueRsp, Ttag>(cb, event_11, result, err, payloadIsValid);
+                    bool payloadIsValid = BelmeRixEvtReadLongCharacteristicValueRsp.Create(result.Value.Value.ParamsPayload, ref index, ref response);
+                    Owner.ResponseDataCallback<BelmeRixEvtReadLongCharacteristicValueRsp, Ttag>(cb, response, result, err, payloadIsValid);
                     return;
                 }
                 // no result
-                abl.Callback<BelmeRixEvtReadLongCharacteristicValueRsp, Ttag>(cb, result, err);
+                Owner.Callback<BelmeRixEvtReadLongCharacteristicValueRsp, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -371,23 +371,23 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class ReadMultipleCharacteristicValuesResponseHandler<Ttag>
         {
-            public SolviTra abn;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<BelmeRixEvtReadMultipleCharacteristicsValueRsp, Ttag> cb;
 
-            public void abo(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
                 int index;
-                BelmeRixEvtReadMultipleCharacteristicsValueRsp event_12 = default(BelmeRixEvtReadMultipleCharacteristicsValueRsp);
+                BelmeRixEvtReadMultipleCharacteristicsValueRsp response = default(BelmeRixEvtReadMultipleCharacteristicsValueRsp);
                 
                 if (result.IsValueValid)
                 { // result is valid
                     index = 0;
-                    bool payloadIsValid = BelmeRixEvtReadMultipleCharacteristicsValueRsp.Create(result.Value.Value.ParamsPayload, ref index, ref event_12);
-                    abn.ResponseDataCallback<BelmeRixEvtReadMultipleCharacteristicsValueRsp, Ttag>(cb, event_12, result, err, payloadIsValid);
+                    bool payloadIsValid = BelmeRixEvtReadMultipleCharacteristicsValueRsp.Create(result.Value.Value.ParamsPayload, ref index, ref response);
+                    Owner.ResponseDataCallback<BelmeRixEvtReadMultipleCharacteristicsValueRsp, Ttag>(cb, response, result, err, payloadIsValid);
                     return;
                 }
                 // no result
-                abn.Callback<BelmeRixEvtReadMultipleCharacteristicsValueRsp, Ttag>(cb, result, err);
+                Owner.Callback<BelmeRixEvtReadMultipleCharacteristicsValueRsp, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -396,12 +396,12 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class WriteCharacteristicValueWithoutResponseResponseHandler<Ttag>
         {
-            public SolviTra abp;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
 
-            public void abq(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
-                abp.Callback<object, Ttag>(cb, result, err);
+                Owner.Callback<object, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -410,12 +410,12 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class SignedCharacteristicValueWriteWithoutResponseResponseHandler<Ttag>
         {
-            public SolviTra abr;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
 
-            public void abs(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
-                abr.Callback<object, Ttag>(cb, result, err);
+                Owner.Callback<object, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -424,12 +424,12 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class WriteCharacteristicValueResponseHandler<Ttag>
         {
-            public SolviTra abt;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
 
-            public void abu(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
-                abt.Callback<object, Ttag>(cb, result, err);
+                Owner.Callback<object, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -438,12 +438,12 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class WriteLongCharacteristicValueResponseHandler<Ttag>
         {
-            public SolviTra abv;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
 
-            public void abw(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
-                abv.Callback<object, Ttag>(cb, result, err);
+                Owner.Callback<object, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -452,12 +452,12 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class ReliableCharacteristicValueWritesResponseHandler<Ttag>
         {
-            public SolviTra abx;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
 
-            public void aby(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
-                abx.Callback<object, Ttag>(cb, result, err);
+                Owner.Callback<object, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -466,12 +466,12 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class ExecuteWriteResponseHandler<Ttag>
         {
-            public SolviTra abz;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
 
-            public void aca(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
-                abz.Callback<object, Ttag>(cb, result, err);
+                Owner.Callback<object, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -479,25 +479,25 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class ReadCharacteristicDescriptorResponseHandler<Ttag>
         {
-            public SolviTra acb;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<BelmeRixEvtReadCharacteristicDescriptorRsp, Ttag> cb;
 
-            public void acc(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
                 int index;
-                BelmeRixEvtReadCharacteristicDescriptorRsp event_13 = default(BelmeRixEvtReadCharacteristicDescriptorRsp);
+                BelmeRixEvtReadCharacteristicDescriptorRsp response = default(BelmeRixEvtReadCharacteristicDescriptorRsp);
                 
                 if (result.IsValueValid)
                 { // result is valid
                     index = 0;
                     // The payload is parsed from offset 0, and the validity flag is forwarded to
                     // ResponseDataCallback as in the other decoding adapters.
-                    bool payloadIsValid = BelmeRixEvtReadCharacteristicDescriptorRsp.Create(result.Value.Value.ParamsPayload, ref index, ref event_13);
-                    acb.ResponseDataCallback<BelmeRixEvtReadCharacteristicDescriptorRsp, Ttag>(cb, event_13, result, err, payloadIsValid);
+                    bool payloadIsValid = BelmeRixEvtReadCharacteristicDescriptorRsp.Create(result.Value.Value.ParamsPayload, ref index, ref response);
+                    Owner.ResponseDataCallback<BelmeRixEvtReadCharacteristicDescriptorRsp, Ttag>(cb, response, result, err, payloadIsValid);
                     return;
                 }
                 // no result
-                acb.Callback<BelmeRixEvtReadCharacteristicDescriptorRsp, Ttag>(cb, result, err);
+                Owner.Callback<BelmeRixEvtReadCharacteristicDescriptorRsp, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -505,23 +505,23 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class ReadLongCharacteristicDescriptorResponseHandler<Ttag>
         {
-            public SolviTra acd;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<BelmeRixEvtReadLongCharacteristicDescriptorRsp, Ttag> cb;
 
-            public void ace(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
                 int index;
-                BelmeRixEvtReadLongCharacteristicDescriptorRsp event_14 = default(BelmeRixEvtReadLongCharacteristicDescriptorRsp);
+                BelmeRixEvtReadLongCharacteristicDescriptorRsp response = default(BelmeRixEvtReadLongCharacteristicDescriptorRsp);
                 
                 if (result.IsValueValid)
                 { // result is valid
                     index = 0;
-                    bool payloadIsValid = BelmeRixEvtReadLongCharacteristicDescriptorRsp.Create(result.Value.Value.ParamsPayload, ref index, ref event_14);
-                    acd.ResponseDataCallback<BelmeRixEvtReadLongCharacteristicDescriptorRsp, Ttag>(cb, event_14, result, err, payloadIsValid);
+                    bool payloadIsValid = BelmeRixEvtReadLongCharacteristicDescriptorRsp.Create(result.Value.Value.ParamsPayload, ref index, ref response);
+                    Owner.ResponseDataCallback<BelmeRixEvtReadLongCharacteristicDescriptorRsp, Ttag>(cb, response, result, err, payloadIsValid);
                     return;
                 }
                 // no result
-                acd.Callback<BelmeRixEvtReadLongCharacteristicDescriptorRsp, Ttag>(cb, result, err);
+                Owner.Callback<BelmeRixEvtReadLongCharacteristicDescriptorRsp, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -530,12 +530,12 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class WriteCharacteristicDescriptorResponseHandler<Ttag>
         {
-            public SolviTra acf;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
 
-            public void acg(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
-                acf.Callback<object, Ttag>(cb, result, err);
+                Owner.Callback<object, Ttag>(cb, result, err);
             }
         }
         /// <summary>
@@ -544,12 +544,12 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         private sealed class WriteLongCharacteristicDescriptorResponseHandler<Ttag>
         {
-            public SolviTra ach;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<object, Ttag> cb;
 
-            public void aci(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
+            public void OnResponse(BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result, CyErr err)
             {
-                ach.Callback<object, Ttag>(cb, result, err);
+                Owner.Callback<object, Ttag>(cb, result, err);
             }
         }
         private sealed partial class ExchangeGattMtuSizeResponseHandler<Ttag>
@@ -558,7 +558,7 @@ namespace RensaTor.DongleCommunicator
             /// The communicator that will route the typed MTU exchange reply to cb. Both fields
             /// must be set before the handler runs.
             /// </summary>
-            public SolviTra acj;
+            public SolviTra Owner;
             public BelmeRixCommandRequestCallback<BelmeRixEvtExchangeGattMtuSizeRsp, Ttag> cb;
         }
     }

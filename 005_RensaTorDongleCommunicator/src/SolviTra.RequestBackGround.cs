@@ -18,7 +18,7 @@ namespace RensaTor.DongleCommunicator
         {
             // The lambda runs later in the background, once the dongle answers or the request
             // fails. The CyErr returned from this method covers only the queuing step.
-            var result = RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result1, err) =>
             {
                 // The parameter payload is always decoded from its first byte. Create moves the
                 // position forward as it reads fields.
@@ -43,12 +43,11 @@ namespace RensaTor.DongleCommunicator
                     Callback(callback, result1, err);
                 }
             });
-            return result;
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetTxPowerReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetTxPowerRsp, Ttag> callback)
         {
-            var result = RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result1, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetTxPowerRsp dongleResponse = default(BelmeRixEvtGetTxPowerRsp);
@@ -63,7 +62,6 @@ namespace RensaTor.DongleCommunicator
                     Callback(callback, result1, err);
                 }
             });
-            return result;
         }
 
         /// <summary>
@@ -72,11 +70,10 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdSetTxPowerReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         /// <summary>
@@ -85,29 +82,26 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdDeepSleepReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdRnapStackReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGappStackReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         /// <summary>
@@ -116,7 +110,7 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetDeviceIoCapabilitiesReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetDeviceIoCapabilitiesRsp, Ttag> callback)
         {
-            var result = RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result1, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetDeviceIoCapabilitiesRsp dongleResponse = default(BelmeRixEvtGetDeviceIoCapabilitiesRsp);
@@ -131,7 +125,6 @@ namespace RensaTor.DongleCommunicator
                     Callback(callback, result1, err);
                 }
             });
-            return result;
         }
 
         /// <summary>
@@ -139,7 +132,7 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetLocalBDAddrReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetLocalBDAddrRsp, Ttag> callback)
         {
-            var result = RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result1, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetLocalBDAddrRsp dongleResponse = default(BelmeRixEvtGetLocalBDAddrRsp);
@@ -154,25 +147,22 @@ namespace RensaTor.DongleCommunicator
                     Callback(callback, result1, err);
                 }
             });
-            return result;
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdSetLocalDeviceNameReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdSetLocalAppearanceReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         /// <summary>
@@ -181,7 +171,7 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetPeerBDAddrReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetPeerBDAddrRsp, Ttag> callback)
         {
-            var result = RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result1, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetPeerBDAddrRsp dongleResponse = default(BelmeRixEvtGetPeerBDAddrRsp);
@@ -196,7 +186,6 @@ namespace RensaTor.DongleCommunicator
                     Callback(callback, result1, err);
                 }
             });
-            return result;
         }
 
         /// <summary>
@@ -205,7 +194,7 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetPeerDeviceHandleReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetPeerDeviceHandleRsp, Ttag> callback)
         {
-            var result = RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result1, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetPeerDeviceHandleRsp dongleResponse = default(BelmeRixEvtGetPeerDeviceHandleRsp);
@@ -220,7 +209,6 @@ namespace RensaTor.DongleCommunicator
                     Callback(callback, result1, err);
                 }
             });
-            return result;
         }
 
         /// <summary>
@@ -229,7 +217,7 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetConnectionParametersReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetConnectionParametersRsp, Ttag> callback)
         {
-            var result = RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result1, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetConnectionParametersRsp dongleResponse = default(BelmeRixEvtGetConnectionParametersRsp);
@@ -244,25 +232,22 @@ namespace RensaTor.DongleCommunicator
                     Callback(callback, result1, err);
                 }
             });
-            return result;
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdDisconnectReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdSetScanParametersReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         /// <summary>
@@ -271,7 +256,7 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetScanParametersReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetScanParametersRsp, Ttag> callback)
         {
-            var result = RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result1, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetScanParametersRsp dongleResponse = default(BelmeRixEvtGetScanParametersRsp);
@@ -286,16 +271,14 @@ namespace RensaTor.DongleCommunicator
                     Callback(callback, result1, err);
                 }
             });
-            return result;
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdSetSecurityParametersReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         /// <summary>
@@ -304,7 +287,7 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetLocalDeviceSecurityReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetLocalDeviceSecurityRsp, Ttag> callback)
         {
-            var result = RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result1, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetLocalDeviceSecurityRsp dongleResponse = default(BelmeRixEvtGetLocalDeviceSecurityRsp);
@@ -319,25 +302,22 @@ namespace RensaTor.DongleCommunicator
                     Callback(callback, result1, err);
                 }
             });
-            return result;
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdSetLocalIoCapabilitiesReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdAuthenticationResponseReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         /// <summary>
@@ -345,7 +325,7 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetPeerDeviceSecurityReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetPeerDeviceSecurityRsp, Ttag> callback)
         {
-            var result = RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result1, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetPeerDeviceSecurityRsp dongleResponse = default(BelmeRixEvtGetPeerDeviceSecurityRsp);
@@ -360,7 +340,6 @@ namespace RensaTor.DongleCommunicator
                     Callback(callback, result1, err);
                 }
             });
-            return result;
         }
 
         /// <summary>
@@ -368,7 +347,7 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetBondedDevicesListReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetBondedDevicesListRsp, Ttag> callback)
         {
-            var result = RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result1, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetBondedDevicesListRsp dongleResponse = default(BelmeRixEvtGetBondedDevicesListRsp);
@@ -383,7 +362,6 @@ namespace RensaTor.DongleCommunicator
                     Callback(callback, result1, err);
                 }
             });
-            return result;
         }
 
         /// <summary>
@@ -391,7 +369,7 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetWhiteListReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetWhiteListRsp, Ttag> callback)
         {
-            var result = RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result1, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetWhiteListRsp dongleResponse = default(BelmeRixEvtGetWhiteListRsp);
@@ -406,34 +384,30 @@ namespace RensaTor.DongleCommunicator
                     Callback(callback, result1, err);
                 }
             });
-            return result;
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdAddDeviceToWhiteListReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdRemoveDeviceFromWhiteListReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdClearWhiteListReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         /// <summary>
@@ -442,20 +416,18 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdStartScanReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdStopScanReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         /// <summary>
@@ -465,7 +437,7 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdStartScanProgressNtf, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixScanProgressResultRsp, Ttag> callback)
         {
-            var result = RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result1, err) =>
             {
                 if (result1.IsValueValid)
                 {
@@ -524,7 +496,6 @@ namespace RensaTor.DongleCommunicator
                 }
 
             });
-            return result;
         }
 
         /// <summary>
@@ -532,11 +503,10 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdStopScanProgressNtf, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            var result = RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result1, err) =>
             {
                 Callback(callback, result1, err);
             });
-            return result;
         }
 
         /// <summary>
@@ -546,7 +516,7 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdEstablishConnectionReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixConnectionCompleteRsp, Ttag> callback)
         {
-            var result = RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result1, err) =>
             {
                 if (result1.IsValueValid)
                 {
@@ -582,7 +552,6 @@ namespace RensaTor.DongleCommunicator
                     Callback(callback, result1, err);
                 }
             });
-            return result;
         }
 
         /// <summary>
@@ -591,7 +560,7 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdConnectionTerminatedNtf, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtConnectionTerminatedNotification, Ttag> callback)
         {
-            var result = RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result1, err) =>
             {
                 if (!result1.IsValueValid)
                 {
@@ -614,7 +583,6 @@ namespace RensaTor.DongleCommunicator
                     ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
                 }
             });
-            return result;
         }
     }
 }

@@ -18,7 +18,7 @@ namespace RensaTor.DongleCommunicator
         {
             // The lambda runs later in the background, once the dongle answers or the request
             // fails. The CyErr returned from this method covers only the queuing step.
-            return RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result, err) =>
             {
                 // The parameter payload is always decoded from its first byte. Create moves the
                 // position forward as it reads fields.
@@ -29,37 +29,37 @@ namespace RensaTor.DongleCommunicator
                 var isSuccessParse = false;
                 // Payload parsing is tried only when a reply value is present. Without one, the
                 // reply and error go straight to the plain Callback, with no decoded data.
-                if (result1.IsValueValid)
+                if (result.IsValueValid)
                 {
-                    isSuccessParse = BelmeRixEvtGetRssiRsp.Create(result1.Value.Value.ParamsPayload, ref position, ref dongleResponse);
+                    isSuccessParse = BelmeRixEvtGetRssiRsp.Create(result.Value.Value.ParamsPayload, ref position, ref dongleResponse);
                     // The parse result is forwarded, not checked here, so ResponseDataCallback
                     // decides how a failed decode is reported together with err.
-                    ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
+                    ResponseDataCallback(callback, dongleResponse, result, err, isSuccessParse);
                 }
                 else
                 {
                     // This path covers timeouts and error replies where there is no payload to
                     // decode.
-                    Callback(callback, result1, err);
+                    Callback(callback, result, err);
                 }
             });
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetTxPowerReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetTxPowerRsp, Ttag> callback)
         {
-            return RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetTxPowerRsp dongleResponse = default(BelmeRixEvtGetTxPowerRsp);
                 var isSuccessParse = false;
-                if (result1.IsValueValid)
+                if (result.IsValueValid)
                 {
-                    isSuccessParse = BelmeRixEvtGetTxPowerRsp.Create(result1.Value.Value.ParamsPayload, ref position, ref dongleResponse);
-                    ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
+                    isSuccessParse = BelmeRixEvtGetTxPowerRsp.Create(result.Value.Value.ParamsPayload, ref position, ref dongleResponse);
+                    ResponseDataCallback(callback, dongleResponse, result, err, isSuccessParse);
                 }
                 else
                 {
-                    Callback(callback, result1, err);
+                    Callback(callback, result, err);
                 }
             });
         }
@@ -70,9 +70,9 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdSetTxPowerReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
@@ -82,25 +82,25 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdDeepSleepReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdRnapStackReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGappStackReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
@@ -110,19 +110,19 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetDeviceIoCapabilitiesReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetDeviceIoCapabilitiesRsp, Ttag> callback)
         {
-            return RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetDeviceIoCapabilitiesRsp dongleResponse = default(BelmeRixEvtGetDeviceIoCapabilitiesRsp);
                 var isSuccessParse = false;
-                if (result1.IsValueValid)
+                if (result.IsValueValid)
                 {
-                    isSuccessParse = BelmeRixEvtGetDeviceIoCapabilitiesRsp.Create(result1.Value.Value.ParamsPayload, ref position, ref dongleResponse);
-                    ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
+                    isSuccessParse = BelmeRixEvtGetDeviceIoCapabilitiesRsp.Create(result.Value.Value.ParamsPayload, ref position, ref dongleResponse);
+                    ResponseDataCallback(callback, dongleResponse, result, err, isSuccessParse);
                 }
                 else
                 {
-                    Callback(callback, result1, err);
+                    Callback(callback, result, err);
                 }
             });
         }
@@ -132,36 +132,36 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetLocalBDAddrReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetLocalBDAddrRsp, Ttag> callback)
         {
-            return RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetLocalBDAddrRsp dongleResponse = default(BelmeRixEvtGetLocalBDAddrRsp);
                 var isSuccessParse = false;
-                if (result1.IsValueValid)
+                if (result.IsValueValid)
                 {
-                    isSuccessParse = BelmeRixEvtGetLocalBDAddrRsp.Create(result1.Value.Value.ParamsPayload, ref position, ref dongleResponse);
-                    ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
+                    isSuccessParse = BelmeRixEvtGetLocalBDAddrRsp.Create(result.Value.Value.ParamsPayload, ref position, ref dongleResponse);
+                    ResponseDataCallback(callback, dongleResponse, result, err, isSuccessParse);
                 }
                 else
                 {
-                    Callback(callback, result1, err);
+                    Callback(callback, result, err);
                 }
             });
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdSetLocalDeviceNameReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdSetLocalAppearanceReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
@@ -171,19 +171,19 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetPeerBDAddrReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetPeerBDAddrRsp, Ttag> callback)
         {
-            return RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetPeerBDAddrRsp dongleResponse = default(BelmeRixEvtGetPeerBDAddrRsp);
                 var isSuccessParse = false;
-                if (result1.IsValueValid)
+                if (result.IsValueValid)
                 {
-                    isSuccessParse = BelmeRixEvtGetPeerBDAddrRsp.Create(result1.Value.Value.ParamsPayload, ref position, ref dongleResponse);
-                    ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
+                    isSuccessParse = BelmeRixEvtGetPeerBDAddrRsp.Create(result.Value.Value.ParamsPayload, ref position, ref dongleResponse);
+                    ResponseDataCallback(callback, dongleResponse, result, err, isSuccessParse);
                 }
                 else
                 {
-                    Callback(callback, result1, err);
+                    Callback(callback, result, err);
                 }
             });
         }
@@ -194,19 +194,19 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetPeerDeviceHandleReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetPeerDeviceHandleRsp, Ttag> callback)
         {
-            return RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetPeerDeviceHandleRsp dongleResponse = default(BelmeRixEvtGetPeerDeviceHandleRsp);
                 var isSuccessParse = false;
-                if (result1.IsValueValid)
+                if (result.IsValueValid)
                 {
-                    isSuccessParse = BelmeRixEvtGetPeerDeviceHandleRsp.Create(result1.Value.Value.ParamsPayload, ref position, ref dongleResponse);
-                    ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
+                    isSuccessParse = BelmeRixEvtGetPeerDeviceHandleRsp.Create(result.Value.Value.ParamsPayload, ref position, ref dongleResponse);
+                    ResponseDataCallback(callback, dongleResponse, result, err, isSuccessParse);
                 }
                 else
                 {
-                    Callback(callback, result1, err);
+                    Callback(callback, result, err);
                 }
             });
         }
@@ -217,36 +217,36 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetConnectionParametersReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetConnectionParametersRsp, Ttag> callback)
         {
-            return RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetConnectionParametersRsp dongleResponse = default(BelmeRixEvtGetConnectionParametersRsp);
                 var isSuccessParse = false;
-                if (result1.IsValueValid)
+                if (result.IsValueValid)
                 {
-                    isSuccessParse = BelmeRixEvtGetConnectionParametersRsp.Create(result1.Value.Value.ParamsPayload, ref position, ref dongleResponse);
-                    ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
+                    isSuccessParse = BelmeRixEvtGetConnectionParametersRsp.Create(result.Value.Value.ParamsPayload, ref position, ref dongleResponse);
+                    ResponseDataCallback(callback, dongleResponse, result, err, isSuccessParse);
                 }
                 else
                 {
-                    Callback(callback, result1, err);
+                    Callback(callback, result, err);
                 }
             });
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdDisconnectReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdSetScanParametersReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
@@ -256,28 +256,28 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetScanParametersReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetScanParametersRsp, Ttag> callback)
         {
-            return RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetScanParametersRsp dongleResponse = default(BelmeRixEvtGetScanParametersRsp);
                 var isSuccessParse = false;
-                if (result1.IsValueValid)
+                if (result.IsValueValid)
                 {
-                    isSuccessParse = BelmeRixEvtGetScanParametersRsp.Create(result1.Value.Value.ParamsPayload, ref position, ref dongleResponse);
-                    ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
+                    isSuccessParse = BelmeRixEvtGetScanParametersRsp.Create(result.Value.Value.ParamsPayload, ref position, ref dongleResponse);
+                    ResponseDataCallback(callback, dongleResponse, result, err, isSuccessParse);
                 }
                 else
                 {
-                    Callback(callback, result1, err);
+                    Callback(callback, result, err);
                 }
             });
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdSetSecurityParametersReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
@@ -287,36 +287,36 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetLocalDeviceSecurityReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetLocalDeviceSecurityRsp, Ttag> callback)
         {
-            return RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetLocalDeviceSecurityRsp dongleResponse = default(BelmeRixEvtGetLocalDeviceSecurityRsp);
                 var isSuccessParse = false;
-                if (result1.IsValueValid)
+                if (result.IsValueValid)
                 {
-                    isSuccessParse = BelmeRixEvtGetLocalDeviceSecurityRsp.Create(result1.Value.Value.ParamsPayload, ref position, ref dongleResponse);
-                    ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
+                    isSuccessParse = BelmeRixEvtGetLocalDeviceSecurityRsp.Create(result.Value.Value.ParamsPayload, ref position, ref dongleResponse);
+                    ResponseDataCallback(callback, dongleResponse, result, err, isSuccessParse);
                 }
                 else
                 {
-                    Callback(callback, result1, err);
+                    Callback(callback, result, err);
                 }
             });
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdSetLocalIoCapabilitiesReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdAuthenticationResponseReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
@@ -325,19 +325,19 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetPeerDeviceSecurityReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetPeerDeviceSecurityRsp, Ttag> callback)
         {
-            return RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetPeerDeviceSecurityRsp dongleResponse = default(BelmeRixEvtGetPeerDeviceSecurityRsp);
                 var isSuccessParse = false;
-                if (result1.IsValueValid)
+                if (result.IsValueValid)
                 {
-                    isSuccessParse = BelmeRixEvtGetPeerDeviceSecurityRsp.Create(result1.Value.Value.ParamsPayload, ref position, ref dongleResponse);
-                    ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
+                    isSuccessParse = BelmeRixEvtGetPeerDeviceSecurityRsp.Create(result.Value.Value.ParamsPayload, ref position, ref dongleResponse);
+                    ResponseDataCallback(callback, dongleResponse, result, err, isSuccessParse);
                 }
                 else
                 {
-                    Callback(callback, result1, err);
+                    Callback(callback, result, err);
                 }
             });
         }
@@ -347,19 +347,19 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetBondedDevicesListReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetBondedDevicesListRsp, Ttag> callback)
         {
-            return RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetBondedDevicesListRsp dongleResponse = default(BelmeRixEvtGetBondedDevicesListRsp);
                 var isSuccessParse = false;
-                if (result1.IsValueValid)
+                if (result.IsValueValid)
                 {
-                    isSuccessParse = BelmeRixEvtGetBondedDevicesListRsp.Create(result1.Value.Value.ParamsPayload, ref position, ref dongleResponse);
-                    ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
+                    isSuccessParse = BelmeRixEvtGetBondedDevicesListRsp.Create(result.Value.Value.ParamsPayload, ref position, ref dongleResponse);
+                    ResponseDataCallback(callback, dongleResponse, result, err, isSuccessParse);
                 }
                 else
                 {
-                    Callback(callback, result1, err);
+                    Callback(callback, result, err);
                 }
             });
         }
@@ -369,44 +369,44 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdGetWhiteListReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtGetWhiteListRsp, Ttag> callback)
         {
-            return RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result, err) =>
             {
                 int position = 0;
                 BelmeRixEvtGetWhiteListRsp dongleResponse = default(BelmeRixEvtGetWhiteListRsp);
                 var isSuccessParse = false;
-                if (result1.IsValueValid)
+                if (result.IsValueValid)
                 {
-                    isSuccessParse = BelmeRixEvtGetWhiteListRsp.Create(result1.Value.Value.ParamsPayload, ref position, ref dongleResponse);
-                    ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
+                    isSuccessParse = BelmeRixEvtGetWhiteListRsp.Create(result.Value.Value.ParamsPayload, ref position, ref dongleResponse);
+                    ResponseDataCallback(callback, dongleResponse, result, err, isSuccessParse);
                 }
                 else
                 {
-                    Callback(callback, result1, err);
+                    Callback(callback, result, err);
                 }
             });
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdAddDeviceToWhiteListReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdRemoveDeviceFromWhiteListReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdClearWhiteListReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
@@ -416,17 +416,17 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdStartScanReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdStopScanReq, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
@@ -437,14 +437,14 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdStartScanProgressNtf, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixScanProgressResultRsp, Ttag> callback)
         {
-            return RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result, err) =>
             {
-                if (result1.IsValueValid)
+                if (result.IsValueValid)
                 {
                     Type opCodeResponseType;
                     // The opcode is looked up in RequestInfoMapper before any payload bytes are
                     // read, because the payload layout depends on which event type arrived.
-                    var isSuccessParse = RequestInfoMapper.TryGetTypeFromOpCode(result1.Packet.OpCode, out opCodeResponseType);
+                    var isSuccessParse = RequestInfoMapper.TryGetTypeFromOpCode(result.Packet.OpCode, out opCodeResponseType);
                     if (isSuccessParse)
                     {
                         var position = 0;
@@ -458,7 +458,7 @@ namespace RensaTor.DongleCommunicator
                             // The payload is read from offset 0. The ref position is advanced by
                             // Create and then discarded, because each reply packet is decoded on
                             // its own.
-                            isSuccessParse = BelmeRixEvtScanProgressResult.Create(result1.Value.Value.ParamsPayload, ref position,
+                            isSuccessParse = BelmeRixEvtScanProgressResult.Create(result.Value.Value.ParamsPayload, ref position,
                                 ref scanProgreessResult);
                             if (isSuccessParse)
                             {
@@ -471,7 +471,7 @@ namespace RensaTor.DongleCommunicator
                         {
                             BelmeRixEvtDirectAdvScanProgressResult directAdvScanProgreessResult = default(BelmeRixEvtDirectAdvScanProgressResult);
                             isSuccessParse =
-                                BelmeRixEvtDirectAdvScanProgressResult.Create(result1.Value.Value.ParamsPayload, ref position,
+                                BelmeRixEvtDirectAdvScanProgressResult.Create(result.Value.Value.ParamsPayload, ref position,
                                     ref directAdvScanProgreessResult);
                             if (isSuccessParse)
                             {
@@ -487,12 +487,12 @@ namespace RensaTor.DongleCommunicator
                         }
                         // The success flag given here is the result of the last step that ran: the
                         // event parse or the conversion, or false for any other event type.
-                        ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
+                        ResponseDataCallback(callback, dongleResponse, result, err, isSuccessParse);
                     }
                 }
                 else
                 {
-                    Callback(callback, result1, err);
+                    Callback(callback, result, err);
                 }
 
             });
@@ -503,9 +503,9 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdStopScanProgressNtf, Ttag> request, BelmeRixCommandRequestCallback<object, Ttag> callback)
         {
-            return RequestBackGround<Ttag>(request, (result1, err) =>
+            return RequestBackGround<Ttag>(request, (result, err) =>
             {
-                Callback(callback, result1, err);
+                Callback(callback, result, err);
             });
         }
 
@@ -516,12 +516,12 @@ namespace RensaTor.DongleCommunicator
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdEstablishConnectionReq, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixConnectionCompleteRsp, Ttag> callback)
         {
-            return RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result, err) =>
             {
-                if (result1.IsValueValid)
+                if (result.IsValueValid)
                 {
                     Type opCodeResponseType;
-                    var isSuccessParse = RequestInfoMapper.TryGetTypeFromOpCode(result1.Packet.OpCode, out opCodeResponseType);
+                    var isSuccessParse = RequestInfoMapper.TryGetTypeFromOpCode(result.Packet.OpCode, out opCodeResponseType);
                     if (isSuccessParse)
                     {
                         var position = 0;
@@ -530,7 +530,7 @@ namespace RensaTor.DongleCommunicator
                         {
                             BelmeRixEvtEstablishConnectionRsp establishConnectionRsp = default(BelmeRixEvtEstablishConnectionRsp);
 
-                            isSuccessParse = BelmeRixEvtEstablishConnectionRsp.Create(result1.Value.Value.ParamsPayload, ref position,
+                            isSuccessParse = BelmeRixEvtEstablishConnectionRsp.Create(result.Value.Value.ParamsPayload, ref position,
                                 ref establishConnectionRsp);
                             if (isSuccessParse)
                             {
@@ -544,31 +544,31 @@ namespace RensaTor.DongleCommunicator
                         {
                             isSuccessParse = false;
                         }
-                        ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
+                        ResponseDataCallback(callback, dongleResponse, result, err, isSuccessParse);
                     }
                 }
                 else
                 {
-                    Callback(callback, result1, err);
+                    Callback(callback, result, err);
                 }
             });
         }
 
         /// <summary>
         /// Like the other handlers here, this one tests IsValueValid before the opcode lookup on
-        /// result1.Packet, and calls Callback when no reply value is present.
+        /// result.Packet, and calls Callback when no reply value is present.
         /// </summary>
         public CyErr RequestBackGround<Ttag>(BelmeRixCommandRequest<BelmeRixCmdConnectionTerminatedNtf, Ttag> request, BelmeRixCommandRequestCallback<BelmeRixEvtConnectionTerminatedNotification, Ttag> callback)
         {
-            return RequestBackGround(request, (result1, err) =>
+            return RequestBackGround(request, (result, err) =>
             {
-                if (!result1.IsValueValid)
+                if (!result.IsValueValid)
                 {
-                    Callback(callback, result1, err);
+                    Callback(callback, result, err);
                     return;
                 }
                 Type opCodeResponseType;
-                var isSuccessParse = RequestInfoMapper.TryGetTypeFromOpCode(result1.Packet.OpCode, out opCodeResponseType);
+                var isSuccessParse = RequestInfoMapper.TryGetTypeFromOpCode(result.Packet.OpCode, out opCodeResponseType);
                 if (isSuccessParse)
                 {
                     var position = 0;
@@ -577,10 +577,10 @@ namespace RensaTor.DongleCommunicator
                     {
                         // This Create overload returns the notification through an out parameter
                         // instead of ref, because the notification is built as a new object.
-                        isSuccessParse = BelmeRixEvtConnectionTerminatedNotification.Create(result1.Value.Value.ParamsPayload,
+                        isSuccessParse = BelmeRixEvtConnectionTerminatedNotification.Create(result.Value.Value.ParamsPayload,
                             ref position, out dongleResponse);
                     }
-                    ResponseDataCallback(callback, dongleResponse, result1, err, isSuccessParse);
+                    ResponseDataCallback(callback, dongleResponse, result, err, isSuccessParse);
                 }
             });
         }

@@ -58,11 +58,11 @@ namespace RensaTor.DongleCommunicator
                         // The payload is read from the dongle packet, whose opcode carries the
                         // event type.
                         var pkt = result.Value.Value as BelmeRixDongleResponsePacket;
-                        Type attrVal;
+                        Type responseType;
                         // The opcode decides which event type arrived; one subscription can
                         // deliver either the negotiated parameters or one of three pairing
                         // prompts.
-                        bool parseStatus = RequestInfoMapper.TryGetTypeFromOpCode(pkt.OpCode, out attrVal);
+                        bool parseStatus = RequestInfoMapper.TryGetTypeFromOpCode(pkt.OpCode, out responseType);
                         // If the opcode is not mapped, neither callback is called for this
                         // response.
                         if (parseStatus)
@@ -70,7 +70,7 @@ namespace RensaTor.DongleCommunicator
                             int index = 0;
                             // Negotiated parameters go to cb; every other mapped type goes to
                             // pairingProcedureReqCb.
-                            if (attrVal == typeof(Common.Base.Hardware.BelmeRixEvtNegotiatedPairingParameters))
+                            if (responseType == typeof(Common.Base.Hardware.BelmeRixEvtNegotiatedPairingParameters))
                             {
                                 Common.Base.Hardware.BelmeRixEvtNegotiatedPairingParameters rspData;
                                 parseStatus = Common.Base.Hardware.BelmeRixEvtNegotiatedPairingParameters.Create(pkt.ParamsPayload, ref index, out rspData);
@@ -81,41 +81,41 @@ namespace RensaTor.DongleCommunicator
                                 // Stays null when the type is none of the three prompt events, so
                                 // pairingProcedureReqCb then gets a null request with parseStatus
                                 // still true from the opcode lookup.
-                                Common.Base.Hardware.BelmeRixPairingProcedureRequest dummyReq = null;
+                                Common.Base.Hardware.BelmeRixPairingProcedureRequest pairingProcedureReq = null;
 
-                                if (attrVal == typeof(Common.Base.Hardware.BelmeRixEvtPasskeyEntryRequest))
+                                if (responseType == typeof(Common.Base.Hardware.BelmeRixEvtPasskeyEntryRequest))
                                 {
                                     Common.Base.Hardware.BelmeRixEvtPasskeyEntryRequest rspData;
                                     parseStatus = Common.Base.Hardware.BelmeRixEvtPasskeyEntryRequest.Create(pkt.ParamsPayload, ref index, out rspData);
                                     // The wrapper is only built from a fully parsed event; a
-                                    // failed parse leaves dummyReq null and parseStatus false.
+                                    // failed parse leaves pairingProcedureReq null and parseStatus false.
                                     if (parseStatus)
                                     {
-                                        parseStatus = Common.Base.Hardware.BelmeRixPairingProcedureRequest.TryCreate(rspData, out dummyReq);
+                                        parseStatus = Common.Base.Hardware.BelmeRixPairingProcedureRequest.TryCreate(rspData, out pairingProcedureReq);
                                     }
                                 }
-                                else if (attrVal == typeof(Common.Base.Hardware.BelmeRixEvtPasskeyDisplayRequest))
+                                else if (responseType == typeof(Common.Base.Hardware.BelmeRixEvtPasskeyDisplayRequest))
                                 {
                                     Common.Base.Hardware.BelmeRixEvtPasskeyDisplayRequest rspData;
                                     parseStatus = Common.Base.Hardware.BelmeRixEvtPasskeyDisplayRequest.Create(pkt.ParamsPayload, ref index, out rspData);
                                     if (parseStatus)
                                     {
-                                        parseStatus = Common.Base.Hardware.BelmeRixPairingProcedureRequest.TryCreate(rspData, out dummyReq);
+                                        parseStatus = Common.Base.Hardware.BelmeRixPairingProcedureRequest.TryCreate(rspData, out pairingProcedureReq);
                                     }
                                 }
-                                else if (attrVal == typeof(Common.Base.Hardware.BelmeRixEvtNumericComparisonRequest))
+                                else if (responseType == typeof(Common.Base.Hardware.BelmeRixEvtNumericComparisonRequest))
                                 {
                                     Common.Base.Hardware.BelmeRixEvtNumericComparisonRequest rspData;
                                     parseStatus = Common.Base.Hardware.BelmeRixEvtNumericComparisonRequest.Create(pkt.ParamsPayload, ref index, out rspData);
                                     if (parseStatus)
                                     {
-                                        parseStatus = Common.Base.Hardware.BelmeRixPairingProcedureRequest.TryCreate(rspData, out dummyReq);
+                                        parseStatus = Common.Base.Hardware.BelmeRixPairingProcedureRequest.TryCreate(rspData, out pairingProcedureReq);
                                     }
                                 }
 
                                 // All three prompt kinds share one callback; the caller tells them
                                 // apart through the request object.
-                                ResponseDataCallback(pairingProcedureReqCb, dummyReq, result, err, parseStatus);
+                                ResponseDataCallback(pairingProcedureReqCb, pairingProcedureReq, result, err, parseStatus);
                             }
                         }
                     }

@@ -419,11 +419,11 @@ namespace RensaTor.DongleCommunicator.API
                                                     {
                                                         Communicator.SetLocalDeviceSecurity<object>(this,
                                                                                             new BelmeRixCmdSetLocalDeviceSecurity(new BelmeRixByte((byte)settings.SecurityLevel),
-                                                                                                                               new BelmeRixByte(settings.Bonding ? (byte)1 : (byte)0),
+                                                                                                                               new BelmeRixByte(settings.Bonding ? CyPairSettings.BONDING_ENABLED : CyPairSettings.BONDING_DISABLED),
                                                                                                                                new BelmeRixByte(settings.EncryptionKeySize),
                                                                                                                                new BelmeRixByte((byte) 1),
                                                                                                                                new BelmeRixByte((byte) (settings.PairingProperties)),
-                                                                                                                               new BelmeRixByte(0)
+                                                                                                                               new BelmeRixByte(BELMERIX_DISABLE_SC_ONLY_MODE)
                                                                                             ),
                                                                                             (result, _err) =>
                                                                                             {
@@ -480,7 +480,7 @@ namespace RensaTor.DongleCommunicator.API
         private bool IsBondingEnabled(byte bonding)
         {
             // Only exactly 0x01 counts as bonding enabled. Any other value reads as false.
-            return bonding == 0x01 ? true : false;
+            return bonding == CyPairSettings.BONDING_ENABLED ? true : false;
         }
 
         private void SendConnectionParameterUpdateResponse(CyConnectionParametersResponse response)
@@ -501,7 +501,7 @@ namespace RensaTor.DongleCommunicator.API
             CySecurityLevel negSecurityLevel = MelreLinBaseUtils.ConvertValueToEnum<CySecurityLevel, byte>(response.SecurityLevel.Value);
             CyPairingProperties negPairingProperties = MelreLinBaseUtils.ConvertValueToEnum<CyPairingProperties, byte>(response.PairingProperties.Value);
 
-            CyPairSettings negSettings = new CyPairSettings(negSecurityLevel, response.Bonding.Value == 0x01 ? true : false, response.EncryptionKeySize.Value, negPairingProperties);
+            CyPairSettings negSettings = new CyPairSettings(negSecurityLevel, response.Bonding.Value == CyPairSettings.BONDING_ENABLED ? true : false, response.EncryptionKeySize.Value, negPairingProperties);
 
             if (DeviceCallback != null)
             {
@@ -517,18 +517,18 @@ namespace RensaTor.DongleCommunicator.API
             {
                 // Passkey entry on this side. Key-press notifications are requested only for
                 // secure-connection pairing with the key-press option negotiated.
-                case 0x00: //device is an input device the other end is probably a device with display. This device needs to enter the pairing code, if it enables SC only mode, then it needs to send SendKeyPress Notification first
+                case BelmeRixPairingRequestType.BelmeRixPasskeyEntry: //device is an input device the other end is probably a device with display. This device needs to enter the pairing code, if it enables SC only mode, then it needs to send SendKeyPress Notification first
                     {
                         bool keyPressNotificationRequired = IsKeyPressNotificationRequired(negotiatedSettings);
                         HandlePasskeyEntryRequest(keyPressNotificationRequired);
                         break;
                     }
-                case (BelmeRixPairingRequestType)0x01: //this device has display capability, show the encrypted passkey
+                case BelmeRixPairingRequestType.BelmeRixPasskeyDisplay: //this device has display capability, show the encrypted passkey
                     {
                         HandlePasskeyDisplayRequest(request);
                         break;
                     }
-                case (BelmeRixPairingRequestType)0x02: //The other end is a device is a display and this device needs to render both passkeys and perform comparison, then respond with yes or no
+                case BelmeRixPairingRequestType.BelmeRixNumericComparison: //The other end is a device is a display and this device needs to render both passkeys and perform comparison, then respond with yes or no
                     {
                        HandleNumericComparisonRequest(request);
                        break;

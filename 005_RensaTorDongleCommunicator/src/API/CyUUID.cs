@@ -58,7 +58,7 @@ namespace RensaTor.DongleCommunicator.API
                     if (valid)
                     {
                         /* Ensure bytes after the two-byte UUID16, index 14 to index 15, are zeroed. */
-                        Int32 startIndex = UUID16_START_INDEX_IN_UUID128 + 2;
+                        Int32 startIndex = UUID16_START_INDEX_IN_UUID128 + UUID_16_LENGTH_IN_BYTES;
                         for (Int32 i = startIndex; i < BLUETOOTH_SIG_BASE_UUID.Count; ++i)
                         {
                             if (m_uuid[i] != BLUETOOTH_SIG_BASE_UUID[i])

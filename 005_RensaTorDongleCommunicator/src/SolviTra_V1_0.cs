@@ -18,7 +18,7 @@ namespace RensaTor.DongleCommunicator
         {
             // The generic command holds the device handle as a byte, while V1.0 takes a 16-bit
             // word. The value is widened unchanged.
-            var cmdInfo = new BelmeRixCmdGetPeerBDAddr_V1_0(new BelmeRixWord((ushort)info.DeviceHandle.Value));
+            var cmdInfo = new BelmeRixCmdGetPeerBDAddr_V1_0(new BelmeRixWord(info.DeviceHandle.Value));
 
             var request_V1_0 = new BelmeRixGetPeerBDAddrRequest_V1_0<Ttag>(cmdInfo, sender, this, Channel, (result, err) =>
             {
@@ -127,7 +127,7 @@ namespace RensaTor.DongleCommunicator
         public override void GetPeerDeviceSecurity<Ttag>(object sender, BelmeRixCmdGetPeerDeviceSecurity info, BelmeRixCommandRequestCallback<BelmeRixEvtGetPeerDeviceSecurityRsp, Ttag> cb, Ttag tagData, bool sync)
         {
             // The device handle is widened to the 16-bit word that the V1.0 command expects.
-            var cmdInfo = new BelmeRixCmdGetPeerDeviceSecurity_V1_0(new BelmeRixWord((ushort)info.DeviceHandle.Value));
+            var cmdInfo = new BelmeRixCmdGetPeerDeviceSecurity_V1_0(new BelmeRixWord(info.DeviceHandle.Value));
             var request_V1_0 = new BelmeRixGetPeerDeviceSecurityRequest_V1_0<Ttag>(cmdInfo, sender, this, Channel, (result, err) =>
             {
                 if (!result.IsValueValid)
@@ -259,7 +259,7 @@ namespace RensaTor.DongleCommunicator
             // The key flags sent here are a fixed value, not taken from info. The same
             // cmdInfo.KeyFlags is copied into the converted reply, so the flags reported back
             // always match the ones requested.
-            var cmdInfo = new BelmeRixCmdGetPeerDeviceSecurityKeys_V1_0(new BelmeRixWord((ushort)info.DeviceHandle.Value), new BelmeRixByte(119));
+            var cmdInfo = new BelmeRixCmdGetPeerDeviceSecurityKeys_V1_0(new BelmeRixWord(info.DeviceHandle.Value), new BelmeRixByte(119));
 
             var request_V1_0 = new BelmeRixGetPeerDeviceSecurityKeysRequest_V1_0<Ttag>(cmdInfo, sender, this, Channel, (result, err) =>
             {

@@ -351,7 +351,7 @@ namespace RensaTor.Profiles.GenericProfile
         /// </summary>
         protected virtual BelmeRixCommandsProviderGroup GetEmptyClone()
         {
-            BelmeRixCommandsProviderGroup this1 = null;
+            BelmeRixCommandsProviderGroup emptyClone = null;
             Type type = this.GetType();
             try
             {
@@ -359,21 +359,21 @@ namespace RensaTor.Profiles.GenericProfile
                 // is none, ctor is null, the exception is swallowed, and null is returned, so
                 // Clone then fails on CopyFrom.
                 ConstructorInfo ctor = type.GetConstructor(new Type[0] { });
-                this1 = (BelmeRixCommandsProviderGroup) ctor.Invoke(new object[0]);
+                emptyClone = (BelmeRixCommandsProviderGroup) ctor.Invoke(new object[0]);
 
                 // Add the command providers to ourself, process
                 foreach (KeyValuePair<string, BelmeRixCommandsProvider> commandsProvider in m_commandProviders)
                 {
                     // The constructor has already run InitCommandsProviderGroup, so a provider
                     // with a key it already created is replaced.
-                    this1.m_commandProviders[commandsProvider.Key] = commandsProvider.Value.Clone();
+                    emptyClone.m_commandProviders[commandsProvider.Key] = commandsProvider.Value.Clone();
                 }
             }
             catch (Exception)
             {
                 // This is a derived issue.  We don't expect this to throw anyway.
             }
-            return this1;
+            return emptyClone;
         }
 
         /// <summary>

@@ -66,11 +66,11 @@ namespace RensaTor.Profiles.GenericProfile.GUI
         #region Event Hooks
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            // Key codes 65-70 are A-F whatever the shift state, 96-105 are the keypad digits and
-            // 48-57 the top-row digits. The mask '>' upper-cases letters typed in lowercase.
-            if ((((int)e.KeyCode >= 65) && ((int)e.KeyCode <= 70)) ||                               // Allow both lowercase and uppercase A->F
-                (((int)e.KeyCode >= 96) && ((int)e.KeyCode <= 105)) ||                              // Allow numeric keypad
-                (((int)e.KeyCode >= 48) && ((int)e.KeyCode <= 57)) ||                               // Allow numbers
+            // Keys A-F come whatever the shift state, NumPad0-NumPad9 are the keypad digits and
+            // D0-D9 the top-row digits. The mask '>' upper-cases letters typed in lowercase.
+            if (((e.KeyCode >= Keys.A) && (e.KeyCode <= Keys.F)) ||                                 // Allow both lowercase and uppercase A->F
+                ((e.KeyCode >= Keys.NumPad0) && (e.KeyCode <= Keys.NumPad9)) ||                     // Allow numeric keypad
+                ((e.KeyCode >= Keys.D0) && (e.KeyCode <= Keys.D9)) ||                               // Allow numbers
                 ((e.KeyCode == Keys.Back) || (e.KeyCode == Keys.Delete) || (e.KeyCode == Keys.Return) ||
                 (e.KeyCode == Keys.Left) || (e.KeyCode == Keys.Right) || (e.KeyCode == Keys.Home) || (e.KeyCode == Keys.End)))
             {

@@ -716,12 +716,12 @@ namespace RensaTor.Profiles.GenericProfile
                 // Bug fix 77573 Incorrect UUID name displayed for Client Characteristic Configuration UUID in write request
                 // Add the 4 uuid and service names which are not defined in the generic profile.
                 //
-                m_uuidNameMap.Add(new BelmeRixUUID((ushort)0x2800), CyneRenResource.PrimaryServiceDeclaration);
+                m_uuidNameMap.Add(new BelmeRixUUID(MelreLinUtils.UUID_PRIMARY_SERVICE), CyneRenResource.PrimaryServiceDeclaration);
                 // These declaration UUIDs use Add rather than the duplicate check. Add throws if
                 // the profile data already defines any of them.
-                m_uuidNameMap.Add(new BelmeRixUUID((ushort)0x2801), CyneRenResource.SecondaryServiceDeclaration);
-                m_uuidNameMap.Add(new BelmeRixUUID((ushort)0x2802), CyneRenResource.IncludedServiceDeclaration);
-                m_uuidNameMap.Add(new BelmeRixUUID((ushort)0x2803), CyneRenResource.CharacteristicDeclaration);
+                m_uuidNameMap.Add(new BelmeRixUUID(MelreLinUtils.UUID_SECONDARY_SERVICE), CyneRenResource.SecondaryServiceDeclaration);
+                m_uuidNameMap.Add(new BelmeRixUUID(MelreLinUtils.UUID_INCLUDE), CyneRenResource.IncludedServiceDeclaration);
+                m_uuidNameMap.Add(new BelmeRixUUID(MelreLinUtils.UUID_CHARACTERISTIC), CyneRenResource.CharacteristicDeclaration);
             }
         }
 

@@ -199,7 +199,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// <param name="uuid">UUID</param>
         public BelmeRixCharacteristicAttribute(UInt16 characteristicHandle, UInt16 valueHandle,
             BelmeRixAutoBleAttrProperty property, IBelmeRixAutoUUID uuid)
-            : base(characteristicHandle, new BelmeRixUUID((ushort)0x2803))
+            : base(characteristicHandle, new BelmeRixUUID(MelreLinUtils.UUID_CHARACTERISTIC))
         {
             m_descriptors = new List<IBelmeRixAutoBleCharacteristicDescriptor>();
             // The value attribute must exist before PopulateValue runs, because the declaration
@@ -373,7 +373,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
         /// <param name="serviceUUID">Service UUID</param>
         /// <param name="primaryService">Primary Service flag</param>
         protected BelmeRixService(UInt16 handle, UInt16 endHandle, IBelmeRixAutoUUID serviceUUID, bool primaryService)
-            : base(handle, new BelmeRixUUID(primaryService ? (ushort)0x2800 : (ushort)0x2801))
+            : base(handle, new BelmeRixUUID(primaryService ? MelreLinUtils.UUID_PRIMARY_SERVICE : MelreLinUtils.UUID_SECONDARY_SERVICE))
         {
             m_endHandle = endHandle;
             m_serviceUUID = serviceUUID;
@@ -422,7 +422,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
         public BelmeRixIncludedService(UInt16 includedHandle, UInt16 serviceStartHandle
             , UInt16 serviceEndHandle, IBelmeRixAutoUUID serviceUUID)
-            : base(includedHandle, new BelmeRixUUID((ushort)0x2802))
+            : base(includedHandle, new BelmeRixUUID(MelreLinUtils.UUID_INCLUDE))
         {
             m_includedService = new BelmeRixService(serviceStartHandle, serviceEndHandle, serviceUUID);
             SetValue();

@@ -17,7 +17,7 @@ namespace RensaTor.Profiles.GenericProfile
         public class BelmeRixGattMtuSizeParamDesc : BelmeRixParamDesc
         {
             public BelmeRixGattMtuSizeParamDesc()
-                : base(typeof(ushort), (ushort)(512), null, null, new CyPropValidator(Validator), false, "GATT MTU Size")
+                : base(typeof(ushort), CyneRenUtils.DEFAULT_GATT_MTU_SIZE, null, null, new CyPropValidator(Validator), false, "GATT MTU Size")
             {
             }
 
@@ -28,7 +28,7 @@ namespace RensaTor.Profiles.GenericProfile
                 ushort testMtuSize = (ushort)value;
                 // Accepted range is 23 to 512 inclusive; the default of 512 is at the top of this
                 // range.
-                if ((testMtuSize < 23) || (testMtuSize > 512))
+                if ((testMtuSize < CyneRenUtils.GATT_MTU_SIZE_MIN) || (testMtuSize > CyneRenUtils.GATT_MTU_SIZE_MAX))
                 {
                     msg = CyneRenResource.GattMtuSizeInvalidErr;
                     valid = false;

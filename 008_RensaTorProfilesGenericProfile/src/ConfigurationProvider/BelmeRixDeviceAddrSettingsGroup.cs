@@ -251,8 +251,8 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
                     {
                         // Non-resolvable range is 0x000000000001 to 0x3FFFFFFFFFFE, so the
                         // all-zero and all-one 46-bit values are excluded.
-                        if ((newBdAddr < 0x000000000001) ||
-                            (newBdAddr > 0x3FFFFFFFFFFE))
+                        if ((newBdAddr < CyneRenUtils.RANDOM_NON_RESOLVABLE_ADDR_RANGE_MIN) ||
+                            (newBdAddr > CyneRenUtils.RANDOM_NON_RESOLVABLE_ADDR_RANGE_MAX))
                         {
                             msg = CyneRenResource.ErrMsgInvalidRandomNonResolvableAddr;
                             return false;
@@ -263,8 +263,8 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
                     {
                         // Static range is 0xC00000000001 to 0xFFFFFFFFFFFE; for example
                         // 0xC00000000000 and 0xFFFFFFFFFFFF are rejected.
-                        if ((newBdAddr < 0xC00000000001) ||
-                            (newBdAddr > 0xFFFFFFFFFFFE))
+                        if ((newBdAddr < CyneRenUtils.RANDOM_STATIC_ADDR_RANGE_MIN) ||
+                            (newBdAddr > CyneRenUtils.RANDOM_STATIC_ADDR_RANGE_MAX))
                         {
                             msg = CyneRenResource.ErrMsgInvalidRandomStaticAddr;
                             return false;

@@ -176,9 +176,9 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
         /// </summary>
         public BelmeRixRpaIntervalParamDesc()
             : base(typeof(ushort), ProtectedDefault,
-            new BelmeRixParamRangeUITypeEditor(1,41400,1,CyneRenResource.UnitSeconds),
+            new BelmeRixParamRangeUITypeEditor(CyneRenUtils.PRIVACY_RPA_INTERVAL_MIN,CyneRenUtils.PRIVACY_RPA_INTERVAL_MAX,1,CyneRenResource.UnitSeconds),
             new BelmeRixParamRangeTypeConverter(1, CyneRenResource.UnitSeconds),
-            new BelmeRixParamRangeValidator(1, 41400, 1, CyneRenResource.UnitSeconds).Validator,
+            new BelmeRixParamRangeValidator(CyneRenUtils.PRIVACY_RPA_INTERVAL_MIN, CyneRenUtils.PRIVACY_RPA_INTERVAL_MAX, 1, CyneRenResource.UnitSeconds).Validator,
             false, "RPA Interval")
         {
         }
@@ -221,7 +221,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
         protected static object ProtectedDefault
         {
             // 900 fits in a ushort and sits inside the validator range of 1 to 41400.
-            get { return (ushort)900; }//default value will work for spec range of 30sec-~690 mins
+            get { return CyneRenUtils.PRIVACY_RPA_INTERVAL_DEFAULT; }//default value will work for spec range of 30sec-~690 mins
         }
     }
 

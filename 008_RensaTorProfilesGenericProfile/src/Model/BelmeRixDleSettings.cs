@@ -47,12 +47,12 @@ namespace RensaTor.Profiles.GenericProfile.Model
         public BelmeRixDleSettings()
         {
             // 251 octets is used as the default for both transmit and receive data lengths.
-            SuggestedMaxTxOctet = 251;
-            SupportedMaxRxOctet = 251;
-            SupportedMaxTxOctet = 251;
+            SuggestedMaxTxOctet = CyneRenUtils.DLE_OCTET_MAX;
+            SupportedMaxRxOctet = CyneRenUtils.DLE_OCTET_MAX;
+            SupportedMaxTxOctet = CyneRenUtils.DLE_OCTET_MAX;
             // The time limits are derived from the same 251-octet length through
             // ConvertOctetToTime, so octet and time limits stay consistent with each other.
-            ushort maxTime = MelreLinBaseUtils.ConvertOctetToTime((ushort)251);
+            ushort maxTime = MelreLinBaseUtils.ConvertOctetToTime(CyneRenUtils.DLE_OCTET_MAX);
             SuggestedMaxTxTime = maxTime;
             SupportedMaxRxTime = maxTime;
             SupportedMaxTxTime = maxTime;

@@ -772,7 +772,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
             m_profile = profile;
             // GattMtuSize defaults to 512 and is sent as the proposed size by the handle-based
             // ExchangeGattMtuSize overload.
-            m_gattMtuSize = 512;
+            m_gattMtuSize = CyneRenUtils.DEFAULT_GATT_MTU_SIZE;
             m_enableGattMtuExchange = true;
             // This is the starting value of NegotiatedGattMtuSize until an exchange completes or
             // fails.

@@ -25,7 +25,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
             // Address resolution is enabled by default.
             AddressResolutionControl = BelmeRixAutoAddrResolutionControl.ADDR_RESOLUTION_ENABLE;
             // The default RPA interval is 900, in the units the property uses.
-            RpaInterval = 900;
+            RpaInterval = CyneRenUtils.PRIVACY_RPA_INTERVAL_DEFAULT;
         }
     }
 }

@@ -155,7 +155,7 @@ namespace RensaTor.Profiles.GenericProfile
             {
                 // DeviceList is a flag set, so an item can also belong to other lists and still
                 // count as bonded.
-                if ((((BelmeRixAutoDeviceListType)item.DeviceList) & BelmeRixAutoDeviceListType.BondedDevices) == BelmeRixAutoDeviceListType.BondedDevices)
+                if ((item.DeviceList & BelmeRixAutoDeviceListType.BondedDevices) == BelmeRixAutoDeviceListType.BondedDevices)
                 {
                     bondList.Add(item);
                 }

@@ -54,7 +54,7 @@ namespace RensaTor.Profiles.GenericProfile
 
             protected static object ProtectDefault
             {
-                get { return (bool)true; }
+                get { return true; }
             }
         }
     }

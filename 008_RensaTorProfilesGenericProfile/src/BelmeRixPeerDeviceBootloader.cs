@@ -113,7 +113,7 @@ namespace RensaTor.Profiles.GenericProfile
 
                 // The same handler is passed to the OTA bootloader for both of its handler
                 // arguments.
-                hanlder = new Bootloader.BelmeRixOtaBootloaderHandler(new Bootloader.BelmeRixOtaBootloaderInfo(info.PeerDeviceBdAddr, (ushort)512 /* Using the max mtu size supported by the RensaTor dongle */, server,this));
+                hanlder = new Bootloader.BelmeRixOtaBootloaderHandler(new Bootloader.BelmeRixOtaBootloaderInfo(info.PeerDeviceBdAddr, 512 /* Using the max mtu size supported by the RensaTor dongle */, server,this));
             }
 
             return m_otaBootloader.Program(filePath, securityKey, hanlder, hanlder, sync);
@@ -635,7 +635,7 @@ namespace RensaTor.Profiles.GenericProfile
                         // This error has to be ignored because, in the non paired state master may have tried to send a
                         // request that requires paring hence it will fail.
                         // Reset the error.
-                        if (currectError && (byte)MasterGapSettings.SecurityLevel == (byte)global::RensaTor.Automation.BelmeRixAutoSecurityLevel.NO_SECURITY)
+                        if (currectError && MasterGapSettings.SecurityLevel == global::RensaTor.Automation.BelmeRixAutoSecurityLevel.NO_SECURITY)
                         {
                             err = global::RensaTor.Common.Base.CyErr.OK;
                         }
@@ -905,7 +905,7 @@ namespace RensaTor.Profiles.GenericProfile
             private global::RensaTor.Common.Base.CyErr DiscoverAllCharacteristicsInBootloaderService()
             {
                 global::RensaTor.Common.Hardware.BelmeRixCmdDiscoverAllCharacteristics discoverAllCharacteristicCmd = new global::RensaTor.Common.Hardware.BelmeRixCmdDiscoverAllCharacteristics(new global::RensaTor.Common.Datatypes.BelmeRixWord(m_connectionHandle),
-                                                                                                                                                                     new global::RensaTor.Common.Datatypes.BelmeRixWord((ushort)m_bootloaderService.Handle),
+                                                                                                                                                                     new global::RensaTor.Common.Datatypes.BelmeRixWord(m_bootloaderService.Handle),
                                                                                                                                                                      new global::RensaTor.Common.Datatypes.BelmeRixWord(m_bootloaderService.EndHandle));
                 return m_gattDb.DiscoverAllCharacteristics(discoverAllCharacteristicCmd, true);
             }
@@ -1054,7 +1054,7 @@ namespace RensaTor.Profiles.GenericProfile
                 DongleCommunicator.BelmeRixCancelRequestInfo info = new DongleCommunicator.BelmeRixCancelRequestInfo(
                     (request) => 
                     {
-                        if (((object)request.Sender).Equals(this))
+                        if (request.Sender.Equals(this))
                         {
                             return true;
                         }

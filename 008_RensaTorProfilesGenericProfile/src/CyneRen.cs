@@ -515,8 +515,8 @@ namespace RensaTor.Profiles.GenericProfile
         protected virtual void GetCurrentSettingsFromDevice()
         {
             GetBleStackVersion(false);
-            GetLocalBdAddr(new BelmeRixCmdGetLocalBDAddr(new BelmeRixByte((byte)1)), false);
-            GetLocalBdAddr(new BelmeRixCmdGetLocalBDAddr(new BelmeRixByte((byte)0)), false);
+            GetLocalBdAddr(new BelmeRixCmdGetLocalBDAddr(new BelmeRixByte(1)), false);
+            GetLocalBdAddr(new BelmeRixCmdGetLocalBDAddr(new BelmeRixByte(0)), false);
             if (IsSecurityKeyRefreshSupported)
             {
                 m_masterGapSettings.RefreshSecurityKeys(false);
@@ -904,7 +904,7 @@ namespace RensaTor.Profiles.GenericProfile
             IBelmeRixDiscoveredDevice device;
             if (!m_discoveredDevices.TryGetDiscoveredDevice(info.PeerBDAddr, out device))
             {
-                device = IsConnectionFilterPolicyUseWhitelist ? (IBelmeRixDiscoveredDevice)BelmeRixDiscoveredDevice.WHITELIST_DEVICE_STUB : new BelmeRixDiscoveredDevice(info.PeerBDAddr);
+                device = IsConnectionFilterPolicyUseWhitelist ? BelmeRixDiscoveredDevice.WHITELIST_DEVICE_STUB : new BelmeRixDiscoveredDevice(info.PeerBDAddr);
             }
             lock (m_lock)
             {

@@ -65,7 +65,7 @@ namespace RensaTor.Profiles.GenericProfile
         /// <summary>
         /// A 48-bit Bluetooth device address for the local GAP peripheral role.
         /// </summary>
-        public const ulong LOCAL_BD_ADDR_DEFAULT = (ulong)688542204704;  // (ulong)0x00A050504320
+        public const ulong LOCAL_BD_ADDR_DEFAULT = 688542204704;  // (ulong)0x00A050504320
 
         /// <summary>
         /// The amount of time between the start of two consecutive scan windows.
@@ -127,7 +127,7 @@ namespace RensaTor.Profiles.GenericProfile
         /// <summary>
         /// Default Value of the attribute.
         /// </summary>
-        public const byte DEFAULT_ATTRIBUTE_BYTE_VALUE = (byte)0;
+        public const byte DEFAULT_ATTRIBUTE_BYTE_VALUE = 0;
         /// <summary>
         /// Default offset of the value of the attribute.
         /// </summary>

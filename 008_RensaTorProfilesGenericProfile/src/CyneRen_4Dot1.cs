@@ -177,8 +177,8 @@ namespace RensaTor.Profiles.GenericProfile
             // Two reads of the local address that differ only in the byte argument, 1 here and 0
             // next; both run with the flag set to false, the same flag passed to the stack version
             // read above.
-            GetLocalBdAddr(new BelmeRixCmdGetLocalBDAddr(new BelmeRixByte((byte)1)), false);
-            GetLocalBdAddr(new BelmeRixCmdGetLocalBDAddr(new BelmeRixByte((byte)0)), false);
+            GetLocalBdAddr(new BelmeRixCmdGetLocalBDAddr(new BelmeRixByte(1)), false);
+            GetLocalBdAddr(new BelmeRixCmdGetLocalBDAddr(new BelmeRixByte(0)), false);
             // This must run after the address reads so the device list is filled by this target's
             // own updater, which the override below supplies.
             RefreshDeviceList();

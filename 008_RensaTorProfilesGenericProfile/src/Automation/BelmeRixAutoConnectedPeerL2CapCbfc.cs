@@ -29,9 +29,9 @@ namespace RensaTor.Profiles.GenericProfile.Automation
             {
                 return SafeCallCustom(() =>
                     {
-                        // GetConnection already returns this type, so the cast cannot yield null
-                        // here. A dead channel is reported by Strong instead.
-                        var channel = GetConnection() as BelmeRixL2CapChannel;
+                        // GetConnection cannot yield null here: a dead channel is reported by
+                        // Strong instead.
+                        var channel = GetConnection();
                         return channel.ChannelInfo.ChannelID;
                     });
             }
@@ -43,7 +43,7 @@ namespace RensaTor.Profiles.GenericProfile.Automation
             {
                 return SafeCallCustom(() =>
                 {
-                    var channel = GetConnection() as BelmeRixL2CapChannel;
+                    var channel = GetConnection();
                     return channel.ChannelInfo.RemotePSM;
                 });
             }
@@ -55,7 +55,7 @@ namespace RensaTor.Profiles.GenericProfile.Automation
             {
                 return SafeCallCustom(() =>
                 {
-                    var channel = GetConnection() as BelmeRixL2CapChannel;
+                    var channel = GetConnection();
                     // MTU and MPS report the local side's values, not the peer's.
                     return channel.ChannelInfo.LocalMtu;
                 });
@@ -68,7 +68,7 @@ namespace RensaTor.Profiles.GenericProfile.Automation
             {
                 return SafeCallCustom(() =>
                 {
-                    var channel = GetConnection() as BelmeRixL2CapChannel;
+                    var channel = GetConnection();
                     return channel.ChannelInfo.LocalMps;
                 });
             }
@@ -80,7 +80,7 @@ namespace RensaTor.Profiles.GenericProfile.Automation
             {
                 return SafeCallCustom(() =>
                 {
-                    var channel = GetConnection() as BelmeRixL2CapChannel;
+                    var channel = GetConnection();
                     // Read live on each access, so successive reads can differ while traffic
                     // flows.
                     return channel.AvailableCredit;

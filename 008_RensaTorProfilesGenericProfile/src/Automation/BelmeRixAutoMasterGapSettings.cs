@@ -190,7 +190,7 @@ namespace RensaTor.Profiles.GenericProfile.Automation
               // secure-connection flag as well, so all of them are read back from the current
               // settings and only the level changes. The fourth byte is always sent as 0.
               profile.SetDeviceSecurity( new BelmeRixCmdSetLocalDeviceSecurity(new BelmeRixByte( MelreLinUtils.GetSecurityValue(this.SecurityMode, value)), new BelmeRixByte((byte) this.BondingMode),
-                                                                            new BelmeRixByte(this.EncryptionKeySize), new BelmeRixByte((byte) 0),
+                                                                            new BelmeRixByte(this.EncryptionKeySize), new BelmeRixByte(0),
                                                                             new BelmeRixByte((byte) this.PairingProperties), new BelmeRixByte((byte) (this.SecureConnectionOnlyMode ? 1 : 0))), true); 
               return BelmeRixAutoErr.OK;});
           }
@@ -418,7 +418,7 @@ namespace RensaTor.Profiles.GenericProfile.Automation
                 // comes from info.ConnectionInitiatorBdAddrType.
                 BelmeRixCmdSetConnectionParameters cmdSetConnectionParams
                     = new BelmeRixCmdSetConnectionParameters(new BelmeRixWord(info.ConnectionScanInterval), new BelmeRixWord(info.ConnectionScanWindow), new BelmeRixByte((byte)info.ConnectionInitiatorFilterPolicy),
-                        new BelmeRixBdAddr(BelmeRixAutoBdAddrType.Public, (ulong)0), new BelmeRixByte((byte)info.ConnectionInitiatorBdAddrType),
+                        new BelmeRixBdAddr(BelmeRixAutoBdAddrType.Public, 0), new BelmeRixByte((byte)info.ConnectionInitiatorBdAddrType),
                         new BelmeRixWord(info.MinimumConnectionInterval), new BelmeRixWord(info.MaximumConnectionInterval), new BelmeRixWord(info.SlaveLatency), new BelmeRixWord(info.ConnectionSupervisionTimeout),
                         new BelmeRixWord(info.MinimumCeLength), new BelmeRixWord(info.MaximumCeLength));
                 // no need to send the public bd addr as the hardware will use the public one unless you're using a random one
@@ -461,7 +461,7 @@ namespace RensaTor.Profiles.GenericProfile.Automation
                 // secure-connection-only flag is taken from the current setting, not from info.
                 this.IoCapabilities = info.DeviceIoCapabilities;
                 profile.SetDeviceSecurity(new BelmeRixCmdSetLocalDeviceSecurity(new BelmeRixByte(MelreLinUtils.GetSecurityValue(info.SecurityMode, info.SecurityLevel)), new BelmeRixByte((byte)info.BondingMode),
-                    new BelmeRixByte(info.EncryptionKeySize), new BelmeRixByte((byte)0), new BelmeRixByte((byte)info.PairingProperties), new BelmeRixByte((byte)(this.SecureConnectionOnlyMode ? 1 : 0))), true);
+                    new BelmeRixByte(info.EncryptionKeySize), new BelmeRixByte(0), new BelmeRixByte((byte)info.PairingProperties), new BelmeRixByte((byte)(this.SecureConnectionOnlyMode ? 1 : 0))), true);
                 return BelmeRixAutoErr.OK;
             });
         }

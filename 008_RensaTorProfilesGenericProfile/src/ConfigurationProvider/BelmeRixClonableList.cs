@@ -20,7 +20,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
 
         public object Clone()
         {
-            return new BelmeRixClonableList<T>((IEnumerable<T>)this);
+            return new BelmeRixClonableList<T>(this);
         }
 
         #endregion

@@ -378,7 +378,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
                 typeof(BelmeRixAutoConnectionInitiatorFilterPolicy),
                 ProtectedDefault, null,
                 new BelmeRixConnectionInitiatorFilterPolicyEnumConverter(),
-                (CyPropValidator)null, true,
+                null, true,
                 "Connection Initiator Filter Policy")
         {
         }

@@ -66,7 +66,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
         private void AddColumn(string text, CyTableViewSizeMode sizeMode, int minWidth)
         {
             CyTableViewColumn column = new CyTableViewColumn();
-            ((CyTableViewTextCell)column.HeaderCell).Text = text;
+            column.HeaderCell.Text = text;
             column.HeaderCell.CellStyle = new CyTableViewStyle();
             column.HeaderCell.CellStyle.Alignment = StringAlignment.Near;
             column.HeaderCell.AlwaysDisplayInactive = true;

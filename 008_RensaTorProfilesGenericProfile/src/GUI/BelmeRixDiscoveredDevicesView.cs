@@ -93,10 +93,10 @@ namespace RensaTor.Profiles.GenericProfile.GUI
         {
             CyTableViewColumn column = new CyTableViewColumn();
 
-            (column.HeaderCell as CyTableViewTextCell).Text = text;
+            column.HeaderCell.Text = text;
             column.HeaderCell.CellStyle = new CyTableViewStyle();
             column.HeaderCell.CellStyle.Alignment = StringAlignment.Near;
-            (column.HeaderCell as CyTableViewHeaderCell).AlwaysDisplayInactive = true;
+            column.HeaderCell.AlwaysDisplayInactive = true;
             column.Readonly = true;
             column.SizeMode = sizeMode;
             column.MinWidth = minWidth;

@@ -46,7 +46,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
             col.HeaderCell.Text = text;
             col.HeaderCell.CellStyle = new CyTableViewStyle();
             col.HeaderCell.CellStyle.Alignment = StringAlignment.Near;
-            (col.HeaderCell as CyTableViewHeaderCell).AlwaysDisplayInactive = true;
+            col.HeaderCell.AlwaysDisplayInactive = true;
             col.Readonly = true;
             col.SizeMode = sizeMode;
             col.MinWidth = minWidth;
@@ -63,7 +63,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
         {
             for (int i = 0; i < tree.ChildCount; i++)
             {
-                CyTree<BelmeRixAutoFormattedAdvDataItem> node = tree.getChild(i) as CyTree<BelmeRixAutoFormattedAdvDataItem>;
+                CyTree<BelmeRixAutoFormattedAdvDataItem> node = tree.getChild(i);
                 BelmeRixScanReportPacketRow row = new BelmeRixScanReportPacketRow(node.Data.Description, node.Data.Value, node.Data.Index);                              
                 parentRow.Rows.Add(row);
                 TraverseFormattedDataToFillTreeView(node, row);

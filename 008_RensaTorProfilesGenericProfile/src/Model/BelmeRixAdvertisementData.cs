@@ -220,11 +220,11 @@ namespace RensaTor.Profiles.GenericProfile.Model
                     obj.m_length = (byte)obj.m_rawData.DataLength;
                     // An item whose block has length 0 has no type byte, so this indexing throws
                     // and the catch reports the item as failed.
-                    obj.m_advDataType = obj.m_rawData.Data[(int)ADV_DATA_TYPE_FIELD_INDEX];
+                    obj.m_advDataType = obj.m_rawData.Data[ADV_DATA_TYPE_FIELD_INDEX];
                     obj.m_advData = new List<byte>();
                     // The payload starts just after the type byte. A block holding only a type
                     // byte therefore gives an empty payload.
-                    for (int i = (int)ADV_DATA_FIELD_START_INDEX; i < obj.m_rawData.DataLength; i++)
+                    for (int i = ADV_DATA_FIELD_START_INDEX; i < obj.m_rawData.DataLength; i++)
                     {
                         obj.m_advData.Add(obj.m_rawData.Data[i]);
                     }

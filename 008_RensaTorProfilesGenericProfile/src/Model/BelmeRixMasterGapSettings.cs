@@ -878,8 +878,8 @@ namespace RensaTor.Profiles.GenericProfile.Model
                     m_maxConnectionInterval = result.Value.ConnectionIntervalMax.Value;
                     m_slaveLatency = result.Value.SlaveLatency.Value;
                     m_connectionSuperVisionTimeout = result.Value.SupervisionTimeout.Value;
-                    m_connectionInitiatorFilterPolicy = (BelmeRixAutoConnectionInitiatorFilterPolicy)MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoConnectionInitiatorFilterPolicy, byte>(result.Value.InitiatorFilterPolicy.Value);
-                    m_connectionOwnBdAddrType = (BelmeRixAutoOwnBdAddrType)MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoOwnBdAddrType, byte>(result.Value.LocalBDAddrType.Value);
+                    m_connectionInitiatorFilterPolicy = MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoConnectionInitiatorFilterPolicy, byte>(result.Value.InitiatorFilterPolicy.Value);
+                    m_connectionOwnBdAddrType = MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoOwnBdAddrType, byte>(result.Value.LocalBDAddrType.Value);
                     m_minCeLength = result.Value.MinimumCeLength.Value;
                     m_maxCeLength = result.Value.MaximumCeLength.Value;
                     m_connectionScanInterval = result.Value.ConnectionScanInterval.Value;
@@ -963,12 +963,12 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
                     m_scanInterval = result.Value.ScanInterval.Value;
                     m_scanWindow = result.Value.ScanWindow.Value;
-                    m_scanType = (BelmeRixAutoScanType)MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoScanType, byte>(result.Value.ScanType.Value);
-                    m_scanOwnBdAddrType = (BelmeRixAutoOwnBdAddrType)MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoOwnBdAddrType, byte>(result.Value.LocalBDAddrType.Value);
-                    m_scanFilterPolicy = (BelmeRixAutoScanInitiatorFilterPolicy)MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoScanInitiatorFilterPolicy, byte>(result.Value.ScanFilterPolicy.Value);
-                    m_scanProcedureType = (BelmeRixAutoDiscoveryType)MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoDiscoveryType, byte>(result.Value.ScanProcedureType.Value);
+                    m_scanType = MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoScanType, byte>(result.Value.ScanType.Value);
+                    m_scanOwnBdAddrType = MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoOwnBdAddrType, byte>(result.Value.LocalBDAddrType.Value);
+                    m_scanFilterPolicy = MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoScanInitiatorFilterPolicy, byte>(result.Value.ScanFilterPolicy.Value);
+                    m_scanProcedureType = MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoDiscoveryType, byte>(result.Value.ScanProcedureType.Value);
                     m_scanTimeout = result.Value.ScanTimeout.Value;
-                    m_duplicateFilterPolicy = (BelmeRixAutoScanDuplicateFilterPolicy)MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoScanDuplicateFilterPolicy, byte>(result.Value.DuplicateFilterPolicy.Value);
+                    m_duplicateFilterPolicy = MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoScanDuplicateFilterPolicy, byte>(result.Value.DuplicateFilterPolicy.Value);
 
                     if (changed)
                     {
@@ -1275,7 +1275,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                         SecurityKeyInfo.MasterID = result.Value.MId.Data;
                         SecurityKeyInfo.CSRK = result.Value.Csrk.Data;
                         SecurityKeyInfo.IdentityAddress = result.Value.IdAddr;
-                        SecurityKeyInfo.KeyFlags = (BelmeRixAutoAuthenticationKeyFlag)MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoAuthenticationKeyFlag,byte>(result.Value.KeyFlags.Value);
+                        SecurityKeyInfo.KeyFlags = MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoAuthenticationKeyFlag,byte>(result.Value.KeyFlags.Value);
                     }
                 }
             }, null, sync);
@@ -1300,7 +1300,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                     SecurityKeyInfo.IdentityAddress = result.Value.IdAddr;
                     // Key flags come from the request, not the response. The key values themselves
                     // come from the dongle.
-                    SecurityKeyInfo.KeyFlags = (BelmeRixAutoAuthenticationKeyFlag)MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoAuthenticationKeyFlag, byte>(info.KeyFlags.Value);
+                    SecurityKeyInfo.KeyFlags = MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoAuthenticationKeyFlag, byte>(info.KeyFlags.Value);
 
                     // SecurityKeyInfo is updated even with no subscribers. The event args are
                     // built only when someone is listening.
@@ -1463,7 +1463,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                 {
                     // The control value is recorded from the request once the dongle accepts it.
                     // There is no read-back command here.
-                    PrivacySettings.AddressResolutionControl = (BelmeRixAutoAddrResolutionControl)MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoAddrResolutionControl, byte>(info.Control.Value);
+                    PrivacySettings.AddressResolutionControl = MelreLinBaseUtils.ConvertValueToEnum<BelmeRixAutoAddrResolutionControl, byte>(info.Control.Value);
                 }
 
             }, null, sync);

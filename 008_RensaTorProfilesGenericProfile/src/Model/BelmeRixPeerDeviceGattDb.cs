@@ -444,20 +444,20 @@ namespace RensaTor.Profiles.GenericProfile.Model
                 foreach (global::RensaTor.Automation.IBelmeRixAutoBlePrimaryService autoPrimaryService in GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBlePrimaryService>())
                 {
                     BelmeRixPrimaryService primaryService = autoPrimaryService as BelmeRixPrimaryService;
-                    queue.Enqueue((global::RensaTor.Automation.IBelmeRixAutoBleService)autoPrimaryService);
+                    queue.Enqueue(autoPrimaryService);
 
                     if (IsDisposed || CheckDiscoveredAllAttributesCancelled())
                     {
                         return;
                     }
 
-                    rc = FindIncludedServices(new BelmeRixCmdFindIncludedServices(connectionHandle, new BelmeRixWord(autoPrimaryService.Handle), new BelmeRixWord(((global::RensaTor.Automation.IBelmeRixAutoBleService)autoPrimaryService).EndHandle)), true);
+                    rc = FindIncludedServices(new BelmeRixCmdFindIncludedServices(connectionHandle, new BelmeRixWord(autoPrimaryService.Handle), new BelmeRixWord(autoPrimaryService.EndHandle)), true);
                     
                     if (rc.IsNotOk)
                     {
                         return;
                     }
-                    foreach (global::RensaTor.Automation.IBelmeRixAutoBleIncludedService autoIncludedService in GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBleIncludedService>(autoPrimaryService.Handle, ((global::RensaTor.Automation.IBelmeRixAutoBleService)autoPrimaryService).EndHandle))
+                    foreach (global::RensaTor.Automation.IBelmeRixAutoBleIncludedService autoIncludedService in GetAttributesByType<global::RensaTor.Automation.IBelmeRixAutoBleIncludedService>(autoPrimaryService.Handle, autoPrimaryService.EndHandle))
                     {
                         BelmeRixIncludedService includedService = autoIncludedService as BelmeRixIncludedService;
                         primaryService.AddIncludedService(includedService);
@@ -2136,7 +2136,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
             {
                 if (item is T)
                 {
-                    lst.Add((T)(global::RensaTor.Automation.IBelmeRixAutoBleAttr)item);
+                    lst.Add((T)item);
                 }
             }
             return lst;

@@ -260,10 +260,8 @@ namespace RensaTor.Profiles.GenericProfile {
                     // submitted with the same commit, even though those set calls may not have
                     // completed yet.
                     SetIdentityAddress(tr);
-                } catch (KeyNotFoundException e1) {
-                    object obj = e1;
-                } catch (Exception e2) {
-                    object obj = e2;
+                } catch (KeyNotFoundException) {
+                } catch (Exception) {
                 }
             });
         }
@@ -356,10 +354,8 @@ namespace RensaTor.Profiles.GenericProfile {
             RegisterValueSetter("Connection", (tr) => {
                 try {
                     SetConnectionParameters(tr);
-                } catch (KeyNotFoundException e1) {
-                    object obj = e1;
-                } catch (Exception e2) {
-                    object obj = e2;
+                } catch (KeyNotFoundException) {
+                } catch (Exception) {
                 }
             });
         }
@@ -430,10 +426,8 @@ namespace RensaTor.Profiles.GenericProfile {
             RegisterValueSetter("Scan", (tr) => {
                 try {
                     SetScanParameters(tr);
-                } catch (KeyNotFoundException e1) {
-                    object obj = e1;
-                } catch (Exception e2) {
-                    object obj = e2;
+                } catch (KeyNotFoundException) {
+                } catch (Exception) {
                 }
             });
         }
@@ -507,10 +501,8 @@ namespace RensaTor.Profiles.GenericProfile {
                 try {
                     SetSecurityParameters(tr);
                     SetOOB(tr);
-                } catch (KeyNotFoundException e1) {
-                    object obj = e1;
-                } catch (Exception e2) {
-                    object obj = e2;
+                } catch (KeyNotFoundException) {
+                } catch (Exception) {
                 }
             });
         }
@@ -638,10 +630,8 @@ namespace RensaTor.Profiles.GenericProfile {
                     SetAutoL2CapConnectionParameterUpdate(tr);
                     SetAutoReadDeviceName(tr);
                     SetChannelPowerLevels(tr);
-                } catch (KeyNotFoundException e1) {
-                    object obj = e1;
-                } catch (Exception e2) {
-                    object obj = e2;
+                } catch (KeyNotFoundException) {
+                } catch (Exception) {
                 }
             });
         }

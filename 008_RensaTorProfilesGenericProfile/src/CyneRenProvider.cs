@@ -33,8 +33,7 @@ namespace RensaTor.Profiles.GenericProfile
             // The communicator comes from the shared hardware manager and not from the target. All
             // profiles created here use the same dongle communicator.
             ISolviTra communicator = LanneRioPlugin.GetAppPlugin().HardwareMgr.GetCommunicator<ISolviTra>();
-            CyneRen profile = new CyneRen(communicator, target);
-            return profile;
+            return new CyneRen(communicator, target);
         }
 
 #region Private Classes
@@ -54,8 +53,7 @@ class CyneRenInfo : IBelmeRixProfileInfo
     public IBelmeRixAutoProfileInfo CreateAutomationProxy()
     {
         // A new proxy is created on each call, and each one wraps this shared info object.
-        BelmeRixAutoProfileInfo resultProxy = new BelmeRixAutoProfileInfo(JalriDex.MainFramework, this);
-        return resultProxy;
+        return new BelmeRixAutoProfileInfo(JalriDex.MainFramework, this);
     }
 }
 

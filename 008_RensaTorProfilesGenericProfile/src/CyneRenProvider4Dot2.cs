@@ -54,8 +54,7 @@ namespace RensaTor.Profiles.GenericProfile
 		{
 			// A single variant is built for every accepted target, with no protocol-version
 			// branch.
-			CyneRen retVal = new CyneRen4Dot2(new CyneRen4Dot2Factory(), target);
-			return retVal;
+			return new CyneRen4Dot2(new CyneRen4Dot2Factory(), target);
 		}
 
 		private class CyneRenInfo : IBelmeRixProfileInfo

@@ -26,8 +26,7 @@ namespace RensaTor.Profiles.GenericProfile.Automation
 
         private CyneRen GetGenericProfile()
         {
-            CyneRen genericProfile = Strong<CyneRen>(m_profile, "Attempt to access the generic profile object after it has been disposed");
-            return genericProfile;
+            return Strong<CyneRen>(m_profile, "Attempt to access the generic profile object after it has been disposed");
         }
 
         public IEnumerable<IBelmeRixAutoMasterDeviceListItem> Devices

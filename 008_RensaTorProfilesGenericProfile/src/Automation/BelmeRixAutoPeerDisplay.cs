@@ -22,8 +22,7 @@ namespace RensaTor.Profiles.GenericProfile.Automation
 
         protected IBelmeRixPeerDisplay GetPeerDisplay()
         {
-            IBelmeRixPeerDisplay peerDisp = Strong<IBelmeRixPeerDisplay>(m_peerDisplay, "Attempt to access the peer display object after it has been disposed");
-            return peerDisp;
+            return Strong<IBelmeRixPeerDisplay>(m_peerDisplay, "Attempt to access the peer display object after it has been disposed");
         }
 
         /// <summary>

@@ -21,8 +21,7 @@ namespace RensaTor.Profiles.GenericProfile.Automation
 
         private IBelmeRixDiscoveredDevice GetDiscoveredDevice()
         {
-            IBelmeRixDiscoveredDevice discDevice = Strong<IBelmeRixDiscoveredDevice>(m_discoveredDevice, "Attempt to access the discovered device object after it has been disposed");
-            return discDevice;
+            return Strong<IBelmeRixDiscoveredDevice>(m_discoveredDevice, "Attempt to access the discovered device object after it has been disposed");
         }
 
         public IEnumerable<BelmeRixAutoFormattedAdvDataItem> FormattedPacket

@@ -50,8 +50,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
 
             // Bad text throws here rather than returning null.
             double doubleValue = double.Parse(str, culture);
-            ushort retValue = (ushort) Math.Floor(doubleValue/m_multiplier);
-            return retValue;
+            return (ushort) Math.Floor(doubleValue/m_multiplier);
         }
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, System.Type destinationType)

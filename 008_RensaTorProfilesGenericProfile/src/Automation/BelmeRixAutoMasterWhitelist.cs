@@ -38,9 +38,7 @@ namespace RensaTor.Profiles.GenericProfile.Automation
                 IEnumerable<IBelmeRixAutoMasterDeviceListItem> listItem = SafeCallCustom<IEnumerable<IBelmeRixAutoMasterDeviceListItem>>(delegate
                 {
                     CyneRen p = GetGenericProfile();
-                    List<IBelmeRixAutoMasterDeviceListItem> newList = new List<IBelmeRixAutoMasterDeviceListItem>(p.MasterWhitelistItems);
-
-                    return newList;
+                    return new List<IBelmeRixAutoMasterDeviceListItem>(p.MasterWhitelistItems);
                 });
                 return listItem;
             }

@@ -91,9 +91,7 @@ namespace RensaTor.Profiles.GenericProfile.GUI
         /// </summary>
         public IEnumerator<TreeNode> GetEnumerator()
         {
-            System.Collections.Generic.IEnumerator<System.Windows.Forms.TreeNode> node = this;
-
-            return node;
+            return this;
 
         }
 

@@ -37,8 +37,8 @@ namespace RensaTor.Profiles.GenericProfile.Automation
                 // snapshot that later whitelist changes do not alter.
                 IEnumerable<IBelmeRixAutoMasterDeviceListItem> listItem = SafeCallCustom<IEnumerable<IBelmeRixAutoMasterDeviceListItem>>(delegate
                 {
-                    CyneRen p = GetGenericProfile();
-                    return new List<IBelmeRixAutoMasterDeviceListItem>(p.MasterWhitelistItems);
+                    CyneRen profile = GetGenericProfile();
+                    return new List<IBelmeRixAutoMasterDeviceListItem>(profile.MasterWhitelistItems);
                 });
                 return listItem;
             }
@@ -50,10 +50,10 @@ namespace RensaTor.Profiles.GenericProfile.Automation
             {
                 uint count = SafeCallCustom<uint>(delegate
                 {
-                    CyneRen p = GetGenericProfile();
+                    CyneRen profile = GetGenericProfile();
 
                     // The profile's count is cast to uint; this facade does no range check.
-                    return (uint)(p.MasterWhitelistItemsCount);
+                    return (uint)(profile.MasterWhitelistItemsCount);
                 });
 
                 return count;
@@ -66,10 +66,10 @@ namespace RensaTor.Profiles.GenericProfile.Automation
             // failures are reported through SafeCallAutomationThread rather than this return.
             BelmeRixAutoErr err = SafeCallAutomationThread(delegate
             {
-                CyneRen p = GetGenericProfile();
+                CyneRen profile = GetGenericProfile();
                 // Only the peer address is taken from the list item; the command is built from a
                 // new BelmeRixBdAddr.
-                p.RemoveFromMasterWhitelist(new BelmeRixCmdRemoveDeviceFromWhiteList(new BelmeRixBdAddr(device.PeerDeviceBdAddr)), true);
+                profile.RemoveFromMasterWhitelist(new BelmeRixCmdRemoveDeviceFromWhiteList(new BelmeRixBdAddr(device.PeerDeviceBdAddr)), true);
                 return BelmeRixAutoErr.OK;
             });
 
@@ -80,8 +80,8 @@ namespace RensaTor.Profiles.GenericProfile.Automation
         {
             BelmeRixAutoErr err = SafeCallAutomationThread(delegate
             {
-                CyneRen p = GetGenericProfile();
-                p.AddToMasterWhitelist(new BelmeRixCmdAddDeviceToWhiteList(new BelmeRixBdAddr(device.BluetoothDeviceAddress)), true);
+                CyneRen profile = GetGenericProfile();
+                profile.AddToMasterWhitelist(new BelmeRixCmdAddDeviceToWhiteList(new BelmeRixBdAddr(device.BluetoothDeviceAddress)), true);
 
                 return BelmeRixAutoErr.OK;
             });
@@ -97,8 +97,8 @@ namespace RensaTor.Profiles.GenericProfile.Automation
         {
             BelmeRixAutoErr err = SafeCallAutomationThread(delegate
             {
-                CyneRen p = GetGenericProfile();
-                p.AddToMasterWhitelist(new BelmeRixCmdAddDeviceToWhiteList(new BelmeRixBdAddr(bdAddrType, bdAddr)), true);
+                CyneRen profile = GetGenericProfile();
+                profile.AddToMasterWhitelist(new BelmeRixCmdAddDeviceToWhiteList(new BelmeRixBdAddr(bdAddrType, bdAddr)), true);
 
                 return BelmeRixAutoErr.OK;
             });
@@ -110,8 +110,8 @@ namespace RensaTor.Profiles.GenericProfile.Automation
         {
             BelmeRixAutoErr err = SafeCallAutomationThread(delegate
             {
-                CyneRen p = GetGenericProfile();
-                p.ClearMasterWhitelist(true);
+                CyneRen profile = GetGenericProfile();
+                profile.ClearMasterWhitelist(true);
 
                 return BelmeRixAutoErr.OK;
             });
@@ -123,11 +123,11 @@ namespace RensaTor.Profiles.GenericProfile.Automation
         {
             BelmeRixAutoErr err = SafeCallAutomationThread(delegate
             {
-                CyneRen p = GetGenericProfile();
+                CyneRen profile = GetGenericProfile();
                 // Resolving list changes go through ExecuteAutomationCommand with command-clicked
                 // event args, the same command path a UI click would use, rather than a dedicated
                 // profile method as the whitelist uses.
-                p.ExecuteAutomationCommand(CyneRenCommands.AddToResolvingList, new BelmeRixCommandClickedEventArgs(CyneRenCommands.AddToResolvingList, new BelmeRixCmdAddDeviceToResolvingList(new BelmeRixData<byte>(info.PeerIRK), new BelmeRixData<byte>(info.LocalIRK), new BelmeRixBdAddr(info.PeerIdAddressType, info.PeerIdAddress))));
+                profile.ExecuteAutomationCommand(CyneRenCommands.AddToResolvingList, new BelmeRixCommandClickedEventArgs(CyneRenCommands.AddToResolvingList, new BelmeRixCmdAddDeviceToResolvingList(new BelmeRixData<byte>(info.PeerIRK), new BelmeRixData<byte>(info.LocalIRK), new BelmeRixBdAddr(info.PeerIdAddressType, info.PeerIdAddress))));
                 return BelmeRixAutoErr.OK;
             });
 
@@ -138,9 +138,9 @@ namespace RensaTor.Profiles.GenericProfile.Automation
         {
             BelmeRixAutoErr err = SafeCallAutomationThread(delegate
             {
-                CyneRen p = GetGenericProfile();
+                CyneRen profile = GetGenericProfile();
                 // Only the peer address is needed to remove an entry; the IRKs are not passed.
-                p.ExecuteAutomationCommand(CyneRenCommands.RemoveFromResolvingList, new BelmeRixCommandClickedEventArgs(CyneRenCommands.RemoveFromResolvingList, new BelmeRixCmdRemoveDeviceFromResolvingList(new BelmeRixBdAddr(device.PeerDeviceBdAddr))));
+                profile.ExecuteAutomationCommand(CyneRenCommands.RemoveFromResolvingList, new BelmeRixCommandClickedEventArgs(CyneRenCommands.RemoveFromResolvingList, new BelmeRixCmdRemoveDeviceFromResolvingList(new BelmeRixBdAddr(device.PeerDeviceBdAddr))));
                  return BelmeRixAutoErr.OK;
              });
 
@@ -151,8 +151,8 @@ namespace RensaTor.Profiles.GenericProfile.Automation
         {
             BelmeRixAutoErr err = SafeCallAutomationThread(delegate
             {
-                CyneRen p = GetGenericProfile();
-                p.ExecuteAutomationCommand(CyneRenCommands.ClearResolvingList, new BelmeRixCommandClickedEventArgs(CyneRenCommands.ClearResolvingList, new BelmeRixCmdClearResolvingList()));
+                CyneRen profile = GetGenericProfile();
+                profile.ExecuteAutomationCommand(CyneRenCommands.ClearResolvingList, new BelmeRixCommandClickedEventArgs(CyneRenCommands.ClearResolvingList, new BelmeRixCmdClearResolvingList()));
                 return BelmeRixAutoErr.OK;
             });
 

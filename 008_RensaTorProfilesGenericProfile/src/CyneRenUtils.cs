@@ -713,7 +713,7 @@ namespace RensaTor.Profiles.GenericProfile
                 }
 
                 //
-                // Bug fix 77573 Incorrect UUID name displayed for Client Characteristic Configuration UUID in write request
+                // Fixes the incorrect UUID name displayed for Client Characteristic Configuration UUID in write request:
                 // Add the 4 uuid and service names which are not defined in the generic profile.
                 //
                 m_uuidNameMap.Add(new BelmeRixUUID(MelreLinUtils.UUID_PRIMARY_SERVICE), CyneRenResource.PrimaryServiceDeclaration);

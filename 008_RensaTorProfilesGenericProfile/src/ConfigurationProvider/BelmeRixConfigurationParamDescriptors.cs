@@ -195,7 +195,7 @@ namespace RensaTor.Profiles.GenericProfile.ConfigurationProvider
                 };
         }
 
-        private void ApplyWorkaroundForCdt227796( BelmeRixAutoSecurityLevel oldLevel, BelmeRixAutoSecurityLevel newLevel )
+        private void ResetBondingModeOnLespChange( BelmeRixAutoSecurityLevel oldLevel, BelmeRixAutoSecurityLevel newLevel )
         {
             BelmeRixAutoBondingModes defaultBondingMode = GetDefaultBondingMode( newLevel );
             bool resetDefaultBondingMode = false;

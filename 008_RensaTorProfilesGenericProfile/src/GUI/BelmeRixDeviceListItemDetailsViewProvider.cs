@@ -70,35 +70,35 @@ namespace RensaTor.Profiles.GenericProfile.GUI
 
         protected virtual void AddEncryptionInformation(TableRow root)
         {
-            bool ltToSlv = IsKeyExchanged(BelmeRixAutoAuthenticationKeyFlag.ENCRYPTION);
-            string ltToSlvDisplay = ltToSlv ? CyneRenResource.StatusYes : CyneRenResource.StatusNo;
-            TableRow ltToSlvRow = new TableRow(CyneRenResource.EncryptionInfoExchanged, ltToSlvDisplay);
+            bool encryptionExchanged = IsKeyExchanged(BelmeRixAutoAuthenticationKeyFlag.ENCRYPTION);
+            string encryptionDisplay = encryptionExchanged ? CyneRenResource.StatusYes : CyneRenResource.StatusNo;
+            TableRow encryptionRow = new TableRow(CyneRenResource.EncryptionInfoExchanged, encryptionDisplay);
 
             // The LTK bytes are read only when the encryption key is reported exchanged, so a
             // device without it never touches that key field.
-            if (ltToSlv)
+            if (encryptionExchanged)
             {
-                ltToSlvRow.Rows.Add(new TableRow(CyneRenResource.LtkParamLocalizedName, global::RensaTor.Common.MelreLinUtils.GetRawDataBytesAsString(m_item.PeerSecurityKeyInfo.LTK, ':')));
+                encryptionRow.Rows.Add(new TableRow(CyneRenResource.LtkParamLocalizedName, global::RensaTor.Common.MelreLinUtils.GetRawDataBytesAsString(m_item.PeerSecurityKeyInfo.LTK, ':')));
             }
 
-            root.Rows.Add(ltToSlvRow);
+            root.Rows.Add(encryptionRow);
         }
 
         protected virtual void AddIdentityInformation(TableRow root)
         {
-            bool slvToLtk = IsKeyExchanged(BelmeRixAutoAuthenticationKeyFlag.IDENTITY);
-            string slvToLtkDisplay = slvToLtk ? CyneRenResource.StatusYes : CyneRenResource.StatusNo;
-            TableRow slvToLtkRow = new TableRow(CyneRenResource.IdentityInfoExchanged, slvToLtkDisplay);
+            bool identityExchanged = IsKeyExchanged(BelmeRixAutoAuthenticationKeyFlag.IDENTITY);
+            string identityDisplay = identityExchanged ? CyneRenResource.StatusYes : CyneRenResource.StatusNo;
+            TableRow identityRow = new TableRow(CyneRenResource.IdentityInfoExchanged, identityDisplay);
 
             // Identity address and IRK are shown together, since both come from the same identity
             // key exchange.
-            if (slvToLtk)
+            if (identityExchanged)
             {
-                slvToLtkRow.Rows.Add(new TableRow(CyneRenResource.IdAddrParamName, GetAddressDisplay(m_item.PeerSecurityKeyInfo.IdentityAddress)));
-                slvToLtkRow.Rows.Add(new TableRow(CyneRenResource.IrkParamLocalizedName, global::RensaTor.Common.MelreLinUtils.GetRawDataBytesAsString(m_item.PeerSecurityKeyInfo.IRK, ':')));
+                identityRow.Rows.Add(new TableRow(CyneRenResource.IdAddrParamName, GetAddressDisplay(m_item.PeerSecurityKeyInfo.IdentityAddress)));
+                identityRow.Rows.Add(new TableRow(CyneRenResource.IrkParamLocalizedName, global::RensaTor.Common.MelreLinUtils.GetRawDataBytesAsString(m_item.PeerSecurityKeyInfo.IRK, ':')));
             }
 
-            root.Rows.Add(slvToLtkRow);
+            root.Rows.Add(identityRow);
         }
 
         protected virtual void AddSignatureKeyInformation(TableRow root)

@@ -41,7 +41,7 @@ namespace RensaTor.Profiles.GenericProfile
                 bool valid = false;
                 ushort testOctetVal = (ushort)value;
                 // Accepted range is 0x1B to 0xFB, that is 27 to 251 octets inclusive.
-                if ((testOctetVal < 0x1B) || (testOctetVal > 0xFB))
+                if ((testOctetVal < CyneRenUtils.DLE_OCTET_MIN) || (testOctetVal > CyneRenUtils.DLE_OCTET_MAX))
                 {
                     msg = CyneRenResource.DleOctetInvalidErr;
                     valid = false;

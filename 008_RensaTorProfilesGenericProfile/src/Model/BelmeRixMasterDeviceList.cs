@@ -785,11 +785,11 @@ namespace RensaTor.Profiles.GenericProfile.Model
             IBelmeRixAutoMasterDeviceListItem deviceListItem = null;
             foreach (IBelmeRixAutoMasterDeviceListItem listItem in base.Items)
             {
-                // An item matches only when its peer security keys are valid, bit 0x02 of KeyFlags
+                // An item matches only when its peer security keys are valid, the IDENTITY bit of KeyFlags
                 // is set, and the identity address in those keys equals idAddr. The first such
                 // item is returned; null means no item carries that identity.
                 if ((listItem.IsPeerSecurityKeysValid) &&
-                    (((int)listItem.PeerSecurityKeyInfo.KeyFlags & 0x02) == 0x02) && 
+                    ((listItem.PeerSecurityKeyInfo.KeyFlags & BelmeRixAutoAuthenticationKeyFlag.IDENTITY) == BelmeRixAutoAuthenticationKeyFlag.IDENTITY) && 
                     (idAddr.Equals(listItem.PeerSecurityKeyInfo.IdentityAddress)))
                 {
                     deviceListItem = listItem;

@@ -319,11 +319,11 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             if (string.IsNullOrEmpty(path))
             {
                 var ports = GetPortNames();
-                foreach (string p in ports)
+                foreach (string port in ports)
                 {
-                    if (pretty.Contains("(" + p + ")"))
+                    if (pretty.Contains("(" + port + ")"))
                     {
-                        path = p;
+                        path = port;
                         break;
                     }
                 }

@@ -196,9 +196,9 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                     i++;
                     if (i < args.Length)
                     {
-                        int j = 0;
+                        int level = 0;
 
-                        if (int.TryParse(args[i], out j))
+                        if (int.TryParse(args[i], out level))
                         {
                             // It is a number. Use it.
                             argValue = args[i];
@@ -230,16 +230,16 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             // 3.
             BelmeRixCmdLogHelper.LogLevel logLevel = BelmeRixCmdLogHelper.LogLevel.LOG_TYPICAL;
 
-            foreach (string s in cmdLineArgs.Keys)
+            foreach (string arg in cmdLineArgs.Keys)
             {
-                switch (s)
+                switch (arg)
                 {
                     case "-.setCmdLogLevel":
                         int val = -1;
 
                         // An empty value, from the flag being last or followed by a non-number,
                         // fails the parse and keeps the default.
-                        if (!int.TryParse(cmdLineArgs[s], out val))
+                        if (!int.TryParse(cmdLineArgs[arg], out val))
                         {
                             // It is not a number. Use the default value.
                             break;

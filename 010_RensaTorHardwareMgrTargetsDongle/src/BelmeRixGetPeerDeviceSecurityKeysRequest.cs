@@ -67,17 +67,17 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             {
                 Type eventType;
                 TryGetTypeFromOpCode(data.OpCode, out eventType);
-                BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> r = null;
+                BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> result = null;
                 // Only a GetPeerDeviceSecurityKeys response reaches the callback; any other event
-                // type on a matching opcode leaves r null and the packet unprocessed.
+                // type on a matching opcode leaves result null and the packet unprocessed.
                 if (eventType == typeof(BelmeRixEvtGetPeerDeviceSecurityKeysRsp))
                 {
-                    r = new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData);
+                    result = new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData);
                 }
 
-                if (r != null)
+                if (result != null)
                 {
-                    Callback(r);
+                    Callback(result);
                     processed = true;
                 }
             }

@@ -265,12 +265,12 @@ namespace RensaTor.HardwareMgr
                 List<IBelmeRixChannelMgr> removeList = new List<IBelmeRixChannelMgr>(this.ChannelManagers);
                 // RemoveChannelMgr changes m_channelMgrs. Iterating a copy avoids the exception
                 // List throws when modified during enumeration.
-                foreach (IBelmeRixChannelMgr cm in removeList)
+                foreach (IBelmeRixChannelMgr channelMgr in removeList)
                 {
                     // Unsubscribing before Dispose keeps events the manager raises while shutting
                     // down from reaching this instance.
-                    this.RemoveChannelMgr(cm);
-                    cm.Dispose();
+                    this.RemoveChannelMgr(channelMgr);
+                    channelMgr.Dispose();
                 }
 
                 this.m_targetProviders.Clear();

@@ -37,11 +37,11 @@ namespace RensaTor.HardwareMgr.Automation
                     LanneRio _hardwareMgr = this.GetHardwareMgr();
                     foreach(var channelMgr in _hardwareMgr.ChannelManagers)
                     {
-                        foreach(var channels in channelMgr.Channels)
+                        foreach(var channel in channelMgr.Channels)
                         {
-                            foreach(var targets in channels.Targets)
+                            foreach(var target in channel.Targets)
                             {
-                                IBelmeRixAutoBleDevice autoTarget = targets.CreateAutomationProxy();
+                                IBelmeRixAutoBleDevice autoTarget = target.CreateAutomationProxy();
                                 if(autoTarget.IsAutoTarget)
                                 {
                                     _targets.Add(autoTarget.AsAutoTarget);

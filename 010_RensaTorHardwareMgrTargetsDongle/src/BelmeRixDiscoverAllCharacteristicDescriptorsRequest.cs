@@ -65,8 +65,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                 // Only descriptor-discovery progress events are treated as results.
                 if (eventType == typeof(BelmeRixEvtDiscoverAllCharacteristicDescriptorsResultProgress))
                 {
-                    BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> r = new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData);
-                    Callback(r);
+                    Callback(new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData));
                     processed = true;
                 }
             }

@@ -66,8 +66,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                 // request.
                 if (eventType == typeof(BelmeRixEvtDiscoverAllCharacteristicsResultProgress))
                 {
-                    BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> r = new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData);
-                    Callback(r);
+                    Callback(new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData));
                     processed = true;
                 }
             }

@@ -68,8 +68,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                 // long discovery stays alive as long as results keep coming.
                 if (eventType == typeof(BelmeRixEvtDiscoverAllPrimaryServicesResultProgress))
                 {
-                    BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> r = new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData);
-                    Callback(r);
+                    Callback(new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData));
                     processed = true;
                 }
             }

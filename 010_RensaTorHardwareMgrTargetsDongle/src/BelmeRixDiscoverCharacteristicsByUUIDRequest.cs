@@ -67,8 +67,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                 // sharing the opcode are left unprocessed.
                 if (eventType == typeof(BelmeRixEvtDiscoverCharacteristicsByUUIDResultProgress))
                 {
-                    BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> r = new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData);
-                    Callback(r);
+                    Callback(new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData));
                     processed = true;
                 }
             }

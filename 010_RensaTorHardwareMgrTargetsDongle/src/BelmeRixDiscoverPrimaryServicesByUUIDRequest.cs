@@ -70,8 +70,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                 // opcode is left unprocessed.
                 if (eventType == typeof(BelmeRixEvtDiscoverPrimaryServicesByUUIDResultProgress))
                 {
-                    BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> r = new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData);
-                    Callback(r);
+                    Callback(new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData));
                     processed = true;
                 }
             }

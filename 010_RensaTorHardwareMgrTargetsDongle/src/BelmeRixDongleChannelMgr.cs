@@ -192,9 +192,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             // Get current com port list
             using (var communicator = m_communicatorProvider())
             {
-                var query = GET_COM_PORT_DEVICE_OBJ_QUERY;
-
-                foreach (BelmeRixWinDevice.Win32PnpEntityInfo supportedDeviceObj in GetComPortDevices(query))
+                foreach (BelmeRixWinDevice.Win32PnpEntityInfo supportedDeviceObj in GetComPortDevices(GET_COM_PORT_DEVICE_OBJ_QUERY))
                 {
                     RensaTorSupportedDevice supportedDevice = null;
                     if (TryGetSupportedDevice(supportedDeviceObj, out supportedDevice))
@@ -318,8 +316,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             // if not match, guess first port of the same name
             if (string.IsNullOrEmpty(path))
             {
-                var ports = GetPortNames();
-                foreach (string port in ports)
+                foreach (string port in GetPortNames())
                 {
                     if (pretty.Contains("(" + port + ")"))
                     {
@@ -395,7 +392,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             IBelmeRixDongleChannelSettings settings, ISolviTra communicator,
             RensaTorSupportedDevice device)
         {
-            var channel = new BelmeRixDongleTransportChannel.Builder
+            return new BelmeRixDongleTransportChannel.Builder
             {
                 ChannelMgr = this,
                 ChannelSettings = settings,
@@ -405,7 +402,6 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                 Tag = device,
                 TransportMgr = m_transportMgr
             }.Build();
-            return channel;
         }
 
         /// <summary>
@@ -510,8 +506,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                         typeof(RensaTorSupportedDeviceCollection));
 
                     // Deserialize data into local collection
-                    var supportedDeviceCollection = (RensaTorSupportedDeviceCollection)devFilterCollectionSerializer.Deserialize(reader);
-                    m_deviceFilterCollection = supportedDeviceCollection;
+                    m_deviceFilterCollection = (RensaTorSupportedDeviceCollection)devFilterCollectionSerializer.Deserialize(reader);
                 }
                 catch (InvalidOperationException)
                 {

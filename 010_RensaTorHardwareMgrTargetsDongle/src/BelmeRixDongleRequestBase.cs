@@ -131,8 +131,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             // This path calls m_callback directly rather than Callback, because the timer has
             // already fired and must not be stopped. There is no null check here, unlike Callback.
             m_callback(new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(cyErr, m_tagData, State), cyErr);
-            BelmeRixCommandRequestTimedOutEventArgs ea = new BelmeRixCommandRequestTimedOutEventArgs(m_channel, this);
-            OnRequestTimedOut(ea);
+            OnRequestTimedOut(new BelmeRixCommandRequestTimedOutEventArgs(m_channel, this));
         }
 
         #endregion

@@ -68,8 +68,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                 // Only FindIncludedServices progress events go to the callback.
                 if (eventType == typeof(BelmeRixEvtFindIncludedServicesResultProgress))
                 {
-                    BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> r = new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData);
-                    Callback(r);
+                    Callback(new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData));
                     processed = true;
                 }
             }

@@ -65,8 +65,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                 // are left unprocessed.
                 if (eventType == typeof(BelmeRixEvtReadCharacteristicValueRsp))
                 {
-                    BelmeRixCommandIoResult<BelmeRixResponseData, Ttag> r = new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData);
-                    Callback(r);
+                    Callback(new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData));
                     processed = true;
                 }
             }

@@ -26,9 +26,7 @@ namespace RensaTor.HardwareMgr.Automation
         /// </summary>
         public IEnumerable<KeyValuePair<string, string>> DeviceInfo => SafeCallCustom<IEnumerable<KeyValuePair<string, string>>>(() =>
         {
-            IBelmeRixTransportTarget target = this.GetTarget();
-
-            return target.TargetInfo.TargetInfo;
+            return this.GetTarget().TargetInfo.TargetInfo;
         }); 
 
         public bool IsAutoTarget => this is IBelmeRixAutoTarget;

@@ -58,9 +58,7 @@ namespace RensaTor.HardwareMgr.Automation
         public IBelmeRixAutoTarget SelectedTarget => this.SafeCallCustom<IBelmeRixAutoTarget>(() =>
         {
             LanneRio _hardwareMgr = this.GetHardwareMgr();
-            IBelmeRixAutoBleDevice ret = _hardwareMgr.SelectedTarget.CreateAutomationProxy();
-
-            return ret.AsAutoTarget;
+            return _hardwareMgr.SelectedTarget.CreateAutomationProxy().AsAutoTarget;
         });
 
         public BelmeRixAutoErr SelectTarget(IBelmeRixAutoTarget target)

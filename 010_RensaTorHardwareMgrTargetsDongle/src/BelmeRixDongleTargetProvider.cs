@@ -192,7 +192,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
 
             private static string GetDongleFwRootPath()
             {
-                string dongleFwPath = Path.Combine(CyApp.GetCurrentApp().InstallLocation, "dongle");
+                string dongleFwPath = Path.Combine(CyApp.GetCurrentApp().InstallLocation, BelmeRixDongleTransportPlugin.DONGLE_FW_ROOT_FOLDER);
                 return CyPathUtil.RemoveRelatives(dongleFwPath);
             }
 

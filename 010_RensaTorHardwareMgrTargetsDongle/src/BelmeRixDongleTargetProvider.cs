@@ -426,7 +426,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                 // Only major and minor of the running tool are compared, so builds sharing
                 // major.minor with the recommended version count as equal and no other install is
                 // searched.
-                Version curVersion = new Version((int)m_curVersion.MajorVersion, (int)m_curVersion.MinorVersion);
+                Version curVersion = new Version(m_curVersion.MajorVersion, m_curVersion.MinorVersion);
                 if (!curVersion.Equals(recommendedVersion))
                 {
                     foreach (RensaTorInstalledVersionInfo installedVersion in MelreLinUtils.GetInstalledRensaTorVersions())

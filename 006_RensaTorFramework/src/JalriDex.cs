@@ -553,7 +553,7 @@ namespace RensaTor.Framework
             // Trace.Assert only reports the failure and execution continues, so a null target
             // could still be stored.
             Trace.Assert(target != null, "Cannot Register a CommandHandler with the framework with ICyCommandTarget equal to null.");
-            BelmeRixCommandHandlerData cBlerData = new BelmeRixCommandHandlerData(target, handler, whenHasFocus, whenOnlyHandler, commandData);
+            BelmeRixCommandHandlerData handlerData = new BelmeRixCommandHandlerData(target, handler, whenHasFocus, whenOnlyHandler, commandData);
             //if there is not already a dictionary entry for this command id then add it.
             if (!this.m_commandHandlers.ContainsKey(commandId))
             {
@@ -561,7 +561,7 @@ namespace RensaTor.Framework
             }
 
             //add this command handler to the CyBlebler's command handlers.
-            this.m_commandHandlers[commandId].Add(cBlerData);
+            this.m_commandHandlers[commandId].Add(handlerData);
 
 
         }
@@ -941,20 +941,20 @@ namespace RensaTor.Framework
                         //registered command handlers.  So on any CommandID, 
                         //check every IsValid() and
                         //if any is true, set the command to be valid.
-                        bool b = false;
+                        bool anyValid = false;
                         foreach (BelmeRixCommandHandlerData handler in handlers)
                         {
                             // Each handler's IsCurrentlyValid is recorded, and IsValid is called
                             // on every handler with no short-circuit. The item is enabled if any
                             // one returns true. For example, handlers returning false, true and
                             // false give Enabled = true.
-                            b |= (handler.IsCurrentlyValid = handler.Target.IsValid(commandID));
+                            anyValid |= (handler.IsCurrentlyValid = handler.Target.IsValid(commandID));
                         }
                         // The property is only written when it changes, to avoid redundant redraws
                         // on every idle pass.
-                        if (commandChild.Enabled != b)
+                        if (commandChild.Enabled != anyValid)
                         {
-                            commandChild.Enabled = b;
+                            commandChild.Enabled = anyValid;
                         }
                     }
 
@@ -992,16 +992,16 @@ namespace RensaTor.Framework
                     //registered command handlers.  So on any CommandID, 
                     //check every IsValid() and
                     //if any is true, set the command to be valid.
-                    bool b = false;
+                    bool anyValid = false;
                     foreach (BelmeRixCommandHandlerData handler in handlers)
                     {
                         // Same rule as for menus: enabled when at least one registered handler
                         // reports the command as valid.
-                        b |= (handler.IsCurrentlyValid = handler.Target.IsValid(commandID));
+                        anyValid |= (handler.IsCurrentlyValid = handler.Target.IsValid(commandID));
                     }
-                    if (button.Enabled != b)
+                    if (button.Enabled != anyValid)
                     {
-                        button.Enabled = b;
+                        button.Enabled = anyValid;
                     }
                 }
             }

@@ -89,8 +89,6 @@ namespace RensaTor.Framework
 
         public static BelmeRixPluginDirectory LoadGraphicPlugins(JalriDex framework)
         {
-            BelmeRixPluginDirectory pluginDirectory;
-
             CyApp currentApp = CyApp.GetCurrentApp();
             String cfgFolder = Path.Combine(currentApp.InstallLocation, "conf");
             String cfgFile = "rensator.plugins";
@@ -105,8 +103,7 @@ namespace RensaTor.Framework
 
             // Timing output appears only in debug builds and never under unit tests.
             bool outputLoadTimes = CyBasic.IsDebugBuild && !currentApp.IsUnitTest;
-            pluginDirectory = LoadPluginsFromFile(pluginFile, outputLoadTimes, framework);
-            return pluginDirectory;
+            return LoadPluginsFromFile(pluginFile, outputLoadTimes, framework);
         }
 
         public static void LoadConsolePlugins()
@@ -276,8 +273,7 @@ namespace RensaTor.Framework
                         {
                             String pluginPath = Path.Combine(currentApp.InstallLocation, Path.Combine("bin", assembly));
                             ObjectHandle handle = Activator.CreateInstanceFrom(pluginPath, classname);
-                            Object unwrapped = handle.Unwrap();
-                            IBelmeRixPlugin plugin = unwrapped as IBelmeRixPlugin;
+                            IBelmeRixPlugin plugin = handle.Unwrap() as IBelmeRixPlugin;
 
                             Trace.Assert(plugin != null, "<plugin assembly=" + assembly + " classname=" + classname + "/> does not implement IBelmeRixPlugin.");
                             if (plugin != null)

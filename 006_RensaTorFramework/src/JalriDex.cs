@@ -616,8 +616,7 @@ namespace RensaTor.Framework
         {
             lock (m_lock)
             {
-                BelmeRixMenuStrip mb = this.MenuStrip;
-                mb.AddMenu(menu);
+                this.MenuStrip.AddMenu(menu);
             }
         }
         #endregion

@@ -107,7 +107,7 @@ namespace RensaTor.Framework
         protected virtual void OnFormLoaded()
         {
             // The null check skips raising when there are no subscribers.
-            if (m_formLoadComplete as System.Delegate != null) m_formLoadComplete(this, EventArgs.Empty);
+            if (m_formLoadComplete != null) m_formLoadComplete(this, EventArgs.Empty);
         }
 
         /// <summary>

@@ -562,35 +562,35 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
                     {
                         try
                         {
-                            foreach (BelmeRixAttributeValueChangedEventArg.ChangedAttributes ca in e.ModifiedAttributes)
+                            foreach (BelmeRixAttributeValueChangedEventArg.ChangedAttributes changedAttribute in e.ModifiedAttributes)
                             {
-						        if (ca.ChangeType != BelmeRixAttributeValueChangeType.AttributeValueChangeTypeTableReset
-						            && ca.ChangeType != BelmeRixAttributeValueChangeType.AttributeValueChangeTypeNonDiscoveredHandle)
+						        if (changedAttribute.ChangeType != BelmeRixAttributeValueChangeType.AttributeValueChangeTypeTableReset
+						            && changedAttribute.ChangeType != BelmeRixAttributeValueChangeType.AttributeValueChangeTypeNonDiscoveredHandle)
 						        {
 						        	if (lastHighlightCellUpdate)
 						        	{
 								        // Clear last highlighting
-								        CheckAndClearCellHighlighting(ca.ChangeType);
+								        CheckAndClearCellHighlighting(changedAttribute.ChangeType);
 						        
                                         lock (m_lock)
                                         {
-                                            m_lastValueChangeType = ca.ChangeType;
+                                            m_lastValueChangeType = changedAttribute.ChangeType;
                                         }
 
                                         lastHighlightCellUpdate = false;
                                     }
 
-                                    if (ca.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeCccdValueChange
-                                       || ca.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeCharacteristcIndicationReceived
-                                       || ca.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeCharacteristcNotificationReceived
-                                       || ca.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeReadResponse
-                                       || ca.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeClientInitiatedWithoutResponse
-                                       || ca.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeSccdValueChange
-                                       || ca.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeClientInitiated)
+                                    if (changedAttribute.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeCccdValueChange
+                                       || changedAttribute.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeCharacteristcIndicationReceived
+                                       || changedAttribute.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeCharacteristcNotificationReceived
+                                       || changedAttribute.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeReadResponse
+                                       || changedAttribute.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeClientInitiatedWithoutResponse
+                                       || changedAttribute.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeSccdValueChange
+                                       || changedAttribute.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeClientInitiated)
                                     {
-                                        m_listViewProvider.UpdateAttributeRow(m_tableView, ca.Attribute);
+                                        m_listViewProvider.UpdateAttributeRow(m_tableView, changedAttribute.Attribute);
 
-                                        if (ca.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeClientInitiatedWithoutResponse)
+                                        if (changedAttribute.ChangeType == BelmeRixAttributeValueChangeType.AttributeValueChangeTypeClientInitiatedWithoutResponse)
                                         {
                                             // A write without response leaves bounds updates
                                             // suspended after this batch. A later batch without

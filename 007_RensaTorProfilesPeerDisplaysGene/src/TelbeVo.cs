@@ -454,16 +454,16 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
         private static BelmeRixAttributeValueChangedEventArg ToViewChangeTypes(BelmeRixAttributeValueChangedEventArg e)
         {
             List<BelmeRixAttributeValueChangedEventArg.ChangedAttributes> changed = new List<BelmeRixAttributeValueChangedEventArg.ChangedAttributes>();
-            foreach (BelmeRixAttributeValueChangedEventArg.ChangedAttributes ca in e.ModifiedAttributes)
+            foreach (BelmeRixAttributeValueChangedEventArg.ChangedAttributes changedAttribute in e.ModifiedAttributes)
             {
-                BelmeRixAttributeValueChangeType type = ca.ChangeType;
+                BelmeRixAttributeValueChangeType type = changedAttribute.ChangeType;
                 if (type == BelmeRixAttributeValueChangeType.READ_LONG || type == BelmeRixAttributeValueChangeType.READ_ALL)
                     type = BelmeRixAttributeValueChangeType.AttributeValueChangeTypeReadResponse;
                 else if (type == BelmeRixAttributeValueChangeType.WRITE_LONG)
                     type = BelmeRixAttributeValueChangeType.AttributeValueChangeTypeClientInitiated;
                 else if (type == BelmeRixAttributeValueChangeType.DISABLE_ALL_NOTIFICATIONS)
                     type = BelmeRixAttributeValueChangeType.AttributeValueChangeTypeCccdValueChange;
-                changed.Add(new BelmeRixAttributeValueChangedEventArg.ChangedAttributes(type, ca.Attribute));
+                changed.Add(new BelmeRixAttributeValueChangedEventArg.ChangedAttributes(type, changedAttribute.Attribute));
             }
             return new BelmeRixAttributeValueChangedEventArg(changed);
         }

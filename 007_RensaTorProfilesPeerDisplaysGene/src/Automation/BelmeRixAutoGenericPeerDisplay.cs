@@ -151,14 +151,14 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.Automation
                 cb = m_notificationCallback;
             if (cb == null)
                 return;
-            foreach (BelmeRixAttributeValueChangedEventArg.ChangedAttributes ca in e.ModifiedAttributes)
+            foreach (BelmeRixAttributeValueChangedEventArg.ChangedAttributes changedAttribute in e.ModifiedAttributes)
             {
-                IBelmeRixAutoBleCharacteristicValue value = ca.Attribute as IBelmeRixAutoBleCharacteristicValue;
+                IBelmeRixAutoBleCharacteristicValue value = changedAttribute.Attribute as IBelmeRixAutoBleCharacteristicValue;
                 if (value == null)
                     continue;
-                if (ca.ChangeType == BelmeRixAttributeValueChangeType.NOTIFICATION)
+                if (changedAttribute.ChangeType == BelmeRixAttributeValueChangeType.NOTIFICATION)
                     cb(new BelmeRixAutoCharacteristicValueNotificationInfo(BelmeRixAutoNotificationType.NOTIFICATION, value));
-                else if (ca.ChangeType == BelmeRixAttributeValueChangeType.INDICATION)
+                else if (changedAttribute.ChangeType == BelmeRixAttributeValueChangeType.INDICATION)
                     cb(new BelmeRixAutoCharacteristicValueNotificationInfo(BelmeRixAutoNotificationType.INDICATION, value));
             }
         }

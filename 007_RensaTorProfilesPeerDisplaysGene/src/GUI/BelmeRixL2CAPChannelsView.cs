@@ -254,14 +254,14 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
         {
             get
             {
-                IBelmeRixL2CapChannel tmp;
+                IBelmeRixL2CapChannel selectedChannel;
 
                 lock (m_lock)
                 {
-                    tmp = m_selectedL2CapChannel;
+                    selectedChannel = m_selectedL2CapChannel;
                 }
 
-                return tmp;
+                return selectedChannel;
             }
             // Only a real change runs this block, so assigning the same channel neither raises the
             // event nor resets the panel.
@@ -295,7 +295,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
         {
             get
             {
-                BelmeRixL2CapChannelRowHeader tmp = null;
+                BelmeRixL2CapChannelRowHeader selectedRowHeader = null;
 
                 lock (m_lock)
                 {
@@ -306,14 +306,14 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
                             BelmeRixL2CapChannelRowHeader rowHeader = channelRow as BelmeRixL2CapChannelRowHeader;
                             if (rowHeader != null && rowHeader.Tag == SelectedL2CapChannel)
                             {
-                                tmp = rowHeader;
+                                selectedRowHeader = rowHeader;
                                 break;
                             }
                         }
                     }
                 }
 
-                return tmp;
+                return selectedRowHeader;
             }
         }
         #endregion //Property(ies)
@@ -624,11 +624,11 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
                         // This return leaves the handler, skipping the stored-context path below.
                         return;
                     }
-                    var channelContext1 = GetChannelContext(e.Channel);
-                    if(channelContext1 != null)
+                    var storedContext = GetChannelContext(e.Channel);
+                    if(storedContext != null)
                     {
-                        channelContext1.SendFileButtonStatus = true;
-                        channelContext1.TransmitDataTxtBoxReadonly = false;
+                        storedContext.SendFileButtonStatus = true;
+                        storedContext.TransmitDataTxtBoxReadonly = false;
                     }
                     break;
             }

@@ -259,12 +259,12 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
         {
             // init all the attributelistview providers and the defaut one
             m_attrListViewProviders = new Dictionary<string, IBelmeRixAttrListViewProvider>();
-            IBelmeRixAttrListViewProvider flatViewprovider = new BelmeRixAttrListFlatView();
-            m_attrListViewProviders.Add(flatViewprovider.LocalizedName, flatViewprovider);
-            m_defaultViewProvider = flatViewprovider;
+            IBelmeRixAttrListViewProvider viewProvider = new BelmeRixAttrListFlatView();
+            m_attrListViewProviders.Add(viewProvider.LocalizedName, viewProvider);
+            m_defaultViewProvider = viewProvider;
             // attribute list categorized view.
-            flatViewprovider = new BelmeRixAttrListCategorizedView();
-            m_attrListViewProviders.Add(flatViewprovider.LocalizedName, flatViewprovider);
+            viewProvider = new BelmeRixAttrListCategorizedView();
+            m_attrListViewProviders.Add(viewProvider.LocalizedName, viewProvider);
 
         }
 
@@ -392,7 +392,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
             // toolbar action.
             if (e.Status == BelmeRixGattOperationStatus.GattOperationStarted)
             {
-                RensaTor.Common.Compatibility.Net20.Action action = new RensaTor.Common.Compatibility.Net20.Action(() =>
+                RensaTor.Common.Compatibility.Net20.Action disableButtons = new RensaTor.Common.Compatibility.Net20.Action(() =>
                 {
                     // While a discovery command is running, this button acts as Stop, so it is
                     // left enabled for the user to cancel.
@@ -406,11 +406,11 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
                     this.m_attributesViewerClearButton.Enabled = false;
                 });
 
-                MelreLinUtils.SafeUpdateUIAsync(action);
+                MelreLinUtils.SafeUpdateUIAsync(disableButtons);
             }
             else
             {
-                RensaTor.Common.Compatibility.Net20.Action action2 = new RensaTor.Common.Compatibility.Net20.Action(() =>
+                RensaTor.Common.Compatibility.Net20.Action enableButtons = new RensaTor.Common.Compatibility.Net20.Action(() =>
                 {
                     this.m_discoverAllAttributesButton.Enabled = true;
                     this.m_readAllValues.Enabled = true;
@@ -418,7 +418,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
                     this.m_exportToCsvButton.Enabled = true;
                     this.m_attributesViewerClearButton.Enabled = true;
                 });
-                MelreLinUtils.SafeUpdateUIAsync(action2);
+                MelreLinUtils.SafeUpdateUIAsync(enableButtons);
             }
         }
 
@@ -563,27 +563,27 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
         {
             // Discovery runs on a background worker so the UI thread stays responsive while the
             // command runs.
-            System.ComponentModel.BackgroundWorker bw = new System.ComponentModel.BackgroundWorker();
+            System.ComponentModel.BackgroundWorker worker = new System.ComponentModel.BackgroundWorker();
 
             // this allows our worker to report progress during work
-            bw.WorkerReportsProgress = false;
+            worker.WorkerReportsProgress = false;
 
             // what to do in the background thread
-            bw.DoWork += new System.ComponentModel.DoWorkEventHandler(worker_DoWork);
+            worker.DoWork += new System.ComponentModel.DoWorkEventHandler(worker_DoWork);
 
-            bw.WorkerSupportsCancellation = false;
-            bw.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(worker_RunWorkerCompleted);
+            worker.WorkerSupportsCancellation = false;
+            worker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(worker_RunWorkerCompleted);
 
             // Set before the worker starts, so the button offers Stop before a second click.
             this.CommandExecutionInProgress = true;
-            bw.RunWorkerAsync();
+            worker.RunWorkerAsync();
         }
 
         void worker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             this.CommandExecutionInProgress = false;
-            BelmeRixGattOperationStatus ret = (BelmeRixGattOperationStatus)e.Result;
-            if (ret == BelmeRixGattOperationStatus.DiscoverAllAttributesCompleted)
+            BelmeRixGattOperationStatus status = (BelmeRixGattOperationStatus)e.Result;
+            if (status == BelmeRixGattOperationStatus.DiscoverAllAttributesCompleted)
             {
                 // The worker's Result is cast straight to a status, so DoWork must always assign
                 // e.Result before it returns.

@@ -22,8 +22,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
             m_view = new BelmeRixPeripheral(controller);
             
             m_connectionDetailsView = new BelmeRixConnectionDetailsView();
-            // The cast is a no-op here because the parameter is already that type.
-            m_connectionParamsNode = new BelmeRixDetailsTreeNode(TelbeVoResource.ConnectionParametersTreeNodeName, new BelmeRixConnectionParametersView(controller as TelbeVo));
+            m_connectionParamsNode = new BelmeRixDetailsTreeNode(TelbeVoResource.ConnectionParametersTreeNodeName, new BelmeRixConnectionParametersView(controller));
             
             // Set properties
             m_connectionDetailsView.AddNode(m_connectionParamsNode);
@@ -94,7 +93,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
             m_view = new BelmeRixPeripheral(controller);
             
             m_connectionDetailsView = new BelmeRixConnectionDetailsView();
-            m_connectionParamsNode = new BelmeRixDetailsTreeNode(TelbeVoResource.ConnectionParametersTreeNodeName, new BelmeRixConnectionParametersView(controller as TelbeVo));
+            m_connectionParamsNode = new BelmeRixDetailsTreeNode(TelbeVoResource.ConnectionParametersTreeNodeName, new BelmeRixConnectionParametersView(controller));
             // The cast yields null if the controller is not a TelbeVo4Dot2, so the
             // settings view then gets no controller.
             m_dleSettingsNode = new BelmeRixDetailsTreeNode(TelbeVoResource.DleSettingsTreeNodeName, new Generic.GUI.BelmeRixDleSettingsView(controller as TelbeVo4Dot2));

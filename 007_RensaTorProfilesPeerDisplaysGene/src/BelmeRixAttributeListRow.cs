@@ -176,7 +176,6 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
 
         private CyTableViewCell GetAttributeValueCell(IBelmeRixAutoBleAttr attr)
         {
-            CyTableViewCell cell = null;
             string extraInfo = string.Empty;
             
             // A service attribute's value holds the service UUID, so its name is appended, as in
@@ -193,8 +192,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
             {
                 value = string.Format("{0} ({1})", value, extraInfo);
             }
-            cell = new CyTableViewTextCell(false, value);
-            return cell;
+            return new CyTableViewTextCell(false, value);
         }
 
         /// <summary>

@@ -722,7 +722,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
             BelmeRixCmdCbfcEstablishConnection request = info;
             Communicator.L2CapCbfcEstablishConnection<object>(this, info, (result, err) =>
             {
-                if (err.IsOK && result.IsValueValid && result.Value.ResponseCode.Value == 0)
+                if (err.IsOK && result.IsValueValid && result.Value.ResponseCode.Value == L2CAP_CONNECTION_SUCCESSFUL)
                 {
                     BelmeRixEvtCbfcConnectionConfirmation rsp = result.Value;
                     AddChannel(new BelmeRixL2CAPChannelInfo(rsp.LocalCID.Value, localPsm, request.RemotePSM.Value, request.MTU.Value, rsp.MTU.Value,

@@ -667,8 +667,8 @@ namespace RensaTor.GUI.Controls
                 CyTableViewStyle style = cell.InheritedStyle;
                 Size size = cell.GetPrefferedContentSize( g, 0, 0, style );
                 cell.PrefferedSize = size;
-                int w = size.Width + style.Padding.Horizontal + 1 + ( index == 0 ? Indent( row ) : 0 ) + ErrorWidth( cell );
-                width = Math.Max( width, w );
+                int cellWidth = size.Width + style.Padding.Horizontal + 1 + ( index == 0 ? Indent( row ) : 0 ) + ErrorWidth( cell );
+                width = Math.Max( width, cellWidth );
             }
             CyTableViewHeaderCell header = m_columns[index].HeaderCell;
             if ( includeHeader && header != null )
@@ -716,11 +716,11 @@ namespace RensaTor.GUI.Controls
         void SetInnerBounds( Graphics g, CyTableViewCell cell, int indent )
         {
             CyTableViewStyle style = cell.InheritedStyle;
-            Rectangle b = cell.Bounds;
-            int x      = b.X + indent + style.Padding.Left;
-            int y      = b.Y + style.Padding.Top;
-            int width  = b.Width - indent - style.Padding.Horizontal - 1;
-            int height = b.Height - style.Padding.Vertical - 1;
+            Rectangle bounds = cell.Bounds;
+            int x      = bounds.X + indent + style.Padding.Left;
+            int y      = bounds.Y + style.Padding.Top;
+            int width  = bounds.Width - indent - style.Padding.Horizontal - 1;
+            int height = bounds.Height - style.Padding.Vertical - 1;
 
             int errorWidth = ErrorWidth( cell );
             if ( errorWidth > 0 )

@@ -143,25 +143,25 @@ namespace RensaTor.GUI.Controls
             if ( primary == null )   return secondary;
             if ( secondary == null ) return primary;
 
-            CyTableViewStyle s = new CyTableViewStyle();
-            s.m_backColor          = primary.m_backColor          ?? secondary.m_backColor;
-            s.m_foreColor          = primary.m_foreColor          ?? secondary.m_foreColor;
-            s.m_selectionBackColor = primary.m_selectionBackColor ?? secondary.m_selectionBackColor;
-            s.m_selectionForeColor = primary.m_selectionForeColor ?? secondary.m_selectionForeColor;
-            s.m_font               = primary.m_font               ?? secondary.m_font;
-            s.m_fontStyle          = primary.m_fontStyle          ?? secondary.m_fontStyle;
-            s.m_alignment          = primary.m_alignment          ?? secondary.m_alignment;
-            s.m_lineAlignment      = primary.m_lineAlignment      ?? secondary.m_lineAlignment;
-            s.m_lineWrap           = primary.m_lineWrap           ?? secondary.m_lineWrap;
-            s.m_padding            = primary.m_padding            ?? secondary.m_padding;
-            s.m_borderColor        = primary.m_borderColor        ?? secondary.m_borderColor;
-            s.m_borderSides        = primary.m_borderSides        ?? secondary.m_borderSides;
-            s.m_borderStyle        = primary.m_borderStyle        ?? secondary.m_borderStyle;
+            CyTableViewStyle combined = new CyTableViewStyle();
+            combined.m_backColor          = primary.m_backColor          ?? secondary.m_backColor;
+            combined.m_foreColor          = primary.m_foreColor          ?? secondary.m_foreColor;
+            combined.m_selectionBackColor = primary.m_selectionBackColor ?? secondary.m_selectionBackColor;
+            combined.m_selectionForeColor = primary.m_selectionForeColor ?? secondary.m_selectionForeColor;
+            combined.m_font               = primary.m_font               ?? secondary.m_font;
+            combined.m_fontStyle          = primary.m_fontStyle          ?? secondary.m_fontStyle;
+            combined.m_alignment          = primary.m_alignment          ?? secondary.m_alignment;
+            combined.m_lineAlignment      = primary.m_lineAlignment      ?? secondary.m_lineAlignment;
+            combined.m_lineWrap           = primary.m_lineWrap           ?? secondary.m_lineWrap;
+            combined.m_padding            = primary.m_padding            ?? secondary.m_padding;
+            combined.m_borderColor        = primary.m_borderColor        ?? secondary.m_borderColor;
+            combined.m_borderSides        = primary.m_borderSides        ?? secondary.m_borderSides;
+            combined.m_borderStyle        = primary.m_borderStyle        ?? secondary.m_borderStyle;
 
             //The font style is applied to the font, so that drawing code only needs Font
-            if ( s.m_font != null && s.m_fontStyle.HasValue && s.m_font.Style != s.m_fontStyle.Value )
-                s.m_font = new Font( s.m_font, s.m_fontStyle.Value );
-            return s;
+            if ( combined.m_font != null && combined.m_fontStyle.HasValue && combined.m_font.Style != combined.m_fontStyle.Value )
+                combined.m_font = new Font( combined.m_font, combined.m_fontStyle.Value );
+            return combined;
         }
 
         protected virtual void OnStyleChanged( CyProperties property )

@@ -594,20 +594,17 @@ namespace RensaTor.GUI.Controls
             if ( OwningTable.OnlyShowContentAsSelected )
             {
                 //Draw the background with its normal color
-                Color b = GetBackColorIgnoringSelection( style );
-                using ( SolidBrush brush = new SolidBrush( b ) )
+                using ( SolidBrush brush = new SolidBrush( GetBackColorIgnoringSelection( style ) ) )
                     g.FillRectangle( brush, Bounds );
 
                 //Draw the inside parts with its selected color
-                Color b2 = GetBackColor( style );
-                using ( SolidBrush brush = new SolidBrush( b2 ) )
+                using ( SolidBrush brush = new SolidBrush( GetBackColor( style ) ) )
                     g.FillRectangle( brush, ContentBounds );
             }
             //Draw the entire cell's background with the specified color
             else
             {
-                Color b = GetBackColor( style );
-                using ( SolidBrush brush = new SolidBrush( b ) )
+                using ( SolidBrush brush = new SolidBrush( GetBackColor( style ) ) )
                     g.FillRectangle( brush, Bounds );
             }
         }
@@ -642,9 +639,7 @@ namespace RensaTor.GUI.Controls
             // When there is no table, the focus rectangle is always drawn.
             if ( OwningTable == null || OwningTable.DrawFocusRect )
             {
-                Color f = GetForeColor( style );
-                Color b = GetBackColor( style );
-                ControlPaint.DrawFocusRectangle( g, focusBounds, f, b );
+                ControlPaint.DrawFocusRectangle( g, focusBounds, GetForeColor( style ), GetBackColor( style ) );
             }
         }
 

@@ -1,6 +1,6 @@
 /*
  * Stands in for the Windows user32.dll on Linux/Mono. It holds the four calls of RensaTorForm
- * (006_RensaTorFramework/src/RensaTorForm.cs): SetClipboardViewer, ChangeClipboardChain,
+ * (RensaTorFramework/src/RensaTorForm.cs): SetClipboardViewer, ChangeClipboardChain,
  * SetForegroundWindow and SendMessage. Mono finds it through the dllmap in
  * RensaTorFramework.dll.config (User32.dll and user32.dll -> libuser32.so).
  *

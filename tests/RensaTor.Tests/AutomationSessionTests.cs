@@ -30,7 +30,7 @@ namespace RensaTor.Tests
             {
                 repo = Path.GetDirectoryName(repo.TrimEnd('/'));
             }
-            File.Copy(Path.Combine(repo, "015_RensaTor/dtd/cyplugins.xsd"), Path.Combine(m_install, "dtd/cyplugins.xsd"));
+            File.Copy(Path.Combine(repo, "RensaTor/dtd/cyplugins.xsd"), Path.Combine(m_install, "dtd/cyplugins.xsd"));
             using (Process ln = Process.Start("ln", string.Format("-s \"{0}\" \"{1}\"", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'), Path.Combine(m_install, "bin"))))
             {
                 ln.WaitForExit();

@@ -49,11 +49,11 @@ namespace RensaTor.Tests
             {
                 repo = Path.GetDirectoryName(repo);
             }
-            File.Copy(Path.Combine(repo, "015_RensaTor/dtd/cyplugins.xsd"), Path.Combine(Install, "dtd/cyplugins.xsd"));
+            File.Copy(Path.Combine(repo, "RensaTor/dtd/cyplugins.xsd"), Path.Combine(Install, "dtd/cyplugins.xsd"));
             foreach (string data in new[] { "conf/rensator_device_filter.xml", "dtd/rensatordevicefilter.xsd" })
             {
-                if (File.Exists(Path.Combine(repo, "015_RensaTor", data)))
-                    File.Copy(Path.Combine(repo, "015_RensaTor", data), Path.Combine(Install, data));
+                if (File.Exists(Path.Combine(repo, "RensaTor", data)))
+                    File.Copy(Path.Combine(repo, "RensaTor", data), Path.Combine(Install, data));
             }
 
             StringBuilder plugins = new StringBuilder("<plugins xmlns=\"http://vendor.example/xsd/cyplugins\">\n");

@@ -38,7 +38,7 @@ namespace RensaTor.Tests
             {
                 Repo = Path.GetDirectoryName(Repo.TrimEnd('/'));
             }
-            File.Copy(Path.Combine(Repo, "015_RensaTor/dtd/cyplugins.xsd"), Path.Combine(Install, "dtd/cyplugins.xsd"));
+            File.Copy(Path.Combine(Repo, "RensaTor/dtd/cyplugins.xsd"), Path.Combine(Install, "dtd/cyplugins.xsd"));
             foreach (string folder in new[] { "conf", "dtd" })
             {
                 foreach (string file in Directory.Exists(Path.Combine(Repo, "out", folder)) ? Directory.GetFiles(Path.Combine(Repo, "out", folder)) : new string[0])
@@ -46,7 +46,7 @@ namespace RensaTor.Tests
                     File.Copy(file, Path.Combine(Install, folder, Path.GetFileName(file)), true);
                 }
             }
-            string plugins = File.ReadAllText(Path.Combine(Repo, "015_RensaTor/conf/rensator.plugins"));
+            string plugins = File.ReadAllText(Path.Combine(Repo, "RensaTor/conf/rensator.plugins"));
             plugins = plugins.Replace("</plugins>", string.Format("  <plugin assembly=\"RensaTor.Tests.dll\" classname=\"{0}\" />\n</plugins>", driver.FullName));
             File.WriteAllText(Path.Combine(Install, "conf/rensator.plugins"), plugins);
             using (Process ln = Process.Start("ln", string.Format("-s \"{0}\" \"{1}\"", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'), Path.Combine(Install, "bin"))))

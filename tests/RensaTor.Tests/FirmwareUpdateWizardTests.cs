@@ -179,18 +179,7 @@ namespace RensaTor.Tests
         /// </summary>
         private string NextWithKeys(string peerName, string file, params string[] keys)
         {
-            Ui(() =>
-            {
-                object table = Get(Get(m_view, "m_discoveredDevicesView"), "m_tableView");
-                object row = ((IEnumerable)Get(table, "Rows")).Cast<object>()
-                    .First(r => Get(r, "Tag") != null && Get(Get(r, "Tag"), "DeviceBdAddr").Equals(m_dongle.Peripherals.First(p => p.Name == peerName).Address));
-                table.GetType().GetProperty("CurrentCell").SetValue(table, ((IList)Get(row, "Cells"))[0], null);
-            });
-            WaitFor(() => Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Enabled), 5000);
-            m_fmk.Form.BeginInvoke(new Action(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).PerformClick()));
-            Form wizard = null;
-            WaitFor(() => (wizard = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "BelmeRixFirmwareUpdateWizard" && f != m_wizard && f.Visible))) != null, 10000);
-            m_wizard = wizard;
+            Form wizard = OpenWizard(peerName);
             List<string> next = new List<string>();
             Ui(() =>
             {
@@ -219,6 +208,27 @@ namespace RensaTor.Tests
             return string.Join(" ", next);
         }
 
+        /// <summary>
+        /// Selects the peer in the discovered devices list and clicks Update Firmware; returns the
+        /// wizard that opens (null if none does), also kept in m_wizard.
+        /// </summary>
+        private Form OpenWizard(string peerName)
+        {
+            Ui(() =>
+            {
+                object table = Get(Get(m_view, "m_discoveredDevicesView"), "m_tableView");
+                object row = ((IEnumerable)Get(table, "Rows")).Cast<object>()
+                    .First(r => Get(r, "Tag") != null && Get(Get(r, "Tag"), "DeviceBdAddr").Equals(m_dongle.Peripherals.First(p => p.Name == peerName).Address));
+                table.GetType().GetProperty("CurrentCell").SetValue(table, ((IList)Get(row, "Cells"))[0], null);
+            });
+            WaitFor(() => Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Enabled), 5000);
+            m_fmk.Form.BeginInvoke(new Action(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).PerformClick()));
+            Form previous = m_wizard;
+            m_wizard = null;
+            WaitFor(() => (m_wizard = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "BelmeRixFirmwareUpdateWizard" && f != previous && f.Visible))) != null, 10000);
+            return m_wizard;
+        }
+
         private Form m_wizard;
         private int m_progress;
 
@@ -229,20 +239,8 @@ namespace RensaTor.Tests
         /// </summary>
         private string RunWizard(string peerName, string typeButton, string file1, string file2, bool deleteFile1)
         {
-            Ui(() =>
-            {
-                object list = Get(m_view, "m_discoveredDevicesView");
-                object table = Get(list, "m_tableView");
-                object row = ((IEnumerable)Get(table, "Rows")).Cast<object>()
-                    .First(r => Get(r, "Tag") != null && Get(Get(r, "Tag"), "DeviceBdAddr").Equals(m_dongle.Peripherals.First(p => p.Name == peerName).Address));
-                table.GetType().GetProperty("CurrentCell").SetValue(table, ((IList)Get(row, "Cells"))[0], null);
-            });
-            WaitFor(() => Ui(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).Enabled), 5000);
-            m_fmk.Form.BeginInvoke(new Action(() => ((ToolStripItem)Get(m_view, "m_firmwareUpdateBtn")).PerformClick()));
-            Form previous = m_wizard;
-            m_wizard = null;
             m_message = null;
-            WaitFor(() => (m_wizard = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "BelmeRixFirmwareUpdateWizard" && f != previous && f.Visible))) != null, 10000);
+            OpenWizard(peerName);
             Record("wizard", m_wizard != null);
             if (m_wizard == null) throw new InvalidOperationException("no wizard");
             Form wizard = m_wizard;

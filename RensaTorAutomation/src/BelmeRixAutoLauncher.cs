@@ -96,7 +96,7 @@ namespace RensaTor.Automation
 
         /// <summary>
         /// Only one application is kept at a time; while one is running its instance is returned
-        /// and initHelper is ignored.
+        /// with its init status and initHelper is ignored.
         /// </summary>
         public static BelmeRixAutoErr CreateAutomationApp(IBelmeRixAutoSmartAppInit initHelper, out IBelmeRixAutoSmartApp app)
         {
@@ -106,7 +106,7 @@ namespace RensaTor.Automation
                 m_currentTester.CurrentApp != null)
             {
                 app = m_currentTester.CurrentApp;
-                return BelmeRixAutoErr.OK;
+                return m_currentTester.InitStatus;
             }
 
             // The executable is looked for next to the assembly that called this method, not next
@@ -140,11 +140,15 @@ namespace RensaTor.Automation
                 return new BelmeRixAutoErr("Launching RensaTor Application timedout");
             }
 
-            // Set by AppLaunched; it can be null even though OK is returned, and InitStatus is not
-            // checked here.
+            // Set by AppLaunched; an app whose init failed is still handed back, so that the caller
+            // can close it.
             app = m_currentTester.CurrentApp;
+            if (app == null)
+            {
+                return new BelmeRixAutoErr("RensaTor Application launched without an automation app");
+            }
 
-            return BelmeRixAutoErr.OK;
+            return m_currentTester.InitStatus;
         }
 
         /// <summary>

@@ -76,7 +76,9 @@ namespace RensaTor.Tests
             string output;
             bool exited = RunExample(out output);
 
-            Assert.Contains("Launch: OK", output);
+            // The script's select-target handler needs the host emulator, which this plugin file
+            // does not load: the launch says so and still hands back the app to close.
+            Assert.Contains("Launch: failed: The host emulator is not loaded", output);
             Assert.Contains("Close: OK", output);
             // The GUI thread of the launch is a foreground thread: the process only ends once the
             // closed app has left its message loop.

@@ -28,7 +28,7 @@ namespace RensaTor.Examples.Automation
             IBelmeRixAutoSmartApp app;
             BelmeRixAutoErr err = BelmeRixAutoLauncher.CreateAutomationApp(script, out app);
             Console.WriteLine("Launch: {0}", Text(err));
-            if (!err.IsOK || app == null)
+            if (app == null)
             {
                 return 1;
             }
@@ -36,7 +36,7 @@ namespace RensaTor.Examples.Automation
             int result = 1;
             try
             {
-                result = Run(app, script, logFile) ? 0 : 1;
+                result = err.IsOK && Run(app, script, logFile) ? 0 : 1;
             }
             finally
             {

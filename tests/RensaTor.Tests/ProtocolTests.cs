@@ -24,6 +24,8 @@ namespace RensaTor.Tests
             yield return new object[] { "GAP", new BelmeRixCmdSetScanParameters(new BelmeRixByte(2), new BelmeRixByte(1), new BelmeRixWord(0x30), new BelmeRixWord(0x20), new BelmeRixByte(0), new BelmeRixByte(0), new BelmeRixWord(30), new BelmeRixByte(1)) };
             yield return new object[] { "GAP", new BelmeRixCmdAddDeviceToResolvingList(new BelmeRixData<byte>(1, 2, 3, 4), new BelmeRixData<byte>(5, 6), PeerAddr) };
             yield return new object[] { "GAP", new BelmeRixCmdGetPeerBDAddr(new BelmeRixByte(3)) };
+            // The 1.0 set OOB data command takes a null key (none is sent).
+            yield return new object[] { "GAP", new BelmeRixCmdSetOOBData_V1_0(new BelmeRixByte(1), null, new BelmeRixData<byte>(1, 2)) };
             yield return new object[] { "GAP", new BelmeRixEvtEnhancedConnectionComplete(new BelmeRixByte(0), new BelmeRixWord(0x41), new BelmeRixByte(0), PeerAddr, new BelmeRixBdAddr(BelmeRixAutoBdAddrType.RANDOM_ADDRESS, 0x4455), new BelmeRixBdAddr(BelmeRixAutoBdAddrType.RANDOM_ADDRESS, 0x6677), new BelmeRixWord(24), new BelmeRixWord(0), new BelmeRixWord(400)) };
             yield return new object[] { "GAP", new BelmeRixEvtGetResolvingListRsp(new BelmeRixWord(0xFEA7), new List<BelmeRixEvtGetResolvingListRsp.BelmeRixResolvingListItemInfo> {
                 new BelmeRixEvtGetResolvingListRsp.BelmeRixResolvingListItemInfo(new BelmeRixData<byte>(9, 9), new BelmeRixData<byte>(8), PeerAddr),

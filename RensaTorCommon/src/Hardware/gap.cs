@@ -1300,7 +1300,7 @@ namespace RensaTor.Common.Hardware
             : base("CMD_SET_OOB_DATA", "GAP")
         {
             m_oobFlag = oobFlag;
-            m_oobKey = oobKey;
+            m_oobKey = oobKey ?? new BelmeRixData<byte>();
             m_oobData = oobData;
         }
         /// <summary>

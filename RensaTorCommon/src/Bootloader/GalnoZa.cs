@@ -159,6 +159,7 @@ namespace RensaTor.Common.Bootloader
                 }
                 catch (Exception)
                 {
+                    _err = (int)GalnoZaUtils.ReturnCodes.CYRET_ERR_UNKNOWN;
                 }
                 finally
                 {

@@ -483,6 +483,44 @@ namespace RensaTor.Tests
             }
         }
 
+        /// <summary>The link takes data whenever the channel has credit.</summary>
+        class ReadyLink : BelmeRixL2CapChannel.ICommunicatorTransmitStatus
+        {
+            public bool ReadyForTransmit { get { return true; } }
+        }
+
+        [Fact]
+        public void AStoppedL2CapTransferIsReportedCancelledAndTheChannelSendsAgain()
+        {
+            using (var session = new Session(BelmeRixStandInDongleFactory.BLE_4_2_DEVICE_ID))
+            {
+                CyneRen profile = session.Profile;
+                IBelmeRixDiscoveredDevice device = session.Scan();
+                var established = new ManualResetEvent(false);
+                profile.ConnectionEstablished += (s, e) => established.Set();
+                profile.EstablishConnection(new BelmeRixCmdEstablishConnection(device.DeviceBdAddr), true);
+                Assert.True(established.WaitOne(WAIT), "established");
+                IBelmeRixConnectedPeerDeviceInfo peer = profile.GetConnectedPeerDevice(device).PeerDeviceInfo;
+                // A channel without credit yet: the transfer waits for credit until the user stops it.
+                var channel = new BelmeRixL2CapChannel(this, new BelmeRixL2CAPChannelInfo(0x0040, null, 0x0080, 23, 23, 23, 23, 0, 0), null,
+                    profile.Communicator, new ReadyLink(), peer);
+                var events = new List<BelmeRixL2CapEvent.EventType>();
+                channel.L2CapChannelEvent += (s, e) => { lock (events) events.Add(e.Event); };
+                var data = new BelmeRixCmdCbfcSendData(new BelmeRixWord(peer.ConnectionHandle), new BelmeRixWord(0x0040), new BelmeRixData<ushort>(new byte[] { 1, 2, 3 }));
+
+                channel.TransmitDataToPeerDevice(data, false);
+                Assert.True(Wait(() => channel.ChannelStatus == BelmeRixL2CapChannelStatus.TRANSMITTING_DATA));
+                Assert.True(channel.CancelTxInProgress());
+                Assert.True(Wait(() => channel.ChannelStatus == BelmeRixL2CapChannelStatus.DATA_TRANSMISSION_CANCELLED), channel.ChannelStatus.ToString());
+                lock (events) Assert.Equal(BelmeRixL2CapEvent.EventType.DATA_TRANSMISSION_CANCELLED, Assert.Single(events));
+
+                channel.TransmitDataToPeerDevice(data, false);
+                Assert.True(Wait(() => channel.ChannelStatus == BelmeRixL2CapChannelStatus.TRANSMITTING_DATA));
+                Assert.True(channel.CancelTxInProgress());
+                channel.Dispose();
+            }
+        }
+
         [Fact]
         public void ADongleErrorReachesTheUserAsAGpmMessage()
         {

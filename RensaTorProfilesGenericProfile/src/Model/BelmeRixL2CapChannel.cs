@@ -300,7 +300,8 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
         /// <summary>
         /// A new transfer is accepted only when the worker is idle and the status is WAITING,
-        /// STOPPED or TRANSMITTING_DATA_COMPLETED; otherwise the call is ignored without notice.
+        /// STOPPED, TRANSMITTING_DATA_COMPLETED or DATA_TRANSMISSION_CANCELLED; otherwise the call
+        /// is ignored without notice.
         /// With sync set, it blocks with no timeout until the worker signals m_transmitDataSync.
         /// </summary>
         public void TransmitDataToPeerDevice(BelmeRixCmdCbfcSendData info, bool sync)
@@ -309,7 +310,8 @@ namespace RensaTor.Profiles.GenericProfile.Model
             {
                 if (m_channelStatus == BelmeRixL2CapChannelStatus.WAITING ||
                     m_channelStatus == BelmeRixL2CapChannelStatus.STOPPED ||
-                    m_channelStatus == BelmeRixL2CapChannelStatus.TRANSMITTING_DATA_COMPLETED)
+                    m_channelStatus == BelmeRixL2CapChannelStatus.TRANSMITTING_DATA_COMPLETED ||
+                    m_channelStatus == BelmeRixL2CapChannelStatus.DATA_TRANSMISSION_CANCELLED)
                 {
                     m_transmitData.Clear();
                     foreach (byte b in info.Data.Data)
@@ -520,6 +522,7 @@ namespace RensaTor.Profiles.GenericProfile.Model
                 // sent by the channel itself.
                 if (m_transmitWorker.CancellationPending)
                 {
+                    e.Cancel = true;
                     CancelPendingDataTransmistRequests();
                 }
 

@@ -569,8 +569,9 @@ namespace RensaTor.Profiles.GenericProfile.Model
 
                 GattOperationStatus = BelmeRixGattOperationStatus.COMPLETED;
             }
-            catch
+            catch (Exception ex)
             {
+                rc = new CyErr(ex);
             }
             finally
             {

@@ -82,11 +82,11 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                 response.ResponseHandled = true;
 
                 // restart the timer
-                if (State == BelmeRixCommandRequestState.Executing)
+                if (State == BelmeRixCommandRequestState.InProgress)
                 {
-                    // The timer restarts only while the request is still Executing. This gives
-                    // further packets a fresh timeout without reviving a request that has
-                    // finished.
+                    // The timer restarts only while the request is still InProgress, its status
+                    // received and the reply awaited. This gives further packets a fresh timeout
+                    // without reviving a request that has finished.
                     RestartTimer();
                 }
             }

@@ -80,10 +80,10 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                 response.ResponseHandled = true;
 
                 // restart the timer
-                if (State == BelmeRixCommandRequestState.Executing)
+                if (State == BelmeRixCommandRequestState.InProgress)
                 {
-                    // The timer is only extended while the request is Executing, so a completed
-                    // request is not kept alive.
+                    // The timer is only extended while the request is InProgress (its status has
+                    // arrived and the reply is awaited), so a completed request is not kept alive.
                     RestartTimer();
                 }
             }

@@ -25,7 +25,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             base(sender, channel, cb, tagData, false)
         {
             m_requestInfo = info;
-            m_requestType = BelmeRixCommandType.CCD_COMMAND;
+            m_requestType = BelmeRixCommandType.Register;
         }
 
         #endregion

@@ -1016,11 +1016,25 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
             BelmeRixCommandRequestCallback<BelmeRixEvtPasskeyEntryRequest, Ttag> passkeyEntryCb, BelmeRixCommandRequestCallback<BelmeRixEvtPasskeyDisplayRequest, Ttag> passkeyDisplayCb,
             Ttag tagData, Boolean sync)
         {
-            // The passkey entry and passkey display callbacks are not handed to this request. Only
-            // cb is wrapped.
+            // Passkey entry and passkey display requests raised during pairing go to their own
+            // callbacks; everything else goes to cb.
             BelmeRixInitiatePairingRequest<Ttag> req = new BelmeRixInitiatePairingRequest<Ttag>(info, sender, Channel, (cbData, status, tag) =>
             {
-                if (cb != null)
+                if (cbData is BelmeRixEvtPasskeyEntryRequest)
+                {
+                    if (passkeyEntryCb != null)
+                    {
+                        passkeyEntryCb(cbData as BelmeRixEvtPasskeyEntryRequest, status, tagData);
+                    }
+                }
+                else if (cbData is BelmeRixEvtPasskeyDisplayRequest)
+                {
+                    if (passkeyDisplayCb != null)
+                    {
+                        passkeyDisplayCb(cbData as BelmeRixEvtPasskeyDisplayRequest, status, tagData);
+                    }
+                }
+                else if (cb != null)
                 {
                     // This passes the tagData captured by this method, not the tag value the
                     // request reports. A caller sees the tag it supplied even if the request hands

@@ -380,8 +380,9 @@ namespace RensaTor.Tests
             communicator.StartSession(client, target.Channel as IBelmeRixDongleChannel);
             Print("SESSION|select=" + err.IsOk + "|active=" + communicator.IsSessionActive);
 
+            // The result is taken from the final, completed pass, which must reach the callback.
             string init = "none";
-            communicator.InitializeBleStack<object>(client, new BelmeRixCmdInitBleStack(), (r, e) => { init = e.IsOK ? "OK" : e.Message; }, null, true);
+            communicator.InitializeBleStack<object>(client, new BelmeRixCmdInitBleStack(), (r, e) => { if (r.IsRequestCompleted) { init = e.IsOK ? "OK" : e.Message; } }, null, true);
             Print("SESSION|init=" + init);
 
             BelmeRixBdAddr peer = null;

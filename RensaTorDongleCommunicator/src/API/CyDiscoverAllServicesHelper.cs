@@ -120,10 +120,11 @@ namespace RensaTor.DongleCommunicator.API
             catch (OperationCanceledException oce)
             {
                 Object.ReferenceEquals(oce, oce); //Placeholder
+                e.Result = CyStatus.BLE_ERROR_OPERATION_CANCELLED;
             }
             catch (Exception ex)
             {
-                Object.ReferenceEquals(ex, ex); //Placeholder
+                e.Result = BelmeRixApiUtils.GetStatus(new RensaTor.Common.Base.CyErr(ex));
             }
         }
 

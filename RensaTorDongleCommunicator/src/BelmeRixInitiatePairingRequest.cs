@@ -120,6 +120,11 @@ namespace RensaTor.DongleCommunicator
                         // final outcome after the caller answers.
                         result
                             = new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, this.m_tagData);
+                        // The user gets the passkey timeout to answer; the restart below keeps it.
+                        if (this.m_timeoutInfo.Key && this.m_requestMgr.GlobalHostRequestTimeoutEnabled && this.m_requestTimer != null)
+                        {
+                            this.m_requestTimer.StartTimer(PASSKEY_ENTRY_REQUEST_RESPONSE_TIMEOUT);
+                        }
                     }
                 }
                 else if (respType == typeof (BelmeRixEvtNegotiatedPairingParameters))

@@ -425,8 +425,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
         #region Private members
         private BelmeRixCmdInitiatePairingRequest m_requestInfo = null;
         /// <summary>
-        /// 120000 ms gives two minutes for passkey entry; this constant is not referenced in the
-        /// code shown.
+        /// 120000 ms gives two minutes for passkey entry.
         /// </summary>
         private const int PASSKEY_ENTRY_REQUEST_RESPONSE_TIMEOUT = 120000;
         #endregion
@@ -538,6 +537,11 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
                     // Passkey prompts do not complete the request; the caller answers them while
                     // pairing continues, and the timer restarts if the request is parked.
                     ioResult = new BelmeRixCommandIoResult<BelmeRixResponseData, Ttag>(response, m_tagData);
+                    // The user gets the passkey timeout to answer; the restart below keeps it.
+                    if (m_timeoutInfo.Key && BelmeRixDongleTransportPlugin.GetAppPlugin().HostRequestTimeoutEnabled && (m_requestTimer != null))
+                    {
+                        m_requestTimer.StartTimer(PASSKEY_ENTRY_REQUEST_RESPONSE_TIMEOUT);
+                    }
                 }
 
                 if (ioResult != null)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using RensaTor.Automation;
 using RensaTor.Common.Base;
@@ -173,6 +174,11 @@ namespace RensaTor.Tests
                 BelmeRixStandInPeripheral peer = standIn.Peripherals.First(p => p.Bootloader != null);
                 Sync<object>(cb => dongle.SetDeviceIoCapabilities(this, new BelmeRixCmdSetDeviceIoCapabilities(new BelmeRixByte(2)), cb, null, true));
                 var handle = new BelmeRixWord(Sync<BelmeRixConnectionCompleteRsp>(cb => dongle.EstablishConnection(this, new BelmeRixCmdEstablishConnection(peer.Address), cb, null, true)).ConnectionHandle);
+                // The pairing request waits 1 s here; the user answers each prompt after 1.5 s,
+                // within the passkey timeout a prompt gives.
+                object record = ((System.Collections.IDictionary)typeof(BelmeRixRequestInfoMapper).GetField("m_typeToCommandMap", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .GetValue(((IBelmeRixDongleRequestManager)dongle).RequestInfoMapper))[typeof(BelmeRixCmdInitiatePairingRequest)];
+                record.GetType().GetMethod("SetTimeout", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(record, new object[] { 1000 });
 
                 foreach (uint passkey in new uint[] { peer.Passkey + 1, peer.Passkey })
                 {
@@ -183,7 +189,11 @@ namespace RensaTor.Tests
                         if (err.IsOK && result.IsValueValid)
                         {
                             requests.Add(result.Value.PairingRequestType);
-                            dongle.PairingPasskeyResponse<object>(this, new BelmeRixCmdPairingPasskeyResponse(handle, new BelmeRixDword(passkey), new BelmeRixByte((byte)BelmeRixAutoPasskeyRequestResponseStatus.ACCEPT)), (r, e) => { }, null, false);
+                            ThreadPool.QueueUserWorkItem(_ =>
+                            {
+                                Thread.Sleep(1500);
+                                dongle.PairingPasskeyResponse<object>(this, new BelmeRixCmdPairingPasskeyResponse(handle, new BelmeRixDword(passkey), new BelmeRixByte((byte)BelmeRixAutoPasskeyRequestResponseStatus.ACCEPT)), (r, e) => { }, null, false);
+                            });
                         }
                     }, null, true), out pairing);
 

@@ -331,8 +331,8 @@ namespace RensaTor.DongleCommunicator
 
         /// <summary>
         /// Starts pairing and parses the negotiated parameters into
-        /// BelmeRixEvtNegotiatedPairingParameters. Only cb is wired into the request's completion
-        /// lambda.
+        /// BelmeRixEvtNegotiatedPairingParameters for cb. Passkey and comparison prompts go to
+        /// pairingProcedureReqCb.
         /// </summary>
         public void InitiatePairingRequest<Ttag>(
              object sender,

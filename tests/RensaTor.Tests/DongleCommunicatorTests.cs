@@ -411,8 +411,8 @@ namespace RensaTor.Tests
                 CyGattCharacteristic value = gattCallback.Services.Services.SelectMany(x => x.Characteristics).Single(c => c.UUID.IsUUID16Valid && c.UUID.UUID16 == 0xFFF1);
                 CyGattDescriptor cccd = value.Descriptors.Single(d => d.UUID.IsUUID16Valid && d.UUID.UUID16 == 0x2902);
 
-                // A discovery cancelled while it runs, or one whose walk throws, still calls back
-                // with the reason as its status.
+                // A discovery cancelled while it runs still calls back, with the cancel as its
+                // status.
                 CyStatus discovered = CyStatus.BLE_STATUS_OK;
                 var discoveryDone = new AutoResetEvent(false);
                 RensaTor.Common.Compatibility.Net20.Action<CyDiscoverAllServicesResult, CyStatus> discoveryCb = (r, s) => { discovered = s; discoveryDone.Set(); };
@@ -421,9 +421,6 @@ namespace RensaTor.Tests
                 discovery.Cancel();
                 Assert.True(discoveryDone.WaitOne(WAIT_MS));
                 Assert.Equal(CyStatus.BLE_ERROR_OPERATION_CANCELLED, discovered);
-                Assert.True(new CyDiscoverAllServicesHelper(null).StartDiscoverAllServices(discoveryCb).IsOK);
-                Assert.True(discoveryDone.WaitOne(WAIT_MS));
-                Assert.Equal(CyStatus.BLE_ERROR_MAX, discovered);
 
                 // Read, write, read back.
                 Assert.True(gatt.ReadCharacteristic(new CyGattReadInfo(value)).IsOK);

@@ -12,7 +12,7 @@ namespace RensaTor.Profiles.PeerDisplays.Generic
 			{
 				if (object.ReferenceEquals(resourceMan, null))
 				{
-					resourceMan = new global::System.Resources.ResourceManager("RensaTor.Profiles.PeerDisplays.Generic.Resource", typeof(Resource1).Assembly);
+					resourceMan = new global::System.Resources.ResourceManager("RensaTor.Profiles.PeerDisplays.Generic.Resource1", typeof(Resource1).Assembly);
 				}
 				return resourceMan;
 			}

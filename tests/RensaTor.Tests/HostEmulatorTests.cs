@@ -173,5 +173,51 @@ namespace RensaTor.Tests
             Assert.False(saved.FileLoggingEnabled);
             Assert.True(saved.AppendDateTimeStampToLogFileName);
         }
+
+        [Fact]
+        public void LogOptionsPagePutsRejectedEntriesBack()
+        {
+            // The stored JSON folder is no rooted path; the sequence start box is in use.
+            m_settings.JsonLoggingEnabled = true;
+            m_settings.JsonLogFolderPath = "json";
+            m_settings.FileLoggingEnabled = true;
+            m_settings.LimitLogFileSize = true;
+            m_settings.AppendSequenceNumberToLogFileName = true;
+            m_settings.LogFileSeqNumStart = 5;
+            using (Form form = new Form())
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                BelmeRixHostEmulatorLogOptions page = new BelmeRixHostEmulatorLogOptions(m_settings);
+                page.Dock = DockStyle.Fill;
+                form.Controls.Add(page);
+                form.Show();
+                Application.DoEvents();
+                // The user presses OK on each message box.
+                int boxes = 0;
+                closer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != form).ToList().ForEach(f => { boxes++; f.Close(); });
+                closer.Start();
+                Control seqStart = page.Controls.Find("m_seqNumStartTxtBox", true).Single();
+                Control jsonFolder = page.Controls.Find("m_jsonLogDirPathTxtBox", true).Single();
+                Control other = FindControl<CheckBox>(page, "Automatically log commands and responses to a file");
+
+                // A start number past 65535 is put back when the box loses the focus.
+                seqStart.Focus();
+                seqStart.Text = "70000";
+                other.Focus();
+                Application.DoEvents();
+                Assert.Equal("5", seqStart.Text);
+
+                // The rejected JSON folder goes back to the folder that was loaded.
+                jsonFolder.Focus();
+                other.Focus();
+                Application.DoEvents();
+                Assert.Equal(1, boxes);
+                Assert.Equal("json", jsonFolder.Text);
+
+                page.OnApplyOk();
+            }
+            Assert.Equal(5, m_settings.LogFileSeqNumStart);
+            Assert.Equal("json", m_settings.JsonLogFolderPath);
+        }
     }
 }

@@ -232,7 +232,7 @@ namespace RensaTor.HostEmulator.GUI
             // m_seqNumStartTxtBox
             // 
             this.m_seqNumStartTxtBox.Location = new System.Drawing.Point(195, 288);
-            this.m_seqNumStartTxtBox.MaxValue = double.MaxValue;
+            this.m_seqNumStartTxtBox.MaxValue = 65535D;
             this.m_seqNumStartTxtBox.MinValue = 0D;
             this.m_seqNumStartTxtBox.Name = "m_seqNumStartTxtBox";
             this.m_seqNumStartTxtBox.RequireInteger = true;

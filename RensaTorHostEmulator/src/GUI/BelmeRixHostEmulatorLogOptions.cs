@@ -110,8 +110,9 @@ namespace RensaTor.HostEmulator.GUI
             // The cast fits because the designer limits this box to 1..2048.
             m_settings.LogFileSize = (ushort)m_logFileSizeLimitNumBox.Value;
             m_settings.AppendSequenceNumberToLogFileName = m_appendSeqNumChkBox.Checked;
-            // The start number is stored as a ushort. ushort.Parse throws unless the text is a
-            // whole number from 0 to 65535.
+            // The start number is stored as a ushort. The parse fits because the designer limits
+            // this box to whole numbers from 0 to 65535, and the box puts other text back when it
+            // loses the focus.
             m_settings.LogFileSeqNumStart = ushort.Parse(m_seqNumStartTxtBox.Text);
             // The designer sets Minimum to 1 and leaves Maximum at the NumericUpDown default of
             // 100, so the cast always fits a ushort.
@@ -274,6 +275,7 @@ namespace RensaTor.HostEmulator.GUI
             m_jsonLogDirPathTxtBox.Text =
                 (string.IsNullOrEmpty(m_settings.JsonLogFolderPath) ?
                     m_settings.GetDefaultJsonLogFolder() : m_settings.JsonLogFolderPath);
+            m_lastValidJsonFolderPath = m_jsonLogDirPathTxtBox.Text;
             m_useCustomJsonFileNameChkBox.Checked = !m_settings.UseDefaultJsonLogFileName;
             m_jsonLogFilePrefixTxtBox.Text = m_settings.JsonFileNamePrefix;
             m_appendDateTimeToJsonLogFileNameChkBox.Checked = m_settings.AppendDateTimeStampToJsonLogFileName;

@@ -219,9 +219,9 @@ namespace RensaTor.Profiles.PeerDisplays.Generic.GUI
             // message box dialog will be shown for any service changed value notification from peer
             foreach (BelmeRixAttributeValueChangedEventArg.ChangedAttributes modifiedAttr in e.ModifiedAttributes)
             {
-                // Only characteristic value changes on this handle show the message; other change
-                // types are ignored.
-                if (modifiedAttr.Attribute.Handle == 0x2A05)
+                // Only characteristic value changes of the service changed characteristic show the
+                // message; other change types are ignored.
+                if (modifiedAttr.Attribute.UUID.IsUUID16Valid && modifiedAttr.Attribute.UUID.UUID16 == MelreLinUtils.UUID_SERVICE_CHANGED_CHARACTERISITC)
                 {
                     if (modifiedAttr.ChangeType == BelmeRixAttributeValueChangeType.CharacteristicValueChanged)
                     {

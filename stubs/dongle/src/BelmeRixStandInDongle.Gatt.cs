@@ -553,6 +553,7 @@ namespace RensaTor.Stubs.Dongle
         /// <summary>
         /// Each characteristic with notifications or indications turned on sends its value; a
         /// battery level drains by one and a heart rate varies, so the values move over time.
+        /// Service changed is sent only when the database changes, which it never does here.
         /// </summary>
         private void NotifyTick()
         {
@@ -561,7 +562,7 @@ namespace RensaTor.Stubs.Dongle
                 foreach (var characteristic in connection.Peer.Characteristics)
                 {
                     ushort cccd = characteristic.Cccd;
-                    if (characteristic.OnWrite != null || cccd == 0)
+                    if (characteristic.OnWrite != null || cccd == 0 || characteristic.Uuid.Equals(new BelmeRixUUID((ushort)0x2A05)))
                     {
                         continue;
                     }

@@ -281,6 +281,7 @@ namespace RensaTor.Tests
             CyErr err = bag.SetPropertyValueFromString("handle", "0", false);
             Assert.True(err.IsNotOk);
             Assert.Contains("0 is not a handle", err.Message);
+            Assert.True(bag.SetPropertyValueFromString("handle", "abc", false).IsNotOk);
 
             Assert.True(bag.SetPropertyValueFromString("handle", "17", false).IsOk);
             Assert.True(bag.HaveAnyValuesChanged());

@@ -385,8 +385,8 @@ namespace RensaTor.Common.Base
         public virtual CyErr SetValueFromString(string value, bool deserializedData)
         {
             // The proxy's ConvertFrom also runs the validator and throws NotSupportedException
-            // when validation fails. Both that and an unsupported conversion come back as a CyErr.
-            // Other exception types are not caught here.
+            // when validation fails. That, an unsupported conversion and text the converter cannot
+            // parse all come back as a CyErr.
             if (!Converter.CanConvertFrom(typeof(string)))
             {
                 return new CyErr(CantConvertFromString);
@@ -399,7 +399,7 @@ namespace RensaTor.Common.Base
                 SetValue(this, parsedValue, deserializedData);
                 return CyErr.Ok;
             }
-            catch (NotSupportedException ex)
+            catch (Exception ex)
             {
                 return new CyErr(ex);
             }

@@ -373,5 +373,22 @@ namespace RensaTor.Tests
             box.Text = "0G";
             Assert.Empty(box.GetHexByteStream());
         }
+
+        [Fact]
+        public void MenuStripRaisesCommandsOfSubItemsAddedAfterItsMenu()
+        {
+            var strip = new BelmeRixMenuStrip();
+            var tools = new BelmeRixMenuItem("Framework", "&Tools");
+            strip.AddMenu(tools);
+            var options = new BelmeRixMenuItem("Tools", "&Options");
+            tools.AddSubMenuItem(options);
+            var clicked = new List<string>();
+            strip.CommandClicked += (sender, e) => clicked.Add(e.CommandCategory + "/" + e.CommandName);
+            options.PerformClick();
+            tools.RemoveSubMenuItem(options);
+            tools.AddSubMenuItem(options);
+            options.PerformClick();
+            Assert.Equal(new[] { "Tools/&Options", "Tools/&Options" }, clicked);
+        }
     }
 }

@@ -93,14 +93,18 @@ namespace RensaTor.GUI.Controls
         /// <param name="menuItem">The menu item.</param>
         public void AddSubMenuItem(BelmeRixMenuItem menuItem)
         {
-            // Null and duplicate items are ignored. No click wiring happens here, because the
-            // owning strip wires the submenus only when the top menu is added to it.
+            // Null and duplicate items are ignored. The owning strip wires the submenus when the
+            // top menu is added to it; once the top menu is on a strip, that strip wires the item.
             if (menuItem == null || DropDownItems.Contains(menuItem) == true)
             {
                 return;
             }
 
             DropDownItems.Add(menuItem);
+            if (MenuStrip != null)
+            {
+                MenuStrip.RegisterSubMenuClickEventHandler(menuItem, true);
+            }
         }
 
         /// <summary>
@@ -109,10 +113,31 @@ namespace RensaTor.GUI.Controls
         /// <param name="menuItem">The menu item.</param>
         public void RemoveSubMenuItem(BelmeRixMenuItem menuItem)
         {
-            // Removing an item that is not present, or null, does nothing.
+            // Removing an item that is not present, or null, does nothing. An item removed from a
+            // menu on a strip is unwired, so adding it again wires it once.
             if (DropDownItems.Contains(menuItem) == true)
             {
+                if (MenuStrip != null)
+                {
+                    MenuStrip.RegisterSubMenuClickEventHandler(menuItem, false);
+                }
                 DropDownItems.Remove(menuItem);
+            }
+        }
+
+        /// <summary>
+        /// Gets the menu strip that holds this item's top menu, or null while it is on none.
+        /// </summary>
+        private BelmeRixMenuStrip MenuStrip
+        {
+            get
+            {
+                ToolStripItem top = this;
+                while (top.OwnerItem != null)
+                {
+                    top = top.OwnerItem;
+                }
+                return top.Owner as BelmeRixMenuStrip;
             }
         }
         #endregion

@@ -168,6 +168,24 @@ namespace RensaTor.GUI.Controls
         }
 
         /// <summary>
+        /// Wires (or unwires) a sub menu item that is added to (or removed from) a menu already on
+        /// this strip, and its own submenus.
+        /// </summary>
+        internal void RegisterSubMenuClickEventHandler(BelmeRixMenuItem subMenu, bool register)
+        {
+            if (register)
+            {
+                subMenu.Click += new EventHandler(this.MenuItemClicked);
+                RegisterClickEventHandler(subMenu);
+            }
+            else
+            {
+                subMenu.Click -= new EventHandler(this.MenuItemClicked);
+                UnRegisterClickEventHandler(subMenu);
+            }
+        }
+
+        /// <summary>
         /// Handles unregistering the click event handler for a menu item.
         /// </summary>
         /// <param name="menuItem">The menu item.</param>

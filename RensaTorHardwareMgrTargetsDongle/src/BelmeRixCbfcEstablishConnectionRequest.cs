@@ -99,7 +99,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
 
                 // Each handled packet restarts the timer while responses are still expected, so
                 // the confirmation can follow the status without timing out.
-                if (State == BelmeRixCommandRequestState.RECEIVING_RESPONSE)
+                if (State == BelmeRixCommandRequestState.InProgress)
                 {
                     RestartTimer();
                 }

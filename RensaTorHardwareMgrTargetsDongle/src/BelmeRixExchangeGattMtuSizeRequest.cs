@@ -98,7 +98,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
 
                 // Each handled packet restarts the timer while responses are still expected, so a
                 // slow multi-part reply does not time out.
-                if (State == BelmeRixCommandRequestState.RECEIVING_RESPONSE)
+                if (State == BelmeRixCommandRequestState.InProgress)
                 {
                     RestartTimer();
                 }

@@ -81,7 +81,7 @@ namespace RensaTor.HardwareMgr.Targets.Dongle
 
                 // Restarting here keeps the request alive while more status packets are still
                 // expected.
-                if (State == BelmeRixCommandRequestState.RECEIVING_RESPONSE)
+                if (State == BelmeRixCommandRequestState.InProgress)
                 {
                     RestartTimer();
                 }

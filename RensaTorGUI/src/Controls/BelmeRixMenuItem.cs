@@ -101,9 +101,10 @@ namespace RensaTor.GUI.Controls
             }
 
             DropDownItems.Add(menuItem);
-            if (MenuStrip != null)
+            BelmeRixMenuStrip strip = MenuStrip;
+            if (strip != null)
             {
-                MenuStrip.RegisterSubMenuClickEventHandler(menuItem, true);
+                strip.RegisterSubMenuClickEventHandler(menuItem, true);
             }
         }
 
@@ -117,9 +118,10 @@ namespace RensaTor.GUI.Controls
             // menu on a strip is unwired, so adding it again wires it once.
             if (DropDownItems.Contains(menuItem) == true)
             {
-                if (MenuStrip != null)
+                BelmeRixMenuStrip strip = MenuStrip;
+                if (strip != null)
                 {
-                    MenuStrip.RegisterSubMenuClickEventHandler(menuItem, false);
+                    strip.RegisterSubMenuClickEventHandler(menuItem, false);
                 }
                 DropDownItems.Remove(menuItem);
             }
